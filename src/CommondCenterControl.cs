@@ -1,0 +1,16 @@
+using UnityEngine;
+/// <summary>
+/// This behaviour has no logic of its own.
+/// </summary>
+public class CommondCenterControl : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+	}
+
+	// Update is called once per frame
+	void Update ()
+	{
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using LitJson;
+
+public class RefitFactoryNet  {
+    /// <summary>
+    /// Request ids pair with response ids one higher: 1080 to 1081, 1082 to 1083, 1084 to 1086 is
+    /// not used, cancel is 1084 to 1085.
+    /// </summary>
+    public static void NetTankCreate(NetData_TankCreate netdata)
+    {
+        NetworkRequestData requestData = new NetworkRequestData(1080, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(21), ResStrData.GetString(73));
+
+        NetworkUtil.SendData(requestData);
+    }
+
+    public static void NetTankCreateFinish(NetData_TankCreateFinish netData)
+    {
+        NetworkRequestData requestData = new NetworkRequestData(1082, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73));
+
+        NetworkUtil.SendData(requestData);
+    }
+    //取消每造坦克
+    public static void NetTankCreateCancel(NetData_TankCreateFinish netData)
+    {
+        // Cancel reuses the finish payload type, since both name a building and a queue.
+        NetworkRequestData requestData = new NetworkRequestData(1084, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73));
+        NetworkUtil.SendData(requestData);
+    }
+	public static void NetTankCreateSpeedUp(NetData_TankCreateFinish netData)
+	{
+		
+	}
+}

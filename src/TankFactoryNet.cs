@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Static senders for the tank factory requests. Each sends an odd command id; the matching answer
+/// arrives on the next id, registered in TankFactoryNetControl.
+/// </summary>
+public class TankFactoryNet  {
+	
+	
+	//user_tank_data
+	public static void NetGetUserTankData(){
+		Dictionary<string, object> jd = new Dictionary<string, object>();
+		// Sent with SendHideData and no title strings, unlike the order requests below. The answer
+		// arrives as 1025.
+		NetworkUtil.SendHideData (1024, SERVER_TYPE.ROOM, jd);
+	}
+	
+	
+	//造坦克
+	public static void NetTankCreate(NetData_TankCreate netdata)
+	{
+		NetworkUtil.SendData(new NetworkRequestData(1026, SERVER_TYPE.ROOM, netdata,
+			ResStrData.GetString(21), ResStrData.GetString(73)));
+	}
+	//造坦克完成
+	public static void NetTankCreateFinish(NetData_TankCreateFinish netData)
+	{
+		NetworkUtil.SendData(new NetworkRequestData(1028, SERVER_TYPE.ROOM, netData,
+			ResStrData.GetString(21), ResStrData.GetString(73)));
+	}
+	//退订单
+	public static void NetTankCreateCancel(NetData_TankCreateFinish netData)
+	{
+		NetworkUtil.SendData(new NetworkRequestData(1030, SERVER_TYPE.ROOM, netData,
+			ResStrData.GetString(21), ResStrData.GetString(73)));
+	}
+	//加速
+	public static void NetTankCreateSpeedUp(NetData_TankCreateFinish netData)
+	{
+		// Speed-up goes out as 10001, and no handler for its answer is registered in
+		// TankFactoryNetControl.
+		NetworkUtil.SendData(new NetworkRequestData(10001, SERVER_TYPE.ROOM, netData,
+			ResStrData.GetString(21), ResStrData.GetString(73)));
+	}
+}
