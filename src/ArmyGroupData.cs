@@ -6,6 +6,19 @@ using System.Collections.Generic;
 /// Guild state from the server. Hall type t is stored at m_scDatas[t-1].
 /// </summary>
 public class ArmyGroupData : MonoBehaviour {
+
+	/// <summary>
+	/// Slots of m_juanxianCount, on the ResourceType values.
+	/// </summary>
+	public enum JUAN_XIAN_TYPE
+	{
+		CRYSTAL = (int)ResourceType.Crystal,
+		IRONORE = (int)ResourceType.Iron,
+		OIL = (int)ResourceType.Oil,
+		LEADORE = (int)ResourceType.Lead,
+		TITANIUM = (int)ResourceType.Titanium,
+		GOLD = (int)ResourceType.Gold,
+	}
 	
 	public static int S_SC_COUNT = 11; // 科技馆数量
 	public static int S_SC_LEVEL = 30; // 科技馆等级上限

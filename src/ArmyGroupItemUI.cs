@@ -24,7 +24,7 @@ public class ArmyGroupItemUI : MonoBehaviour {
 	
 	private string LEVEL_SPRITE_NAME = "Legion_paihang_";
 	
-	public void ShowData(int level,string name,int number,long battlePower,bool isAddEnter ,ArmyGroupData data ,ArmyGruopListUI ui ,ArmyGroupRankUI agUi)
+	public void ShowData(int level,string name,int number,long battlePower,bool isAddEnter ,ArmyGroupData data ,ArmyGruopListUI ui ,ArmyGroupRankUI agUi = null)
 	{
 		// Ranks 1 to 3 show a medal sprite, so 2 gives "Legion_paihang_2". From 4 up the rank
 		// shows as a number.

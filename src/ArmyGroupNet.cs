@@ -787,7 +787,7 @@ public class ArmyGroupNet : MonoBehaviour
             agData.m_userinMerberData = memberData;
         }
 
-        if(memberData.m_job == (int)ARMY_GROUP_JOB.LEADER)
+        if(memberData.m_job == (int)ARMY_GROUP_JOB.LEAD)
         {
             agData.m_headName = memberData.m_name ;
         }

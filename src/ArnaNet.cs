@@ -230,7 +230,7 @@ public class ArnaNet : MonoBehaviour {
     {
         NetworkUtil.RegisterResponseMethod(1143, this, "ResponseGetData");
         NetworkUtil.RegisterResponseMethod(1145, this, "ResponseSetDefance");
-        NetworkUtil.RegisterResponseMethod(-6, this, "ResponseGetRankListData");
+        NetworkUtil.RegisterResponseMethod(-6, this, "ResponsetRankData");
         NetworkUtil.RegisterResponseMethod(1151, this, "RepsonseGetReward");
         NetworkUtil.RegisterResponseMethod(1153, this, "ResponseGetReportData");
         NetworkUtil.RegisterResponseMethod(1155, this, "ResponseReadReport");

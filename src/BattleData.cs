@@ -61,6 +61,16 @@ public class BattleData:UnityEngine.MonoBehaviour{
 	/*
 	 * demo use
 	 */
+	/// <summary>
+	/// Result of a battle as ResultUI.Show takes it: 0 won, 1 lost.
+	/// </summary>
+	public enum BATTLE_RESULT
+	{
+		PLAYER_WIN = 0,
+		PLAYER_LOSE = 1,
+		DRAW = 2,
+	}
+
 	public enum BATTLE_MODE{
 		PVE = 0,
 		PVP,

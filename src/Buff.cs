@@ -1,5 +1,34 @@
 using UnityEngine;
 
+/// <summary>
+/// What a buff changes; BuffManager indexes its tables by it (Buff.USE_TYPE_NUMBER kinds).
+/// </summary>
+public enum USE_TYPE
+{
+	ATTACK = 0,
+	CRIT = 1,
+	MISS = 2,
+	DEFENCE = 3,
+}
+
+/// <summary>
+/// Indexes of BuffManager.GetBf: the buff table, and the kind of value.
+/// </summary>
+public class BattleConst
+{
+	public class BuffTarget
+	{
+		public const int TargetAll = (int)Buff.BUFE_TYPE.BUFF;
+	}
+
+	public class BuffChange
+	{
+		public const int Hurt = (int)USE_TYPE.ATTACK;
+		public const int Crit = (int)USE_TYPE.CRIT;
+		public const int Defence = (int)USE_TYPE.DEFENCE;
+	}
+}
+
 public class Buff : MonoBehaviour {
 	
 	public const int BUFF_TYPE = 0;

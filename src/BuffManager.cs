@@ -138,7 +138,7 @@ public class BuffManager : MonoBehaviour {
 		return value;
 	}
 	
-	public Buff GetBf(int type, int useType, int rangeType)
+	public Buff GetBf(int type, int useType, int rangeType = 0)
 	{
 		return m_buff[type, useType, rangeType];
 	}

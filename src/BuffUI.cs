@@ -1,6 +1,5 @@
  using UnityEngine;
 using System.Collections;
-using BasicFunc;
 
 /// <summary>
 /// Buff bar: five buttons, each opening a panel of per-buff icons with value and remaining time;

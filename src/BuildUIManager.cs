@@ -158,13 +158,13 @@ public class BuildUIManager : MonoBehaviour
         {
             // Remaining time over total time, inverted; e.g. 30 of 120 seconds left gives 0.75.
             percent = 1 - m_build.m_data.m_currentUpLevelTime * 1.0f / m_build.m_data.m_upLevelNeedTime;
-            aTime = m_build.m_data.m_currentUpLevelTime;
+            aTime = (long)m_build.m_data.m_currentUpLevelTime;
             m_dateT.Init(aTime);            
         }
         else
         {
             percent = 1 - m_build.m_data.m_currentBuildTime * 1.0f/ m_build.m_data.m_buildNeedTime;
-            aTime = m_build.m_data.m_currentBuildTime;
+            aTime = (long)m_build.m_data.m_currentBuildTime;
             m_dateT.Init(aTime);
         }
         // A negative remaining time closes the bar, but this frame still writes the value and

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections;
-using Timer;
 using UnityEngine;
 
 ///缓冲Built用于技能攻击中依赖数据或者时间支配的炮弹

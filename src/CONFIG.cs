@@ -249,3 +249,11 @@ public class CONFIG {
     }
 
 }
+
+/// <summary>
+/// Values CONFIG.PLATFORM takes: 1 is an iPhone player whose screen width is no multiple of 1024.
+/// </summary>
+public class PLATFORM_DEFINED
+{
+    public const int IOS_DLYD = 1;
+}

@@ -412,6 +412,20 @@ public class TANK_MODE_BONES_NAME
 }
 
 
+/// <summary>
+/// Mount points of a tank model, indexed by TankPartData.TYPE.
+/// </summary>
+public static class TankModePointName
+{
+    public static string[] NAMES = new string[]{
+    "point_body",
+    "point_armor",
+    "point_shoe",
+    "point_gun",
+    "point_turret"
+    };
+}
+
 public struct TANK_AI_WEIGHT
 {
     //调整增减时的权重设置数组

@@ -7,6 +7,7 @@ public delegate void IntArgsDelegate(int args0, int args1);
 public delegate void GameObjDelegate(GameObject obj);
 public delegate void IntDelegate(int vaule);
 public delegate void JsonDelegate(LitJson.JsonData jsonData);
+public delegate void VoidDelegate();
 
 public enum ATTACK_WAY
 {
@@ -198,6 +199,11 @@ public enum MapObjType
 	Titanium		= 4,
 	Crystal			= 5,
 	Player			= 6,
+}
+
+public enum MapPointBase
+{
+	TYPE_BASE = (int)MapObjType.Player,
 }
 
 public enum MapObjStatus

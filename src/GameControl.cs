@@ -1,5 +1,4 @@
 using UnityEngine;
-using BasicFunc;
 using System.Security.Cryptography; 
 
 /// <summary>
@@ -39,6 +38,11 @@ public class GameControl : MonoBehaviour {
 		BATTLE_LEVEL,
 		ARMY_GROUP, //军团界面
 		START_SCENE
+	}
+
+	public class GAME_STATE
+	{
+		public const int GAME_RANKING = (int)STATE.MAIN_MENU;
 	}
 
 	/// <summary>
@@ -301,4 +305,35 @@ public class GameControl : MonoBehaviour {
 	void OnApplicationQuit() {
 		DEBUG_TRACE.WriteLogFile ();
 	}
+}
+
+/// <summary>
+/// Other names callers use for GameControl.STATE values.
+/// </summary>
+public class GameState
+{
+	public const int Loading = (int)GameControl.STATE.SYNC_DATA;
+	public const int Base = (int)GameControl.STATE.MAIN_MENU;
+	public const int PVE = (int)GameControl.STATE.BATTLE;
+	public const int BUILDING_INFO = (int)GameControl.STATE.PVPMAP;
+}
+
+public class GameStateType
+{
+	public const int BATTLE = (int)GameControl.STATE.BATTLE;
+	public const int GameState_LGWizard = (int)GameControl.STATE.MAIN_MENU;
+	public const int GameState_BaseFirstEnter = (int)GameControl.STATE.START_SCENE;
+}
+
+public class GAMESTATE_TYPE
+{
+	public const int GAMESTATE_PVP = (int)GameControl.STATE.BATTLE;
+}
+
+public enum GAME_STATE
+{
+	HOME_STATE = (int)GameControl.STATE.MAIN_MENU,
+	GUIDE_BATTLE_STATE = (int)GameControl.STATE.DEMO_BATTLE,
+	MAP_STATE = (int)GameControl.STATE.PVPMAP,
+	CHECKPOINT_BATTLE_RESULT_STATE = (int)GameControl.STATE.BATTLE_LEVEL,
 }

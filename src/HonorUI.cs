@@ -153,7 +153,7 @@ public class HonorUI : MonoBehaviour
             {
                 string tipStr = string.Format("花费{0}钻石授勋？",mDrawHonorItem.awardHonourInfo.consumeNum);
                 CommonUIManager.Instance.m_messageTip.onConfirm = DrawRepute;
-                CommonUIManager.Instance.m_messageTip.Show("提示", tipStr, ResStrData.GetString((int)T_STR_DATA.Str_Cancel), ResStrData.GetString((int)T_STR_DATA.Str_Confirm));
+                CommonUIManager.Instance.m_messageTip.Show("提示", tipStr, ResStrData.GetString((int)T_STR_DATA.Str_Confirm), ResStrData.GetString((int)T_STR_DATA.Str_Cancel), true);
             }
             else
             {
@@ -169,7 +169,7 @@ public class HonorUI : MonoBehaviour
             {
                 string tipStr = string.Format("花费{0}水晶授勋？",mDrawHonorItem.awardHonourInfo.consumeNum);
                 CommonUIManager.Instance.m_messageTip.onConfirm = DrawRepute;
-                CommonUIManager.Instance.m_messageTip.Show("提示", tipStr, ResStrData.GetString((int)T_STR_DATA.Str_Cancel), ResStrData.GetString((int)T_STR_DATA.Str_Confirm));
+                CommonUIManager.Instance.m_messageTip.Show("提示", tipStr, ResStrData.GetString((int)T_STR_DATA.Str_Confirm), ResStrData.GetString((int)T_STR_DATA.Str_Cancel), true);
             }
         }
     }

@@ -979,6 +979,17 @@ public class MailBattleLog
 /// </summary>
 public struct MailMap
 {
+    /// <summary>
+    /// Values of vict_type: an outpost fight we attacked, a garrison fight we defended, a field
+    /// unit and an arsenal.
+    /// </summary>
+    public const int VIC_INFO_OUTPOST_WIN = 1;
+    public const int VIC_INFO_OUTPOST_LOSE = 2;
+    public const int VIC_INFO_GARRISON_WIN = 3;
+    public const int VIC_INFO_GARRISON_LOSE = 4;
+    public const int VIC_INFO_FIELD = 5;
+    public const int VIC_INFO_RANDOM = 6;
+
     public int resType;//地图类型
     public int baseId;
     public string resName;//地图名字
@@ -1011,4 +1022,15 @@ public struct MailMap
         }
         return new RewardBaseData() { rewardType = -1 };
     }
+}
+
+/// <summary>
+/// vict_type of an arena battle record, on the MailMap values.
+/// </summary>
+public class EnumMailBattleResult
+{
+    public const int AttackSuccess = MailMap.VIC_INFO_OUTPOST_WIN;
+    public const int AttackFailture = MailMap.VIC_INFO_OUTPOST_LOSE;
+    public const int DefendSuccess = MailMap.VIC_INFO_GARRISON_WIN;
+    public const int DefendFailture = MailMap.VIC_INFO_GARRISON_LOSE;
 }

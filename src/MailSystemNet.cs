@@ -8,10 +8,19 @@ using LitJson;
 /// </summary>
 public class MailSystemNet
 {
+	/// <summary>
+	/// Box types as read and delete send them: 1 battle reports, 2 mail, 3 sent mail.
+	/// </summary>
+	public const int MAIL_SYS = 2;
+
+	public const int METHOD_FLAG_DEL = 0;
+	public const int METHOD_FLAG_DEL_ALL = 1;
+	public const int METHOD_FLAG_NEXT_RANGE = 2;
+
 	public static void NetMailDataSYN(NetData_MailSyn netData)
 	{
 		// Sync sends no wait or error strings, unlike the other mail requests.
-		NetworkUtil.SendData(new NetworkRequestData(1070, SERVER_TYPE.ROOM, netData));
+		NetworkUtil.SendData(1070, SERVER_TYPE.ROOM, netData);
 	}
 	
 	public static void NetMailRead(NetData_MailRead netData)
@@ -35,4 +44,9 @@ public class MailSystemNet
 	{
 		NetworkUtil.SendData(new NetworkRequestData(1132, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
 	}
+}
+
+public class MailType
+{
+	public const int MailType_BattleLog = 1;
 }

@@ -40,7 +40,8 @@ public class MapBattle : MonoBehaviour
         NOMAL,
         PLAY_BACK,
         DEMO,
-        TEACH_SKILL
+        TEACH_SKILL,
+        NET = NOMAL
 
 
     }
@@ -1016,4 +1017,12 @@ public class MapBattle : MonoBehaviour
     {
         Application.LoadLevel("DebugConfig");
     }
+}
+
+/// <summary>
+/// Cell of a formation that SetDisplayAttack marks; the centre cell is 1.
+/// </summary>
+public enum PLAYER_FORMATION
+{
+    Center = 1,
 }

@@ -9,7 +9,7 @@ public class MessageBoxContent : MonoBehaviour {
     /// <summary>
     /// 分析报错消息
     /// </summary>
-    public void AnalyzeErrorResCode(SERVER_RESCODE type, VoidDelegate onDelegate) {
+    public void AnalyzeErrorResCode(SERVER_RESCODE type, VoidDelegate onDelegate = null) {
         string title = string.Empty;
         switch (type) {
             case SERVER_RESCODE.RE_DB_ERR:
@@ -228,7 +228,7 @@ public class MessageBoxContent : MonoBehaviour {
     /// Integer overload for raw network codes. The conversion to SERVER_RESCODE is done by Util,
     /// and any value it returns that has no case here falls to the numeric default message.
     /// </summary>
-    public void AnalyzeErrorResCode(int rescode, VoidDelegate onDelegate) {
+    public void AnalyzeErrorResCode(int rescode, VoidDelegate onDelegate = null) {
         SERVER_RESCODE resCode = Util.ConvertIntToSERVER_RESCODE(rescode);
         AnalyzeErrorResCode(resCode, onDelegate);
     }
@@ -237,7 +237,7 @@ public class MessageBoxContent : MonoBehaviour {
     /// Shows a single-button notice with the given text as the whole message. The parameter named
     /// title becomes the body, and the header is always "提  示".
     /// </summary>
-    public void ShowNotEnoughMessage(string title, VoidDelegate onDelegate) {
+    public void ShowNotEnoughMessage(string title, VoidDelegate onDelegate = null) {
         _title = "提  示";
         _message = title;
 
@@ -300,7 +300,7 @@ public class MessageBoxContent : MonoBehaviour {
         CommonUIManager.Instance.m_messageTip.Show(_title, _message, "确 定", "取 消", true);
     }
 
-    public void ShowNoneTankInFormation(VoidDelegate confirm) {
+    public void ShowNoneTankInFormation(VoidDelegate confirm = null) {
         _title = "提  示";
         _message = "没有坦克上阵，请上阵坦克！";
 
@@ -308,7 +308,7 @@ public class MessageBoxContent : MonoBehaviour {
         CommonUIManager.Instance.m_messageTip.Show(_title, _message, "确 定", string.Empty, true);
     }
 
-    public void ShowQueueOver(VoidDelegate confirm) {
+    public void ShowQueueOver(VoidDelegate confirm = null) {
         _title = "提  示";
         _message = "等级队列已满请升级vip等级";
 

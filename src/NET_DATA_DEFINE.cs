@@ -1527,6 +1527,31 @@ public enum ResourceType
     Physical = 7,
     Medal = 8,
     BuildQuene = 9,
+    GOLD = Gold,
+    Honour = Medal,
+    Military = 10,
+    Exp = 11,
+    Item = 12,
+    Reputation = 13,
+}
+
+/// <summary>
+/// Kinds of a reward, on the ResourceType values; honour is the medal (reward type 8).
+/// </summary>
+public enum RewardType
+{
+    Crystal = (int)ResourceType.Crystal,
+    Iron = (int)ResourceType.Iron,
+    Oil = (int)ResourceType.Oil,
+    Lead = (int)ResourceType.Lead,
+    Titanium = (int)ResourceType.Titanium,
+    Gold = (int)ResourceType.Gold,
+    Physical = (int)ResourceType.Physical,
+    Honour = (int)ResourceType.Honour,
+    Military = (int)ResourceType.Military,
+    Exp = (int)ResourceType.Exp,
+    Item = (int)ResourceType.Item,
+    Reputation = (int)ResourceType.Reputation,
 }
 
 public enum NeedItemType
@@ -1553,6 +1578,7 @@ public enum RaidsState
 {
     Raidsing = 0,
     RaidsFinish = 1,
+    Raisding_prepare = 2,
 }
 #region Skill
 public enum SKILL_TYPE
@@ -1601,7 +1627,9 @@ public enum SKILL_RANGE
 	/// <summary>
 	/// 全体
 	/// </summary>
-	ALL = 6
+	ALL = 6,
+
+	COLUMN_ROW_NINE = FOUR
 }
 
 /// <summary>
@@ -2362,6 +2390,36 @@ public enum SERVER_RESCODE
     /// 小于此数是通用错误码，大于此数到100由Game层服务各自定义
     /// </summary>
     GE_MAX = 163,
+}
+
+/// <summary>
+/// Other names callers use for the result codes of SERVER_RESCODE.
+/// </summary>
+public class ResultType
+{
+    public const int OK = (int)SERVER_RESCODE.GE_OK;
+}
+
+public class ResCode
+{
+    public const int SUCCESS = (int)SERVER_RESCODE.GE_OK;
+}
+
+public class NetCmdResCode
+{
+    public const int SUCCESS = (int)SERVER_RESCODE.GE_OK;
+    public const int ACCOUNT_EXIST = (int)SERVER_RESCODE.AE_DEVICENUMBER_ACCOUNT_EXISTS;
+    public const int PLAYER_NOT_EXIST = (int)SERVER_RESCODE.RE_NO_ROLE;
+}
+
+public enum SERVICE_CODE
+{
+    SUCCESS = (int)SERVER_RESCODE.GE_OK,
+}
+
+public enum ResponseCode
+{
+    RESPONSE_SUCCESS = (int)SERVER_RESCODE.GE_OK,
 }
 #region 服务器信息
 /// <summary>

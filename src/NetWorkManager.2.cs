@@ -25,6 +25,24 @@ public class NetSendOption
 }
 
 /// <summary>
+/// Other names callers use for the send option that shows the waiting text and the error tip.
+/// </summary>
+public class NetworkRequestLevel
+{
+	public const int LEVEL_LOADING = NetSendOption.Waiting | NetSendOption.ErrorTip;
+}
+
+public class SHOW_WAITING_SCREEN
+{
+	public const int ALPHA = NetSendOption.Waiting | NetSendOption.ErrorTip;
+}
+
+public enum RES_LOCK_TYPE
+{
+	MASK_PENETRATE = NetSendOption.Waiting | NetSendOption.ErrorTip,
+}
+
+/// <summary>
 /// Describes one request: its command, its server type, its body and its UI behaviour. The same
 /// object goes back to the reply handler and to the retry prompt.
 /// </summary>

@@ -3,6 +3,15 @@ using UnityEngine;
 /// <summary>
 /// Item template data read from a per-item prefab.
 /// </summary>
+/// <summary>
+/// Values of PropsTemplate.useRule: NONE cannot be used from the bag, ONLY_ONE one at a time.
+/// </summary>
+public class PropsUseRule
+{
+    public const int NONE = 0;
+    public const int ONLY_ONE = 1;
+}
+
 public class PropsTemplate : MonoBehaviour
 {
     public int propsId;

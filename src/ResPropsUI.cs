@@ -119,7 +119,7 @@ public class ResPropsUI : MonoBehaviour
                 {
                     string tipStr = string.Format("花费{0}钻石购买1个{1}？", mPropsInfo.propsTemplate.price, mPropsInfo.propsTemplate.name);
                     CommonUIManager.Instance.m_messageTip.onConfirm = ToBuyProps;
-                    CommonUIManager.Instance.m_messageTip.Show("提示", tipStr, ResStrData.GetString((int)T_STR_DATA.Str_Cancel), ResStrData.GetString((int)T_STR_DATA.Str_Confirm));
+                    CommonUIManager.Instance.m_messageTip.Show("提示", tipStr, ResStrData.GetString((int)T_STR_DATA.Str_Confirm), ResStrData.GetString((int)T_STR_DATA.Str_Cancel), true);
                 }
             }
         }

@@ -15,6 +15,30 @@ public class ResStrData : MonoBehaviour
 
     public const string STR_PATH = "/Editor/AssetBoundDatas/android/";
 
+    /// <summary>
+    /// Text keys by number: STR_n is key n of ResStr_Index.
+    /// </summary>
+    public class Key
+    {
+        public const int STR_7 = 7;
+        public const int STR_8 = 8;
+        public const int STR_9 = 9;
+        public const int STR_10 = 10;
+        public const int STR_11 = 11;
+        public const int STR_17 = 17;
+        public const int STR_18 = 18;
+        public const int STR_19 = 19;
+        public const int STR_21 = 21;
+        public const int STR_30 = 30;
+        public const int STR_31 = 31;
+        public const int STR_42 = 42;
+        public const int STR_138 = 138;
+        public const int STR_139 = 139;
+        public const int STR_140 = 140;
+        public const int STR_141 = 141;
+        public const int STR_142 = 142;
+    }
+
 
     /// <summary>
     /// The table is loaded lazily in the current m_lang the first time it is asked for; an index

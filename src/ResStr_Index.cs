@@ -503,3 +503,62 @@ public class ResStr_Index
     public const int ST_AG_SC_TEXT_10 = 349;	//"这个百万富翁很拽，但是没有帮到你。看来，你攻城所需的补给被消耗的更快了。"
     public const int ST_AG_SC_TEXT_11 = 350;	//"穆罕默德祝你幸福！同时，神秘的礼物也悄然而至，可以减少几乎所有建筑的消耗。"
 }
+
+/// <summary>
+/// Other names callers use for text keys. Keys from 351 on are texts of the battle reports and
+/// mail lists that ResStr_Index has no key for; they follow its last key in the text table.
+/// </summary>
+public class ResTextType
+{
+    public const int CONNECTING = ResStr_Index.ST_WAITING_CONNECTING;
+    public const int CONNECT_FAIL = ResStr_Index.ST_MESSAGE_NETERROR_BUSY;
+}
+
+public class Dict
+{
+    public const int LOAD_TITLE = ResStr_Index.ST_WAITING_CONNECTING;
+    public const int LOGIN_LOAD_MSG = ResStr_Index.ST_MESSAGE_NETERROR_LOGIN;
+    public const int REGIST_LOAD_MSG = ResStr_Index.ST_MESSAGE_NETERROR_REGISTER;
+    public const int CREATE_PLAYER_MSG = ResStr_Index.ST_MESSAGE_NETERROR_ROLE;
+}
+
+public enum T_STR_DATA
+{
+    Str_Confirm = ResStr_Index.ST_BUTTON_CONFIRM,
+    Str_Cancel = ResStr_Index.ST_BUTTON_CANCEL,
+}
+
+public class objStr
+{
+    public const int GLOBAL_CONST_REWARD = ResStr_Index.ST_BL_REWARDTITLE;
+    public const int GLOBAL_RESOURCE_TITLE = ResStr_Index.ST_BL_RESINFOTITLE;
+    public const int MAIL_DETAIL_NO_AWARDS = ResStr_Index.ST_BL_REWARDNONETITLE;
+    public const int MAIL_DETAIL_RESULT = ResStr_Index.ST_BL_BATTLERESULT;
+    public const int MAIL_DETAIL_DATETIME = ResStr_Index.ST_BL_BATTLETIME;
+    public const int MAIL_DETAIL_BATTLE_REPORT = ResStr_Index.ST_TEXT_BATTLELOG;
+    public const int MAIL_ALL = ResStr_Index.ST_BL_MESSAGECOUNTTITLE;
+
+    public const int MAIL_UNREAD = 351;	//"未读({0})"
+    public const int MAIL_SENDER = 352;	//"发件人：{0}"
+    public const int MAIL_TITLE_GARRISON = 353;	//"驻防{0}"
+    public const int MAIL_TITLE_OCCUPY_AFTER = 354;	//"占领{0}"
+    public const int MAIL_DETAIL_BATTLE = 355;	//"战斗报告"
+    public const int MAIL_DETAIL_DETAIL = 356;	//"战斗详情"
+    public const int MAIL_DETAIL_ATTACKER = 357;	//"进攻方：{0}"
+    public const int MAIL_DETAIL_DEFENDER = 358;	//"防守方：{0}"
+    public const int MAIL_DETAIL_UNIT_NAME = 359;	//"部队"
+    public const int MAIL_DETAIL_UNIT_AMOUNT = 360;	//"数量"
+    public const int MAIL_DETAIL_UNIT_LOSSES = 361;	//"损失"
+    public const int MAIL_DETAIL_UNIT_REST = 362;	//"剩余"
+    public const int MAIL_DETAIL_MAP_LOC = 363;	//"位置：{0}({1},{2})"
+    public const int MAIL_DETAIL_AWARDS = 364;	//"获得荣誉：{0}"
+    public const int MAIL_DETAIL_OCCUPY_AFTER = 365;	//"我们占领了这块土地。"
+    public const int MAIL_DETAIL_GARRISON = 366;	//"我们的部队在此驻防。"
+    public const int MAIL_DETAIL_MAIL_TITLE_FIELD_UNIT_BATTLE = 367;	//"我们与野外部队交战。"
+    public const int MAIL_DETAIL_MAIL_TITLE_ARSENAL_BATTLE = 368;	//"我们进攻了军火库。"
+    public const int MAIL_DETAIL_CAPITURE = 369;	//"占领成功"
+    public const int MAIL_DETAIL_GARRISON_BATTLE = 370;	//"驻防战斗"
+    public const int MAIL_DETAIL_GARRISON_RETREAT = 371;	//"驻军撤退"
+    public const int MAIL_DETAIL_MAIL_TITLE_FIELD_UNIT_BATTLE_KILL = 372;	//"歼灭野外部队"
+    public const int MAIL_DETAIL_MAIL_TITLE_ARSENAL = 373;	//"攻占军火库"
+}

@@ -331,7 +331,7 @@ public class RoleAvatarListUI : MonoBehaviour
             {
                 int _itemIndex = mAvatarObjList.IndexOf(mCenteredObject);
                 int _moveIndex = -1;
-                if (direction == MoveDirection.LEFT)
+                if (direction == MoveDirection.Left)
                 {
                     _moveIndex = _itemIndex - 1;
                 }

@@ -307,7 +307,7 @@ public class ScoutUI : MonoBehaviour
     private void OnDelButtonClick(GameObject obj)
     {
 
-        NetManager.Instance.MailSystemNet.RequestMailDelete(MailType.MailType_BattleLog, mMailBattleLog.mailId, 0);
+        NetManager.Instance.MailSystemNet.RequestMailDelete(MailType.MailType_BattleLog, MailSystemNet.METHOD_FLAG_DEL, mMailBattleLog.mailId);
         // Closes the panel with a null sender once the delete request is sent; the request result
         // is not awaited.
         OnCloseButtonClick(null);

@@ -104,6 +104,11 @@ public class SkillData : MonoBehaviour
     //技能等待时间
     public float m_skillDeleyTime;
     public float m_skillDeleyMaxTime;
+
+    public bool m_isDeleyReady
+    {
+        get { return m_skillDeleyTime >= m_skillDeleyMaxTime; }
+    }
     //技能类型名称
     public string m_skillTypeName;
     //技能等待时间

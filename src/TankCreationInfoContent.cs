@@ -55,7 +55,7 @@ public class TankCreationInfoContent : MonoBehaviour
 		{
 			// Four cost rows are made once, in the order iron, oil, lead, titanium that
 			// RefreshNeedItemUI uses.
-			m_NeedItemArray = UITools.InstantiateNeedItem(m_NeedItemTable, null, 4, outSide: false);
+			m_NeedItemArray = UITools.InstantiateNeedItem(m_NeedItemTable, null, 4, showBuy: false);
 		}
 		Init();
 		UIEventListener uIEventListener = UIEventListener.Get(m_TrankItemContent.m_ToggleButton);

@@ -612,7 +612,7 @@ public class TankSkill : MonoBehaviour {
 			Buff buff = buffer.GetComponent<Buff>();
 			
 			// ACQUIRE buffs go to the caster's own side. Every other buff type goes to the enemy.
-			if(buff.m_type == Buff.TYPE.ACQUIRE)
+			if(buff.m_type == Buff.BUFE_TYPE.BUFF)
 			{
 				// buff属于增益性的 ， 我方使用
 				m_buffManager.UseBuffer(buff);
@@ -1291,7 +1291,7 @@ public class TankSkill : MonoBehaviour {
 				
 				BuffManager buffManager;
 				// ACQUIRE buffs are removed from the enemy, and all other types from our own side.
-				if(skillData.m_type == Buff.TYPE.ACQUIRE)
+				if(skillData.m_type == Buff.BUFE_TYPE.BUFF)
 				{
 					buffManager = m_enemyBuffManager;
 				}else{

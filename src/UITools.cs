@@ -238,7 +238,7 @@ public class UITools
     /// instandId is used only for 6-digit prop rewards, and an instance id carried on the reward
     /// data takes precedence over it.
     /// </summary>
-    public static void AddRewardToUser(RewardBaseData baseData, object instandId)
+    public static void AddRewardToUser(RewardBaseData baseData, object instandId = null)
     {
         switch (baseData.rewardType)
         {

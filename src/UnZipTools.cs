@@ -1,4 +1,5 @@
 using UnityEngine;
+using CostomFileTools;
 using System.Collections;public class UnZipTools : MonoBehaviour {
 
 	

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Soldier;
 using System.Linq;
 using UnityEngine;
 public class UserFormationDatas {

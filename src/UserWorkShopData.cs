@@ -309,6 +309,14 @@ public class WorkShopPropData
     }
 }
 
+/// <summary>
+/// WorkShopPropQueueData.m_Status: 0 producing, 1 waiting, 2 done.
+/// </summary>
+public enum QueueProduceStatus
+{
+    TECHUSING = 0,
+}
+
 public class WorkShopPropQueueData
 {
     public string m_BuildInstId;

@@ -92,7 +92,7 @@ public class WinnerWinUI : MonoBehaviour {
 		gameObject.SetActive(true);
 
 		// Stars are animated only in instance mode; other modes never start the coroutine.
-		if(BattleData.GetInstance().M_mode == BATTLE_MODE.INSTANCE)
+		if(BattleData.GetInstance().M_mode == BattleData.BATTLE_MODE.PVE)
 		{
 			StartCoroutine(SetStarNumber(BattleData.GetInstance().m_battleStar));
 		}
