@@ -1,8 +1,7 @@
 // Stand-in of the FingerGestures plug-in's FingerGestures class (as the game's copy had it, with
 // the added m_nguiCamera list): the gesture events scripts listen to and the running instance.
-// The concrete gesture reader that sets Instance and raises the events derives from it; here
-// that is a host's or test's subclass, which raises the events through the protected Raise*
-// methods.
+// The concrete gesture reader that sets Instance and raises the events derives from it; nothing
+// here reads touches, so no gesture arrives.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -41,35 +40,5 @@ public abstract class FingerGestures : MonoBehaviour
     protected virtual void OnDestroy()
     {
         if (mInstance == this) mInstance = null;
-    }
-
-    protected static void RaiseOnFingerTap(int fingerIndex, Vector2 fingerPos, int tapCount)
-    {
-        if (OnFingerTap != null) OnFingerTap(fingerIndex, fingerPos, tapCount);
-    }
-
-    protected static void RaiseOnFingerDragBegin(int fingerIndex, Vector2 fingerPos, Vector2 startPos)
-    {
-        if (OnFingerDragBegin != null) OnFingerDragBegin(fingerIndex, fingerPos, startPos);
-    }
-
-    protected static void RaiseOnFingerDragMove(int fingerIndex, Vector2 fingerPos, Vector2 delta)
-    {
-        if (OnFingerDragMove != null) OnFingerDragMove(fingerIndex, fingerPos, delta);
-    }
-
-    protected static void RaiseOnFingerDragEnd(int fingerIndex, Vector2 fingerPos)
-    {
-        if (OnFingerDragEnd != null) OnFingerDragEnd(fingerIndex, fingerPos);
-    }
-
-    protected static void RaiseOnPinchMove(Vector2 fingerPos1, Vector2 fingerPos2, float delta)
-    {
-        if (OnPinchMove != null) OnPinchMove(fingerPos1, fingerPos2, delta);
-    }
-
-    protected static void RaiseOnTwoFingerDragMove(Vector2 fingerPos, Vector2 delta)
-    {
-        if (OnTwoFingerDragMove != null) OnTwoFingerDragMove(fingerPos, delta);
     }
 }

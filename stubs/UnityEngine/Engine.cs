@@ -500,7 +500,8 @@ namespace UnityEngine
                 {
                     if (e.Owner.m_destroyed) { e.Cancelled = true; break; }
                     if (e.Repeat < 0f) e.Cancelled = true;
-                    else e.Due += Math.Max(e.Repeat, 1e-3);
+                    else if (e.Repeat == 0f) e.Due = s_time + 2 * Eps; // a zero rate: once a frame
+                    else e.Due += e.Repeat;
                     Messages.Send(e.Owner, e.Method);
                 }
             }
