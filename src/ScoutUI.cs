@@ -174,12 +174,12 @@ public class ScoutUI : MonoBehaviour
         // resType 6 marks a player base, which has no level in its location text.
         if (mMailBattleLog.mailMap.resType == 6)
         {
-            m_locationLabel.text = string.Format("侦察地点：{0}({1},{2})", "", "", mMailBattleLog.mailMap.resName,
+            m_locationLabel.text = string.Format("侦察地点：{0}({1},{2})", mMailBattleLog.mailMap.resName,
                                    mMailBattleLog.mailMap.posX, mMailBattleLog.mailMap.posY);
         }
         else 
         {
-            m_locationLabel.text = string.Format("侦察地点：{0}等级.{1}({2},{3})", "", "", mMailBattleLog.mailMap.resName,
+            m_locationLabel.text = string.Format("侦察地点：{0}等级.{1}({2},{3})", mMailBattleLog.mailMap.resName,
                                    mMailBattleLog.mailMap.resLevel, mMailBattleLog.mailMap.posX, mMailBattleLog.mailMap.posY);
         }
         m_timeLabel.text = string.Format("侦察时间：{0}", Util.ConvertLongTimeToMailTime(mMailBattleLog.mailTitle.dateTime));
