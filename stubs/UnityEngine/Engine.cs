@@ -542,7 +542,7 @@ namespace UnityEngine
             switch (c.m_waitFor)
             {
                 case WaitForSeconds _: return s_time + Eps >= c.m_resumeAt && s_frame > c.m_stepFrame;
-                case WWW w: return w.isDone;
+                case WWW w: return w.isDone && s_frame > c.m_stepFrame; // never in the frame it was asked, as in Unity
                 case AsyncOperation op: return op.isDone;
                 case Coroutine child: return child.m_done;
                 default: return s_frame > c.m_stepFrame;

@@ -1,0 +1,126 @@
+// The host's part, not the game: the objects Unity's "Start" scene would hold for the classes the
+// start path runs (GameControl, its login root with LoginControl, LoginNetwork and the login
+// windows, and the persistent BattleData that SyncData finds by name), each with just the widgets
+// and references those classes read. The windows start hidden; LoginControl opens them.
+using UnityEngine;
+
+public class StartScene
+{
+    public GameControl Game;
+    public LoginControl Login;
+    public WelcomeUI Welcome;
+    public ChooseServerUI ChooseServer;
+
+    public static StartScene Build()
+    {
+        StartScene scene = new StartScene();
+
+        GameObject loginRoot = new GameObject("LoginRoot");
+        loginRoot.SetActive(false);
+        LoginControl login = loginRoot.AddComponent<LoginControl>();
+        loginRoot.AddComponent<LoginNetwork>();
+
+        login.m_updateVerControl = Window<UpdateVerControl>(loginRoot, "UpdateVersion");
+
+        WelcomeUI welcome = Window<WelcomeUI>(loginRoot, "Welcome");
+        welcome.mQuickEnterButton = Widget<UIButton>(welcome.gameObject, "QuickEnterButton");
+        welcome.mLoginButton = Widget<UIButton>(welcome.gameObject, "LoginButton");
+        welcome.mRegisterButton = Widget<UIButton>(welcome.gameObject, "RegisterButton");
+        welcome.mAccountLabel = Widget<UILabel>(welcome.gameObject, "AccountLabel");
+        login.m_welcomeUI = welcome;
+
+        LoginUI loginUI = Window<LoginUI>(loginRoot, "LoginWindow");
+        loginUI.mTitleLabel = Widget<UILabel>(loginUI.gameObject, "Title");
+        loginUI.m_closeButton = Widget<UIButton>(loginUI.gameObject, "CloseButton");
+        loginUI.mContentLabel = Widget<UILabel>(loginUI.gameObject, "Content");
+        loginUI.mUserNameLabel = Widget<UILabel>(loginUI.gameObject, "UserNameLabel");
+        loginUI.mPasswordLabel = Widget<UILabel>(loginUI.gameObject, "PasswordLabel");
+        loginUI.mRememberPasswordLabel = Widget<UILabel>(loginUI.gameObject, "RememberLabel");
+        loginUI.mUserNameInput = Widget<UIInput>(loginUI.gameObject, "UserNameInput");
+        loginUI.mPasswordInput = Widget<UIInput>(loginUI.gameObject, "PasswordInput");
+        loginUI.mConfirmButton = Widget<UIButton>(loginUI.gameObject, "ConfirmButton");
+        loginUI.mCancelButton = Widget<UIButton>(loginUI.gameObject, "CancelButton");
+        loginUI.mRemenberPasswordToggle = Widget<UIToggle>(loginUI.gameObject, "RememberToggle");
+        login.mLoginWindow = loginUI.GetComponent<UIPanel>();
+
+        RegisterUI registerUI = Window<RegisterUI>(loginRoot, "RegisterWindow");
+        registerUI.mTitleLabel = Widget<UILabel>(registerUI.gameObject, "Title");
+        registerUI.m_closeButton = Widget<UIButton>(registerUI.gameObject, "CloseButton");
+        registerUI.mContentLabel = Widget<UILabel>(registerUI.gameObject, "Content");
+        registerUI.mUserNameLabel = Widget<UILabel>(registerUI.gameObject, "UserNameLabel");
+        registerUI.mPasswordLabel = Widget<UILabel>(registerUI.gameObject, "PasswordLabel");
+        registerUI.mConfirmPasswordLabel = Widget<UILabel>(registerUI.gameObject, "ConfirmPasswordLabel");
+        registerUI.mUserNameInput = Widget<UIInput>(registerUI.gameObject, "UserNameInput");
+        registerUI.mPasswordInput = Widget<UIInput>(registerUI.gameObject, "PasswordInput");
+        registerUI.mConfirmPasswordInput = Widget<UIInput>(registerUI.gameObject, "ConfirmPasswordInput");
+        registerUI.mConfirmButton = Widget<UIButton>(registerUI.gameObject, "ConfirmButton");
+        registerUI.mCancelButton = Widget<UIButton>(registerUI.gameObject, "CancelButton");
+        login.mRegisterWindow = registerUI.GetComponent<UIPanel>();
+
+        // The role window (J6) opens only after the tutorial; its widgets are not built here.
+        login.mRoleWindow = Window<RoleUI>(loginRoot, "RoleWindow").GetComponent<UIPanel>();
+
+        ChooseServerUI chooseServer = Window<ChooseServerUI>(loginRoot, "ChooseServer");
+        chooseServer.m_enterGameButton = Widget<UIButton>(chooseServer.gameObject, "EnterGameButton");
+        ServerItemUI serverItem = Widget<ServerItemUI>(chooseServer.gameObject, "ServerItem");
+        serverItem.m_stateSprite = Widget<UISprite>(serverItem.gameObject, "State");
+        serverItem.m_nameLabel = Widget<UILabel>(serverItem.gameObject, "Name");
+        serverItem.mSelectImage = Widget<UISprite>(serverItem.gameObject, "Selected").gameObject;
+        chooseServer.m_serverItem = serverItem;
+        login.m_chooseServerUI = chooseServer;
+
+        GameObject game = new GameObject("GameControl");
+        game.SetActive(false);
+        scene.Game = game.AddComponent<GameControl>();
+        scene.Game.m_loginRoot = loginRoot;
+        game.SetActive(true);
+
+        new GameObject("BattleData").AddComponent<BattleData>();
+
+        scene.Login = login;
+        scene.Welcome = welcome;
+        scene.ChooseServer = chooseServer;
+        return scene;
+    }
+
+    /// <summary>A click on the Welcome screen's login button, as NGUI delivers it.</summary>
+    public void ClickLogin()
+    {
+        Click(Welcome.mLoginButton.gameObject);
+    }
+
+    /// <summary>A click on "enter game" on the server screen.</summary>
+    public void ClickEnterGame()
+    {
+        Click(ChooseServer.m_enterGameButton.gameObject);
+    }
+
+    /// <summary>Whether the window is shown and its Start has hooked up its buttons.</summary>
+    public static bool Ready(UIButton button)
+    {
+        return button.gameObject.activeInHierarchy && button.GetComponent<UIEventListener>() != null;
+    }
+
+    public static void Click(GameObject button)
+    {
+        button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>A hidden window under parent: an object with a UIPanel and T.</summary>
+    public static T Window<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.SetActive(false);
+        go.AddComponent<UIPanel>();
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>A child object of parent with a T.</summary>
+    public static T Widget<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+}
