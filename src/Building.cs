@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// One building slot. State moves DISABLE -&gt; BUILD -&gt; BUILDING -&gt; NOMAL for construction,
 /// and NOMAL -&gt; UP_LEVEL -&gt; UP_LEVELING -&gt; NOMAL for an upgrade. The build queue counter
-/// goes up on each upgrade start and down on each finish or cancel.
+/// goes up on each upgrade start and down on each upgrade finish or cancel.
 /// </summary>
 public class Building : MonoBehaviour {
 
@@ -792,6 +792,7 @@ public class Building : MonoBehaviour {
                 m_city.SetCmdCenterLevel(m_data.m_level);
             }
             SetState(BUILDING_STATE.NOMAL);
+            User.m_resource.m_buildQueue.currentValue--;
         }
         else
         {
@@ -809,9 +810,6 @@ public class Building : MonoBehaviour {
         }
         m_ui.CloseSlider();
         m_ui.OpenInfor(this);
-        // The queue is decremented for both build and upgrade completion, though SetData and
-        // UpLevel only count upgrades up.
-        User.m_resource.m_buildQueue.currentValue--;
         m_isSendFinishQuest = false;
         if(onFinish != null)
         {

@@ -244,14 +244,11 @@ public class CityNetworkManager : MonoBehaviour
 
             ENEY_TYPE Type = ( ENEY_TYPE )event_type;
 
-            // Cancel is outside the following if/else chain, so a cancel response also reaches the
-            // MakeBuild or QuciklyFinish branch.
             if ( Type == ENEY_TYPE.CANCEL_CREATE )
             {
                 build.CalcelBuild();
             }
-
-            if ( Type == ENEY_TYPE.REBUILD )
+            else if ( Type == ENEY_TYPE.REBUILD )
             {
                 build.ReBuild();
             }
@@ -261,7 +258,7 @@ public class CityNetworkManager : MonoBehaviour
 				User.m_resource.gold.currentValue = usegold;
 				build.QuciklyFinish();
 			}
-			else //Just for New Building Event.
+			else if ( Type != ENEY_TYPE.CREATE_FINISH ) //Just for New Building Event.
             {
                 build.MakeBuild();
             }
