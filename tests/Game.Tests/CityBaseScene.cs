@@ -1,0 +1,465 @@
+// The objects Unity's "City Base" scene would hold for the classes the city jobs start, each with
+// just the widgets and references those classes read, named as the game's code names them:
+//   "City" (City, CityNetworkManager, the AudioSource of its enter sound);
+//   "ObjectRoot/Buildings": one Building object per entry of each type's BuildMapData, named as
+//     City.m_buildObjNameStr says ("cangku1", "cangku2".. when a type has several), each with its
+//     model "1"; "ObjectRoot/Ground": the plots "ground1".., "groundt1".. with their model;
+//   the city camera (MainCamera) and the land camera, each with DragPlane; TouchManager with
+//     BuildTouch; the 3D UI camera; "Building2dUIs" with its own camera; "CityArmy" with its 24
+//     tank slots "t_<n>/<level>"; "ChatNet";
+//   "UI Root/Camera": BuildingUIControl with its eight panels (hidden until opened), MainMenuUI,
+//     MainBottomUI and MenuUIControl;
+//   the templates that the scene's prefab fields point at, under the hidden "Prefabs".
+// Build() makes them; Enter() makes them when the game loads "City Base" and runs until the
+// city's data (1012 -> 1013) is in. Other jobs add their own scene objects here.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+public class CityBaseScene
+{
+    public City City;
+    public BuildingUIControl UIControl;
+    public MainMenuUI MainMenu;
+    public MainBottomUI MainBottom;
+    public MenuUIControl MenuControl;
+    public TouchManager Touch;
+
+    /// <summary>Builds the scene when the game loads "City Base"; runs frames until the city has its data.</summary>
+    public static CityBaseScene Enter()
+    {
+        CityBaseScene scene = null;
+        Engine.LevelLoaded += name =>
+        {
+            if (name == "City Base") scene = Build();
+        };
+        if (!Engine.RunUntil(() => scene != null && scene.City.GetAllExistBuilding() != null && scene.City.GetAllExistBuilding().Count > 0, 30f))
+            throw new TimeoutException("the city did not get its data");
+        return scene;
+    }
+
+    public static CityBaseScene Build()
+    {
+        CityBaseScene scene = new CityBaseScene();
+        GameObject prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        if (NGUIAltasManager.Instance == null)
+            new GameObject("NGUIAltasManager").AddComponent<NGUIAltasManager>();
+        new GameObject("UICamera3d").tag = "UICamera3d";
+
+        GameObject cityObj = new GameObject("City");
+        cityObj.AddComponent<AudioSource>();
+        City city = cityObj.AddComponent<City>();
+        city.m_net = cityObj.AddComponent<CityNetworkManager>();
+        scene.City = city;
+
+        GameObject objectRoot = new GameObject("ObjectRoot");
+        city.m_buildObjRoot = Child(objectRoot, "Buildings").transform;
+        city.m_gourndTr = Child(objectRoot, "Ground").transform;
+        for (int i = 1; i <= City.RESOURCE_BUILDING_MAX + 2; i++)
+        {
+            int count = BuildingMapDatas.GetInstance().GetData((BUILDING_TYPE)i).m_buildingCmdLevelList.Length;
+            for (int j = 1; j <= count; j++)
+            {
+                string name = City.m_buildObjNameStr[i];
+                if (i > City.RESOURCE_BUILDING_MAX)
+                    Child(Child(Child(Child(city.m_gourndTr.gameObject, name + j), name + j), "bg_2x2_3"), "bg_2x2_3");
+                else
+                    Child(Widget<Building>(city.m_buildObjRoot.gameObject, count > 1 ? name + j : name).gameObject, "1");
+            }
+        }
+        city.m_uiPositionFab = Widget<BuildUIManager>(prefabs, "BuildUI").gameObject;
+
+        city.m_cityCameraRoot = new GameObject("CityCamera");
+        DragPlane cityDrag = CameraWithDrag(city.m_cityCameraRoot);
+        cityDrag.gameObject.tag = "MainCamera";
+        city.m_landCameraRoot = new GameObject("LandCamera");
+        DragPlane landDrag = CameraWithDrag(city.m_landCameraRoot);
+        city.m_landCameraRoot.SetActive(false);
+
+        GameObject touch = new GameObject("TouchManager");
+        scene.Touch = touch.AddComponent<TouchManager>();
+        scene.Touch.m_buildTouch = touch.AddComponent<BuildTouch>();
+        scene.Touch.m_buildTouch.m_city = city;
+        scene.Touch.m_dragPlane = cityDrag;
+        scene.Touch.m_landDragPlane = landDrag;
+
+        Building2dUIs uis = new GameObject("Building2dUIs").AddComponent<Building2dUIs>();
+        uis.m_2dCamera = Widget<Camera>(uis.gameObject, "2dCamera");
+        Building2dUI ui = Widget<Building2dUI>(prefabs, "Build2dUI");
+        ui.m_processBar = Widget<UISlider>(ui.gameObject, "ProcessBar");
+        ui.m_timelabel = Widget<UILabel>(ui.gameObject, "Time");
+        ui.m_inforBackground = Widget<UISprite>(ui.gameObject, "Infor");
+        ui.m_name = Widget<UILabel>(ui.m_inforBackground.gameObject, "Name");
+        ui.m_level = Widget<UILabel>(ui.m_inforBackground.gameObject, "Level");
+        ui.m_showIcon = Widget<UIImageButton>(ui.gameObject, "ShowIcon");
+        ui.m_iconTexture = Widget<UITexture>(ui.m_showIcon.gameObject, "Icon");
+        ui.m_createIcon = Widget<UISprite>(ui.m_showIcon.gameObject, "Create");
+        ui.m_numberSprite = Widget<UISprite>(ui.gameObject, "Number");
+        ui.m_numberLabel = Widget<UILabel>(ui.m_numberSprite.gameObject, "Label");
+        uis.m_build2dUIFab = ui.gameObject;
+        city.m_buildUIs = uis;
+
+        city.m_army = new GameObject("CityArmy").AddComponent<CityArmy>();
+        for (int n = 1; n <= 4; n++)
+        {
+            GameObject slot = Child(city.m_army.gameObject, "t_" + n);
+            for (int level = 1; level <= 6; level++) Child(slot, level.ToString());
+        }
+        city.m_army.m_cityArmyBoxFab = Widget<CityArmyTank>(prefabs, "CityArmyBox").gameObject;
+
+        new GameObject("ChatNet").AddComponent<ChatNet>();
+
+        GameObject uiCamera = Child(new GameObject("UI Root"), "Camera");
+        uiCamera.AddComponent<Camera>();
+        uiCamera.AddComponent<UICamera>();
+
+        scene.UIControl = Widget<BuildingUIControl>(uiCamera, "BuildingUIControl");
+        scene.UIControl.m_City = city;
+        BuildPanels(scene.UIControl, prefabs);
+
+        scene.MainMenu = BuildMainMenu(uiCamera);
+        scene.MainBottom = Widget<MainBottomUI>(uiCamera, "MainBottomUI");
+        scene.MainBottom.m_battleLevelButton = Button(scene.MainBottom.gameObject, "BattleLevelButton");
+        scene.MainBottom.m_taskButton = Button(scene.MainBottom.gameObject, "TaskButton");
+        scene.MainBottom.m_mapButton = Button(scene.MainBottom.gameObject, "MapButton");
+        scene.MainBottom.m_mainMenuObj = Child(scene.MainBottom.gameObject, "MainMenu");
+        scene.MainBottom.m_landObj = Child(scene.MainBottom.gameObject, "Land");
+        scene.MainBottom.m_landObj.SetActive(false);
+        city.m_mainBottomUI = scene.MainBottom;
+        scene.MenuControl = Widget<MenuUIControl>(uiCamera, "MenuUIControl");
+        return scene;
+    }
+
+    static DragPlane CameraWithDrag(GameObject root)
+    {
+        Camera camera = Widget<Camera>(root, "Camera");
+        DragPlane drag = camera.gameObject.AddComponent<DragPlane>();
+        drag.target = Child(root, "Target").transform;
+        return drag;
+    }
+
+    static void BuildPanels(BuildingUIControl control, GameObject prefabs)
+    {
+        GameObject techItem = Widget<TechnologyItemContent>(prefabs, "TechItem").gameObject;
+        TechnologyItemContent tech = techItem.GetComponent<TechnologyItemContent>();
+        tech.m_ButtonBuild = Button(techItem, "BuildButton");
+        tech.m_ButtonInfo = Button(techItem, "InfoButton");
+        tech.m_ButtonCancel = Button(techItem, "CancelButton");
+        tech.m_ButtonSpeedUp = Button(techItem, "SpeedUpButton");
+
+        CommondCenterUI center = Panel<CommondCenterUI>(control, "CommondCenterUI", out CommonBgUI bg);
+        control.m_CommondCenterUI = center;
+        center.m_CommonBgUI = bg;
+        center.m_ConstructionUI = Construction(center.gameObject);
+        center.m_InfomationUI = Widget<InfomationContent>(center.gameObject, "Infomation");
+        center.m_InfomationUI.m_InfomationLabel = Widget<UILabel>(center.m_InfomationUI.gameObject, "Label");
+        center.m_FirstToggle = Toggle(center.gameObject, "FirstToggle");
+        center.m_SecondToggle = Toggle(center.gameObject, "SecondToggle");
+
+        TechnologyUI technology = Panel<TechnologyUI>(control, "TechnologyUI", out bg);
+        control.m_TechnologyUI = technology;
+        technology.m_CommonBgUI = bg;
+        technology.m_ConstructionUI = Construction(technology.gameObject);
+        technology.m_FirstToggle = Toggle(technology.gameObject, "FirstToggle");
+        technology.m_SencondToggle = Toggle(technology.gameObject, "SecondToggle");
+        technology.m_TechnologyContent = Widget<TechnologyContent>(technology.gameObject, "TechnologyContent");
+        technology.m_TechnologyContent.m_TechItemPrefab = techItem;
+        technology.m_TechnologyContent.m_ScrollView = Widget<UIScrollView>(technology.m_TechnologyContent.gameObject, "ScrollView");
+        technology.m_TechnologyContent.m_Table = Widget<UITable>(technology.m_TechnologyContent.m_ScrollView.gameObject, "Table");
+
+        WarhouseUI warhouse = Panel<WarhouseUI>(control, "WarhouseUI", out bg);
+        control.m_WarhouseUI = warhouse;
+        warhouse.m_CommonBgUI = bg;
+        warhouse.m_ConstructionUI = Construction(warhouse.gameObject);
+        warhouse.m_FirstToggle = Toggle(warhouse.gameObject, "FirstToggle");
+
+        ResoucesUI resouces = Panel<ResoucesUI>(control, "ResoucesUI", out bg);
+        control.m_ResoucesUI = resouces;
+        resouces.m_CommonBgUI = bg;
+        resouces.m_ConstructionUI = Construction(resouces.gameObject);
+        resouces.m_FirstToggle = Toggle(resouces.gameObject, "FirstToggle");
+
+        WorkShopUI workShop = Panel<WorkShopUI>(control, "WorkShopUI", out bg);
+        control.m_WorkShopUI = workShop;
+        workShop.m_CommonBgUI = bg;
+        workShop.m_ConstructionContent = Construction(workShop.gameObject);
+        workShop.m_FirstToggle = Toggle(workShop.gameObject, "FirstToggle");
+        workShop.m_SencondToggle = Toggle(workShop.gameObject, "SecondToggle");
+        workShop.m_ThirdToggle = Toggle(workShop.gameObject, "ThirdToggle");
+        WorkShopPropContent props = Widget<WorkShopPropContent>(workShop.gameObject, "PropContent");
+        props.m_PropItemPrefab = Widget<WorkShopPropItem>(prefabs, "PropItem");
+        props.m_WorkShopInfo = Info<WorkShopPropInfo>(props.gameObject);
+        props.m_ProductionScrollView = List(props.gameObject, props.m_WorkShopInfo.gameObject, out props.m_ProductionTable, out props.m_ScrollViewBoxCollider, out props.m_CloseScrollView, out props.m_CloseTankInfo);
+        workShop.m_WorkShopPropContent = props;
+        WorkShopProduingContent produing = Widget<WorkShopProduingContent>(workShop.gameObject, "ProduingContent");
+        produing.m_WorkShopPropItemPrefab = Widget<WorkShopPropPropduingItem>(prefabs, "PropProduingItem");
+        produing.m_ScrollView = Queue(produing.gameObject, out produing.m_Table, out produing.m_NoneUI);
+        workShop.m_WorkShopProduingContent = produing;
+
+        TankFactoryUI tankFactory = Panel<TankFactoryUI>(control, "TankFactoryUI", out bg);
+        control.m_TankFactoryUI = tankFactory;
+        tankFactory.m_BgUI = bg;
+        tankFactory.m_ConstructionUI = Construction(tankFactory.gameObject);
+        tankFactory.m_FirstToggle = Toggle(tankFactory.gameObject, "FirstToggle");
+        tankFactory.m_SencondToggle = Toggle(tankFactory.gameObject, "SecondToggle");
+        tankFactory.m_ThirdToggle = Toggle(tankFactory.gameObject, "ThirdToggle");
+        TankItemContent tankItem = Widget<TankItemContent>(prefabs, "TankItem");
+        ProductionContent production = Widget<ProductionContent>(tankFactory.gameObject, "ProductionContent");
+        production.m_TankItemPrefab = tankItem;
+        production.m_TankCreationInfoContent = Info<TankCreationInfoContent>(production.gameObject);
+        production.m_ProductionScrollView = List(production.gameObject, production.m_TankCreationInfoContent.gameObject, out production.m_ProductionTable, out production.m_ScrollViewBoxCollider, out production.m_CloseScrollView, out production.m_CloseTankInfo);
+        tankFactory.m_ProductionContent = production;
+        TankCreatingItemContent creatingItem = Widget<TankCreatingItemContent>(prefabs, "TankCreatingItem");
+        ProductingContent producting = Widget<ProductingContent>(tankFactory.gameObject, "ProductingContent");
+        producting.m_TankCreatingItemPrefab = creatingItem;
+        producting.m_ScrollView = Queue(producting.gameObject, out producting.m_Table, out producting.m_NoneUI);
+        tankFactory.m_ProductingContent = producting;
+
+        RefitFactoryUI refitFactory = Panel<RefitFactoryUI>(control, "RefitFactoryUI", out bg);
+        control.m_RefitFactoryUI = refitFactory;
+        refitFactory.m_CommonBgUI = bg;
+        refitFactory.m_ConstructionUI = Construction(refitFactory.gameObject);
+        refitFactory.m_FirstToggle = Toggle(refitFactory.gameObject, "FirstToggle");
+        refitFactory.m_SecondToggle = Toggle(refitFactory.gameObject, "SecondToggle");
+        refitFactory.m_ThirdToggle = Toggle(refitFactory.gameObject, "ThirdToggle");
+        RefitContent refit = Widget<RefitContent>(refitFactory.gameObject, "RefitContent");
+        refit.m_TankItemPrefab = tankItem;
+        refit.m_TankCreationInfoContent = Info<RefitTankInfo>(refit.gameObject);
+        refit.m_ProductionScrollView = List(refit.gameObject, refit.m_TankCreationInfoContent.gameObject, out refit.m_ProductionTable, out refit.m_ScrollViewBoxCollider, out refit.m_CloseScrollView, out refit.m_CloseTankInfo);
+        refitFactory.m_ProductionContent = refit;
+        RefitingContent refiting = Widget<RefitingContent>(refitFactory.gameObject, "RefitingContent");
+        refiting.m_TankCreatingItemPrefab = creatingItem;
+        refiting.m_ScrollView = Queue(refiting.gameObject, out refiting.m_Table, out refiting.m_NoneUI);
+        refitFactory.m_ProductingContent = refiting;
+
+        ResCreateUI resCreate = Panel<ResCreateUI>(control, "ResCreateUI", out bg);
+        control.m_ResCreateUI = resCreate;
+        resCreate.m_CommonBgUI = bg;
+        resCreate.m_FirstToggle = Toggle(resCreate.gameObject, "FirstToggle");
+        BuilidingCreateContent create = Widget<BuilidingCreateContent>(resCreate.gameObject, "BuilidingCreateContent");
+        create.m_BuildingItemContentPrefab = BuildingItemRow(prefabs, "BuildingItem");
+        BuildingInfoContent info = Info<BuildingInfoContent>(create.gameObject);
+        create.m_BuildingInfoScrollView = List(create.gameObject, info.gameObject, out create.m_BuildingItemTable, out create.m_ScrollViewBoxCollider, out create.m_CloseScrollView, out create.m_CloseBuildInfo);
+        info.m_BuilidingItemContent = BuildingItemRow(info.gameObject, "BuildingItem");
+        info.m_NeedItemTable = Widget<UITable>(info.gameObject, "NeedItemTable");
+        info.m_TypeLabel = Widget<UILabel>(info.gameObject, "TypeLabel");
+        info.m_NeedLabel = Widget<UILabel>(info.gameObject, "NeedLabel");
+        info.m_OwnLabel = Widget<UILabel>(info.gameObject, "OwnLabel");
+        info.m_Btn_Build = Button(info.gameObject, "BuildButton");
+        info.m_Btn_BuildLabel = Widget<UILabel>(info.m_Btn_Build.gameObject, "Label");
+        create.m_BuildingInfoContent = info;
+        resCreate.m_BuilidingCreateContent = create;
+    }
+
+    /// <summary>A hidden panel under the control with its background (title, close button).</summary>
+    static T Panel<T>(BuildingUIControl control, string name, out CommonBgUI bg) where T : Component
+    {
+        T panel = StartScene.Window<T>(control.gameObject, name);
+        bg = Widget<CommonBgUI>(panel.gameObject, "CommonBg");
+        bg.m_MainTitle = Widget<UILabel>(bg.gameObject, "Title");
+        bg.m_CloseObj = Button(bg.gameObject, "CloseButton").gameObject;
+        return panel;
+    }
+
+    static CommonToggleUI Toggle(GameObject panel, string name)
+    {
+        CommonToggleUI toggle = Widget<CommonToggleUI>(panel, name);
+        toggle.gameObject.AddComponent<BoxCollider2D>();
+        toggle.m_ToggleObj = toggle.gameObject.AddComponent<UIToggle>();
+        toggle.m_TitleLabel = Widget<UILabel>(toggle.gameObject, "Title");
+        toggle.m_TipObj = Child(toggle.gameObject, "Tip");
+        toggle.m_TipLabel = Widget<UILabel>(toggle.m_TipObj, "Label");
+        return toggle;
+    }
+
+    /// <summary>The build tab of a building panel: costs, time and the build, upgrade, cancel, speed-up and remove buttons.</summary>
+    static ConstructionContent Construction(GameObject panel)
+    {
+        ConstructionContent c = Widget<ConstructionContent>(panel, "ConstructionContent");
+        GameObject go = c.gameObject;
+        c.m_BuildingIcon = Widget<UISprite>(go, "BuildingIcon");
+        c.m_BuildingName = Widget<UILabel>(go, "BuildingName");
+        c.m_SpriteTime = Widget<UISprite>(go, "SpriteTime");
+        c.m_UpgradeTime = Widget<UILabel>(go, "UpgradeTime");
+        c.m_Description = Widget<UILabel>(go, "Description");
+        c.m_Center = Child(go, "Center");
+        c.m_TypeLabel = Widget<UILabel>(c.m_Center, "TypeLabel");
+        c.m_NeedLabel = Widget<UILabel>(c.m_Center, "NeedLabel");
+        c.m_OwnLabel = Widget<UILabel>(c.m_Center, "OwnLabel");
+        c.m_NeedItemTable = Widget<UITable>(c.m_Center, "NeedItemTable");
+        c.m_CenterMaxLevel = Child(go, "CenterMaxLevel");
+        c.m_MaxLevelLabel = Widget<UILabel>(c.m_CenterMaxLevel, "Label");
+        c.m_Btn_Upgrade = Button(go, "UpgradeButton");
+        c.m_Btn_UpgrdeLabel = Widget<UILabel>(c.m_Btn_Upgrade.gameObject, "Label");
+        c.m_Btn_Build = Button(go, "BuildButton");
+        c.m_Btn_BuildLabel = Widget<UILabel>(c.m_Btn_Build.gameObject, "Label");
+        c.m_Btn_Cancel = Button(go, "CancelButton");
+        c.m_Btn_CancelLabel = Widget<UILabel>(c.m_Btn_Cancel.gameObject, "Label");
+        c.m_Btn_Speedup = Button(go, "SpeedupButton");
+        c.m_Btn_SpeedupLabel = Widget<UILabel>(c.m_Btn_Speedup.gameObject, "Label");
+        c.m_Btn_Remove = Button(go, "RemoveButton");
+        c.m_Btn_RemoveLabel = Widget<UILabel>(c.m_Btn_Remove.gameObject, "Label");
+        c.m_UpgradeSlider = Widget<UISlider>(go, "UpgradeSlider");
+        c.m_UpgradeSliderTimeLabel = Widget<UILabel>(c.m_UpgradeSlider.gameObject, "Time");
+        return c;
+    }
+
+    /// <summary>
+    /// The list part of a production tab: a scroll view (tweened) with its table and collider, and
+    /// the two tween triggers the content clicks: one brings the detail in, one takes it out.
+    /// </summary>
+    static UIScrollView List(GameObject content, GameObject info, out UITable table, out BoxCollider2D collider, out GameObject closeList, out GameObject closeInfo)
+    {
+        UIScrollView scroll = Widget<UIScrollView>(content, "ScrollView");
+        scroll.gameObject.AddComponent<UIPanel>();
+        scroll.gameObject.AddComponent<TweenAlpha>();
+        table = Widget<UITable>(scroll.gameObject, "Table");
+        collider = Widget<BoxCollider2D>(content, "ScrollCollider");
+        closeList = Trigger(content, "CloseScrollView", info, "ifDisabledOnPlay", "EnableThenPlay");
+        closeInfo = Trigger(content, "CloseInfo", info, "disableWhenFinished", "DisableAfterReverse");
+        Set(closeInfo.GetComponent<UIPlayTween>(), "playDirection", "Reverse");
+        return scroll;
+    }
+
+    /// <summary>A UIPlayTween on its own object that plays the target's tweens, set as its private fields say.</summary>
+    static GameObject Trigger(GameObject parent, string name, GameObject target, string field, string value)
+    {
+        UIPlayTween play = Widget<UIPlayTween>(parent, name);
+        Set(play, "tweenTarget", target);
+        Set(play, field, value);
+        return play.gameObject;
+    }
+
+    static void Set(Component component, string field, object value)
+    {
+        FieldInfo f = component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+        f.SetValue(component, value is string name && f.FieldType.IsEnum ? Enum.Parse(f.FieldType, name) : value);
+    }
+
+    /// <summary>The detail part of a production tab, tweened in over the list.</summary>
+    static T Info<T>(GameObject content) where T : Component
+    {
+        T info = Widget<T>(content, "Info");
+        info.gameObject.AddComponent<TweenAlpha>();
+        return info;
+    }
+
+    /// <summary>The queue tab: a scroll view with its table, and the note shown while the queue is empty.</summary>
+    static UIScrollView Queue(GameObject content, out UITable table, out ProductingNoneUI none)
+    {
+        UIScrollView scroll = Widget<UIScrollView>(content, "ScrollView");
+        table = Widget<UITable>(scroll.gameObject, "Table");
+        none = Widget<ProductingNoneUI>(content, "None");
+        none.m_LabelText = Widget<UILabel>(none.gameObject, "Text");
+        none.m_DirectButton = Button(none.gameObject, "DirectButton");
+        none.m_DirectLabel = Widget<UILabel>(none.m_DirectButton.gameObject, "Label");
+        return scroll;
+    }
+
+    static BuildingItem BuildingItemRow(GameObject parent, string name)
+    {
+        BuildingItem item = Widget<BuildingItem>(parent, name);
+        item.m_Icon = Widget<UISprite>(item.gameObject, "Icon");
+        item.m_NameLabel = Widget<UILabel>(item.gameObject, "Name");
+        item.m_Info = Widget<UILabel>(item.gameObject, "Info");
+        item.m_PerCreationTimeLabel = Widget<UILabel>(item.gameObject, "Time");
+        item.m_ToggleButton = Button(item.gameObject, "ToggleButton").gameObject;
+        return item;
+    }
+
+    static MainMenuUI BuildMainMenu(GameObject uiCamera)
+    {
+        MainMenuUI menu = Widget<MainMenuUI>(uiCamera, "MainMenuUI");
+        GameObject go = menu.gameObject;
+        menu.m_userObj = Button(go, "User").gameObject;
+        menu.m_userPic = Widget<UITexture>(menu.m_userObj, "Pic");
+        menu.m_nameLabel = Widget<UILabel>(menu.m_userObj, "Name");
+        menu.m_expProgress = Widget<UIProgressBar>(menu.m_userObj, "Exp");
+        menu.m_energyProgress = Widget<UIProgressBar>(menu.m_userObj, "Energy");
+        menu.m_battlePower = Widget<PropertyUI>(go, "BattlePower");
+        menu.m_battlePower.m_title = Widget<UILabel>(menu.m_battlePower.gameObject, "Title");
+        menu.m_battlePower.m_content = Widget<UILabel>(menu.m_battlePower.gameObject, "Content");
+        menu.m_vipButton = Button(go, "VipButton");
+        menu.m_resObj = Button(go, "Res").gameObject;
+        menu.m_crystal = Res(menu.m_resObj, "Crystal");
+        menu.m_iron = Res(menu.m_resObj, "Iron");
+        menu.m_oil = Res(menu.m_resObj, "Oil");
+        menu.m_lead = Res(menu.m_resObj, "Lead");
+        menu.m_titanium = Res(menu.m_resObj, "Titanium");
+        menu.m_goldObj = Button(go, "Gold").gameObject;
+        menu.m_goldLabel = Widget<UILabel>(menu.m_goldObj, "Label");
+
+        menu.m_rightOperateButton = FuncButton(go, "RightOperateButton");
+        menu.m_rightOperateObj = Child(go, "RightOperate");
+        menu.m_buildSiteButton = Button(menu.m_rightOperateObj, "BuildSiteButton");
+        menu.m_buildSiteButton.gameObject.AddComponent<TweenPosition>();
+        menu.m_produceTankButton = FuncButton(menu.m_rightOperateObj, "ProduceTankButton");
+        menu.m_buildingButton = FuncButton(menu.m_rightOperateObj, "BuildingButton");
+        menu.m_stButton = FuncButton(menu.m_rightOperateObj, "STButton");
+        menu.m_producePropsButton = FuncButton(menu.m_rightOperateObj, "ProducePropsButton");
+
+        menu.m_statusChildObj = Widget<UITable>(go, "Status").gameObject;
+        menu.m_marchButton = FuncButton(menu.m_statusChildObj, "MarchButton");
+        menu.m_attackedButton = FuncButton(menu.m_statusChildObj, "AttackedButton");
+        menu.m_garrisonButton = FuncButton(menu.m_statusChildObj, "GarrisonButton");
+
+        menu.m_shopButton = Button(go, "ShopButton");
+        menu.m_arrowButton = Button(go, "ArrowButton");
+        menu.m_arrowChildObj = Child(go, "Arrow");
+        Widget<TweenScale>(menu.m_arrowChildObj, "Background");
+        menu.m_loginRewardButton = Button(menu.m_arrowChildObj, "LoginRewardButton");
+        menu.m_activityButton = Button(menu.m_arrowChildObj, "ActivityButton");
+        menu.m_lotteryButton = Button(menu.m_arrowChildObj, "LotteryButton");
+        menu.m_dailyButton = Button(menu.m_arrowChildObj, "DailyButton");
+        foreach (UIButton b in menu.m_arrowChildObj.GetComponentsInChildren<UIButton>(true))
+            b.gameObject.AddComponent<TweenPosition>();
+        menu.m_arrowChildObj.SetActive(false);
+        return menu;
+    }
+
+    static ResUI Res(GameObject parent, string name)
+    {
+        ResUI res = Widget<ResUI>(parent, name);
+        res.m_textLabel = Widget<UILabel>(res.gameObject, "Label");
+        res.m_progressBar = Widget<UIProgressBar>(res.gameObject, "Progress");
+        return res;
+    }
+
+    /// <summary>A main menu function button: title, tip badge with its count; it moves in with a tween.</summary>
+    static FuncButtonUI FuncButton(GameObject parent, string name)
+    {
+        FuncButtonUI button = Button(parent, name).gameObject.AddComponent<FuncButtonUI>();
+        button.gameObject.AddComponent<TweenPosition>();
+        button.m_titleLabel = Widget<UILabel>(button.gameObject, "Title");
+        button.m_tipObj = Child(button.gameObject, "Tip");
+        button.m_tipLabel = Widget<UILabel>(button.m_tipObj, "Label");
+        return button;
+    }
+
+    /// <summary>A button as NGUI makes one: a sprite, the button and the collider that takes the clicks.</summary>
+    public static UIButton Button(GameObject parent, string name)
+    {
+        UISprite sprite = Widget<UISprite>(parent, name);
+        sprite.gameObject.AddComponent<BoxCollider2D>();
+        return sprite.gameObject.AddComponent<UIButton>();
+    }
+
+    /// <summary>A click as NGUI delivers it: only to a shown object whose collider takes clicks.</summary>
+    public static void Click(GameObject go)
+    {
+        Collider2D collider = go.GetComponent<Collider2D>();
+        if (!go.activeInHierarchy || (collider != null && !collider.enabled))
+            throw new InvalidOperationException(go.name + " takes no clicks");
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    static T Widget<T>(GameObject parent, string name) where T : Component => StartScene.Widget<T>(parent, name);
+}
