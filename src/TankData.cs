@@ -65,10 +65,22 @@ public class TankData : MonoBehaviour
     public bool m_isHightMode;          //3d部件模型是否用高模
 
     /// <summary>
+    /// 按坦克ID读坦克属性表（Tank_&lt;id&gt;）：整体模型、子弹和技能（Attack_skill 形如 "sk1"，
+    /// 同 Passive_skills1 的 "bf1" 一样去掉两个字母前缀）。
     /// 单个血量 = (基础 + 增加值) * 100，当前血量和最大血量按数量算
     /// </summary>
     public void ProData()
     {
+        TankPropertyInfo info = BuildBaseDataUtil.Inst.m_TankDataUtil.GetPropertyInfoById(m_id);
+        if (info != null)
+        {
+            m_tank3dmodeName = info.m_mode3d;
+            m_ballId = info.m_ballMode;
+            if (!string.IsNullOrEmpty(info.Attack_skill))
+            {
+                m_skill = int.Parse(info.Attack_skill.Substring(2));
+            }
+        }
         m_singleHp = (m_singleHp_base + m_singleHp_b) * 100;
         m_maxHp = m_singleHp * m_maxNumber;
         m_hp = m_singleHp * m_number;

@@ -1,5 +1,6 @@
 // Stand-in of NGUI's UIToggle: a check box or, with a group number, one of a set of radio
 // buttons. Its checkmark widget is shown while it is on; a click (the OnClick message) flips it.
+// A change of state runs onChange, with `current` naming the toggle (UIToggledObjects listens so).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,6 +8,12 @@ public class UIToggle : UIWidgetContainer
 {
     // Enabled toggles in active objects: the ones a radio group turns off.
     static readonly List<UIToggle> mAll = new List<UIToggle>();
+
+    /// <summary>The toggle whose onChange is running.</summary>
+    public static UIToggle current;
+
+    /// <summary>Run when the state changes.</summary>
+    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     // The current state (set in a view's data as the state it starts in).
     [SerializeField] bool startsActive = false;
@@ -34,6 +41,7 @@ public class UIToggle : UIWidgetContainer
     /// <summary>Turns the toggle on or off; turning one of a group on turns the others of the group off.</summary>
     public void Set(bool state)
     {
+        bool changed = startsActive != state;
         startsActive = state;
         if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
         if (state && group > 0)
@@ -45,6 +53,13 @@ public class UIToggle : UIWidgetContainer
                 if (other != this && other != null && other.group == group && other.startsActive)
                     other.Set(false);
             }
+        }
+        if (changed)
+        {
+            UIToggle previous = current;
+            current = this;
+            EventDelegate.Execute(onChange);
+            current = previous;
         }
     }
 
