@@ -70,5 +70,11 @@ sealed class PveGame : IDisposable
     public static string Errors() => string.Join("\n", Engine.Errors.Select(e =>
         e.Kind + ": " + e.Message + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Where(l => !l.Contains(" System.") && !l.Contains("Xunit")).Take(6))));
 
+    /// <summary>Fails with what the game logged as an error or threw.</summary>
+    public static void AssertNoErrors()
+    {
+        if (Engine.Errors.Count > 0) throw new Xunit.Sdk.XunitException("the game logged errors:\n" + Errors());
+    }
+
     public void Dispose() => Server.Dispose();
 }

@@ -1,5 +1,6 @@
 // J43-J45 (jobs.md §2.J): battle a level, raid a level, play a battle, from the BattleLevel scene
 // through the army panel, the stand-in server's 1056/1057 and the 6vs6 scene.
+using System.IO;
 using System.Linq;
 using LitJson;
 using UnityEngine;
@@ -7,8 +8,8 @@ using Xunit;
 
 public class PveTests
 {
-    /// <summary>Opens chapter 1 and level 3 in the BattleLevel scene and attacks it with the strongest formation.</summary>
-    static ArmyUI AttackLevel3(PveGame game)
+    /// <summary>Opens the BattleLevel scene, chapter 1 and a level's details.</summary>
+    static LevelInfoUI OpenLevel(PveGame game, int level)
     {
         game.Sync();
         GameControl.GetInstance().SetState(22);
@@ -18,69 +19,227 @@ public class PveTests
         PveGame.Click(chapters.m_content.transform.GetChild(0).GetComponent<ChapterItemUI>().m_chapterSprite);
         Engine.RunFor(0.2f);
         BattleLevelUI levels = PveGame.Find<BattleLevelUI>();
-        PveGame.Click(levels.m_ListContent.transform.GetChild(2).GetComponent<LevelItemUI>());
+        PveGame.Click(levels.m_ListContent.transform.GetChild(level - 1).GetComponent<LevelItemUI>());
         Engine.RunFor(0.2f);
-        PveGame.Click(PveGame.Find<LevelInfoUI>().m_attackButton);
+        return PveGame.Find<LevelInfoUI>();
+    }
+
+    /// <summary>Level 3's details, then its attack button: the army panel.</summary>
+    static ArmyUI AttackLevel3(PveGame game)
+    {
+        PveGame.Click(OpenLevel(game, 3).m_attackButton);
         Engine.RunFor(0.2f);
         return PveGame.Find<ArmyUI>();
     }
 
-    [Fact]
-    public void BattleALevel() => Sandbox.Run(BattleALevelBody);
-
-    static void BattleALevelBody()
+    /// <summary>Attacks level 3 with the strongest formation and plays the battle to its result screen.</summary>
+    static ResultUI PlayLevel3(PveGame game)
     {
-        try {
+        FormationAttackContent formation = AttackLevel3(game).m_FormationAttackContent;
+        PveGame.Click(formation.m_ButtonAutoPower);
+        PveGame.Click(formation.m_ButtonAttack);
+        Engine.RunUntil(() => Engine.LoadedLevel == "6vs6", 10);
+        Assert.Equal("6vs6", Engine.LoadedLevel);
+        ResultUI result = PveGame.Find<ResultUI>();
+        Engine.RunUntil(() => result.m_winWinUI.gameObject.activeSelf || result.m_loseWinUI.gameObject.activeSelf, 300);
+        return result;
+    }
+
+    /// <summary>The project's expected 1057 (data/tools/testcmd) with the enemy's stacks multiplied and the server's result.</summary>
+    static string Battle1057(int enemyTimes, int result)
+    {
+        string line = File.ReadAllLines(Path.Combine(Engine.ResourcesRoot, "data/tools/testcmd.txt"))[0] + "}";
+        JsonData body = JsonMapper.ToObject(line)["body"];
+        foreach (JsonData tank in body["e"]["t"]) tank["number"] = (int)tank["number"] * enemyTimes;
+        body["result"] = result;
+        body["extra_data"]["star"] = result == 0 ? 3 : 0;
+        return body.ToJson();
+    }
+
+    static bool ClientMatchedServer() => !Engine.Logs.Any(l => l.Message.Contains("客户端与服务器结果不一至"));
+
+    [Fact]
+    public void BattleALevel() => Sandbox.Run(() =>
+    {
         using PveGame game = new PveGame();
-        ArmyUI army = AttackLevel3(game);
+        LevelInfoUI info = OpenLevel(game, 3);
+        Assert.Equal("[FDC50A]敌军战力：" + Util.ConvertIntToKMGString(LevelPower(3)) + "[-]", info.m_troopsPowerLabel.text);
+        PveGame.Click(info.m_attackButton);
+        Engine.RunFor(0.2f);
+        ArmyUI army = PveGame.Find<ArmyUI>();
         FormationAttackContent formation = army.m_FormationAttackContent;
+        Assert.Equal(ArmyUI.ArmyUIType.AttackPVE, army._currentUIType);
         Assert.True(formation.gameObject.activeSelf);
         Assert.False(army.m_FormationDefendContent.gameObject.activeSelf);
-        Assert.Equal(ArmyUI.ArmyUIType.AttackPVE, army._currentUIType);
+        Assert.False(formation.m_ButtonSaodang.gameObject.activeSelf);
 
         PveGame.Click(formation.m_ButtonAutoPower);
-        Engine.RunFor(0.2f);
-        System.IO.File.WriteAllText("/tmp/form.txt", string.Join(",", formation.FormationTankItemArray.Select(t => t.m_TankName.text + ":" + t.m_TankCount.text)));
-        Assert.Equal("歼击车", formation.FormationTankItemArray[0].m_TankName.text);
-        Assert.Equal("9", formation.FormationTankItemArray[0].m_TankCount.text);
+        Assert.Equal(new[] { "火箭炮", "59式坦克", "59式坦克", "59式坦克", "歼击车", "歼击车" },
+            formation.FormationTankItemArray.Select(t => t.m_TankName.text).ToArray());
+        Assert.All(formation.FormationTankItemArray, t => Assert.Equal("9", t.m_TankCount.text));
 
         PveGame.Click(formation.m_ButtonAttack);
         Engine.RunUntil(() => Engine.LoadedLevel == "6vs6", 10);
 
-        JsonData request = game.Server.Requests.Last(r => (int)r["cmd"] == 1056)["body"];
+        JsonData request = game.Server.Requests.Single(r => (int)r["cmd"] == 1056)["body"];
         Assert.Equal(3, (int)request["level_id"]);
-        Assert.Equal(6, request["data"].Count);
-        Assert.Equal(2002, (int)request["data"][0]["tempid"]);
-        Assert.Equal(9, (int)request["data"][0]["cnt"]);
+        Assert.Equal(new[] { 4002, 1001, 1001, 1001, 2002, 2002 }, request["data"].Cast<JsonData>().Select(d => (int)d["tempid"]).ToArray());
+        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, request["data"].Cast<JsonData>().Select(d => (int)d["slot"]).ToArray());
         Assert.Equal(9, User.m_resource.physical);
-        Assert.Equal(5, GameControl.GetInstance().GetState());
-        Assert.Equal(new[] { "BattleLevel", "Loading", "6vs6" }, Engine.LoadedLevels.ToArray());
         Assert.Equal(3, User.m_battleLevel.GetLevelStar(1, 3));
         Assert.Equal(4, User.m_battleLevel.currentLevelId);
+        Assert.Equal(new[] { "BattleLevel", "Loading", "6vs6" }, Engine.LoadedLevels.ToArray());
+        Assert.Equal(5, GameControl.GetInstance().GetState());
         Assert.False(army.gameObject.activeSelf);
-        } finally {
-        System.IO.File.WriteAllText("/tmp/probe.txt", PveGame.Errors()); System.IO.File.WriteAllLines("/tmp/probe_log.txt", System.Linq.Enumerable.Select(Engine.Logs, l => l.Kind + ": " + l.Message));
-        }
+        PveGame.AssertNoErrors();
+    });
+
+    static int LevelPower(int level)
+    {
+        BattleLevelInfo info = BattleLevelConfig.Instance.m_battleLevelList[level - 1];
+        int power = 0;
+        foreach (var (id, count) in new[] { (info.position1TankId, info.position1TankNum), (info.position2TankId, info.position2TankNum),
+            (info.position4TankId, info.position4TankNum), (info.position5TankId, info.position5TankNum) })
+            power += (int)new TankFormationData { TankId = LevelTankConfig.Instance.GetLevelTank(id).tankTemplateId, Count = count }.m_FightPower;
+        return power;
     }
 
     [Fact]
-    public void PlayABattle() => Sandbox.Run(PlayABattleBody);
-
-    static void PlayABattleBody()
+    public void NoPhysicalOrNoTankStopsTheAttack() => Sandbox.Run(() =>
     {
-        try {
         using PveGame game = new PveGame();
-        ArmyUI army = AttackLevel3(game);
-        PveGame.Click(army.m_FormationAttackContent.m_ButtonAutoPower);
-        PveGame.Click(army.m_FormationAttackContent.m_ButtonAttack);
-        Engine.RunUntil(() => Engine.LoadedLevel == "6vs6", 10);
-        ResultUI result = PveGame.Find<ResultUI>();
+        game.Server.SetReply(1020, PveGame.Resources1021.Replace(@"""physical"":10", @"""physical"":0"));
+        FormationAttackContent formation = AttackLevel3(game).m_FormationAttackContent;
+        MessageTip tip = CommonUIManager.Instance.m_messageTip;
+
+        PveGame.Click(formation.m_ButtonAttack);
+        Assert.True(tip.gameObject.activeSelf);
+        Assert.Equal("没有坦克上阵，请上阵坦克！", tip.m_messageLabel.text);
+        Engine.RunFrame();
+        PveGame.Click(tip.m_confirmButton);
+        Assert.False(tip.gameObject.activeSelf);
+
+        PveGame.Click(formation.m_ButtonAutoPower);
+        PveGame.Click(formation.m_ButtonAttack);
+        Assert.True(tip.gameObject.activeSelf);
+        Assert.Equal("能量不足，是否购买能量?", tip.m_messageLabel.text);
+        Engine.RunFor(1);
+        Assert.DoesNotContain(1056, game.Server.Commands);
+        Assert.Equal("BattleLevel", Engine.LoadedLevel);
+        PveGame.AssertNoErrors();
+    });
+
+    [Fact]
+    public void PlayABattle() => Sandbox.Run(() =>
+    {
+        using PveGame game = new PveGame();
+        ResultUI result = PlayLevel3(game);
         BattleController battle = PveGame.Find<BattleController>();
-        Engine.RunUntil(() => result.m_winWinUI.gameObject.activeSelf || result.m_loseWinUI.gameObject.activeSelf, 300);
-        System.IO.File.WriteAllText("/tmp/turns.txt", battle.m_curTurn + " " + PveGame.Find<BattleUI>().m_turnLabel.text);
+        TankLeader1 player = PveGame.Find<MapBatlle1>().m_playerTank, enemy = PveGame.Find<MapBatlle1>().m_enemyTank;
+
         Assert.True(result.m_winWinUI.gameObject.activeSelf);
-        } finally {
-        System.IO.File.WriteAllText("/tmp/probe.txt", PveGame.Errors()); System.IO.File.WriteAllLines("/tmp/probe_log.txt", System.Linq.Enumerable.Select(Engine.Logs, l => l.Kind + ": " + l.Message));
-        }
-    }
+        Assert.True(ClientMatchedServer(), "the client's result differs from the server's");
+        Assert.True(enemy.GetAllDead());
+        Assert.False(player.GetAllDead());
+        Assert.True(battle.m_curTurn > 1);
+        Assert.Equal("剩余回合 " + battle.m_curTurn, PveGame.Find<BattleUI>().m_turnLabel.text);
+        Assert.Contains(Enumerable.Range(1, 6).Select(player.GetTank), t => t != null && t.m_tankData.m_hp < t.m_tankData.m_maxHp);
+        Assert.Equal(1, player.m_bf.GetBf(0, (int)USE_TYPE.ATTACK).m_Id);
+        Assert.Equal(2, player.m_bf.GetBf(0, (int)USE_TYPE.CRIT).m_Id);
+
+        WinnerWinUI win = result.m_winWinUI;
+        Assert.Equal("50", win.m_expTr.Find("Label").GetComponent<UILabel>().text);
+        Assert.Equal("8", win.m_shengwangTr.Find("Label").GetComponent<UILabel>().text);
+        Assert.Equal("指挥书", win.m_toolsTr1.Find("tile").GetComponent<UILabel>().text);
+        Engine.RunFor(1);
+        Assert.True(win.m_startTr.Find("3").gameObject.activeSelf);
+
+        win.CloseUI();
+        Engine.RunFor(0.5f);
+        Assert.Equal("BattleLevel", Engine.LoadedLevel);
+        BattleLevelUI levels = PveGame.Find<BattleLevelUI>();
+        Assert.NotNull(levels);
+        Assert.False(levels.m_ListContent.transform.GetChild(3).GetComponent<LevelItemUI>().m_lockFlag.activeSelf);
+        Assert.True(levels.m_ListContent.transform.GetChild(2).GetComponent<LevelItemUI>().m_star.m_star3.activeSelf);
+        Assert.False(User.m_battleLevel.isBattle);
+        PveGame.AssertNoErrors();
+    });
+
+    [Fact]
+    public void LoseABattle() => Sandbox.Run(() =>
+    {
+        using PveGame game = new PveGame();
+        game.Server.SetReply(1056, Battle1057(enemyTimes: 4, result: 1));
+        ResultUI result = PlayLevel3(game);
+
+        Assert.True(result.m_loseWinUI.gameObject.activeSelf);
+        Assert.False(result.m_winWinUI.gameObject.activeSelf);
+        Assert.True(ClientMatchedServer(), "the client's result differs from the server's");
+        Assert.True(PveGame.Find<MapBatlle1>().m_playerTank.GetAllDead());
+        Assert.Equal(3, User.m_battleLevel.currentLevelId);
+
+        result.m_loseWinUI.OnClickAction1();
+        Engine.RunFor(0.5f);
+        Assert.Equal("BattleLevel", Engine.LoadedLevel);
+        Assert.Equal(22, GameControl.GetInstance().GetState());
+        PveGame.AssertNoErrors();
+    });
+
+    [Fact]
+    public void RaidALevel() => Sandbox.Run(() =>
+    {
+        using PveGame game = new PveGame();
+        LevelInfoUI info = OpenLevel(game, 1);
+        PveGame.Click(info.m_raidsButton);
+        Engine.RunFor(0.2f);
+        ArmyUI army = PveGame.Find<ArmyUI>();
+        FormationAttackContent formation = army.m_FormationAttackContent;
+        Assert.Equal(ArmyUI.ArmyUIType.AttackSaodang, army._currentUIType);
+        Assert.True(formation.m_ButtonSaodang.gameObject.activeSelf);
+        Assert.False(formation.m_ButtonAttack.gameObject.activeSelf);
+
+        PveGame.Click(formation.m_ButtonAutoPower);
+        PveGame.Click(formation.m_ButtonSaodang);
+        LevelRaidsUI raids = PveGame.Find<LevelRaidsUI>();
+        Assert.NotNull(raids);
+        Assert.False(army.gameObject.activeSelf);
+
+        // The first raid repairs nothing; its battle loses 1 tank and 2 tank destroyers, which the
+        // second raid repairs with crystal. Stop during the third one's countdown.
+        Engine.RunUntil(() => LevelRaidsUtil.Instance.raidsResultList.Count == 3, 20);
+        Assert.Equal(2, LevelRaidsUtil.Instance.raidsResultList.Count(r => r.state == RaidsState.RaidsFinish));
+        Assert.True(raids.m_countdownTip.activeSelf);
+        PveGame.Click(raids.m_stopRaidsButton);
+        Engine.RunFor(1.5f);
+        Assert.Equal("停止扫荡", CommonUIManager.Instance.m_bannerTip.m_messageLabel.text);
+        Engine.RunFor(5);
+
+        Assert.Equal(new[] { 1076, 1056, 1076, 1056 }, game.Server.Commands.SkipWhile(c => c != 1076).Where(c => c == 1076 || c == 1056).ToArray());
+        Assert.All(game.Server.Requests.Where(r => (int)r["cmd"] == 1056), r => Assert.Equal(1, (int)r["body"]["level_id"]));
+        Assert.Equal(5000 - (20 * 1 + 30 * 2), User.m_resource.crystal.currentValue);
+        Assert.Equal(8, User.m_resource.physical);
+        Assert.Equal("BattleLevel", Engine.LoadedLevel);
+
+        RaidsItemUI first = raids.m_scrollContent.transform.Find("RaidsItem_0").GetComponent<RaidsItemUI>();
+        Assert.Equal("[40CEFE]第1次扫荡[-]", first.m_titleLabel.text);
+        Assert.True(first.m_raidsResultObj.activeSelf);
+        Assert.Equal(3, first.m_rewardList.transform.childCount);
+        Assert.Equal(2, first.m_consumeTankList.transform.childCount);
+        RaidsItemUI second = raids.m_scrollContent.transform.Find("RaidsItem_1").GetComponent<RaidsItemUI>();
+        Assert.Equal("[FE0000]80[-]", second.m_consumeResContentLabel.text);
+        Assert.False(raids.m_stopRaidsButton.gameObject.activeSelf);
+        PveGame.AssertNoErrors();
+    });
+
+    [Fact]
+    public void RaidNeedsThreeStars() => Sandbox.Run(() =>
+    {
+        using PveGame game = new PveGame();
+        PveGame.Click(OpenLevel(game, 2).m_raidsButton);
+        MessageTip tip = CommonUIManager.Instance.m_messageTip;
+        Assert.True(tip.gameObject.activeSelf);
+        Assert.Equal("获得本关三星评价可进行关卡扫荡", tip.m_messageLabel.text);
+        Assert.Null(PveGame.Find<ArmyUI>());
+        PveGame.AssertNoErrors();
+    });
 }
