@@ -1,6 +1,7 @@
 // Stand-in of NGUI's UIToggle: a check box or, with a group number, one of a set of radio
 // buttons. Its checkmark widget is shown while it is on; a click (the OnClick message) flips it.
-// A change of state runs onChange, with `current` naming the toggle (UIToggledObjects listens so).
+// A change of state runs onChange, with `current` naming the toggle (UIToggledObjects listens so);
+// so does Start, with the state the toggle starts in, as NGUI's Start sets it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -54,13 +55,15 @@ public class UIToggle : UIWidgetContainer
                     other.Set(false);
             }
         }
-        if (changed)
-        {
-            UIToggle previous = current;
-            current = this;
-            EventDelegate.Execute(onChange);
-            current = previous;
-        }
+        if (changed) Notify();
+    }
+
+    void Notify()
+    {
+        UIToggle previous = current;
+        current = this;
+        EventDelegate.Execute(onChange);
+        current = previous;
     }
 
     protected void OnEnable()
@@ -76,6 +79,7 @@ public class UIToggle : UIWidgetContainer
     protected void Start()
     {
         if (activeSprite != null) activeSprite.alpha = startsActive ? 1f : 0f;
+        Notify();
     }
 
     protected void OnClick()

@@ -45,14 +45,12 @@ public class PveTests
         return result;
     }
 
-    /// <summary>The project's expected 1057 (data/tools/testcmd) with the enemy's stacks multiplied and the server's result.</summary>
-    static string Battle1057(int enemyTimes, int result)
+    /// <summary>The project's expected 1057 (data/tools/testcmd), changed.</summary>
+    static string Battle1057(System.Action<JsonData> change)
     {
         string line = File.ReadAllLines(Path.Combine(Engine.ResourcesRoot, "data/tools/testcmd.txt"))[0] + "}";
         JsonData body = JsonMapper.ToObject(line)["body"];
-        foreach (JsonData tank in body["e"]["t"]) tank["number"] = (int)tank["number"] * enemyTimes;
-        body["result"] = result;
-        body["extra_data"]["star"] = result == 0 ? 3 : 0;
+        change(body);
         return body.ToJson();
     }
 
@@ -130,6 +128,73 @@ public class PveTests
     });
 
     [Fact]
+    public void ChooseTheTanksOfASlot() => Sandbox.Run(() =>
+    {
+        using PveGame game = new PveGame();
+        // The server's battle: the one stack sent, and what is left of it.
+        game.Server.SetReply(1056, Battle1057(body =>
+        {
+            JsonData destroyers = body["u"]["t"][4];
+            destroyers["position"] = 0;
+            body["u"]["t"].Clear();
+            body["u"]["t"].Add(destroyers);
+            body["u"]["size"] = 1;
+            body["lastamytk"] = JsonMapper.ToObject(@"[{""tempid"":2002,""cnt"":9,""slot"":0}]");
+            body["repairdie"] = JsonMapper.ToObject("[]");
+        }));
+        FormationAttackContent formation = AttackLevel3(game).m_FormationAttackContent;
+        PveGame.Click(formation.FormationTankItemArray[0]);
+        ArmyTankSelectMessageUI select = MessageControl.Instance.m_ArmyTankSelectMessageUI;
+        Assert.True(select.gameObject.activeSelf);
+        Transform table = select.m_ArmyTable.transform;
+        ArmyTankItem[] items = Enumerable.Range(0, table.childCount).Select(i => table.GetChild(i).GetComponent<ArmyTankItem>()).ToArray();
+        Assert.Equal(new[] { "59式坦克", "歼击车", "火箭炮" }, items.Select(i => i.m_TankName.text).ToArray());
+
+        PveGame.Click(items[1]);
+        Assert.Equal(9, items[1].SelectCount);
+        PveGame.Click(select.m_ButtonConfirm);
+        Assert.False(select.gameObject.activeSelf);
+        Assert.Equal("歼击车", formation.FormationTankItemArray[0].m_TankName.text);
+        Assert.Equal("9", formation.FormationTankItemArray[0].m_TankCount.text);
+
+        PveGame.Click(formation.m_ButtonAttack);
+        Engine.RunUntil(() => Engine.LoadedLevel == "6vs6", 10);
+        JsonData data = game.Server.Requests.Single(r => (int)r["cmd"] == 1056)["body"]["data"];
+        Assert.Equal(1, data.Count);
+        Assert.Equal(new[] { 2002, 9, 0 }, new[] { (int)data[0]["tempid"], (int)data[0]["cnt"], (int)data[0]["slot"] });
+        PveGame.AssertNoErrors();
+    });
+
+    [Fact]
+    public void ArmyPanelShowsTheTabItIsOpenedOn() => Sandbox.Run(() =>
+    {
+        using PveGame game = new PveGame();
+        game.Sync();
+        GameControl.GetInstance().SetState(22);
+        Engine.RunFor(0.5f);
+        MenuUIControl.Instance.ShowArmyDefendUI(TabType.Tab2);
+        Engine.RunFrame();
+        ArmyUI army = PveGame.Find<ArmyUI>();
+        Assert.Equal(ArmyUI.ArmyUIType.DefendUI, army._currentUIType);
+        Assert.True(army.m_TaskArmyContent.gameObject.activeSelf);
+        Assert.False(army.m_FormationDefendContent.gameObject.activeSelf);
+        Assert.False(army.m_ArmyAttackToggle.gameObject.activeSelf);
+        Assert.Equal("没有任务", army.m_TaskArmyContent.m_LabelNone.text);
+
+        PveGame.Click(army.m_RepairToggle.m_ToggleObj);
+        Assert.True(army.m_RepairTankContent.gameObject.activeSelf);
+        Assert.False(army.m_TaskArmyContent.gameObject.activeSelf);
+
+        PveGame.Click(army.m_ArmySetToggle.m_ToggleObj);
+        Assert.True(army.m_FormationDefendContent.gameObject.activeSelf);
+        Assert.False(army.m_RepairTankContent.gameObject.activeSelf);
+
+        PveGame.Click(army.m_CommonBgUI.m_CloseObj.transform);
+        Assert.False(army.gameObject.activeSelf);
+        PveGame.AssertNoErrors();
+    });
+
+    [Fact]
     public void PlayABattle() => Sandbox.Run(() =>
     {
         using PveGame game = new PveGame();
@@ -169,7 +234,12 @@ public class PveTests
     public void LoseABattle() => Sandbox.Run(() =>
     {
         using PveGame game = new PveGame();
-        game.Server.SetReply(1056, Battle1057(enemyTimes: 4, result: 1));
+        game.Server.SetReply(1056, Battle1057(body =>
+        {
+            foreach (JsonData tank in body["e"]["t"]) tank["number"] = (int)tank["number"] * 4;
+            body["result"] = 1;
+            body["extra_data"]["star"] = 0;
+        }));
         ResultUI result = PlayLevel3(game);
 
         Assert.True(result.m_loseWinUI.gameObject.activeSelf);
