@@ -99,6 +99,10 @@ public class User{
 			m_battleLevel = new UserBattleLevel();
 			m_battleLevel.Init();
 		}
+		if (m_battleConfigData == null){
+			m_battleConfigData = new UserBattleConfigData();
+			m_battleConfigData.Init();
+		}
 		if (s_armyGroupData == null){
 			s_armyGroupData = new ArmyGroupData();
 			s_armyGroupData.Init();
@@ -133,6 +137,7 @@ public class User{
 	public static void LoadUserConfig()
 	{
 		m_citydata.LoadSetting();
+		m_battleConfigData.LoadSetting();
 
 	}
 }

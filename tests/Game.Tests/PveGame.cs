@@ -23,6 +23,9 @@ sealed class PveGame : IDisposable
 
     public readonly GameServer Server = new GameServer();
 
+    /// <summary>The scene built for "6vs6": the turn-based battle, or "6vs6RealTime".</summary>
+    public string Battle6vs6 = "6vs6";
+
     public PveGame()
     {
         Server.SetReply(1020, Resources1021);
@@ -56,10 +59,17 @@ sealed class PveGame : IDisposable
         if (!resources || !techs || !tanks) throw new InvalidOperationException("sync failed: " + Errors());
     }
 
-    static void BuildScene(string name)
+    /// <summary>
+    /// A scene file's root is inactive: its copy takes the root's own name (not "(Clone)", since
+    /// replies reach their handlers by object name), then wakes.
+    /// </summary>
+    void BuildScene(string name)
     {
-        GameObject scene = Resources.Load("TestScenes/" + name) as GameObject;
-        if (scene != null) UnityEngine.Object.Instantiate(scene).name = name;
+        GameObject scene = Resources.Load("TestScenes/" + (name == "6vs6" ? Battle6vs6 : name)) as GameObject;
+        if (scene == null) return;
+        GameObject root = (GameObject)UnityEngine.Object.Instantiate(scene);
+        root.name = scene.name;
+        root.SetActive(true);
     }
 
     /// <summary>Clicks an object as NGUI does: its OnClick message.</summary>

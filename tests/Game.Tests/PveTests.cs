@@ -256,6 +256,45 @@ public class PveTests
     });
 
     [Fact]
+    public void RealTimeBattleSyncsItsTickAndSendsItsResult() => Sandbox.Run(() =>
+    {
+        using PveGame game = new PveGame { Battle6vs6 = "6vs6RealTime" };
+        game.Server.SetReply(502, @"{""res_code"":0,""result"":2,""reward"":{""getgold"":0,""level"":5,""exp"":0},""loot"":[]}");
+        game.Server.SetReply(1056, Battle1057(body =>
+        {
+            foreach (string side in new[] { "u", "e" })
+            {
+                body[side]["t"].Clear();
+                body[side]["size"] = 0;
+            }
+            body["lastamytk"].Clear();
+            body["repairdie"].Clear();
+        }));
+        FormationAttackContent formation = AttackLevel3(game).m_FormationAttackContent;
+        PveGame.Click(formation.m_ButtonAutoPower);
+        PveGame.Click(formation.m_ButtonAttack);
+        Engine.RunUntil(() => Engine.LoadedLevel == "6vs6", 10);
+        MapBattle map = PveGame.Find<MapBattle>();
+        Assert.NotNull(map);
+
+        // The code never starts this map: Tank.MoveDone calls MapBatlle1's CountFps, and Tank reads
+        // TankLeader1, so the sides have no tanks here. The test makes the call. The battle clock
+        // (m_battleTickTime) is never set, so it runs out on the first frame of the battle.
+        map.CountFps(true);
+        Engine.RunUntil(() => game.Server.Commands.Contains(502), 5);
+        JsonData fps = game.Server.Requests.Single(r => (int)r["cmd"] == 506)["body"];
+        Assert.Equal((int)(Engine.FrameSeconds * 10000), (int)fps["tickTime"]);
+        JsonData result = game.Server.Requests.Single(r => (int)r["cmd"] == 502)["body"];
+        Assert.Equal((int)BattleData.BATTLE_RESULT.DRAW, (int)result["result"]);
+        Assert.Equal(1, (int)result["timeOut"]);
+        Assert.Equal(0, result["skill"].Count);
+        Engine.RunFor(0.5f);
+        Assert.Equal(2, BattleData.GetInstance().m_battleResult);
+        Assert.False(TankLeader.s_isBattle);
+        PveGame.AssertNoErrors();
+    });
+
+    [Fact]
     public void RaidALevel() => Sandbox.Run(() =>
     {
         using PveGame game = new PveGame();
