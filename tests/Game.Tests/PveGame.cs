@@ -1,7 +1,7 @@
 // A game for the PVE tests: the stand-in server, the objects the Start scene leaves behind
 // (GameControl with its login root, the icon atlas), the player's data synced from the server as
-// the Loading scene syncs it, and the scenes the PVE jobs go through, built from Scenes/ when the
-// game loads them.
+// the Loading scene syncs it, and the scenes the PVE jobs go through, built from TestScenes/ when
+// the game loads them.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -37,6 +37,7 @@ sealed class PveGame : IDisposable
         GameObject control = new GameObject("GameControl");
         control.AddComponent<GameControl>().m_loginRoot = new GameObject("LoginRoot");
         new GameObject("NGUIAltasManager").AddComponent<NGUIAltasManager>();
+        // The player's level, as the passport login's reply (1011) sets it.
         User.m_playerInfo.level = 5;
         Engine.RunFrame();
     }
