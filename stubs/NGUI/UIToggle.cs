@@ -1,5 +1,7 @@
 // Stand-in of NGUI's UIToggle: a check box or, with a group number, one of a set of radio
 // buttons. Its checkmark widget is shown while it is on; a click (the OnClick message) flips it.
+// A change of state runs onChange, with `current` naming the toggle (UIToggledObjects listens so);
+// so does Start, with the state the toggle starts in, as NGUI's Start sets it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,6 +9,12 @@ public class UIToggle : UIWidgetContainer
 {
     // Enabled toggles in active objects: the ones a radio group turns off.
     static readonly List<UIToggle> mAll = new List<UIToggle>();
+
+    /// <summary>The toggle whose onChange is running.</summary>
+    public static UIToggle current;
+
+    /// <summary>Run when the state changes.</summary>
+    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     // The current state (set in a view's data as the state it starts in).
     [SerializeField] bool startsActive = false;
@@ -34,6 +42,7 @@ public class UIToggle : UIWidgetContainer
     /// <summary>Turns the toggle on or off; turning one of a group on turns the others of the group off.</summary>
     public void Set(bool state)
     {
+        bool changed = startsActive != state;
         startsActive = state;
         if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
         if (state && group > 0)
@@ -46,6 +55,15 @@ public class UIToggle : UIWidgetContainer
                     other.Set(false);
             }
         }
+        if (changed) Notify();
+    }
+
+    void Notify()
+    {
+        UIToggle previous = current;
+        current = this;
+        EventDelegate.Execute(onChange);
+        current = previous;
     }
 
     protected void OnEnable()
@@ -61,6 +79,7 @@ public class UIToggle : UIWidgetContainer
     protected void Start()
     {
         if (activeSprite != null) activeSprite.alpha = startsActive ? 1f : 0f;
+        Notify();
     }
 
     protected void OnClick()
