@@ -125,13 +125,15 @@ public class TargetTipUI : MonoBehaviour
                     }
                 }
             }
+            // The own base hides the action buttons, so the label is looked up among inactive
+            // children too.
             if (_isAttack)
             {
-                m_attackButton.GetComponentInChildren<UILabel>().text = "攻击";
+                m_attackButton.gameObject.GetComponentsInChildren<UILabel>(true)[0].text = "攻击";
             }
             else
             {
-                m_attackButton.GetComponentInChildren<UILabel>().text = "驻军";
+                m_attackButton.gameObject.GetComponentsInChildren<UILabel>(true)[0].text = "驻军";
             }
 
 

@@ -6,6 +6,10 @@
 // MenuUIControl, which loads ArmyUI under the camera. The cell, tile, location-flag and scout
 // tank-slot prefabs sit under an inactive holder. PVPMapUI.ChenkInput, which no code calls, is the
 // coordinate inputs' own change callback. Build() makes them; the map opens on the next frames.
+// Open(), after TestGame.SignIn, enters City Base (CityBaseScene.Enter: the base's place on the
+// map comes with the city's data), asks GameControl for the map (state 21, as TaskUI's jumps do),
+// builds the scene when "PVPMap" loads and runs until the map's first cells (1062 -> 1063) are in.
+using System;
 using System.Reflection;
 using UnityEngine;
 
@@ -17,6 +21,21 @@ public class PVPMapScene
     public TargetTipUI Tip;
     public ScoutUI Scout;
     public MenuUIControl Menu;
+
+    public static PVPMapScene Open()
+    {
+        PVPMapScene scene = null;
+        CityBaseScene.Enter();
+        Engine.LevelLoaded += name =>
+        {
+            if (name == "PVPMap") scene = Build();
+        };
+        GameControl.m_self.SetState(21);
+        if (!Engine.RunUntil(() => scene != null && scene.Ore.transform.childCount > 0, 30f))
+            throw new TimeoutException("the map did not get its cells");
+        Engine.RunFrame();
+        return scene;
+    }
 
     public static PVPMapScene Build()
     {
@@ -89,6 +108,20 @@ public class PVPMapScene
     {
         Transform cell = Ore.transform.FindChild(string.Format("obj_{0}_{1}", x, y));
         return cell == null ? null : cell.GetComponent<MapItemUI>();
+    }
+
+    /// <summary>
+    /// A drag of the map by a panel offset, as NGUI's scroll view reports one: drag start, the
+    /// move, a frame, drag end, then the stop.
+    /// </summary>
+    public void Drag(Vector3 by)
+    {
+        UIScrollView view = Map.m_scrollView;
+        view.onDragStarted();
+        view.MoveRelative(by);
+        Engine.RunFrame();
+        view.onDragFinished();
+        view.onStoppedMoving();
     }
 
     /// <summary>A click, as NGUI delivers it.</summary>

@@ -1,0 +1,186 @@
+// The world map jobs J46-J51 (jobs.md §2.K): each from its start in the PVPMap scene objects
+// (PVPMapScene) or City Base, through the game's own classes and the stand-in server, whose map
+// (replies/1062.json) holds the player's base at (97, 6), an iron mine at (99, 6), an enemy base
+// at (96, 5), a base in truce at (98, 5) and a crystal mine at (100, 7) that costs 200 gold to scout.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PVPMapTests
+{
+    /// <summary>The body of the last request cmd the server had.</summary>
+    static string Body(TestGame game, int cmd) => game.Server.Requests.Last(r => (int)r["cmd"] == cmd)["body"].ToJson();
+
+    [Fact]
+    public void J46_BrowseTheMapFromTheOwnBaseDragItAndTapACell() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open();
+
+        Assert.Equal("{\"x\":97,\"y\":6,\"index\":3697}", Body(game, 1062));
+        MapItemUI mine = scene.Cell(99, 6);
+        Assert.True(mine.m_oreObj.activeSelf);
+        Assert.Equal("3", mine.m_levelLabel.text);
+        Assert.Equal(MapAtlas.Iron_Small, mine.m_sprite.spriteName);
+        MapItemUI enemy = scene.Cell(96, 5);
+        Assert.True(enemy.m_playerObj.activeSelf);
+        Assert.Equal("敌人", enemy.m_nameLabel.text);
+        Assert.Equal("12", enemy.m_playerLevelLabel.text);
+        Assert.Equal("97", scene.Map.m_coordinateX.value);
+
+        scene.Drag(new Vector3(-320, 145, 0));
+        Assert.Equal("99", scene.Map.m_coordinateX.value);
+        Assert.Equal("7", scene.Map.m_coordinateY.value);
+        Engine.RunFor(0.6f);
+        Assert.Equal("{\"x\":99,\"y\":7,\"index\":4299}", Body(game, 1062));
+
+        PVPMapScene.Click(scene.Cell(99, 6));
+        Assert.True(scene.Tip.gameObject.activeSelf);
+        Assert.Equal("铝矿：(等级.3)", scene.Tip.m_targetLabel.text);
+        Assert.Equal("坐标 ：(99,6)", scene.Tip.m_coordinateLabel.text);
+        Assert.False(scene.Tip.m_mailButton.gameObject.activeSelf);
+        Assert.Equal("攻击", scene.Tip.m_attackButton.GetComponentInChildren<UILabel>().text);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J46_SearchGoesToTheTypedCellWithinTheMapAndEmptyOrLocationMeansTheOwnBase() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open();
+        PVPMapUI map = scene.Map;
+
+        map.m_coordinateX.value = "300";
+        map.m_coordinateY.value = "9";
+        PVPMapScene.Click(map.m_searchButton);
+        Engine.RunFor(0.2f);
+        Assert.Equal("{\"x\":300,\"y\":9,\"index\":5700}", Body(game, 1062));
+
+        map.m_coordinateX.value = "1000";
+        map.m_coordinateY.value = "-5";
+        PVPMapScene.Click(map.m_searchButton);
+        Engine.RunFor(0.2f);
+        Assert.Equal("{\"x\":597,\"y\":2,\"index\":1797}", Body(game, 1062));
+        Assert.Equal("597", map.m_coordinateX.value);
+
+        PVPMapScene.Click(map.m_locationButton);
+        Engine.RunFor(0.2f);
+        Assert.Equal("{\"x\":97,\"y\":6,\"index\":3697}", Body(game, 1062));
+        Assert.NotNull(GameObject.Find("LocationFlag(Clone)"));
+
+        map.m_coordinateX.value = "";
+        map.ChenkInput();
+        Assert.Equal("97", map.m_coordinateX.value);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J46_TheOwnBasesTipOffersTheWayBackIntoTheCity() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open();
+
+        PVPMapScene.Click(scene.Cell(97, 6));
+        Assert.True(scene.Tip.m_ownObj.activeSelf);
+        Assert.False(scene.Tip.m_otherObj.activeSelf);
+        PVPMapScene.Click(scene.Tip.m_enterButton);
+
+        Assert.True(Engine.RunUntil(() => Engine.LoadedLevel == "City Base", 10));
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J47_ScoutAMineForItsGoldAndReadTheReport() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open();
+        MessageTip prompt = CommonUIManager.Instance.m_messageTip;
+
+        PVPMapScene.Click(scene.Cell(99, 6));
+        PVPMapScene.Click(scene.Tip.m_scoutButton);
+        Assert.Equal("花费20钻石对该地区进行侦察?", prompt.m_messageLabel.text);
+        Engine.RunFrame();
+        PVPMapScene.Click(prompt.m_confirmButton);
+        Assert.True(Engine.RunUntil(() => scene.Scout.gameObject.activeSelf, 5));
+        Engine.RunFrame();
+
+        Assert.Equal(50, User.m_resource.gold.currentValue);
+        Assert.Equal("{\"baseid\":3702}", Body(game, 1064));
+        Assert.False(scene.Tip.gameObject.activeSelf);
+        Assert.Equal("侦察地点：铝矿等级.3(99,6)", scene.Scout.m_locationLabel.text);
+        Assert.Equal("驻军：无", scene.Scout.m_garrisonLabel.text);
+        Assert.True(scene.Scout.m_oreContentObj.activeSelf);
+        Assert.StartsWith("驻守该地区每秒钟可获得铝矿1", scene.Scout.m_oreContentLabel.text);
+        Assert.True(Engine.RunUntil(() => game.Server.Commands.Last() == 1070, 2));
+        Assert.Equal(2, (int)game.Server.Requests.Last()["body"]["type"]);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J47_ScoutingAPlayersBaseListsItsLootAndItsTanks() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1064, "{\"res_code\":0,\"report\":[{\"queueid\":32," +
+            "\"title\":{\"senderid\":\"0\",\"sendername\":\"\",\"createtime\":1442962300,\"title\":\"\",\"mainbody\":\"\",\"isRead\":false,\"type\":2,\"isReplay\":false}," +
+            "\"context\":{\"type\":6,\"name\":\"敌人\",\"level\":12,\"x\":96,\"y\":5,\"vict_type\":0,\"bguard\":0,\"ivamy\":[{\"tempid\":2002,\"cnt\":5,\"slot\":0}],\"reward\":[]}," +
+            "\"resource\":[{\"type\":1,\"value\":1500}],\"lastemytk\":[{\"tempid\":2002,\"cnt\":5,\"slot\":0}]}]}");
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open();
+
+        PVPMapScene.Click(scene.Cell(96, 5));
+        Assert.StartsWith("敌人：(等级.12", scene.Tip.m_targetLabel.text);
+        PVPMapScene.Click(scene.Tip.m_scoutButton);
+        Engine.RunFrame();
+        PVPMapScene.Click(CommonUIManager.Instance.m_messageTip.m_confirmButton);
+        Assert.True(Engine.RunUntil(() => scene.Scout.gameObject.activeSelf, 5));
+        Engine.RunFrame();
+
+        Assert.Equal(40, User.m_resource.gold.currentValue);
+        Assert.Equal("侦察地点：敌人(96,5)", scene.Scout.m_locationLabel.text);
+        Assert.True(scene.Scout.m_platerContentObj.activeSelf);
+        Assert.Contains("最多可掠夺1.5K", scene.Scout.m_crystalLabel.text);
+        TaskArmyInfoItem[] slots = scene.Scout.m_troopsContent.GetComponentsInChildren<TaskArmyInfoItem>(true);
+        Assert.Equal(6, slots.Length);
+        Assert.Equal("歼击车", slots[0].m_TankName.text);
+        Assert.Equal("5", slots[0].m_TankCount.text);
+        Assert.False(slots[1].m_tankNumObj.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J47_ScoutingNeedsTheGoldAndNoTruceAndARefusalShowsNoReport() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1064, "{\"res_code\":5}");
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open();
+        MessageTip prompt = CommonUIManager.Instance.m_messageTip;
+
+        PVPMapScene.Click(scene.Cell(100, 7));
+        PVPMapScene.Click(scene.Tip.m_scoutButton);
+        Assert.StartsWith("进行这个操作需要200个钻石。\n您拥有70个钻石，\n还需要购买130个钻石", prompt.m_messageLabel.text);
+        prompt.Close();
+
+        PVPMapScene.Click(scene.Cell(98, 5));
+        PVPMapScene.Click(scene.Tip.m_scoutButton);
+        Assert.Equal("对方已经开启免战，不可侦查对方基地。", prompt.m_messageLabel.text);
+        prompt.Close();
+        Assert.DoesNotContain(1064, game.Server.Commands);
+
+        int syncs = game.Server.Commands.Count(c => c == 1070);
+        PVPMapScene.Click(scene.Cell(99, 6));
+        PVPMapScene.Click(scene.Tip.m_scoutButton);
+        Engine.RunFrame();
+        PVPMapScene.Click(prompt.m_confirmButton);
+        Engine.RunFor(1);
+        Assert.Contains(1064, game.Server.Commands);
+        Assert.False(scene.Scout.gameObject.activeSelf);
+        Assert.Equal(50, User.m_resource.gold.currentValue);
+        Assert.Equal(syncs, game.Server.Commands.Count(c => c == 1070));
+        Assert.Empty(Engine.Exceptions);
+    });
+}
