@@ -117,6 +117,11 @@ public class PVPMapTests
         Assert.StartsWith("驻守该地区每秒钟可获得铝矿1", scene.Scout.m_oreContentLabel.text);
         Assert.True(Engine.RunUntil(() => game.Server.Commands.Last() == 1070, 2));
         Assert.Equal(2, (int)game.Server.Requests.Last()["body"]["type"]);
+
+        PVPMapScene.Click(scene.Scout.m_delButton);
+        Engine.RunFor(0.5f);
+        Assert.False(scene.Scout.gameObject.activeSelf);
+        Assert.Equal("{\"type\":1,\"bAll\":0,\"queueid\":31}", Body(game, 1074));
         Assert.Empty(Engine.Exceptions);
     });
 
@@ -148,6 +153,10 @@ public class PVPMapTests
         Assert.Equal("歼击车", slots[0].m_TankName.text);
         Assert.Equal("5", slots[0].m_TankCount.text);
         Assert.False(slots[1].m_tankNumObj.activeSelf);
+
+        PVPMapScene.Click(scene.Scout.m_expeditionButton);
+        Assert.False(scene.Scout.gameObject.activeSelf);
+        Assert.Equal("96", scene.Menu.m_ArmyUI.m_FormationAttackContent.m_LabelPosX.text);
         Assert.Empty(Engine.Exceptions);
     });
 
@@ -183,4 +192,81 @@ public class PVPMapTests
         Assert.Equal(syncs, game.Server.Commands.Count(c => c == 1070));
         Assert.Empty(Engine.Exceptions);
     });
+
+    [Fact]
+    public void J48_AttackABaseFromItsTipWithTheStrongestFormation() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1020, PveGame.Resources1021);
+        game.Server.SetReply(1024, PveGame.Tanks1025);
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open();
+
+        PVPMapScene.Click(scene.Cell(96, 5));
+        PVPMapScene.Click(scene.Tip.m_attackButton);
+        Assert.False(scene.Tip.gameObject.activeSelf);
+        ArmyUI army = scene.Menu.m_ArmyUI;
+        FormationAttackContent formation = army.m_FormationAttackContent;
+        Assert.True(formation.gameObject.activeInHierarchy);
+        Assert.Equal("96", formation.m_LabelPosX.text);
+        Assert.Equal("5", formation.m_LabelPosY.text);
+        PVPMapScene.Click(formation.m_ButtonAutoPower);
+        PVPMapScene.Click(formation.m_ButtonAttack);
+        Assert.True(Engine.RunUntil(() => !army.gameObject.activeSelf, 5));
+
+        Assert.Equal("{\"baseid\":3597,\"auto\":false,\"amy\":[{\"tempid\":4002,\"cnt\":5,\"slot\":0},{\"tempid\":4002,\"cnt\":5,\"slot\":1}," +
+            "{\"tempid\":1001,\"cnt\":5,\"slot\":2},{\"tempid\":1001,\"cnt\":5,\"slot\":3},{\"tempid\":1001,\"cnt\":5,\"slot\":4},{\"tempid\":1001,\"cnt\":5,\"slot\":5}]}", Body(game, 1060));
+        ArmyQueueData march = User.m_userTaskExecuteData.GetArmyQueueDataById(501);
+        Assert.Equal("敌人", march.targetName);
+        Assert.Equal(TaskArmyItem.TaskArmyType.March, march.taskArmyType);
+        Assert.Equal(9, User.m_resource.physical);
+        Assert.Equal(10, User.m_userTankData.GetTankCountData(1001).Count);
+        Assert.Equal(0, User.m_userTankData.GetTankCountData(4002).Count);
+        Assert.Equal(20, User.m_userTankData.GetTankCountData(2002).Count);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J48_TruceAnOccupiedTargetAndAFullMarchQueueStopTheAttack() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1020, PveGame.Resources1021);
+        game.Server.SetReply(1024, PveGame.Tanks1025);
+        game.Server.SetReply(1060, "{\"res_code\":141}");
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open();
+        MessageTip prompt = CommonUIManager.Instance.m_messageTip;
+
+        PVPMapScene.Click(scene.Cell(98, 5));
+        PVPMapScene.Click(scene.Tip.m_attackButton);
+        Assert.Equal("对方已经开启免战，不可攻击对方基地。", prompt.m_messageLabel.text);
+        Assert.Null(scene.Menu.m_ArmyUI);
+
+        FormationAttackContent formation = Attack(scene, 96, 5);
+        Engine.RunFor(1);
+        Assert.Equal("目标已经被占领，请重新选取目标", prompt.m_messageLabel.text);
+        Assert.Equal(0, User.m_userTaskExecuteData.GetExecuteCount());
+        Assert.Equal(10, User.m_resource.physical);
+        Assert.Equal(30, User.m_userTankData.GetTankCountData(1001).Count);
+
+        game.Server.SetReply(1060, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "replies", "1060.json")));
+        PVPMapScene.Click(formation.m_ButtonAttack);
+        Engine.RunFor(1);
+        Assert.Equal(1, User.m_userTaskExecuteData.GetExecuteCount());
+        Attack(scene, 99, 6);
+        Assert.Equal("等级队列已满请升级vip等级", prompt.m_messageLabel.text);
+        Assert.Equal(2, game.Server.Commands.Count(c => c == 1060));
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    /// <summary>The tip of cell (x, y), its attack button, the strongest formation and attack.</summary>
+    static FormationAttackContent Attack(PVPMapScene scene, int x, int y)
+    {
+        PVPMapScene.Click(scene.Cell(x, y));
+        PVPMapScene.Click(scene.Tip.m_attackButton);
+        FormationAttackContent formation = scene.Menu.m_ArmyUI.m_FormationAttackContent;
+        PVPMapScene.Click(formation.m_ButtonAutoPower);
+        PVPMapScene.Click(formation.m_ButtonAttack);
+        return formation;
+    }
 }
