@@ -37,8 +37,8 @@ public class UserBuffer
 	}
 
 	/// <summary>
-	/// Merges by bufferId: known ids only take the new time, unknown ids are appended, and entries
-	/// missing from the input are kept.
+	/// Merges by bufferId: known ids take the new time and end time, unknown ids are appended, and
+	/// entries missing from the input are kept.
 	/// </summary>
 	public void SyncBuffer(List<BufferInfo> bufferList){
 		for (int i = 0; i < bufferList.Count; i++) 
@@ -49,6 +49,7 @@ public class UserBuffer
 			if(info != null)
 			{
 				info.time = bufferInfo.time;
+				info.endTime = bufferInfo.endTime;
 			}
 			else
 			{

@@ -193,7 +193,7 @@ public class UserDetailUI : MonoBehaviour
 	{
 		int commandTroopsNum = CommandUpgradeConfig.Instance.GetCommandTroopsNum (User.m_playerInfo.commandLevel);
 		int levelTroopsNum = UserLevelConfig.Instance.GetLevelTroopsNum (User.m_playerInfo.level);
-		m_commandLabel.text = string.Format ("统率等级.{0}",User.m_playerInfo.commandLevel);
+		m_commandLevelLabel.text = string.Format ("等级.{0}",User.m_playerInfo.commandLevel);
 		m_commandTroopsLabel.text = string.Format("带兵数量：{0}",string.Format("[FFFFFF]{0}[-][3AFF8F]+{1}[-]",levelTroopsNum,commandTroopsNum));
 		if(User.m_playerInfo.commandLevel < User.m_playerInfo.level&&User.m_resource.commandBook>=1)
 		{
