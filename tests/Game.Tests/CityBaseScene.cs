@@ -7,8 +7,9 @@
 //   the city camera (MainCamera) and the land camera, each with DragPlane; TouchManager with
 //     BuildTouch; the 3D UI camera; "Building2dUIs" with its own camera; "CityArmy" with its 24
 //     tank slots "t_<n>/<level>"; "ChatNet";
-//   "UI Root/Camera": BuildingUIControl with its eight panels (hidden until opened), MainMenuUI,
-//     MainBottomUI and MenuUIControl;
+//   "UI Root/Camera": BuildingUIControl with its eight panels (hidden until opened), MainMenuUI
+//     (with its ActivityUI), MainBottomUI, MenuUIControl, PowerUPUI, and UserInfoControl with
+//     UserNetwork and the profile panels UserInfoUI, RankUI, HonorUI and StorageUI (hidden);
 //   the templates that the scene's prefab fields point at, under the hidden "Prefabs".
 // Build() makes them; Enter() makes them when the game loads "City Base" and runs until the
 // city's data (1012 -> 1013) is in. Other jobs add their own scene objects here.
@@ -24,6 +25,8 @@ public class CityBaseScene
     public MainBottomUI MainBottom;
     public MenuUIControl MenuControl;
     public TouchManager Touch;
+    public UserInfoControl UserInfo;
+    public PowerUPUI PowerUP;
 
     /// <summary>Builds the scene when the game loads "City Base"; runs frames until the city has its data.</summary>
     public static CityBaseScene Enter()
@@ -128,6 +131,9 @@ public class CityBaseScene
         scene.MainBottom.m_landObj.SetActive(false);
         city.m_mainBottomUI = scene.MainBottom;
         scene.MenuControl = Widget<MenuUIControl>(uiCamera, "MenuUIControl");
+        scene.MainMenu.m_activityUI = BuildActivity(uiCamera);
+        scene.PowerUP = BuildPowerUP(uiCamera, prefabs);
+        scene.UserInfo = BuildUserInfo(uiCamera, prefabs);
         return scene;
     }
 
@@ -416,6 +422,222 @@ public class CityBaseScene
             b.gameObject.AddComponent<TweenPosition>();
         menu.m_arrowChildObj.SetActive(false);
         return menu;
+    }
+
+    /// <summary>The activities window (hidden): its three tabs, the list with its first-recharge and growth-fund pages, the daily and announcement pages.</summary>
+    static ActivityUI BuildActivity(GameObject uiCamera)
+    {
+        ActivityUI activity = Child(uiCamera, "ActivityUI").AddComponent<ActivityUI>();
+        activity.gameObject.SetActive(false);
+        GameObject go = activity.gameObject;
+        activity.m_toggle_1 = Widget<UIToggle>(go, "Toggle1");
+        activity.m_toggle_2 = Widget<UIToggle>(go, "Toggle2");
+        activity.m_toggle_3 = Widget<UIToggle>(go, "Toggle3");
+        activity.m_listUI = Widget<ActivityListUI>(go, "List");
+        activity.m_listUI.m_fistGoldUI = Widget<ActFirstGoldUI>(go, "FirstGold");
+        activity.m_listUI.m_growUI = Widget<ActGrowUI>(go, "Grow");
+        activity.m_listUI.m_fistGoldUI.m_listUI = activity.m_listUI;
+        activity.m_listUI.m_growUI.m_listUI = activity.m_listUI;
+        activity.m_dayUI = Widget<ActDayUI>(go, "Day");
+        activity.m_annUI = Widget<AnnUI>(go, "Ann");
+        return activity;
+    }
+
+    /// <summary>The battle power window: PowerUPUI, whose first child is the (hidden) window with the five power rows in a grid.</summary>
+    static PowerUPUI BuildPowerUP(GameObject uiCamera, GameObject prefabs)
+    {
+        GameObject go = Child(uiCamera, "PowerUPUI");
+        go.SetActive(false);
+        PowerUPUI power = go.AddComponent<PowerUPUI>();
+        GameObject window = Child(go, "Window");
+        window.SetActive(false);
+        power.m_title = Widget<UILabel>(window, "Title");
+        power.m_text = Widget<UILabel>(window, "Text");
+        power.m_powerText = Widget<UILabel>(window, "Power");
+        power.m_bar = Widget<UIProgressBar>(window, "Bar");
+        power.m_curProgressLabel = Widget<UILabel>(window, "Progress");
+        power.m_scorll = Widget<UIScrollView>(window, "ScrollView");
+        Widget<UIGrid>(power.m_scorll.gameObject, "Grid");
+        PowerItemUI item = Widget<PowerItemUI>(prefabs, "PowerItem");
+        item.m_Icon = Widget<UISprite>(item.gameObject, "Icon");
+        item.m_upTitle = Widget<UILabel>(item.gameObject, "UpTitle");
+        item.m_downTitle = Widget<UILabel>(item.gameObject, "DownTitle");
+        item.m_value = Widget<UILabel>(item.gameObject, "Value");
+        item.m_bar = Widget<UIProgressBar>(item.gameObject, "Bar");
+        power.m_powerItemFab = item.gameObject;
+        power.m_number = 5;
+        go.SetActive(true);
+        return power;
+    }
+
+    /// <summary>
+    /// The profile: UserInfoControl with UserNetwork on its object, and its four hidden panels: UserInfoUI
+    /// (detail, skill and build tabs, each a toggle showing its page), RankUI, HonorUI and StorageUI.
+    /// </summary>
+    static UserInfoControl BuildUserInfo(GameObject uiCamera, GameObject prefabs)
+    {
+        GameObject go = Child(uiCamera, "UserInfoControl");
+        go.AddComponent<UserNetwork>();
+        UserInfoControl control = go.AddComponent<UserInfoControl>();
+
+        UserInfoUI info = StartScene.Window<UserInfoUI>(go, "UserInfoUI");
+        info.m_CommonBgUI = Bg(info.gameObject);
+        info.m_detailUI = BuildUserDetail(info.gameObject);
+        info.m_skillUI = BuildUserSkill(info.gameObject, prefabs);
+        info.m_buildUI = Child(info.gameObject, "Build").AddComponent<UserBuildUI>();
+        info.m_buildUI.gameObject.SetActive(false);
+        info.m_buildUI.m_scrollView = Widget<UIScrollView>(info.m_buildUI.gameObject, "ScrollView");
+        info.m_buildUI.m_scrollContent = Child(info.m_buildUI.m_scrollView.gameObject, "Content");
+        info.m_detailButton = Tab(info.gameObject, "DetailTab", info.m_detailUI.gameObject, out info.m_detailLabel);
+        info.m_skillButton = Tab(info.gameObject, "SkillTab", info.m_skillUI.gameObject, out info.m_skillLabel);
+        info.m_buildButton = Tab(info.gameObject, "BuildTab", info.m_buildUI.gameObject, out info.m_BuildLabel);
+        control.m_userInfoUI = info;
+
+        RankUI rank = StartScene.Window<RankUI>(go, "RankUI");
+        rank.m_titleLabel = Widget<UILabel>(rank.gameObject, "Title");
+        rank.m_closeButton = Button(rank.gameObject, "CloseButton");
+        rank.m_rankIcon = Widget<UISprite>(rank.gameObject, "RankIcon");
+        rank.m_userNameLabel = Widget<UILabel>(rank.gameObject, "UserName");
+        rank.m_userRankNameLabel = Widget<UILabel>(rank.gameObject, "RankName");
+        rank.m_rankInfoButton = Button(rank.gameObject, "RankInfoButton");
+        rank.m_medalStatisticsLabel = Widget<UILabel>(rank.gameObject, "MedalStatistics");
+        rank.m_todayMedal = Property(rank.gameObject, "TodayMedal");
+        rank.m_totalMedal = Property(rank.gameObject, "TotalMedal");
+        rank.m_currentMedal = Property(rank.gameObject, "CurrentMedal");
+        control.m_rankUI = rank;
+
+        HonorUI honor = StartScene.Window<HonorUI>(go, "HonorUI");
+        honor.m_titleLabel = Widget<UILabel>(honor.gameObject, "Title");
+        honor.m_closeButton = Button(honor.gameObject, "CloseButton");
+        honor.m_remarkLabel = Widget<UILabel>(honor.gameObject, "Remark");
+        honor.m_honorContent = Child(honor.gameObject, "Content");
+        HonorItemUI honorItem = Widget<HonorItemUI>(prefabs, "HonorItem");
+        honorItem.m_icon = Widget<UISprite>(honorItem.gameObject, "Icon");
+        honorItem.m_nameLabel = Widget<UILabel>(honorItem.gameObject, "Name");
+        honorItem.m_consumeLabel = Widget<UILabel>(honorItem.gameObject, "Consume");
+        honorItem.m_operateButton = Button(honorItem.gameObject, "OperateButton");
+        honor.m_honorItemFab = honorItem.gameObject;
+        control.m_honorUI = honor;
+
+        StorageUI storage = StartScene.Window<StorageUI>(go, "StorageUI");
+        storage.m_titleLabel = Widget<UILabel>(storage.gameObject, "Title");
+        storage.m_closeButton = Button(storage.gameObject, "CloseButton");
+        storage.m_protectResLabel = Widget<UILabel>(storage.gameObject, "ProtectRes");
+        storage.m_normalContent = Child(storage.gameObject, "Normal");
+        storage.m_crystal = ResItem(storage.m_normalContent, "Crystal");
+        storage.m_iron = ResItem(storage.m_normalContent, "Iron");
+        storage.m_lead = ResItem(storage.m_normalContent, "Lead");
+        storage.m_oil = ResItem(storage.m_normalContent, "Oil");
+        storage.m_titanium = ResItem(storage.m_normalContent, "Titanium");
+        AddResourceUI add = Widget<AddResourceUI>(storage.gameObject, "AddResource");
+        add.m_resItem = ResItem(add.gameObject, "ResItem");
+        add.m_scrollView = Widget<UIScrollView>(add.gameObject, "ScrollView");
+        add.m_resPropsContent = Child(add.m_scrollView.gameObject, "Content");
+        add.m_resPropsFab = (GameObject)Resources.Load("UI/Common/BufferPanel/ResProps");
+        storage.m_addResource = add;
+        storage.m_playCloseList = Widget<UIPlayTween>(storage.gameObject, "PlayCloseList").gameObject;
+        storage.m_PlayCloseAddContent = Widget<UIPlayTween>(storage.gameObject, "PlayCloseAdd").gameObject;
+        control.m_storageUI = storage;
+        return control;
+    }
+
+    static UserDetailUI BuildUserDetail(GameObject parent)
+    {
+        UserDetailUI d = Child(parent, "Detail").AddComponent<UserDetailUI>();
+        GameObject go = d.gameObject;
+        go.SetActive(false);
+        d.m_userPic = Widget<UITexture>(go, "Pic");
+        d.m_nameLabel = Widget<UILabel>(go, "Name");
+        d.m_battlePowerLabel = Widget<UILabel>(go, "BattlePower");
+        d.m_troopsNumLabel = Widget<UILabel>(go, "TroopsNum");
+        d.m_levelLabel = Widget<UILabel>(go, "Level");
+        d.m_expProgress = Widget<UIProgressBar>(go, "Exp");
+        d.m_expProgressLabel = Widget<UILabel>(d.m_expProgress.gameObject, "Label");
+        d.m_energyLabel = Widget<UILabel>(go, "EnergyTitle");
+        d.m_energyProgress = Widget<UIProgressBar>(go, "Energy");
+        d.m_energyProgressLabel = Widget<UILabel>(d.m_energyProgress.gameObject, "Label");
+        d.m_energyUpgradeButton = Button(go, "EnergyButton");
+        d.m_rankIcon = Widget<UISprite>(go, "RankIcon");
+        d.m_rankLabel = Widget<UILabel>(go, "Rank");
+        d.m_medalLabel = Widget<UILabel>(go, "Medal");
+        d.m_medalTroopsLabel = Widget<UILabel>(go, "MedalTroops");
+        d.m_medalRankButton = Button(go, "MedalRankButton");
+        d.m_medalShopButton = Button(go, "MedalShopButton");
+        d.m_rankListButton = Button(go, "RankListButton");
+        d.m_commandLabel = Widget<UILabel>(go, "CommandTitle");
+        d.m_commandLevelLabel = Widget<UILabel>(go, "CommandLevel");
+        d.m_commandTroopsLabel = Widget<UILabel>(go, "CommandTroops");
+        d.m_commandInfoButton = Button(go, "CommandInfoButton");
+        d.m_commandUpgradeButton = Button(go, "CommandUpgradeButton");
+        d.m_prestigeLabel = Widget<UILabel>(go, "Prestige");
+        d.m_prestigeProgress = Widget<UIProgressBar>(go, "PrestigeProgress");
+        d.m_prestigeProgressLabel = Widget<UILabel>(d.m_prestigeProgress.gameObject, "Label");
+        d.m_prestigeRemarkLabel = Widget<UILabel>(go, "PrestigeRemark");
+        d.m_prestigeInfoButton = Button(go, "PrestigeInfoButton");
+        d.m_prestigeUpgradeButton = Button(go, "PrestigeUpgradeButton");
+        return d;
+    }
+
+    static UserSkillUI BuildUserSkill(GameObject parent, GameObject prefabs)
+    {
+        UserSkillUI s = Child(parent, "Skill").AddComponent<UserSkillUI>();
+        s.gameObject.SetActive(false);
+        s.m_scrollView = Widget<UIScrollView>(s.gameObject, "ScrollView");
+        s.m_scrollContent = Child(s.m_scrollView.gameObject, "Content");
+        SkillItemUI item = Widget<SkillItemUI>(prefabs, "SkillItem");
+        item.gameObject.AddComponent<UIDragScrollView>();
+        item.m_skillIcon = Widget<UISprite>(item.gameObject, "Icon");
+        item.m_nameLabel = Widget<UILabel>(item.gameObject, "Name");
+        item.m_infoButton = Button(item.gameObject, "InfoButton");
+        item.m_upgradeButton = Button(item.gameObject, "UpgradeButton");
+        s.m_skillItemFab = item.gameObject;
+        s.m_autoUpgradeButton = Button(s.gameObject, "AutoUpgradeButton");
+        s.m_resetButton = Button(s.gameObject, "ResetButton");
+        s.m_buyButton = Button(s.gameObject, "BuyButton");
+        s.m_honorMedalLabel = Widget<UILabel>(s.gameObject, "SkillBooks");
+        return s;
+    }
+
+    /// <summary>A panel's background: its title and close button.</summary>
+    static CommonBgUI Bg(GameObject panel)
+    {
+        CommonBgUI bg = Widget<CommonBgUI>(panel, "CommonBg");
+        bg.m_MainTitle = Widget<UILabel>(bg.gameObject, "Title");
+        bg.m_CloseObj = Button(bg.gameObject, "CloseButton").gameObject;
+        return bg;
+    }
+
+    /// <summary>A tab: one of a group of toggles, showing its page while it is on.</summary>
+    static UIToggle Tab(GameObject panel, string name, GameObject page, out UILabel label)
+    {
+        UIToggle toggle = Widget<UIToggle>(panel, name);
+        Set(toggle, "group", 1);
+        toggle.gameObject.AddComponent<BoxCollider2D>();
+        toggle.gameObject.AddComponent<UIToggledObjects>().activate.Add(page);
+        label = Widget<UILabel>(toggle.gameObject, "Label");
+        return toggle;
+    }
+
+    static PropertyUI Property(GameObject parent, string name)
+    {
+        PropertyUI p = Widget<PropertyUI>(parent, name);
+        p.m_title = Widget<UILabel>(p.gameObject, "Title");
+        p.m_content = Widget<UILabel>(p.gameObject, "Content");
+        return p;
+    }
+
+    /// <summary>A storage row: the resource's name, icon, output and fill, and its add button; the row takes clicks too.</summary>
+    static ResItemUI ResItem(GameObject parent, string name)
+    {
+        ResItemUI r = Widget<ResItemUI>(parent, name);
+        r.gameObject.AddComponent<BoxCollider2D>();
+        r.m_nameLabel = Widget<UILabel>(r.gameObject, "Name");
+        r.m_resIcon = Widget<UISprite>(r.gameObject, "Icon");
+        r.m_outputLabel = Widget<UILabel>(r.gameObject, "Output");
+        r.m_progress = Widget<UIProgressBar>(r.gameObject, "Progress");
+        r.m_progressLabel = Widget<UILabel>(r.m_progress.gameObject, "Label");
+        r.m_operateButton = Button(r.gameObject, "OperateButton");
+        return r;
     }
 
     static ResUI Res(GameObject parent, string name)
