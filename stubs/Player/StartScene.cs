@@ -1,7 +1,8 @@
 // The host's part, not the game: the objects Unity's "Start" scene would hold for the classes the
 // start path runs (GameControl, its login root with LoginControl, LoginNetwork and the login
-// windows, and the persistent BattleData that SyncData finds by name), each with just the widgets
-// and references those classes read. The windows start hidden; LoginControl opens them.
+// windows, and the persistent BattleData that SyncData finds by name and the battle scenes by
+// tag), each with just the widgets and references those classes read. The windows start hidden;
+// LoginControl opens them.
 using UnityEngine;
 
 public class StartScene
@@ -75,7 +76,11 @@ public class StartScene
         scene.Game.m_loginRoot = loginRoot;
         game.SetActive(true);
 
-        new GameObject("BattleData").AddComponent<BattleData>();
+        // Named and tagged "BattleData" (TAG.BATTLE_DATA): SyncData finds it by name, the battle
+        // scenes (MapBattle, MapBatlle1, BattleController) by tag, as BattleData.GetInstance makes it.
+        GameObject battleData = new GameObject("BattleData");
+        battleData.tag = "BattleData";
+        battleData.AddComponent<BattleData>();
 
         scene.Login = login;
         scene.Welcome = welcome;
