@@ -1,5 +1,6 @@
 // J43-J45 (jobs.md §2.J): battle a level, raid a level, play a battle, from the BattleLevel scene
-// through the army panel, the stand-in server's 1056/1057 and the 6vs6 scene.
+// (entered from City Base after the start path, PveScenes) through the army panel, the stand-in
+// server's 1056/1057 and the 6vs6 scene.
 using System.IO;
 using System.Linq;
 using LitJson;
@@ -8,39 +9,37 @@ using Xunit;
 
 public class PveTests
 {
-    /// <summary>Opens the BattleLevel scene, chapter 1 and a level's details.</summary>
-    static LevelInfoUI OpenLevel(PveGame game, int level)
+    /// <summary>Goes to the BattleLevel scene, opens chapter 1 and a level's details.</summary>
+    static LevelInfoUI OpenLevel(TestGame game, int level, string battle = "6vs6")
     {
-        game.Sync();
-        GameControl.GetInstance().SetState(22);
-        Engine.RunFor(0.5f);
+        PveScenes.EnterBattleLevel(game, battle);
         Assert.Equal("BattleLevel", Engine.LoadedLevel);
-        LevelChapterUI chapters = PveGame.Find<LevelChapterUI>();
-        PveGame.Click(chapters.m_content.transform.GetChild(0).GetComponent<ChapterItemUI>().m_chapterSprite);
+        LevelChapterUI chapters = Find<LevelChapterUI>();
+        Click(chapters.m_content.transform.GetChild(0).GetComponent<ChapterItemUI>().m_chapterSprite);
         Engine.RunFor(0.2f);
-        BattleLevelUI levels = PveGame.Find<BattleLevelUI>();
-        PveGame.Click(levels.m_ListContent.transform.GetChild(level - 1).GetComponent<LevelItemUI>());
+        BattleLevelUI levels = Find<BattleLevelUI>();
+        Click(levels.m_ListContent.transform.GetChild(level - 1).GetComponent<LevelItemUI>());
         Engine.RunFor(0.2f);
-        return PveGame.Find<LevelInfoUI>();
+        return Find<LevelInfoUI>();
     }
 
     /// <summary>Level 3's details, then its attack button: the army panel.</summary>
-    static ArmyUI AttackLevel3(PveGame game)
+    static ArmyUI AttackLevel3(TestGame game, string battle = "6vs6")
     {
-        PveGame.Click(OpenLevel(game, 3).m_attackButton);
+        Click(OpenLevel(game, 3, battle).m_attackButton);
         Engine.RunFor(0.2f);
-        return PveGame.Find<ArmyUI>();
+        return Find<ArmyUI>();
     }
 
     /// <summary>Attacks level 3 with the strongest formation and plays the battle to its result screen.</summary>
-    static ResultUI PlayLevel3(PveGame game)
+    static ResultUI PlayLevel3(TestGame game)
     {
         FormationAttackContent formation = AttackLevel3(game).m_FormationAttackContent;
-        PveGame.Click(formation.m_ButtonAutoPower);
-        PveGame.Click(formation.m_ButtonAttack);
+        Click(formation.m_ButtonAutoPower);
+        Click(formation.m_ButtonAttack);
         Engine.RunUntil(() => Engine.LoadedLevel == "6vs6", 10);
         Assert.Equal("6vs6", Engine.LoadedLevel);
-        ResultUI result = PveGame.Find<ResultUI>();
+        ResultUI result = Find<ResultUI>();
         Engine.RunUntil(() => result.m_winWinUI.gameObject.activeSelf || result.m_loseWinUI.gameObject.activeSelf, 300);
         return result;
     }
@@ -54,29 +53,44 @@ public class PveTests
         return body.ToJson();
     }
 
+    /// <summary>Clicks an object as NGUI does: its OnClick message.</summary>
+    static void Click(Component c) => c.gameObject.SendMessage("OnClick");
+
+    static T Find<T>() where T : Component => (T)Object.FindObjectOfType(typeof(T));
+
+    /// <summary>Fails with what the game logged as an error or threw.</summary>
+    static void AssertNoErrors()
+    {
+        if (Engine.Errors.Count > 0)
+            throw new Xunit.Sdk.XunitException("the game logged errors:\n" + string.Join("\n", Engine.Errors.Select(e => e.Kind + ": " + e.Message + "\n" +
+                string.Join("\n", (e.StackTrace ?? "").Split('\n').Where(l => !l.Contains(" System.") && !l.Contains("Xunit")).Take(6)))));
+    }
+
     static bool ClientMatchedServer() => !Engine.Logs.Any(l => l.Message.Contains("客户端与服务器结果不一至"));
 
     [Fact]
     public void BattleALevel() => Sandbox.Run(() =>
     {
-        using PveGame game = new PveGame();
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
         LevelInfoUI info = OpenLevel(game, 3);
+        Assert.Equal(5, User.m_playerInfo.level);
         Assert.Equal("[FDC50A]敌军战力：" + Util.ConvertIntToKMGString(LevelPower(3)) + "[-]", info.m_troopsPowerLabel.text);
-        PveGame.Click(info.m_attackButton);
+        Click(info.m_attackButton);
         Engine.RunFor(0.2f);
-        ArmyUI army = PveGame.Find<ArmyUI>();
+        ArmyUI army = Find<ArmyUI>();
         FormationAttackContent formation = army.m_FormationAttackContent;
         Assert.Equal(ArmyUI.ArmyUIType.AttackPVE, army._currentUIType);
         Assert.True(formation.gameObject.activeSelf);
         Assert.False(army.m_FormationDefendContent.gameObject.activeSelf);
         Assert.False(formation.m_ButtonSaodang.gameObject.activeSelf);
 
-        PveGame.Click(formation.m_ButtonAutoPower);
+        Click(formation.m_ButtonAutoPower);
         Assert.Equal(new[] { "火箭炮", "59式坦克", "59式坦克", "59式坦克", "歼击车", "歼击车" },
             formation.FormationTankItemArray.Select(t => t.m_TankName.text).ToArray());
         Assert.All(formation.FormationTankItemArray, t => Assert.Equal("9", t.m_TankCount.text));
 
-        PveGame.Click(formation.m_ButtonAttack);
+        Click(formation.m_ButtonAttack);
         Engine.RunUntil(() => Engine.LoadedLevel == "6vs6", 10);
 
         JsonData request = game.Server.Requests.Single(r => (int)r["cmd"] == 1056)["body"];
@@ -86,10 +100,10 @@ public class PveTests
         Assert.Equal(9, User.m_resource.physical);
         Assert.Equal(3, User.m_battleLevel.GetLevelStar(1, 3));
         Assert.Equal(4, User.m_battleLevel.currentLevelId);
-        Assert.Equal(new[] { "BattleLevel", "Loading", "6vs6" }, Engine.LoadedLevels.ToArray());
+        Assert.Equal(new[] { "BattleLevel", "Loading", "6vs6" }, Engine.LoadedLevels.SkipWhile(l => l != "BattleLevel").ToArray());
         Assert.Equal(5, GameControl.GetInstance().GetState());
         Assert.False(army.gameObject.activeSelf);
-        PveGame.AssertNoErrors();
+        AssertNoErrors();
     });
 
     static int LevelPower(int level)
@@ -105,32 +119,34 @@ public class PveTests
     [Fact]
     public void NoPhysicalOrNoTankStopsTheAttack() => Sandbox.Run(() =>
     {
-        using PveGame game = new PveGame();
-        game.Server.SetReply(1020, PveGame.Resources1021.Replace(@"""physical"":10", @"""physical"":0"));
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
+        game.Server.SetReply(1020, PveScenes.Resources1021.Replace(@"""physical"":10", @"""physical"":0"));
         FormationAttackContent formation = AttackLevel3(game).m_FormationAttackContent;
         MessageTip tip = CommonUIManager.Instance.m_messageTip;
 
-        PveGame.Click(formation.m_ButtonAttack);
+        Click(formation.m_ButtonAttack);
         Assert.True(tip.gameObject.activeSelf);
         Assert.Equal("没有坦克上阵，请上阵坦克！", tip.m_messageLabel.text);
         Engine.RunFrame();
-        PveGame.Click(tip.m_confirmButton);
+        Click(tip.m_confirmButton);
         Assert.False(tip.gameObject.activeSelf);
 
-        PveGame.Click(formation.m_ButtonAutoPower);
-        PveGame.Click(formation.m_ButtonAttack);
+        Click(formation.m_ButtonAutoPower);
+        Click(formation.m_ButtonAttack);
         Assert.True(tip.gameObject.activeSelf);
         Assert.Equal("能量不足，是否购买能量?", tip.m_messageLabel.text);
         Engine.RunFor(1);
         Assert.DoesNotContain(1056, game.Server.Commands);
         Assert.Equal("BattleLevel", Engine.LoadedLevel);
-        PveGame.AssertNoErrors();
+        AssertNoErrors();
     });
 
     [Fact]
     public void ChooseTheTanksOfASlot() => Sandbox.Run(() =>
     {
-        using PveGame game = new PveGame();
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
         // The server's battle: the one stack sent, and what is left of it.
         game.Server.SetReply(1056, Battle1057(body =>
         {
@@ -143,71 +159,71 @@ public class PveTests
             body["repairdie"] = JsonMapper.ToObject("[]");
         }));
         FormationAttackContent formation = AttackLevel3(game).m_FormationAttackContent;
-        PveGame.Click(formation.FormationTankItemArray[0]);
+        Click(formation.FormationTankItemArray[0]);
         ArmyTankSelectMessageUI select = MessageControl.Instance.m_ArmyTankSelectMessageUI;
         Assert.True(select.gameObject.activeSelf);
         Transform table = select.m_ArmyTable.transform;
         ArmyTankItem[] items = Enumerable.Range(0, table.childCount).Select(i => table.GetChild(i).GetComponent<ArmyTankItem>()).ToArray();
         Assert.Equal(new[] { "59式坦克", "歼击车", "火箭炮" }, items.Select(i => i.m_TankName.text).ToArray());
 
-        PveGame.Click(items[1]);
+        Click(items[1]);
         Assert.Equal(9, items[1].SelectCount);
-        PveGame.Click(select.m_ButtonConfirm);
+        Click(select.m_ButtonConfirm);
         Assert.False(select.gameObject.activeSelf);
         Assert.Equal("歼击车", formation.FormationTankItemArray[0].m_TankName.text);
         Assert.Equal("9", formation.FormationTankItemArray[0].m_TankCount.text);
 
-        PveGame.Click(formation.m_ButtonAttack);
+        Click(formation.m_ButtonAttack);
         Engine.RunUntil(() => Engine.LoadedLevel == "6vs6", 10);
         JsonData data = game.Server.Requests.Single(r => (int)r["cmd"] == 1056)["body"]["data"];
         Assert.Equal(1, data.Count);
         Assert.Equal(new[] { 2002, 9, 0 }, new[] { (int)data[0]["tempid"], (int)data[0]["cnt"], (int)data[0]["slot"] });
-        PveGame.AssertNoErrors();
+        AssertNoErrors();
     });
 
     [Fact]
     public void ArmyPanelShowsTheTabItIsOpenedOn() => Sandbox.Run(() =>
     {
-        using PveGame game = new PveGame();
-        game.Sync();
-        GameControl.GetInstance().SetState(22);
-        Engine.RunFor(0.5f);
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
+        PveScenes.EnterBattleLevel(game);
         MenuUIControl.Instance.ShowArmyDefendUI(TabType.Tab2);
         Engine.RunFrame();
-        ArmyUI army = PveGame.Find<ArmyUI>();
+        ArmyUI army = Find<ArmyUI>();
         Assert.Equal(ArmyUI.ArmyUIType.DefendUI, army._currentUIType);
         Assert.True(army.m_TaskArmyContent.gameObject.activeSelf);
         Assert.False(army.m_FormationDefendContent.gameObject.activeSelf);
         Assert.False(army.m_ArmyAttackToggle.gameObject.activeSelf);
         Assert.Equal("没有任务", army.m_TaskArmyContent.m_LabelNone.text);
 
-        PveGame.Click(army.m_RepairToggle.m_ToggleObj);
+        Click(army.m_RepairToggle.m_ToggleObj);
         Assert.True(army.m_RepairTankContent.gameObject.activeSelf);
         Assert.False(army.m_TaskArmyContent.gameObject.activeSelf);
 
-        PveGame.Click(army.m_ArmySetToggle.m_ToggleObj);
+        Click(army.m_ArmySetToggle.m_ToggleObj);
         Assert.True(army.m_FormationDefendContent.gameObject.activeSelf);
         Assert.False(army.m_RepairTankContent.gameObject.activeSelf);
 
-        PveGame.Click(army.m_CommonBgUI.m_CloseObj.transform);
+        Click(army.m_CommonBgUI.m_CloseObj.transform);
         Assert.False(army.gameObject.activeSelf);
-        PveGame.AssertNoErrors();
+        AssertNoErrors();
     });
 
     [Fact]
     public void PlayABattle() => Sandbox.Run(() =>
     {
-        using PveGame game = new PveGame();
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
         ResultUI result = PlayLevel3(game);
-        BattleController battle = PveGame.Find<BattleController>();
-        TankLeader1 player = PveGame.Find<MapBatlle1>().m_playerTank, enemy = PveGame.Find<MapBatlle1>().m_enemyTank;
+        BattleController battle = Find<BattleController>();
+        TankLeader1 player = Find<MapBatlle1>().m_playerTank, enemy = Find<MapBatlle1>().m_enemyTank;
 
         Assert.True(result.m_winWinUI.gameObject.activeSelf);
         Assert.True(ClientMatchedServer(), "the client's result differs from the server's");
         Assert.True(enemy.GetAllDead());
         Assert.False(player.GetAllDead());
         Assert.True(battle.m_curTurn > 1);
-        Assert.Equal("剩余回合 " + battle.m_curTurn, PveGame.Find<BattleUI>().m_turnLabel.text);
+        Assert.Equal("剩余回合 " + battle.m_curTurn, Find<BattleUI>().m_turnLabel.text);
         Assert.Contains(Enumerable.Range(1, 6).Select(player.GetTank), t => t != null && t.m_tankData.m_hp < t.m_tankData.m_maxHp);
         Assert.Equal(1, player.m_bf.GetBf(0, (int)USE_TYPE.ATTACK).m_Id);
         Assert.Equal(2, player.m_bf.GetBf(0, (int)USE_TYPE.CRIT).m_Id);
@@ -222,18 +238,19 @@ public class PveTests
         win.CloseUI();
         Engine.RunFor(0.5f);
         Assert.Equal("BattleLevel", Engine.LoadedLevel);
-        BattleLevelUI levels = PveGame.Find<BattleLevelUI>();
+        BattleLevelUI levels = Find<BattleLevelUI>();
         Assert.NotNull(levels);
         Assert.False(levels.m_ListContent.transform.GetChild(3).GetComponent<LevelItemUI>().m_lockFlag.activeSelf);
         Assert.True(levels.m_ListContent.transform.GetChild(2).GetComponent<LevelItemUI>().m_star.m_star3.activeSelf);
         Assert.False(User.m_battleLevel.isBattle);
-        PveGame.AssertNoErrors();
+        AssertNoErrors();
     });
 
     [Fact]
     public void LoseABattle() => Sandbox.Run(() =>
     {
-        using PveGame game = new PveGame();
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
         game.Server.SetReply(1056, Battle1057(body =>
         {
             foreach (JsonData tank in body["e"]["t"]) tank["number"] = (int)tank["number"] * 4;
@@ -245,20 +262,21 @@ public class PveTests
         Assert.True(result.m_loseWinUI.gameObject.activeSelf);
         Assert.False(result.m_winWinUI.gameObject.activeSelf);
         Assert.True(ClientMatchedServer(), "the client's result differs from the server's");
-        Assert.True(PveGame.Find<MapBatlle1>().m_playerTank.GetAllDead());
+        Assert.True(Find<MapBatlle1>().m_playerTank.GetAllDead());
         Assert.Equal(3, User.m_battleLevel.currentLevelId);
 
         result.m_loseWinUI.OnClickAction1();
         Engine.RunFor(0.5f);
         Assert.Equal("BattleLevel", Engine.LoadedLevel);
         Assert.Equal(22, GameControl.GetInstance().GetState());
-        PveGame.AssertNoErrors();
+        AssertNoErrors();
     });
 
     [Fact]
     public void RealTimeBattleSyncsItsTickAndSendsItsResult() => Sandbox.Run(() =>
     {
-        using PveGame game = new PveGame { Battle6vs6 = "6vs6RealTime" };
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
         game.Server.SetReply(502, @"{""res_code"":0,""result"":2,""reward"":{""getgold"":0,""level"":5,""exp"":0},""loot"":[]}");
         game.Server.SetReply(1056, Battle1057(body =>
         {
@@ -270,11 +288,11 @@ public class PveTests
             body["lastamytk"].Clear();
             body["repairdie"].Clear();
         }));
-        FormationAttackContent formation = AttackLevel3(game).m_FormationAttackContent;
-        PveGame.Click(formation.m_ButtonAutoPower);
-        PveGame.Click(formation.m_ButtonAttack);
+        FormationAttackContent formation = AttackLevel3(game, "6vs6RealTime").m_FormationAttackContent;
+        Click(formation.m_ButtonAutoPower);
+        Click(formation.m_ButtonAttack);
         Engine.RunUntil(() => Engine.LoadedLevel == "6vs6", 10);
-        MapBattle map = PveGame.Find<MapBattle>();
+        MapBattle map = Find<MapBattle>();
         Assert.NotNull(map);
 
         // The code never starts this map: Tank.MoveDone calls MapBatlle1's CountFps, and Tank reads
@@ -291,25 +309,26 @@ public class PveTests
         Engine.RunFor(0.5f);
         Assert.Equal(2, BattleData.GetInstance().m_battleResult);
         Assert.False(TankLeader.s_isBattle);
-        PveGame.AssertNoErrors();
+        AssertNoErrors();
     });
 
     [Fact]
     public void RaidALevel() => Sandbox.Run(() =>
     {
-        using PveGame game = new PveGame();
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
         LevelInfoUI info = OpenLevel(game, 1);
-        PveGame.Click(info.m_raidsButton);
+        Click(info.m_raidsButton);
         Engine.RunFor(0.2f);
-        ArmyUI army = PveGame.Find<ArmyUI>();
+        ArmyUI army = Find<ArmyUI>();
         FormationAttackContent formation = army.m_FormationAttackContent;
         Assert.Equal(ArmyUI.ArmyUIType.AttackSaodang, army._currentUIType);
         Assert.True(formation.m_ButtonSaodang.gameObject.activeSelf);
         Assert.False(formation.m_ButtonAttack.gameObject.activeSelf);
 
-        PveGame.Click(formation.m_ButtonAutoPower);
-        PveGame.Click(formation.m_ButtonSaodang);
-        LevelRaidsUI raids = PveGame.Find<LevelRaidsUI>();
+        Click(formation.m_ButtonAutoPower);
+        Click(formation.m_ButtonSaodang);
+        LevelRaidsUI raids = Find<LevelRaidsUI>();
         Assert.NotNull(raids);
         Assert.False(army.gameObject.activeSelf);
 
@@ -318,7 +337,7 @@ public class PveTests
         Engine.RunUntil(() => LevelRaidsUtil.Instance.raidsResultList.Count == 3, 20);
         Assert.Equal(2, LevelRaidsUtil.Instance.raidsResultList.Count(r => r.state == RaidsState.RaidsFinish));
         Assert.True(raids.m_countdownTip.activeSelf);
-        PveGame.Click(raids.m_stopRaidsButton);
+        Click(raids.m_stopRaidsButton);
         Engine.RunFor(1.5f);
         Assert.Equal("停止扫荡", CommonUIManager.Instance.m_bannerTip.m_messageLabel.text);
         Engine.RunFor(5);
@@ -337,18 +356,19 @@ public class PveTests
         RaidsItemUI second = raids.m_scrollContent.transform.Find("RaidsItem_1").GetComponent<RaidsItemUI>();
         Assert.Equal("[FE0000]80[-]", second.m_consumeResContentLabel.text);
         Assert.False(raids.m_stopRaidsButton.gameObject.activeSelf);
-        PveGame.AssertNoErrors();
+        AssertNoErrors();
     });
 
     [Fact]
     public void RaidNeedsThreeStars() => Sandbox.Run(() =>
     {
-        using PveGame game = new PveGame();
-        PveGame.Click(OpenLevel(game, 2).m_raidsButton);
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
+        Click(OpenLevel(game, 2).m_raidsButton);
         MessageTip tip = CommonUIManager.Instance.m_messageTip;
         Assert.True(tip.gameObject.activeSelf);
         Assert.Equal("获得本关三星评价可进行关卡扫荡", tip.m_messageLabel.text);
-        Assert.Null(PveGame.Find<ArmyUI>());
-        PveGame.AssertNoErrors();
+        Assert.Null(Find<ArmyUI>());
+        AssertNoErrors();
     });
 }
