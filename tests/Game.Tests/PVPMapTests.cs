@@ -197,8 +197,7 @@ public class PVPMapTests
     public void J48_AttackABaseFromItsTipWithTheStrongestFormation() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
-        game.Server.SetReply(1020, PveGame.Resources1021);
-        game.Server.SetReply(1024, PveGame.Tanks1025);
+        PveScenes.Replies(game.Server);
         Assert.True(game.SignIn());
         PVPMapScene scene = PVPMapScene.Open();
 
@@ -214,15 +213,15 @@ public class PVPMapTests
         PVPMapScene.Click(formation.m_ButtonAttack);
         Assert.True(Engine.RunUntil(() => !army.gameObject.activeSelf, 5));
 
-        Assert.Equal("{\"baseid\":3597,\"auto\":false,\"amy\":[{\"tempid\":4002,\"cnt\":5,\"slot\":0},{\"tempid\":4002,\"cnt\":5,\"slot\":1}," +
-            "{\"tempid\":1001,\"cnt\":5,\"slot\":2},{\"tempid\":1001,\"cnt\":5,\"slot\":3},{\"tempid\":1001,\"cnt\":5,\"slot\":4},{\"tempid\":1001,\"cnt\":5,\"slot\":5}]}", Body(game, 1060));
+        Assert.Equal("{\"baseid\":3597,\"auto\":false,\"amy\":[{\"tempid\":4002,\"cnt\":9,\"slot\":0},{\"tempid\":1001,\"cnt\":9,\"slot\":1}," +
+            "{\"tempid\":1001,\"cnt\":9,\"slot\":2},{\"tempid\":1001,\"cnt\":9,\"slot\":3},{\"tempid\":2002,\"cnt\":9,\"slot\":4},{\"tempid\":2002,\"cnt\":9,\"slot\":5}]}", Body(game, 1060));
         ArmyQueueData march = User.m_userTaskExecuteData.GetArmyQueueDataById(501);
         Assert.Equal("敌人", march.targetName);
         Assert.Equal(TaskArmyItem.TaskArmyType.March, march.taskArmyType);
         Assert.Equal(9, User.m_resource.physical);
-        Assert.Equal(10, User.m_userTankData.GetTankCountData(1001).Count);
-        Assert.Equal(0, User.m_userTankData.GetTankCountData(4002).Count);
-        Assert.Equal(20, User.m_userTankData.GetTankCountData(2002).Count);
+        Assert.Equal(3, User.m_userTankData.GetTankCountData(1001).Count);
+        Assert.Equal(2, User.m_userTankData.GetTankCountData(2002).Count);
+        Assert.Equal(1, User.m_userTankData.GetTankCountData(4002).Count);
         Assert.Empty(Engine.Exceptions);
     });
 
@@ -230,8 +229,7 @@ public class PVPMapTests
     public void J48_TruceAnOccupiedTargetAndAFullMarchQueueStopTheAttack() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
-        game.Server.SetReply(1020, PveGame.Resources1021);
-        game.Server.SetReply(1024, PveGame.Tanks1025);
+        PveScenes.Replies(game.Server);
         game.Server.SetReply(1060, "{\"res_code\":141}");
         Assert.True(game.SignIn());
         PVPMapScene scene = PVPMapScene.Open();
