@@ -3,11 +3,28 @@
 // (replies/1062.json) holds the player's base at (97, 6), an iron mine at (99, 6), an enemy base
 // at (96, 5), a base in truce at (98, 5) and a crystal mine at (100, 7) that costs 200 gold to scout.
 using System.Linq;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
 public class PVPMapTests
 {
+    /// <summary>
+    /// The PVE player's tanks (PveScenes.Tanks1025) with two marches out, on the enemy base
+    /// (601, 10 minutes to go) and gathering at the iron mine (602), and a garrison on its way
+    /// to an ally (701), as the sync's 1025 lists them.
+    /// </summary>
+    static string MarchingTanks()
+    {
+        JsonData tanks = JsonMapper.ToObject(PveScenes.Tanks1025);
+        tanks["troopgroup"] = JsonMapper.ToObject("[" +
+            "{\"queueid\":601,\"stage\":1,\"endtime\":1442962799,\"maxtime\":900,\"load\":1000,\"name\":\"敌人\",\"level\":12,\"x\":96,\"y\":5,\"amy\":[{\"tempid\":1001,\"cnt\":5,\"slot\":0}]}," +
+            "{\"queueid\":602,\"stage\":2,\"endtime\":1442962499,\"maxtime\":600,\"load\":1000,\"maxgather\":2000,\"name\":\"铝矿\",\"level\":3,\"x\":99,\"y\":6,\"amy\":[{\"tempid\":2002,\"cnt\":4,\"slot\":0}]}]");
+        tanks["troopSending"] = JsonMapper.ToObject("[" +
+            "{\"queueid\":701,\"stage\":1,\"endtime\":1442962599,\"maxtime\":500,\"load\":800,\"name\":\"副官\",\"level\":8,\"x\":95,\"y\":7,\"amy\":[{\"tempid\":4002,\"cnt\":3,\"slot\":0}]}]");
+        return tanks.ToJson();
+    }
+
     /// <summary>The body of the last request cmd the server had.</summary>
     static string Body(TestGame game, int cmd) => game.Server.Requests.Last(r => (int)r["cmd"] == cmd)["body"].ToJson();
 
@@ -267,4 +284,83 @@ public class PVPMapTests
         PVPMapScene.Click(formation.m_ButtonAttack);
         return formation;
     }
+
+    [Fact]
+    public void J51_SetTheBaseDefenceFromTheArmyPanelsFormationTab() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
+        game.Server.SetReply(1024, MarchingTanks());
+        game.Server.SetReply(1068, "{\"res_code\":16}");
+        Assert.True(game.SignIn());
+        CityBaseScene city = CityBaseScene.Enter();
+        Engine.RunFrame();
+        MessageTip prompt = CommonUIManager.Instance.m_messageTip;
+
+        CityBaseScene.Click(city.MainMenu.m_marchButton.gameObject);
+        ArmyUI army = city.MenuControl.m_ArmyUI;
+        CityBaseScene.Click(army.m_ArmySetToggle.gameObject);
+        FormationDefendContent defend = army.m_FormationDefendContent;
+        Assert.True(defend.gameObject.activeInHierarchy);
+        CityBaseScene.Click(defend.m_ButtonAutoPower.gameObject);
+        CityBaseScene.Click(defend.m_ButtonDefendSet.gameObject);
+        Engine.RunFor(1);
+        Assert.Equal("数据错误！", prompt.m_messageLabel.text);
+        Assert.All(User.m_userTankData.DefendFormationDataList, slot => Assert.Equal(0, slot.TankId));
+
+        game.Server.SetReply(1068, "{\"res_code\":0}");
+        CityBaseScene.Click(defend.m_ButtonDefendSet.gameObject);
+        Engine.RunFor(1);
+        Assert.Equal("防守阵型设置成功", prompt.m_messageLabel.text);
+        Assert.Equal("{\"amy\":[{\"tempid\":4002,\"cnt\":9,\"slot\":0},{\"tempid\":1001,\"cnt\":9,\"slot\":1},{\"tempid\":1001,\"cnt\":9,\"slot\":2}," +
+            "{\"tempid\":1001,\"cnt\":9,\"slot\":3},{\"tempid\":2002,\"cnt\":9,\"slot\":4},{\"tempid\":2002,\"cnt\":9,\"slot\":5}]}", Body(game, 1068));
+        Assert.Equal(new[] { 4002, 1001, 1001, 1001, 2002, 2002 }, User.m_userTankData.DefendFormationDataList.Select(slot => slot.TankId));
+        Assert.All(User.m_userTankData.DefendFormationDataList, slot => Assert.Equal(9, slot.Count));
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J50_SpeedUpAMarchAndRecallAGatheringFromTheMarchButtonsTaskTab() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
+        game.Server.SetReply(1024, MarchingTanks());
+        Assert.True(game.SignIn());
+        CityBaseScene city = CityBaseScene.Enter();
+        Engine.RunFrame();
+        MessageTip prompt = CommonUIManager.Instance.m_messageTip;
+
+        CityBaseScene.Click(city.MainMenu.m_marchButton.gameObject);
+        TaskArmyContent tasks = city.MenuControl.m_ArmyUI.m_TaskArmyContent;
+        Assert.True(tasks.gameObject.activeInHierarchy);
+        TaskArmyItem[] rows = Rows(tasks);
+        Assert.Equal(new[] { "敌人", "铝矿", "副官" }, rows.Select(row => row.m_LabelTargetName.text));
+        Assert.Equal("Lv12 (96,5)", rows[0].m_LabelTargetInfo.text);
+        Assert.Equal(ResStrData.GetString(254), rows[0].m_LabelTimeTitle.text);
+
+        CityBaseScene.Click(rows[0].m_ButtonSpeedUp.gameObject);
+        Assert.Equal("花费10钻石加速？", prompt.m_messageLabel.text);
+        Engine.RunFrame();
+        CityBaseScene.Click(prompt.m_confirmButton.gameObject);
+        Engine.RunFor(1);
+        Assert.Equal("{\"queueid\":601,\"opt\":1,\"type\":0}", Body(game, 1066));
+        Assert.Equal(60, User.m_resource.gold.currentValue);
+        Assert.Equal(TaskArmyItem.TaskArmyType.Exit, User.m_userTaskExecuteData.GetArmyQueueDataById(601).taskArmyType);
+        Assert.Equal(ResStrData.GetString(256), Rows(tasks)[0].m_LabelTimeTitle.text);
+        Assert.Equal(1070, game.Server.Commands.Last(c => c != 1138));
+
+        game.Server.SetReply(1066, "{\"res_code\":0,\"queueid\":0}");
+        CityBaseScene.Click(Rows(tasks)[1].m_ButtonBack.gameObject);
+        Assert.Equal("资源尚未采集结束是否直接返回！", prompt.m_messageLabel.text);
+        CityBaseScene.Click(prompt.m_confirmButton.gameObject);
+        Engine.RunFor(1);
+        Assert.Equal("{\"queueid\":602,\"opt\":2,\"type\":0}", Body(game, 1066));
+        Assert.Null(User.m_userTaskExecuteData.GetArmyQueueDataById(602));
+        Assert.Equal(new[] { "敌人", "副官" }, Rows(tasks).Select(row => row.m_LabelTargetName.text));
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    /// <summary>The task tab's rows that stand.</summary>
+    static TaskArmyItem[] Rows(TaskArmyContent tasks) =>
+        tasks.m_TaskArmyTable.gameObject.GetComponentsInChildren<TaskArmyItem>().Where(row => row != null).ToArray();
 }
