@@ -1,8 +1,8 @@
 // The host's part, not the game: the objects Unity's "Start" scene would hold for the classes the
-// start path runs (GameControl with the queue timers' TimeUpdateUtil, its login root with LoginControl, LoginNetwork and the login
-// windows, and the persistent BattleData that SyncData finds by name and the battle scenes by
-// tag), each with just the widgets and references those classes read. The windows start hidden;
-// LoginControl opens them.
+// start path runs (GameControl with the queue timers' TimeUpdateUtil, its login root with
+// LoginControl, LoginNetwork and the login windows, and the persistent BattleData that SyncData
+// finds by name and the battle scenes by tag), each with just the widgets and references those
+// classes read. The windows start hidden; LoginControl opens them.
 using UnityEngine;
 
 public class StartScene
