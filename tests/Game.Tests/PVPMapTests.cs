@@ -25,6 +25,9 @@ public class PVPMapTests
         return tanks.ToJson();
     }
 
+    /// <summary>The stand-in server's own reply body to cmd (replies/cmd.json).</summary>
+    static string ReplyFile(int cmd) => System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "replies", cmd + ".json"));
+
     /// <summary>The body of the last request cmd the server had.</summary>
     static string Body(TestGame game, int cmd) => game.Server.Requests.Last(r => (int)r["cmd"] == cmd)["body"].ToJson();
 
@@ -264,7 +267,7 @@ public class PVPMapTests
         Assert.Equal(10, User.m_resource.physical);
         Assert.Equal(30, User.m_userTankData.GetTankCountData(1001).Count);
 
-        game.Server.SetReply(1060, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "replies", "1060.json")));
+        game.Server.SetReply(1060, ReplyFile(1060));
         PVPMapScene.Click(formation.m_ButtonAttack);
         Engine.RunFor(1);
         Assert.Equal(1, User.m_userTaskExecuteData.GetExecuteCount());
@@ -320,19 +323,11 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J50_SpeedUpAMarchAndRecallAGatheringFromTheMarchButtonsTaskTab() => Sandbox.Run(() =>
+    public void J50_SpeedUpAMarchAndItsReturnAndRecallAGatheringFromTheMarchButtonsTaskTab() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
-        PveScenes.Replies(game.Server);
-        game.Server.SetReply(1024, MarchingTanks());
-        Assert.True(game.SignIn());
-        CityBaseScene city = CityBaseScene.Enter();
-        Engine.RunFrame();
+        TaskArmyContent tasks = OpenTasks(game);
         MessageTip prompt = CommonUIManager.Instance.m_messageTip;
-
-        CityBaseScene.Click(city.MainMenu.m_marchButton.gameObject);
-        TaskArmyContent tasks = city.MenuControl.m_ArmyUI.m_TaskArmyContent;
-        Assert.True(tasks.gameObject.activeInHierarchy);
         TaskArmyItem[] rows = Rows(tasks);
         Assert.Equal(new[] { "敌人", "铝矿", "副官" }, rows.Select(row => row.m_LabelTargetName.text));
         Assert.Equal("Lv12 (96,5)", rows[0].m_LabelTargetInfo.text);
@@ -340,8 +335,7 @@ public class PVPMapTests
 
         CityBaseScene.Click(rows[0].m_ButtonSpeedUp.gameObject);
         Assert.Equal("花费10钻石加速？", prompt.m_messageLabel.text);
-        Engine.RunFrame();
-        CityBaseScene.Click(prompt.m_confirmButton.gameObject);
+        Confirm(prompt);
         Engine.RunFor(1);
         Assert.Equal("{\"queueid\":601,\"opt\":1,\"type\":0}", Body(game, 1066));
         Assert.Equal(60, User.m_resource.gold.currentValue);
@@ -350,15 +344,119 @@ public class PVPMapTests
         Assert.Equal(1070, game.Server.Commands.Last(c => c != 1138));
 
         game.Server.SetReply(1066, "{\"res_code\":0,\"queueid\":0}");
-        CityBaseScene.Click(Rows(tasks)[1].m_ButtonBack.gameObject);
+        CityBaseScene.Click(Rows(tasks)[0].m_ButtonSpeedUp.gameObject);
+        Confirm(prompt);
+        Engine.RunFor(1);
+        Assert.Equal(55, User.m_resource.gold.currentValue);
+        Assert.Equal(35, User.m_userTankData.GetTankCountData(1001).Count);
+        Assert.Equal("部队已经返回！", prompt.m_messageLabel.text);
+
+        CityBaseScene.Click(Rows(tasks)[0].m_ButtonBack.gameObject);
         Assert.Equal("资源尚未采集结束是否直接返回！", prompt.m_messageLabel.text);
-        CityBaseScene.Click(prompt.m_confirmButton.gameObject);
+        Confirm(prompt);
         Engine.RunFor(1);
         Assert.Equal("{\"queueid\":602,\"opt\":2,\"type\":0}", Body(game, 1066));
-        Assert.Null(User.m_userTaskExecuteData.GetArmyQueueDataById(602));
-        Assert.Equal(new[] { "敌人", "副官" }, Rows(tasks).Select(row => row.m_LabelTargetName.text));
+        Assert.Equal(20, User.m_userTankData.GetTankCountData(2002).Count);
+        Assert.Equal(new[] { "副官" }, Rows(tasks).Select(row => row.m_LabelTargetName.text));
         Assert.Empty(Engine.Exceptions);
     });
+
+    [Fact]
+    public void J50_SpeedUpAndRecallAGarrisonOnItsWay() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1120, "{\"res_code\":0,\"troops\":{\"queueid\":701,\"stage\":3,\"endtime\":0,\"maxtime\":500,\"load\":800," +
+            "\"name\":\"副官\",\"level\":8,\"x\":95,\"y\":7,\"amy\":[{\"tempid\":4002,\"cnt\":3,\"slot\":0}]}}");
+        TaskArmyContent tasks = OpenTasks(game);
+        MessageTip prompt = CommonUIManager.Instance.m_messageTip;
+
+        CityBaseScene.Click(Rows(tasks)[2].m_ButtonSpeedUp.gameObject);
+        Assert.Equal("花费7钻石加速？", prompt.m_messageLabel.text);
+        Confirm(prompt);
+        Engine.RunFor(1);
+        Assert.Equal("{\"queueid\":701,\"opt\":1,\"type\":0}", Body(game, 1120));
+        Assert.Equal(63, User.m_resource.gold.currentValue);
+        Assert.Equal("防御中......", Rows(tasks)[2].m_LabelTimeTitle.text);
+
+        game.Server.SetReply(1120, "{\"res_code\":0,\"troops\":{\"queueid\":0}}");
+        CityBaseScene.Click(Rows(tasks)[2].m_ButtonBack.gameObject);
+        Engine.RunFor(1);
+        Assert.Equal("{\"queueid\":701,\"opt\":2,\"type\":0}", Body(game, 1120));
+        Assert.Empty(User.m_userTaskExecuteData.GarrisonQueueDataList);
+        Assert.Equal(2, Rows(tasks).Length);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J50_ASpeedUpNeedsTheGoldAQueueGoneOnTheServerIsDroppedAndARefusalKeepsIt() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        TaskArmyContent tasks = OpenTasks(game, PveScenes.Resources1021.Replace("\"gold\":70", "\"gold\":5"));
+        MessageTip prompt = CommonUIManager.Instance.m_messageTip;
+
+        CityBaseScene.Click(Rows(tasks)[0].m_ButtonSpeedUp.gameObject);
+        Assert.StartsWith("进行这个操作需要10个钻石。", prompt.m_messageLabel.text);
+        Assert.DoesNotContain(1066, game.Server.Commands);
+
+        game.Server.SetReply(1066, "{\"res_code\":16}");
+        CityBaseScene.Click(Rows(tasks)[1].m_ButtonBack.gameObject);
+        Confirm(prompt);
+        Engine.RunFor(1);
+        Assert.Equal("数据错误！", prompt.m_messageLabel.text);
+        Assert.NotNull(User.m_userTaskExecuteData.GetArmyQueueDataById(602));
+
+        game.Server.SetReply(1066, "{\"res_code\":128}");
+        CityBaseScene.Click(Rows(tasks)[1].m_ButtonBack.gameObject);
+        Confirm(prompt);
+        Engine.RunFor(1);
+        Assert.Null(User.m_userTaskExecuteData.GetArmyQueueDataById(602));
+        Assert.Equal(2, Rows(tasks).Length);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J50_AMarchUpdatesItselfWhenItArrivesAndItsReportIsFetched() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
+        game.Server.SetReply(1060, ReplyFile(1060)
+            .Replace("1442962499", "1442962000"));
+        game.Server.SetReply(1066, ReplyFile(1066)
+            .Replace("601", "501"));
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open();
+
+        Attack(scene, 96, 5);
+        Assert.True(Engine.RunUntil(() => game.Server.Commands.Contains(1066), 2));
+        Assert.Equal("{\"queueid\":501,\"opt\":0,\"type\":0}", Body(game, 1066));
+        Assert.True(Engine.RunUntil(() => game.Server.Commands.Last(c => c != 1138) == 1070, 2));
+        Assert.Equal(TaskArmyItem.TaskArmyType.Exit, User.m_userTaskExecuteData.GetArmyQueueDataById(501).taskArmyType);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    /// <summary>A prompt's confirm button, once the prompt has started.</summary>
+    static void Confirm(MessageTip prompt)
+    {
+        Engine.RunFrame();
+        CityBaseScene.Click(prompt.m_confirmButton.gameObject);
+    }
+
+    /// <summary>
+    /// The PVE player (with these resources) and the marches of MarchingTanks in City Base; its
+    /// march button opens the army panel on the task tab.
+    /// </summary>
+    static TaskArmyContent OpenTasks(TestGame game, string resources = PveScenes.Resources1021)
+    {
+        PveScenes.Replies(game.Server);
+        game.Server.SetReply(1020, resources);
+        game.Server.SetReply(1024, MarchingTanks());
+        Assert.True(game.SignIn());
+        CityBaseScene city = CityBaseScene.Enter();
+        Engine.RunFrame();
+        CityBaseScene.Click(city.MainMenu.m_marchButton.gameObject);
+        Engine.RunFrame();
+        return city.MenuControl.m_ArmyUI.m_TaskArmyContent;
+    }
 
     /// <summary>The task tab's rows that stand.</summary>
     static TaskArmyItem[] Rows(TaskArmyContent tasks) =>
