@@ -137,9 +137,9 @@ public class MailBoxContent : MonoBehaviour {
         if (m_ButtonLoad != null)
         {
             int count = keys.Count;
-            // The load button shows only while battleLogDicCount is non-zero and greater than the
+            // The load button shows only while m_MailBoxCount is non-zero and greater than the
             // number of rows shown. It moves to the end so it sits after the rows.
-            if (User.m_userMailData.battleLogDicCount > count && User.m_userMailData.battleLogDicCount != 0)
+            if (User.m_userMailData.m_MailBoxCount > count && User.m_userMailData.m_MailBoxCount != 0)
             {
                 NGUITools.SetActive(m_ButtonLoad.gameObject, true);
                 m_LabelLoad.text = "点击加载10个邮件";

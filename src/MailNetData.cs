@@ -505,6 +505,7 @@ public class UserMailData
         JsonData reformationData = JsonUtil.GetKeyToJsondata(contextData, "ivamy");
         MailMap mailMap = new MailMap();
         mailMap.resType = mapType;
+        mailMap.baseId = JsonUtil.GetKeyToInt(contextData, "baseid");
         mailMap.resName = mapName;
         mailMap.resLevel = mapLevel;
         mailMap.posX = posX;

@@ -127,7 +127,7 @@ public class SendBoxContent : MonoBehaviour
 			int curCount = mailBoxKeyList.Count;
 			// The load button shows only when the stored count exceeds the rows listed. Moving it
 			// to the last sibling keeps it below the items.
-			if (User.m_userMailData.battleLogDicCount > curCount &&( User.m_userMailData.battleLogDicCount != 0))
+			if (User.m_userMailData.m_SendBoxCount > curCount &&( User.m_userMailData.m_SendBoxCount != 0))
 			{			
 				NGUITools.SetActive(m_ButtonLoad.gameObject,true);
 				m_LabelLoad.text = "点击加载10个邮件";	
