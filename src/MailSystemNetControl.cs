@@ -150,7 +150,6 @@ public class MailSystemNetControl : MonoBehaviour
 			if(onMailDelete != null)
 			{
 				onMailDelete(_netData_MailDelete);
-				onMailDelete = null;
 			}
 		}
 		else

@@ -6,9 +6,9 @@
 //     model "1"; "ObjectRoot/Ground": the plots "ground1".., "groundt1".. with their model;
 //   the city camera (MainCamera) and the land camera, each with DragPlane; TouchManager with
 //     BuildTouch; the 3D UI camera; "Building2dUIs" with its own camera; "CityArmy" with its 24
-//     tank slots "t_<n>/<level>"; "ChatNet";
+//     tank slots "t_<n>/<level>"; "ChatNet" with its ChatUI;
 //   "UI Root/Camera": BuildingUIControl with its eight panels (hidden until opened), MainMenuUI,
-//     MainBottomUI and MenuUIControl;
+//     MainBottomUI, MenuUIControl and ChatUI (the last message and the hidden chat window);
 //   the templates that the scene's prefab fields point at, under the hidden "Prefabs".
 // Build() makes them; Enter() makes them when the game loads "City Base" and runs until the
 // city's data (1012 -> 1013) is in. Other jobs add their own scene objects here.
@@ -24,6 +24,7 @@ public class CityBaseScene
     public MainBottomUI MainBottom;
     public MenuUIControl MenuControl;
     public TouchManager Touch;
+    public ChatUI Chat;
 
     /// <summary>Builds the scene when the game loads "City Base"; runs frames until the city has its data.</summary>
     public static CityBaseScene Enter()
@@ -108,7 +109,7 @@ public class CityBaseScene
         }
         city.m_army.m_cityArmyBoxFab = Widget<CityArmyTank>(prefabs, "CityArmyBox").gameObject;
 
-        new GameObject("ChatNet").AddComponent<ChatNet>();
+        ChatNet chatNet = new GameObject("ChatNet").AddComponent<ChatNet>();
 
         GameObject uiCamera = Child(new GameObject("UI Root"), "Camera");
         uiCamera.AddComponent<Camera>();
@@ -128,7 +129,46 @@ public class CityBaseScene
         scene.MainBottom.m_landObj.SetActive(false);
         city.m_mainBottomUI = scene.MainBottom;
         scene.MenuControl = Widget<MenuUIControl>(uiCamera, "MenuUIControl");
+        chatNet.m_cheatUI = scene.Chat = BuildChat(uiCamera, prefabs);
         return scene;
+    }
+
+    /// <summary>
+    /// The chat: the last message and the open button on the main screen; the chat window with the
+    /// channel buttons, the input, send and close, and a page a channel (world, private, legion)
+    /// holding "Frame/ScrollView" (ChatScorllView, its grid first; it shows and hides its page, two
+    /// levels up) and the name label of whom the private channel talks to.
+    /// </summary>
+    static ChatUI BuildChat(GameObject uiCamera, GameObject prefabs)
+    {
+        ChatUI chat = Widget<ChatUI>(uiCamera, "ChatUI");
+        chat.m_lastMessageLabel = Widget<UILabel>(chat.gameObject, "LastMessage");
+        chat.m_openButton = Button(chat.gameObject, "OpenButton");
+        ChatMessageUI message = Widget<ChatMessageUI>(prefabs, "ChatMessage");
+        message.m_headSprite = Widget<UITexture>(message.gameObject, "Head");
+        message.m_name = Widget<UILabel>(message.gameObject, "Name");
+        message.m_text = Widget<UILabel>(message.gameObject, "Text");
+        message.m_textMuml = Widget<UILabel>(message.gameObject, "TextMultiline");
+        ChatWindow window = chat.m_chatWindow = StartScene.Window<ChatWindow>(chat.gameObject, "ChatWindow");
+        string[] channels = { "World", "Private", "Legion" };
+        window.m_channelButtons = new UIButton[channels.Length];
+        window.m_scrollViews = new ChatScorllView[channels.Length];
+        for (int i = 0; i < channels.Length; i++)
+        {
+            window.m_channelButtons[i] = Button(window.gameObject, channels[i] + "Button");
+            GameObject page = Child(window.gameObject, channels[i]);
+            ChatScorllView view = Widget<ChatScorllView>(Child(page, "Frame"), "ScrollView");
+            Widget<UIGrid>(view.gameObject, "Grid").cellHeight = 80f;
+            view.gameObject.AddComponent<UIScrollView>();
+            view.m_chatMessageFab = message.gameObject;
+            view.m_channel = (CHAT_CHANNEL)i;
+            view.m_toChatNameLabel = Widget<UILabel>(page, "ToName");
+            window.m_scrollViews[i] = view;
+        }
+        window.m_input = Widget<UIInput>(window.gameObject, "Input");
+        window.m_sendButton = Button(window.gameObject, "SendButton");
+        window.m_closeButton = Button(window.gameObject, "CloseButton");
+        return chat;
     }
 
     static DragPlane CameraWithDrag(GameObject root)

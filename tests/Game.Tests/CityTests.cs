@@ -19,6 +19,7 @@ public class CityTests
         CityBaseScene.Enter();
         game.Server.SetReply(1138, "{\"res_code\":0,\"serverTime\":1500000000,\"cmdDatas\":[1096,1020,1090,1070,1024]}");
         game.Server.SetReply(1020, "{\"res_code\":0,\"nowtime\":1442962199,\"base_value\":{\"crystal\":4000,\"ironore\":700,\"oil\":600,\"leadore\":600,\"titanium\":12,\"gold\":90,\"physical\":0}}");
+        game.Server.SetReply(1070, "{\"res_code\":0,\"report_size\":2,\"inmail_size\":3,\"outmail_size\":1,\"rp_unrd_size\":0,\"im_unrd_size\":0}"); // nothing new since the first page
         int before = game.Server.Commands.Count;
 
         Assert.True(Engine.RunUntil(() => game.Server.Commands.Skip(before).Contains(1138), 5.5f));
