@@ -180,7 +180,7 @@ public class RefitFactoryNetControl : MonoBehaviour
                         TankCreatingQueueData c_queueData = userTankData.GetQueueData(_netData_TankCreateFinish.instance_id, queueId);
                         if (c_queueData != null)
                         {
-                            c_queueData.Status = 1;
+                            c_queueData.Status = 0;
                             c_queueData.EndTime = endTime;
                             c_queueData.UpdateTime();
                         }
@@ -273,8 +273,7 @@ public class RefitFactoryNetControl : MonoBehaviour
                         TankCreatingQueueData c_queueData = userTankData.GetQueueData(_netData_CreateCancel.instance_id, queueId);
                         if (c_queueData != null)
                         {
-                            // Unlike finish, the next queue here gets status 0 and UpdateTime is
-                            // not called.
+                            // Unlike finish, UpdateTime is not called here.
                             c_queueData.Status = 0;
                             c_queueData.EndTime = endTime;
                         }

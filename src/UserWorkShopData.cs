@@ -217,9 +217,8 @@ public class UserWorkShopData
 
             WorkShopPropBaseData propbaseData = BuildBaseDataUtil.Inst.m_WorkShopDataUtil.GetWorkShopPropDataById(netData.type);
             propQueueData.PropInfo = propbaseData;
-            // Total time here is one unit's create time, while AnylizePropQueueJsonData multiplies
-            // it by the count.
-            propQueueData.m_TotalTime = propbaseData.m_CreateTime;
+            // As in AnylizePropQueueJsonData, the whole order's time: one unit's time by the count.
+            propQueueData.m_TotalTime = propbaseData.m_CreateTime * netData.num;
             propQueueData.m_RemainingTime = propbaseData.m_CreateTime;
             propQueueData.UpdateTime();
 

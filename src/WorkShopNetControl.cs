@@ -192,8 +192,9 @@ public class WorkShopNetControl : MonoBehaviour
                 // Refunds are rounded up, so the player never gets back less than the exact share.
                 User.m_resource.crystal.currentValue += Mathf.CeilToInt(propInfo.m_Crystal * propQueueData.m_Count * factotTime);
                 PropsInfo honor = User.m_props.GetPropsInfoByTemplateId(601205);
-                // Unlike the produce path, there is no null check for the honour stack here.
-                User.m_props.UpdatePropsCountByTemplateId(601205, honor.propsNum + Mathf.CeilToInt(propInfo.m_Honor * propQueueData.m_Count * factotTime));
+                // An order that took the last ones dropped the stack, which then gets nothing back.
+                if (honor != null)
+                    User.m_props.UpdatePropsCountByTemplateId(601205, honor.propsNum + Mathf.CeilToInt(propInfo.m_Honor * propQueueData.m_Count * factotTime));
                 // The entry is read for the refund before it is removed, so this order must stay.
                 User.m_userWorkShopData.RemovePropQueueDataById(_netData_PropCancel.id);
             }

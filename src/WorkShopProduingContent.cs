@@ -133,7 +133,7 @@ public class WorkShopProduingContent : MonoBehaviour
     public void NetProduceFinish(string instanceid, int id, int gold)
     {
         NetManager.Instance.WorkShopNet.onPropFinish = OnProduceFinishCallBack;
-        NetManager.Instance.WorkShopNet.RequestPropProduceFinish(_workShopUI._building.m_data.m_instanceId, id, 1);
+        NetManager.Instance.WorkShopNet.RequestPropProduceFinish(_workShopUI._building.m_data.m_instanceId, id, 1, gold);
     }
 
     private void OnProduceFinishCallBack()
