@@ -1,8 +1,8 @@
 // The host's part, not the game: the objects Unity's "Start" scene would hold for the classes the
-// start path runs (GameControl with the queue timers' TimeUpdateUtil, its login root with
-// LoginControl, LoginNetwork and the login windows, and the persistent BattleData that SyncData
-// finds by name and the battle scenes by tag), each with just the widgets and references those
-// classes read. The windows start hidden; LoginControl opens them.
+// start path runs (GameControl, its login root with LoginControl, LoginNetwork and the login
+// windows, and the persistent BattleData that SyncData finds by name and the battle scenes by
+// tag), each with just the widgets and references those classes read. The windows start hidden;
+// LoginControl opens them.
 using UnityEngine;
 
 public class StartScene
@@ -74,9 +74,6 @@ public class StartScene
         game.SetActive(false);
         scene.Game = game.AddComponent<GameControl>();
         scene.Game.m_loginRoot = loginRoot;
-        // The queue timers (tanks, research, workshop, marches) tick on this persistent object in
-        // every scene; no code of the game adds TimeUpdateUtil.
-        game.AddComponent<TimeUpdateUtil>();
         game.SetActive(true);
 
         // Named and tagged "BattleData" (TAG.BATTLE_DATA): SyncData finds it by name, the battle

@@ -3,7 +3,8 @@
 // PVPMapUI (hidden until PVPMapControl.Start shows it) with its inputs and buttons; the clipped
 // scroll view (960 x 640, hidden with the map screen) holding OreMapUI's cells and
 // ScrollBackgroundUI's tiles; TargetTipUI, ScoutUI, CollectUI and CollectTipUI, hidden; and
-// MenuUIControl, which loads ArmyUI under the camera. The cell, tile, location-flag and scout
+// MenuUIControl, which loads ArmyUI under the camera; "TimeUpdateUtil" ticks the marches' timers
+// (as City Base's does: no code of the game adds it). The cell, tile, location-flag and scout
 // tank-slot prefabs sit under an inactive holder. PVPMapUI.ChenkInput, which no code calls, is the
 // coordinate inputs' own change callback. Build() makes them; the map opens on the next frames.
 // Open(), after TestGame.SignIn, enters City Base (CityBaseScene.Enter: the base's place on the
@@ -92,6 +93,7 @@ public class PVPMapScene
         map.m_targetTip = TargetTip(camera);
         map.m_scoutUI = ScoutWindow(camera, prefabs);
 
+        new GameObject("TimeUpdateUtil").AddComponent<TimeUpdateUtil>();
         PVPMapScene scene = new PVPMapScene();
         scene.Menu = Widget<MenuUIControl>(camera, "MenuUIControl");
         control.SetActive(true);

@@ -28,6 +28,10 @@ public class PVPMapTests
     /// <summary>The stand-in server's own reply body to cmd (replies/cmd.json).</summary>
     static string ReplyFile(int cmd) => System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "replies", cmd + ".json"));
 
+    /// <summary>A later mail sync's reply (newtype 0: what came since the first page): these reports.</summary>
+    static string MailSync(string reports = "[]") =>
+        "{\"res_code\":0,\"report_size\":3,\"inmail_size\":3,\"outmail_size\":1,\"rp_unrd_size\":3,\"im_unrd_size\":1,\"report\":" + reports + "}";
+
     /// <summary>The body of the last request cmd the server had.</summary>
     static string Body(TestGame game, int cmd) => game.Server.Requests.Last(r => (int)r["cmd"] == cmd)["body"].ToJson();
 
@@ -123,6 +127,7 @@ public class PVPMapTests
         PVPMapScene.Click(scene.Cell(99, 6));
         PVPMapScene.Click(scene.Tip.m_scoutButton);
         Assert.Equal("花费20钻石对该地区进行侦察?", prompt.m_messageLabel.text);
+        game.Server.SetReply(1070, MailSync(JsonMapper.ToObject(ReplyFile(1064))["report"].ToJson()));
         Engine.RunFrame();
         PVPMapScene.Click(prompt.m_confirmButton);
         Assert.True(Engine.RunUntil(() => scene.Scout.gameObject.activeSelf, 5));
@@ -135,13 +140,14 @@ public class PVPMapTests
         Assert.Equal("驻军：无", scene.Scout.m_garrisonLabel.text);
         Assert.True(scene.Scout.m_oreContentObj.activeSelf);
         Assert.StartsWith("驻守该地区每秒钟可获得铝矿1", scene.Scout.m_oreContentLabel.text);
-        Assert.True(Engine.RunUntil(() => game.Server.Commands.Last() == 1070, 2));
-        Assert.Equal(2, (int)game.Server.Requests.Last()["body"]["type"]);
+        Assert.True(Engine.RunUntil(() => User.m_userMailData.MailBattleLogDic.ContainsKey(41), 2));
+        Assert.Equal("{\"type\":2,\"newtype\":0,\"dtbegin\":0,\"dtsize\":0}", Body(game, 1070));
+        game.Server.SetReply(1070, MailSync());
 
         PVPMapScene.Click(scene.Scout.m_delButton);
         Engine.RunFor(0.5f);
         Assert.False(scene.Scout.gameObject.activeSelf);
-        Assert.Equal("{\"type\":1,\"bAll\":0,\"queueid\":31}", Body(game, 1074));
+        Assert.Equal("{\"type\":1,\"bAll\":0,\"queueid\":41}", Body(game, 1074));
         Assert.Empty(Engine.Exceptions);
     });
 
@@ -149,15 +155,17 @@ public class PVPMapTests
     public void J47_ScoutingAPlayersBaseListsItsLootAndItsTanks() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
-        game.Server.SetReply(1064, "{\"res_code\":0,\"report\":[{\"queueid\":32," +
+        string report = "[{\"queueid\":42," +
             "\"title\":{\"senderid\":\"0\",\"sendername\":\"\",\"createtime\":1442962300,\"title\":\"\",\"mainbody\":\"\",\"isRead\":false,\"type\":2,\"isReplay\":false}," +
-            "\"context\":{\"type\":6,\"name\":\"敌人\",\"level\":12,\"x\":96,\"y\":5,\"vict_type\":0,\"bguard\":0,\"ivamy\":[{\"tempid\":2002,\"cnt\":5,\"slot\":0}],\"reward\":[]}," +
-            "\"resource\":[{\"type\":1,\"value\":1500}],\"lastemytk\":[{\"tempid\":2002,\"cnt\":5,\"slot\":0}]}]}");
+            "\"context\":{\"type\":6,\"baseid\":3597,\"name\":\"敌人\",\"level\":12,\"x\":96,\"y\":5,\"vict_type\":0,\"bguard\":0,\"ivamy\":[{\"tempid\":2002,\"cnt\":5,\"slot\":0}],\"reward\":[]}," +
+            "\"resource\":[{\"type\":1,\"value\":1500}],\"lastemytk\":[{\"tempid\":2002,\"cnt\":5,\"slot\":0}]}]";
+        game.Server.SetReply(1064, "{\"res_code\":0,\"report\":" + report + "}");
         Assert.True(game.SignIn());
         PVPMapScene scene = PVPMapScene.Open();
 
         PVPMapScene.Click(scene.Cell(96, 5));
         Assert.StartsWith("敌人：(等级.12", scene.Tip.m_targetLabel.text);
+        game.Server.SetReply(1070, MailSync(report));
         PVPMapScene.Click(scene.Tip.m_scoutButton);
         Engine.RunFrame();
         PVPMapScene.Click(CommonUIManager.Instance.m_messageTip.m_confirmButton);
@@ -424,6 +432,7 @@ public class PVPMapTests
         game.Server.SetReply(1066, ReplyFile(1066)
             .Replace("601", "501"));
         Assert.True(game.SignIn());
+        game.Server.SetReply(1070, MailSync());
         PVPMapScene scene = PVPMapScene.Open();
 
         Attack(scene, 96, 5);
@@ -451,6 +460,7 @@ public class PVPMapTests
         game.Server.SetReply(1020, resources);
         game.Server.SetReply(1024, MarchingTanks());
         Assert.True(game.SignIn());
+        game.Server.SetReply(1070, MailSync());
         CityBaseScene city = CityBaseScene.Enter();
         Engine.RunFrame();
         CityBaseScene.Click(city.MainMenu.m_marchButton.gameObject);
