@@ -30,8 +30,8 @@ static class CityBaseArmyGroup
         list.m_findUI.m_ui = ui;
         CreateArmyGroupUI create = ui.m_createUI = View<CreateArmyGroupUI>(ui.m_noJuntunRoot.transform, "Create", false);
         create.m_costType = new[] { ResourceType.Crystal, ResourceType.Iron, ResourceType.Oil, ResourceType.Lead };
-        create.m_costNumber = new[] { 20000, 20000, 20000, 20000 };
-        create.m_costGoldNumber = 200;
+        create.m_costNumber = new[] { 1000, 500, 500, 500 };
+        create.m_costGoldNumber = 100;
 
         ArmyGrupHaveUI have = ui.m_haveUI = View<ArmyGrupHaveUI>(menu, "Have", false);
         have.m_ui = ui;

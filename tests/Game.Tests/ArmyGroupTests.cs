@@ -1,0 +1,222 @@
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+// The army group (J56-J63): the Army Group building's panel in City Base, started from the method
+// the building calls (ArmyGroupUI.OpenUI) and from the methods its buttons call.
+public class ArmyGroupTests
+{
+    const string NoGroup = "{\"res_code\":0,\"bhave\":0}";
+
+    /// <summary>Signs in, builds the panel, lets its Start fetch the group, then opens it.</summary>
+    static ArmyGroupUI Open(TestGame game)
+    {
+        Assert.True(game.SignIn(), string.Join("\n", game.Steps));
+        SceneKit.Enter("City Base");
+        ArmyGroupUI ui = CityBaseArmyGroup.Build();
+        Assert.True(Engine.RunUntil(() => ui.m_isGetSelfDataOk, 5));
+        ui.OpenUI();
+        Assert.True(Engine.RunUntil(() => ui.m_menuObj.activeSelf, 5));
+        return ui;
+    }
+
+    /// <summary>Runs frames until the server has n requests of cmd and their replies are in.</summary>
+    static JsonData Sent(TestGame game, int cmd, int n = 1)
+    {
+        Assert.True(Engine.RunUntil(() => game.Server.Commands.Count(c => c == cmd) >= n, 5), "no " + cmd);
+        Engine.RunFor(0.2f);
+        return game.Server.Requests.Last(r => (int)r["cmd"] == cmd)["body"];
+    }
+
+    static string Banner()
+    {
+        return CommonUIManager.Instance.m_bannerTip.m_messageLabel.text;
+    }
+
+    static string Tip()
+    {
+        return CommonUIManager.Instance.m_messageTip.m_messageLabel.text;
+    }
+
+    static T[] Rows<T>(Transform root) where T : Component
+    {
+        return root.gameObject.GetComponentsInChildren<T>();
+    }
+
+    [Fact]
+    public void OpeningTheArmyGroupShowsMyGroupItsMembersAndContributions() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        ArmyGroupUI ui = Open(game);
+
+        Assert.Equal(2, game.Server.Commands.Count(c => c == 1110));
+        Assert.True(User.s_armyGroupData.m_isHaveArmyGroup);
+        Assert.Equal(2, User.s_armyGroupData.m_userjob);
+        ArmyGroupInforUI info = ui.m_haveUI.m_inforUI;
+        Assert.True(info.gameObject.activeInHierarchy);
+        Assert.False(ui.m_noJuntunRoot.activeSelf);
+        Assert.Equal(new[] { "铁军", "LV2", "指挥官", "3/25", "周末集结" },
+            new[] { info.m_name.text, info.m_level.text, info.m_leadName.text, info.m_number.text, info.m_insideText.text });
+        Assert.True(info.m_editButton.gameObject.activeSelf);
+
+        ui.m_haveUI.ShowMemberListUI();
+        Assert.Equal(new[] { "指挥官", "副官", "列兵" },
+            Rows<AGMemberItemUI>(ui.m_haveUI.m_memberListUI.m_scrollViewRoot).Select(r => r.m_name.text));
+        ui.m_haveUI.ShowContributeListUI();
+        Assert.Equal(new[] { "50", "30", "10" },
+            Rows<AGMemberJunxianItem>(ui.m_haveUI.m_contributeUI.m_scrollViewRoot).Select(r => r.m_battlePower.text));
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void WithoutAGroupTheListShowsAndApplyingSendsTheApplication() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1110, NoGroup);
+        ArmyGroupUI ui = Open(game);
+
+        Assert.True(ui.m_noJuntunRoot.activeSelf);
+        Assert.Equal(0, (int)Sent(game, 1112)["opt"]);
+        ArmyGroupItemUI[] rows = Rows<ArmyGroupItemUI>(ui.m_listUI.m_scrollViewRoot);
+        Assert.Equal(new[] { "钢铁", "雷霆" }, rows.Select(r => r.m_name.text));
+        Assert.True(rows[0].m_button2.gameObject.activeSelf);
+        rows[1].OnClickButton();
+        Assert.Equal("15/20", ui.m_listUI.m_showItemUI.m_number.text);
+
+        ui.m_listUI.m_showItemUI.ApplySign();
+
+        JsonData apply = Sent(game, 1108);
+        Assert.Equal(new[] { 9, 0 }, new[] { (int)apply["legionid"], (int)apply["opt"] });
+        Assert.Contains("请耐心等待审批", Banner());
+        Assert.False(ui.m_listUI.m_showItemUI.gameObject.activeSelf);
+        Assert.Equal(2, game.Server.Commands.Count(c => c == 1112));
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void ApplyingToAFullGroupOrOneAskingMoreLevelOrPowerIsRefusedHere() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1110, NoGroup);
+        game.Server.SetReply(1112, "{\"res_code\":0,\"applist\":[],\"legionlist\":[" +
+            Group(1, 20, 0, 0) + "," + Group(2, 5, 30, 0) + "," + Group(3, 5, 0, 999999) + "]}");
+        ArmyGroupUI ui = Open(game);
+        Sent(game, 1112);
+        ShowArmyItemDataUI detail = ui.m_listUI.m_showItemUI;
+
+        string[] tips = Rows<ArmyGroupItemUI>(ui.m_listUI.m_scrollViewRoot).Select(row =>
+        {
+            row.OnClickButton();
+            detail.ApplySign();
+            return Tip();
+        }).ToArray();
+
+        Assert.Equal(new[] { "此军团人数己满", "您未达到军团要求等级", "您未达到军团要求战力" },
+            tips.Select(t => t.Substring(0, t.IndexOf(','))));
+        Assert.DoesNotContain(1108, game.Server.Commands);
+    });
+
+    static string Group(int id, int members, int needRank, int needPower)
+    {
+        return "{\"id\":" + id + ",\"name\":\"g" + id + "\",\"ranking\":" + id + ",\"playnum\":" + members +
+            ",\"rank\":1,\"battlepower\":0,\"headname\":\"h\",\"introduction\":\"\",\"type\":0,\"needrank\":" + needRank +
+            ",\"needbtpower\":" + needPower + "}";
+    }
+
+    [Fact]
+    public void SearchingAsksForTheNameAndAnEmptyNameReloadsTheList() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1110, NoGroup);
+        ArmyGroupUI ui = Open(game);
+        Sent(game, 1112);
+        FindArmyGroupUI find = ui.m_listUI.m_findUI;
+
+        ui.m_listUI.OpenFindUI();
+        find.m_inputText.text = "钢铁";
+        find.FindArmyGroup();
+        JsonData search = Sent(game, 1112, 2);
+        Assert.Equal(2, (int)search["opt"]);
+        Assert.Equal("钢铁", (string)search["name"]);
+        Assert.False(find.gameObject.activeSelf);
+
+        ui.m_listUI.OpenFindUI();
+        find.FindArmyGroup();
+        JsonData reload = Sent(game, 1112, 3);
+        Assert.Equal(0, (int)reload["opt"]);
+        Assert.Equal("", (string)reload["name"]);
+    });
+
+    [Fact]
+    public void WithdrawingAnApplicationOrBeingTakenInAtOnceIsShown() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1110, NoGroup);
+        ArmyGroupUI ui = Open(game);
+        Sent(game, 1112);
+        Rows<ArmyGroupItemUI>(ui.m_listUI.m_scrollViewRoot)[0].OnClickButton();
+        Assert.True(ui.m_listUI.m_showItemUI.m_button2.activeSelf);
+
+        game.Server.SetReply(1108, "{\"res_code\":0}");
+        ui.m_listUI.m_showItemUI.CancelApply();
+        Assert.Equal(1, (int)Sent(game, 1108)["opt"]);
+        Assert.Contains("您已经取消了", Banner());
+
+        game.Server.SetReply(1108, "{\"res_code\":0,\"bhave\":1}");
+        game.Server.SetReply(1110, null);
+        ui.m_listUI.m_showItemUI.ApplySign();
+        Sent(game, 1108, 2);
+        Assert.Contains("您已经加入了", Banner());
+        Assert.True(Engine.RunUntil(() => ui.m_haveUI.m_inforUI.gameObject.activeInHierarchy, 5));
+        Assert.Equal(3, game.Server.Commands.Count(c => c == 1110));
+    });
+
+    [Fact]
+    public void CreatingAGroupPaysItsResourcesAndShowsTheNewGroup() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1110, NoGroup);
+        ArmyGroupUI ui = Open(game);
+        ui.ShowCreateArmyGroupUI();
+        ui.m_createUI.m_nameLabel.text = "新军";
+        ui.m_createUI.m_toggle1.value = false;
+
+        ui.m_createUI.CreateAction();
+
+        JsonData create = Sent(game, 1104);
+        Assert.Equal("新军", (string)create["name"]);
+        Assert.Equal(new[] { 1, 0 }, new[] { (int)create["type"], (int)create["needtype"] });
+        Assert.Equal(4000, User.m_resource.crystal.currentValue);
+        Assert.Equal(100, User.m_resource.iron.currentValue);
+        Assert.True(User.s_armyGroupData.m_isHaveArmyGroup);
+        Assert.Equal("新军", ui.m_haveUI.m_inforUI.m_name.text);
+        Assert.True(ui.m_haveUI.m_inforUI.gameObject.activeInHierarchy);
+    });
+
+    [Fact]
+    public void CreatingWithoutANameOrTheGoldOrUnderATakenNameFails() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1110, NoGroup);
+        ArmyGroupUI ui = Open(game);
+        CreateArmyGroupUI create = ui.m_createUI;
+        ui.ShowCreateArmyGroupUI();
+
+        create.CreateAction();
+        Assert.Equal("[FF0000]创建失败，名字不符合规则", Banner());
+        create.m_nameLabel.text = "新军";
+        create.m_toggle3.value = false;
+        create.CreateAction();
+        Assert.Equal("[FF0000]创建失败，资源不足", Banner());
+        Assert.DoesNotContain(1104, game.Server.Commands);
+
+        create.m_toggle3.value = true;
+        game.Server.SetReply(1104, "{\"res_code\":161}");
+        create.CreateAction();
+        Sent(game, 1104);
+        Assert.Equal("[FF0000]创建失败，名字重复，请修改后再创建", Banner());
+        Assert.Equal(5000, User.m_resource.crystal.currentValue);
+        Assert.False(User.s_armyGroupData.m_isHaveArmyGroup);
+    });
+}
