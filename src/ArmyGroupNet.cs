@@ -373,9 +373,7 @@ public class ArmyGroupNet : MonoBehaviour
                     }
                     curExp = m_ui.m_levelData.m_exp[m_data.m_rank - 1];
                     m_data.m_nextExp = curExp - m_data.m_curExp;
-                    // Member capacity here reads m_number[rank], while ProArmyGroupData reads
-                    // m_number[rank - 1] for the same rank.
-                    m_data.m_maxNumber = m_ui.m_levelData.m_number[m_data.m_rank];
+                    m_data.m_maxNumber = m_ui.m_levelData.m_number[m_data.m_rank - 1];
                 }
                 //3.个人贡献，金钱，蓝宝石
                 ArmyGroupMemberData memberData = m_data.GetSelfData();
@@ -588,9 +586,6 @@ public class ArmyGroupNet : MonoBehaviour
         armyGroupData.m_name = JsonUtil.GetKeyToString(data, "name");
         armyGroupData.m_rank = JsonUtil.GetKeyToInt(data, "rank");
         armyGroupData.m_maxNumber = m_ui.m_levelData.m_number[armyGroupData.m_rank - 1];
-        // This uses m_curExp before the tech block below sets it, so it reflects the previous
-        // value.
-        armyGroupData.m_nextExp = m_ui.m_levelData.m_exp[armyGroupData.m_rank - 1] - armyGroupData.m_curExp;
         // Donation counts are reset on every load, with 7 slots indexed by JUAN_XIAN_TYPE. Only
         // the tech block below fills them again.
         armyGroupData.m_juanxianCount = new int[7];
@@ -739,6 +734,7 @@ public class ArmyGroupNet : MonoBehaviour
 
             }
         }
+        armyGroupData.m_nextExp = m_ui.m_levelData.m_exp[armyGroupData.m_rank - 1] - armyGroupData.m_curExp;
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ public class ArmyGroupTests
         Assert.True(Engine.RunUntil(() => ui.m_isGetSelfDataOk, 5));
         ui.OpenUI();
         Assert.True(Engine.RunUntil(() => ui.m_menuObj.activeSelf, 5));
+        Engine.RunFrame();
         return ui;
     }
 
@@ -218,5 +219,211 @@ public class ArmyGroupTests
         Assert.Equal("[FF0000]创建失败，名字重复，请修改后再创建", Banner());
         Assert.Equal(5000, User.m_resource.crystal.currentValue);
         Assert.False(User.s_armyGroupData.m_isHaveArmyGroup);
+    });
+
+    [Fact]
+    public void ManagingApplicantsAndMembersSendsEachEditAndShowsTheResult() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        ArmyGroupUI ui = Open(game);
+        ui.m_haveUI.ShowApplyForListUI();
+        Rows<ApplyForItemUI>(ui.m_haveUI.m_apllyForUI.m_scrollViewRoot)[0].Permit();
+
+        JsonData permit = Sent(game, 1116);
+        Assert.Equal("3001", (string)permit["uid"]);
+        Assert.Equal(4, (int)permit["opt"]);
+        Assert.Empty(User.s_armyGroupData.m_addDatas);
+        Engine.RunFrame();
+        Assert.Empty(Rows<ApplyForItemUI>(ui.m_haveUI.m_apllyForUI.m_scrollViewRoot));
+
+        ui.m_haveUI.ShowMemberListUI();
+        Rows<AGMemberItemUI>(ui.m_haveUI.m_memberListUI.m_scrollViewRoot)[2].OnClickButton();
+        AGMemberSetUI set = ui.m_haveUI.m_memberListUI.m_setUI;
+        Assert.Equal("团员", set.m_job.text);
+        set.m_3Button.gameObject.SendMessage("OnClick");
+
+        JsonData promote = Sent(game, 1116, 2);
+        Assert.Equal(new[] { "2002", "0" }, new[] { (string)promote["uid"], promote["opt"].ToString() });
+        Assert.False(set.gameObject.activeSelf);
+        Assert.Equal(3, game.Server.Commands.Count(c => c == 1110));
+        Assert.True(ui.m_haveUI.m_memberListUI.gameObject.activeInHierarchy);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void TheMemberMenuOffersWhatTheViewersRankAllowsAndHandingOverNeedsTheTypedOk() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        ArmyGroupUI ui = Open(game);
+        ui.m_haveUI.ShowMemberListUI();
+        AGMemberItemUI[] rows = Rows<AGMemberItemUI>(ui.m_haveUI.m_memberListUI.m_scrollViewRoot);
+        AGMemberSetUI set = ui.m_haveUI.m_memberListUI.m_setUI;
+        UIButton[] buttons = { set.m_1Button, set.m_2Button, set.m_3Button, set.m_4Button, set.m_5Button, set.m_6Button };
+
+        rows[0].OnClickButton();
+        Assert.Equal("000001", string.Concat(buttons.Select(b => b.gameObject.activeSelf ? 1 : 0)));
+        rows[1].OnClickButton();
+        Assert.Equal("110111", string.Concat(buttons.Select(b => b.gameObject.activeSelf ? 1 : 0)));
+
+        set.m_5Button.gameObject.SendMessage("OnClick");
+        ConformOKMessageBox box = ui.m_haveUI.m_inforUI.m_okBoxUI;
+        Assert.True(box.gameObject.activeSelf);
+        box.m_inputText.text = "yes";
+        box.OnClick();
+        Assert.False(box.gameObject.activeSelf);
+        Engine.RunFor(0.2f);
+        Assert.DoesNotContain(1116, game.Server.Commands);
+
+        set.m_5Button.gameObject.SendMessage("OnClick");
+        box.m_inputText.text = "Ok";
+        box.OnClick();
+        Assert.Equal(1, (int)Sent(game, 1116)["opt"]);
+    });
+
+    [Fact]
+    public void ApprovingAnApplicantIntoAFullGroupIsRefusedHere() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        ArmyGroupUI ui = Open(game);
+        User.s_armyGroupData.m_maxNumber = User.s_armyGroupData.m_number;
+        ui.m_haveUI.ShowApplyForListUI();
+
+        Rows<ApplyForItemUI>(ui.m_haveUI.m_apllyForUI.m_scrollViewRoot)[0].Permit();
+
+        Assert.StartsWith("军团人物己满", Tip());
+        Engine.RunFor(0.2f);
+        Assert.DoesNotContain(1116, game.Server.Commands);
+    });
+
+    [Fact]
+    public void SavingTheGroupSettingsSendsThemAndKeepsThemOnSuccess() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        ArmyGroupUI ui = Open(game);
+        ui.m_haveUI.m_inforUI.OpenManagerUI();
+        ArmyGroupManageUI manage = ui.m_haveUI.m_inforUI.m_manageUI;
+        Engine.RunFrame();
+        Assert.Equal("5", manage.m_levelRequireInput.value);
+        manage.m_applyMode1.value = true;
+        manage.m_applyMode2.value = false;
+        manage.m_powerRequireToggle.value = false;
+        manage.m_claimInput.value = "今晚集结";
+
+        manage.m_saveButton.gameObject.SendMessage("OnClick");
+
+        JsonData edit = Sent(game, 1114);
+        Assert.Equal(new[] { 0, 5, -1 }, new[] { (int)edit["type"], (int)edit["needrank"], (int)edit["needbtpower"] });
+        Assert.Equal("今晚集结", (string)edit["announcement"]);
+        Assert.Equal(0, User.s_armyGroupData.m_addType);
+        Assert.Equal(-1, User.s_armyGroupData.m_needbtpower);
+        Assert.Equal("今晚集结", User.s_armyGroupData.m_announcement);
+        Assert.False(manage.gameObject.activeSelf);
+    });
+
+    [Fact]
+    public void LeavingTheGroupNeedsTheTypedOkThenLeaves() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        ArmyGroupUI ui = Open(game);
+        ConformOKMessageBox box = ui.m_haveUI.m_inforUI.m_okBoxUI;
+
+        ui.m_haveUI.m_inforUI.ExitArmyGroup();
+        box.m_inputText.text = "no";
+        box.OnClick();
+        Engine.RunFor(0.2f);
+        Assert.DoesNotContain(1106, game.Server.Commands);
+
+        ui.m_haveUI.m_inforUI.ExitArmyGroup();
+        box.m_inputText.text = "ok";
+        box.OnClick();
+
+        Assert.Equal("ok", (string)Sent(game, 1106)["str"]);
+        Assert.False(User.s_armyGroupData.m_isHaveArmyGroup);
+        Assert.False(ui.m_menuObj.activeSelf);
+    });
+
+    [Fact]
+    public void IntelligenceListsTheGroupsBattleReportsAndItsNews() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        ArmyGroupUI ui = Open(game);
+        ui.m_haveUI.ShowFunctionUI();
+        ui.m_haveUI.m_fcUI.ShowInfor();
+
+        Sent(game, 1140);
+        AGInformationUI news = ui.m_haveUI.m_fcUI.m_informationUI;
+        AGInforItem[] reports = Rows<AGInforItem>(news.m_inforUI_1.m_scrollViewRoot);
+        Assert.Single(reports);
+        Assert.Contains("副官被", reports[0].m_text.text);
+        Assert.Contains("敌军[/u][/url]", reports[0].m_text.text);
+        Assert.EndsWith("攻击，损失3000", reports[0].m_text.text);
+        news.ShowPeoPleInfor();
+        Sent(game, 1140, 2);
+        Assert.False(news.m_inforUI_1.gameObject.activeSelf);
+        Assert.Equal("[4fdefc]新兵加入了军团", Rows<AGInforItem>(news.m_inforUI_2.m_scrollViewRoot).Single().m_text.text);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void DonatingToTheHallAndABranchAddsExperienceContributionAndPaysTheResource() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        ArmyGroupUI ui = Open(game);
+        ui.m_haveUI.ShowFunctionUI();
+        ui.m_haveUI.m_fcUI.ShowAGHall();
+        AGHallUI hall = ui.m_haveUI.m_fcUI.m_hallUI;
+        Assert.Equal(new[] { "50", "150" }, new[] { hall.m_curExp.text, hall.m_upNeed.text });
+        Assert.True(hall.m_items[0].m_okButton.gameObject.activeSelf);
+        Assert.False(hall.m_items[1].m_okButton.gameObject.activeSelf);
+
+        hall.UpExp(ResourceType.Crystal, hall.m_items[0].m_needResNumber);
+
+        JsonData donate = Sent(game, 1134);
+        Assert.Equal(new[] { 1, 1 }, new[] { (int)donate["type"], (int)donate["resource"] });
+        ArmyGroupData group = User.s_armyGroupData;
+        Assert.Equal(new[] { 60, 140, 25 }, new[] { group.m_curExp, group.m_nextExp, group.m_maxNumber });
+        Assert.Equal(new[] { 310, 40, 55 }, new[] { group.GetSelfData().m_histyContb, group.GetSelfData().m_weekContb, group.GetSelfData().m_coin });
+        Assert.Equal(2, User.m_resource.prestige);
+        Assert.Equal(4000, User.m_resource.crystal.currentValue);
+        Assert.Equal(new[] { "60", "140", "5" }, new[] { hall.m_curExp.text, hall.m_upNeed.text, hall.m_items[0].m_countLabel.text });
+
+        hall.OnReturnUI();
+        ui.m_haveUI.m_fcUI.ShowAGSCUI();
+        AGScItemUI[] branches = Rows<AGScItemUI>(ui.m_haveUI.m_fcUI.m_scListUI.m_grid.transform);
+        Assert.Equal(10, branches.Length);
+        branches[0].OnCllick();
+        AGSCItemInforUI branch = ui.m_haveUI.m_fcUI.m_itemInforUI;
+        Assert.Equal("10/100", branch.m_itemUI.m_value.text);
+
+        branch.UpExp(ResourceType.Crystal, branch.m_items[0].m_needResNumber);
+
+        Assert.Equal(2, (int)Sent(game, 1134, 2)["type"]);
+        Assert.Equal("20/100", branch.m_itemUI.m_value.text);
+        Assert.Equal(3000, User.m_resource.crystal.currentValue);
+        Assert.Equal(1, group.GetSCData(AG_TECH_TYPE.ATTACK).m_juanxianCount[(int)ResourceType.Crystal]);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void ADonationReachingTheThresholdLevelsTheGroupUpAndTheSixthIsTheLast() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        string group = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "replies", "1110.json"));
+        game.Server.SetReply(1110, group.Replace("\"type\":1,\"level\":2,\"exp\":50", "\"type\":1,\"level\":2,\"exp\":195")
+            .Replace("{\"type\":1,\"crystal\":0", "{\"type\":1,\"crystal\":5"));
+        ArmyGroupUI ui = Open(game);
+        ui.m_haveUI.ShowFunctionUI();
+        ui.m_haveUI.m_fcUI.ShowAGHall();
+        AGHallUI hall = ui.m_haveUI.m_fcUI.m_hallUI;
+        Assert.Equal("6K", hall.m_items[0].m_needRes.text);
+        User.m_resource.crystal.currentValue = 6000;
+
+        hall.UpExp(ResourceType.Crystal, 6000);
+
+        Sent(game, 1134);
+        ArmyGroupData data = User.s_armyGroupData;
+        Assert.Equal(new[] { 3, 55, 345, 30 }, new[] { data.m_rank, data.m_curExp, data.m_nextExp, data.m_maxNumber });
+        Assert.Equal("0", hall.m_items[0].m_countLabel.text);
+        Assert.False(hall.m_items[0].m_okButton.gameObject.activeSelf);
     });
 }
