@@ -97,9 +97,8 @@ public class ArnaBattleUI : MonoBehaviour {
 		}
 	}
 	public void StartBattle(int index){
-		// m_daynum counts challenges already used, so a battle is allowed only while fewer than 5
-		// are used.
-		if ((5-m_selfData.m_daynum) > 0) {
+		// m_daynum counts the challenges left today.
+		if (m_selfData.m_daynum > 0) {
 			string uid = m_listData[index].m_uid;	
 			BattleData.GetInstance().SetPvpBattle(uid);
 			BattleData.GetInstance().StartBattle(StartBattleCallBack);

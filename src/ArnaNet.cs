@@ -176,7 +176,7 @@ public class ArnaNet : MonoBehaviour {
         if (resCode == 0)
         {
             JsonData jjcBattleLogList = JsonUtil.GetKeyToJsondata(data, "dataarr");
-            User.m_userMailData.AnylizeJjcReacordAllJsonData(jjcBattleLogList, 0);
+            User.m_userMailData.AnylizeJjcReacordAllJsonData(jjcBattleLogList, 1);
         }
         // Called even on failure, unlike the other handlers, so the report screen can always
         // continue.
@@ -211,7 +211,7 @@ public class ArnaNet : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only the gold total from the server is applied; the stored callback is not called.
+    /// Only the gold total from the server is applied, then the stored callback is called.
     /// </summary>
     public void ResponseRemoveCd(JsonData data)
     {
@@ -220,6 +220,7 @@ public class ArnaNet : MonoBehaviour {
         {
             int gold = JsonUtil.GetKeyToInt(data, "gold");
             User.m_resource.gold.currentValue = gold;
+            m_callBack();
         }
     }
 

@@ -12,7 +12,7 @@ public class BattleRecordUI : MonoBehaviour {
     public UIGrid m_grid;
 
     Dictionary<int, MailBattleLog> m_jjcBatlleRecord;
-    Dictionary<int, BattleLogItem> m_itemDic = new Dictionary<int, BattleLogItem>();
+    Dictionary<int, BattleRecordItemUI> m_itemDic = new Dictionary<int, BattleRecordItemUI>();
 
     private int m_lastQueueId;
 
@@ -79,7 +79,7 @@ public class BattleRecordUI : MonoBehaviour {
                 m_lastQueueId = keyqueueid;
                 MailBattleLog logData = m_jjcBatlleRecord[keyqueueid];
 
-                BattleLogItem item = null;
+                BattleRecordItemUI item = null;
                 // An existing row is refreshed rather than recreated, so reopening never
                 // duplicates rows.
                 if (m_itemDic.ContainsKey(keyqueueid))
@@ -94,7 +94,7 @@ public class BattleRecordUI : MonoBehaviour {
                     obj.transform.parent = m_grid.transform;
                     obj.transform.localPosition = Vector3.zero;
                     obj.transform.localScale = Vector3.one;
-                    item = obj.GetComponent<BattleLogItem>();
+                    item = obj.GetComponent<BattleRecordItemUI>();
                     item.InitData(logData);
                     m_itemDic.Add(keyqueueid, item);
                 }

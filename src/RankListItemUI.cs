@@ -74,7 +74,7 @@ public class RankListItemUI : MonoBehaviour {
 			m_battlePower.gameObject.SetActive(false);
 			break;
 		case RankListUI.RANK_TYPE.JJC_LIST:
-			m_battlePower.text = Util.ConvertIntToKMGString(data.m_number);
+			m_battlePower.text = Util.ConvertIntToKMGString(data.m_powerBattle);
 			m_battlePower.gameObject.SetActive(true);
 			// The player's own row in the arena list loses its battle button.
 			if(m_battleButton != null && m_data.m_uid.Equals(User.m_playerInfo.uid))
