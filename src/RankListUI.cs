@@ -68,8 +68,8 @@ public class RankListUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// m_listData grows across pages, but this indexes it from 0 to m_maxCount. Row 0 reuses the
-	/// previous next-page button so it does not stay at the end of the list.
+	/// m_listData grows across pages; the rows shown are its last m_maxCount entries. Row 0 reuses
+	/// the previous next-page button so it does not stay at the end of the list.
 	/// </summary>
 	public void ShowList()
 	{
@@ -88,7 +88,7 @@ public class RankListUI : MonoBehaviour
 				item.transform.localPosition = Vector3.zero;
 			}
 			RankListItemUI playerLvExpItemUI = item.GetComponent<RankListItemUI>();
-			RankMemberData memberData = m_listData[i];
+			RankMemberData memberData = m_listData[m_listData.Count - m_maxCount + i];
 			playerLvExpItemUI.ShowData(memberData,m_type);
 		}
 		if(m_maxCount == MAX_LIST_COUNT)
@@ -118,7 +118,6 @@ public class RankListUI : MonoBehaviour
 	//下一页
 	public void NextPage(GameObject obj)
 	{
-		// m_page is never advanced here, so every click asks for page 1.
 		m_net.StartGetRankData((int)m_type,m_page + 1,this);
 	}
 	

@@ -50,6 +50,7 @@ public class RankNet : MonoBehaviour {
 				// m_maxCount holds this page's size only, even though entries are appended to
 				// earlier pages.
 				m_ui.m_maxCount = memberData.Count;
+				m_ui.m_page = m_sendNextPage;
 				for (int i = 0;i < memberData.Count; i ++)
 				{
 					JsonData member = memberData[i];
