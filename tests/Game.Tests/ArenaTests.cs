@@ -2,18 +2,18 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The arena (J52, J53, J55): the Battle Centre building's panel in City Base, started from the
-// method the building calls (ArnaMenu.OpenUI) and from the methods its buttons call.
+// The arena (J52, J53, J55): the Battle Centre building's panel in City Base, started from a tap
+// on the building and from the methods its buttons call.
 public class ArenaTests
 {
-    /// <summary>Signs in, builds the arena panel and opens it; runs until its records are shown.</summary>
+    /// <summary>Signs in, enters the city, taps the Battle Centre; runs until its lists are shown.</summary>
     static ArnaMenu Open(TestGame game)
     {
         Assert.True(game.SignIn(), string.Join("\n", game.Steps));
-        SceneKit.Enter("City Base");
+        City city = CityBaseScene.Enter().City;
         ArnaMenu menu = CityBaseArena.Build();
         Engine.RunFrame();
-        menu.OpenUI();
+        city.GetBuilding(BUILDING_TYPE.BATTLE_CENTER).OnClick();
         Assert.True(Engine.RunUntil(() => menu.m_battleUI.m_list[0].gameObject.activeSelf, 5));
         return menu;
     }
@@ -76,7 +76,7 @@ public class ArenaTests
         game.Server.SetReply(1142, "{\"res_code\":0,\"meData\":" + Me(0, 0) + ",\"rkDataArr\":[]}");
         game.Server.SetReply(1152, "{\"res_code\":0,\"dataarr\":[]}");
         Assert.True(game.SignIn());
-        SceneKit.Enter("City Base");
+        CityBaseScene.Enter();
         ArnaMenu menu = CityBaseArena.Build();
         menu.OpenUI();
         Assert.True(Engine.RunUntil(() => menu.m_battleUI.m_battleNumberLabel.text == "0/5", 5));

@@ -3,20 +3,20 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-// The army group (J56-J63): the Army Group building's panel in City Base, started from the method
-// the building calls (ArmyGroupUI.OpenUI) and from the methods its buttons call.
+// The army group (J56-J63): the Army Group building's panel in City Base, started from a tap on
+// the building and from the methods its buttons call.
 public class ArmyGroupTests
 {
     const string NoGroup = "{\"res_code\":0,\"bhave\":0}";
 
-    /// <summary>Signs in, builds the panel, lets its Start fetch the group, then opens it.</summary>
+    /// <summary>Signs in, enters the city, lets the panel's Start fetch the group, taps the building.</summary>
     static ArmyGroupUI Open(TestGame game)
     {
         Assert.True(game.SignIn(), string.Join("\n", game.Steps));
-        SceneKit.Enter("City Base");
+        City city = CityBaseScene.Enter().City;
         ArmyGroupUI ui = CityBaseArmyGroup.Build();
         Assert.True(Engine.RunUntil(() => ui.m_isGetSelfDataOk, 5));
-        ui.OpenUI();
+        city.GetBuilding(BUILDING_TYPE.ARMY_GROUP).OnClick();
         Assert.True(Engine.RunUntil(() => ui.m_menuObj.activeSelf, 5));
         Engine.RunFrame();
         return ui;

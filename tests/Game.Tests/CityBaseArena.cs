@@ -2,7 +2,7 @@
 // Centre building's panel). Its first child holds the content: the battle list (ArnaBattleUI with
 // five opponent rows and the battle record list), the arena ranking (RankListUI, arena type) and
 // the rewards; its toggles follow. List rows come from templates under an inactive "ArenaPrefabs"
-// object, as prefabs would.
+// object, as prefabs would. Built beside CityBaseScene's objects, once the game is in City Base.
 using UnityEngine;
 using static SceneKit;
 

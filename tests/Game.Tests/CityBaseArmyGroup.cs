@@ -3,7 +3,8 @@
 // group detail, search) for a player without a group; the group's pages (info with settings and the
 // typed-ok box, functions with hall, branch technology and intelligence, ranking, members with the
 // member menu, contributions, applicants) for one with a group; list rows come from templates kept
-// under an inactive "ArmyGroupPrefabs" object, as prefabs would.
+// under an inactive "ArmyGroupPrefabs" object, as prefabs would. Built beside CityBaseScene's
+// objects, once the game is in City Base.
 using UnityEngine;
 using static SceneKit;
 

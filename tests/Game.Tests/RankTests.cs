@@ -28,7 +28,7 @@ public class RankTests
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
-        SceneKit.Enter("City Base");
+        CityBaseScene.Enter();
         RankMenu menu = RankScene.Build();
 
         menu.ShowPowerList();
@@ -62,7 +62,7 @@ public class RankTests
         using TestGame game = new TestGame();
         game.Server.SetReply(1128, Page("ace", 3));
         Assert.True(game.SignIn());
-        SceneKit.Enter("City Base");
+        CityBaseScene.Enter();
         ArnaMenu menu = CityBaseArena.Build();
         menu.OpenUI();
         Engine.RunFor(0.5f);

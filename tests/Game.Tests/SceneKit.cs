@@ -8,13 +8,6 @@ using UnityEngine;
 
 static class SceneKit
 {
-    /// <summary>Runs frames until the game has loaded level, so objects built next stay.</summary>
-    public static void Enter(string level)
-    {
-        if (!Engine.RunUntil(() => Engine.LoadedLevel == level, 30f))
-            throw new TimeoutException("the game did not load " + level);
-    }
-
     public static GameObject Child(Transform parent, string name, bool active = true)
     {
         GameObject go = new GameObject(name);
