@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The arena (J52, J53, J55): the Battle Centre building's panel in City Base, started from a tap
+// The arena (J52-J55): the Battle Centre building's panel in City Base, started from a tap
 // on the building and from the methods its buttons call.
 public class ArenaTests
 {
@@ -124,5 +124,28 @@ public class ArenaTests
         Assert.Equal("您的钻石不够.", CommonUIManager.Instance.m_messageTip.m_messageLabel.text);
         Engine.RunFor(0.2f);
         Assert.DoesNotContain(1148, game.Server.Commands);
+    });
+
+    [Fact]
+    public void SettingTheArenaDefenceSavesTheFormationShown() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        ArnaMenu menu = Open(game);
+
+        menu.ShowSetArmy();
+        ArmyUI army = MenuUIControl.Instance.m_ArmyUI;
+        Assert.Equal(ArmyUI.ArmyUIType.PVPField, army._currentUIType);
+        Engine.RunFrame();
+        FormationDefendContent defence = army.m_FormationDefendContent;
+        defence.m_ButtonAutoPower.gameObject.SendMessage("OnClick");
+        defence.m_ButtonDefendSet.gameObject.SendMessage("OnClick");
+
+        Assert.True(Engine.RunUntil(() => game.Server.Commands.Contains(1144), 5));
+        Engine.RunFor(0.2f);
+        LitJson.JsonData sent = game.Server.Requests.Last(r => (int)r["cmd"] == 1144)["body"]["amy"];
+        Assert.Equal(new[] { 2002, 4002 }, Enumerable.Range(0, sent.Count).Select(i => (int)sent[i]["tempid"]).OrderBy(id => id));
+        Assert.Equal(new[] { 2002, 4002 }, User.m_userTankData.GetDefendPvpDataListClone().Where(t => t.TankId != 0).Select(t => t.TankId).OrderBy(id => id));
+        Assert.Equal("防守阵型设置成功", CommonUIManager.Instance.m_messageTip.m_messageLabel.text);
+        Assert.Empty(Engine.Exceptions);
     });
 }
