@@ -46,7 +46,7 @@ public class ArmyGroupTests
     }
 
     [Fact]
-    public void OpeningTheArmyGroupShowsMyGroupItsMembersAndContributions() => Sandbox.Run(() =>
+    public void OpeningTheArmyGroupShowsMyGroupItsMembersContributionsAndRanking() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         ArmyGroupUI ui = Open(game);
@@ -67,6 +67,9 @@ public class ArmyGroupTests
         ui.m_haveUI.ShowContributeListUI();
         Assert.Equal(new[] { "50", "30", "10" },
             Rows<AGMemberJunxianItem>(ui.m_haveUI.m_contributeUI.m_scrollViewRoot).Select(r => r.m_battlePower.text));
+        ui.m_haveUI.ShowListUI();
+        Sent(game, 1112);
+        Assert.Equal(new[] { "钢铁", "雷霆" }, Rows<ArmyGroupItemUI>(ui.m_haveUI.m_rankUI.m_scrollViewRoot).Select(r => r.m_name.text));
         Assert.Empty(Engine.Exceptions);
     });
 
