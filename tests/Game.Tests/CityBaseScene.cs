@@ -6,10 +6,12 @@
 //     model "1"; "ObjectRoot/Ground": the plots "ground1".., "groundt1".. with their model;
 //   the city camera (MainCamera) and the land camera, each with DragPlane; TouchManager with
 //     BuildTouch; the 3D UI camera; "Building2dUIs" with its own camera; "CityArmy" with its 24
-//     tank slots "t_<n>/<level>"; "ChatNet";
-//   "UI Root/Camera": BuildingUIControl with its eight panels (hidden until opened), MainMenuUI
-//     (with its ActivityUI), MainBottomUI, MenuUIControl, PowerUPUI, and UserInfoControl with
-//     UserNetwork and the profile panels UserInfoUI, RankUI, HonorUI and StorageUI (hidden);
+//     tank slots "t_<n>/<level>"; "ChatNet" with its ChatUI; "TimeUpdateUtil" (ticks the production
+//     and march queues);
+//   "UI Root/Camera": BuildingUIControl with its eight panels (hidden until opened; a production
+//     panel's tabs show their pages), MainMenuUI (with its ActivityUI), MainBottomUI, MenuUIControl,
+//     PowerUPUI, and UserInfoControl with UserNetwork and the profile panels UserInfoUI, RankUI,
+//     HonorUI and StorageUI (hidden); ChatUI (the last message and the hidden chat window);
 //   the templates that the scene's prefab fields point at, under the hidden "Prefabs".
 // Build() makes them; Enter() makes them when the game loads "City Base" and runs until the
 // city's data (1012 -> 1013) is in. Other jobs add their own scene objects here.
@@ -27,6 +29,7 @@ public class CityBaseScene
     public TouchManager Touch;
     public UserInfoControl UserInfo;
     public PowerUPUI PowerUP;
+    public ChatUI Chat;
 
     /// <summary>Builds the scene when the game loads "City Base"; runs frames until the city has its data.</summary>
     public static CityBaseScene Enter()
@@ -111,7 +114,8 @@ public class CityBaseScene
         }
         city.m_army.m_cityArmyBoxFab = Widget<CityArmyTank>(prefabs, "CityArmyBox").gameObject;
 
-        new GameObject("ChatNet").AddComponent<ChatNet>();
+        ChatNet chatNet = new GameObject("ChatNet").AddComponent<ChatNet>();
+        new GameObject("TimeUpdateUtil").AddComponent<TimeUpdateUtil>();
 
         GameObject uiCamera = Child(new GameObject("UI Root"), "Camera");
         uiCamera.AddComponent<Camera>();
@@ -134,7 +138,46 @@ public class CityBaseScene
         scene.MainMenu.m_activityUI = BuildActivity(uiCamera);
         scene.PowerUP = BuildPowerUP(uiCamera, prefabs);
         scene.UserInfo = BuildUserInfo(uiCamera, prefabs);
+        chatNet.m_cheatUI = scene.Chat = BuildChat(uiCamera, prefabs);
         return scene;
+    }
+
+    /// <summary>
+    /// The chat: the last message and the open button on the main screen; the chat window with the
+    /// channel buttons, the input, send and close, and a page a channel (world, private, legion)
+    /// holding "Frame/ScrollView" (ChatScorllView, its grid first; it shows and hides its page, two
+    /// levels up) and the name label of whom the private channel talks to.
+    /// </summary>
+    static ChatUI BuildChat(GameObject uiCamera, GameObject prefabs)
+    {
+        ChatUI chat = Widget<ChatUI>(uiCamera, "ChatUI");
+        chat.m_lastMessageLabel = Widget<UILabel>(chat.gameObject, "LastMessage");
+        chat.m_openButton = Button(chat.gameObject, "OpenButton");
+        ChatMessageUI message = Widget<ChatMessageUI>(prefabs, "ChatMessage");
+        message.m_headSprite = Widget<UITexture>(message.gameObject, "Head");
+        message.m_name = Widget<UILabel>(message.gameObject, "Name");
+        message.m_text = Widget<UILabel>(message.gameObject, "Text");
+        message.m_textMuml = Widget<UILabel>(message.gameObject, "TextMultiline");
+        ChatWindow window = chat.m_chatWindow = StartScene.Window<ChatWindow>(chat.gameObject, "ChatWindow");
+        string[] channels = { "World", "Private", "Legion" };
+        window.m_channelButtons = new UIButton[channels.Length];
+        window.m_scrollViews = new ChatScorllView[channels.Length];
+        for (int i = 0; i < channels.Length; i++)
+        {
+            window.m_channelButtons[i] = Button(window.gameObject, channels[i] + "Button");
+            GameObject page = Child(window.gameObject, channels[i]);
+            ChatScorllView view = Widget<ChatScorllView>(Child(page, "Frame"), "ScrollView");
+            Widget<UIGrid>(view.gameObject, "Grid").cellHeight = 80f;
+            view.gameObject.AddComponent<UIScrollView>();
+            view.m_chatMessageFab = message.gameObject;
+            view.m_channel = (CHAT_CHANNEL)i;
+            view.m_toChatNameLabel = Widget<UILabel>(page, "ToName");
+            window.m_scrollViews[i] = view;
+        }
+        window.m_input = Widget<UIInput>(window.gameObject, "Input");
+        window.m_sendButton = Button(window.gameObject, "SendButton");
+        window.m_closeButton = Button(window.gameObject, "CloseButton");
+        return chat;
     }
 
     static DragPlane CameraWithDrag(GameObject root)
@@ -153,6 +196,12 @@ public class CityBaseScene
         tech.m_ButtonInfo = Button(techItem, "InfoButton");
         tech.m_ButtonCancel = Button(techItem, "CancelButton");
         tech.m_ButtonSpeedUp = Button(techItem, "SpeedUpButton");
+        tech.m_TechIcon = Widget<UISprite>(techItem, "Icon");
+        tech.m_TechName = Widget<UILabel>(techItem, "Name");
+        tech.m_RemainingTime = Widget<UILabel>(techItem, "Time");
+        tech.m_LabelWait = Widget<UILabel>(techItem, "Wait");
+        tech.m_LabelLimit = Widget<UILabel>(techItem, "Limit");
+        tech.m_ProgressSlider = Widget<UISlider>(techItem, "Progress");
 
         CommondCenterUI center = Panel<CommondCenterUI>(control, "CommondCenterUI", out CommonBgUI bg);
         control.m_CommondCenterUI = center;
@@ -173,6 +222,7 @@ public class CityBaseScene
         technology.m_TechnologyContent.m_TechItemPrefab = techItem;
         technology.m_TechnologyContent.m_ScrollView = Widget<UIScrollView>(technology.m_TechnologyContent.gameObject, "ScrollView");
         technology.m_TechnologyContent.m_Table = Widget<UITable>(technology.m_TechnologyContent.m_ScrollView.gameObject, "Table");
+        Tab(technology.m_SencondToggle, technology.m_TechnologyContent.gameObject, 1);
 
         WarhouseUI warhouse = Panel<WarhouseUI>(control, "WarhouseUI", out bg);
         control.m_WarhouseUI = warhouse;
@@ -194,14 +244,16 @@ public class CityBaseScene
         workShop.m_SencondToggle = Toggle(workShop.gameObject, "SecondToggle");
         workShop.m_ThirdToggle = Toggle(workShop.gameObject, "ThirdToggle");
         WorkShopPropContent props = Widget<WorkShopPropContent>(workShop.gameObject, "PropContent");
-        props.m_PropItemPrefab = Widget<WorkShopPropItem>(prefabs, "PropItem");
-        props.m_WorkShopInfo = Info<WorkShopPropInfo>(props.gameObject);
+        props.m_PropItemPrefab = PropItemRow(prefabs, "PropItem");
+        props.m_WorkShopInfo = PropInfo(props.gameObject);
         props.m_ProductionScrollView = List(props.gameObject, props.m_WorkShopInfo.gameObject, out props.m_ProductionTable, out props.m_ScrollViewBoxCollider, out props.m_CloseScrollView, out props.m_CloseTankInfo);
         workShop.m_WorkShopPropContent = props;
         WorkShopProduingContent produing = Widget<WorkShopProduingContent>(workShop.gameObject, "ProduingContent");
-        produing.m_WorkShopPropItemPrefab = Widget<WorkShopPropPropduingItem>(prefabs, "PropProduingItem");
+        produing.m_WorkShopPropItemPrefab = PropQueueRow(prefabs, "PropProduingItem");
         produing.m_ScrollView = Queue(produing.gameObject, out produing.m_Table, out produing.m_NoneUI);
         workShop.m_WorkShopProduingContent = produing;
+        Tab(workShop.m_SencondToggle, props.gameObject, 2);
+        Tab(workShop.m_ThirdToggle, produing.gameObject, 2);
 
         TankFactoryUI tankFactory = Panel<TankFactoryUI>(control, "TankFactoryUI", out bg);
         control.m_TankFactoryUI = tankFactory;
@@ -210,17 +262,19 @@ public class CityBaseScene
         tankFactory.m_FirstToggle = Toggle(tankFactory.gameObject, "FirstToggle");
         tankFactory.m_SencondToggle = Toggle(tankFactory.gameObject, "SecondToggle");
         tankFactory.m_ThirdToggle = Toggle(tankFactory.gameObject, "ThirdToggle");
-        TankItemContent tankItem = Widget<TankItemContent>(prefabs, "TankItem");
+        TankItemContent tankItem = TankItemRow(prefabs, "TankItem", true);
         ProductionContent production = Widget<ProductionContent>(tankFactory.gameObject, "ProductionContent");
         production.m_TankItemPrefab = tankItem;
-        production.m_TankCreationInfoContent = Info<TankCreationInfoContent>(production.gameObject);
+        production.m_TankCreationInfoContent = TankInfo(production.gameObject);
         production.m_ProductionScrollView = List(production.gameObject, production.m_TankCreationInfoContent.gameObject, out production.m_ProductionTable, out production.m_ScrollViewBoxCollider, out production.m_CloseScrollView, out production.m_CloseTankInfo);
         tankFactory.m_ProductionContent = production;
-        TankCreatingItemContent creatingItem = Widget<TankCreatingItemContent>(prefabs, "TankCreatingItem");
+        TankCreatingItemContent creatingItem = TankQueueRow(prefabs, "TankCreatingItem");
         ProductingContent producting = Widget<ProductingContent>(tankFactory.gameObject, "ProductingContent");
         producting.m_TankCreatingItemPrefab = creatingItem;
         producting.m_ScrollView = Queue(producting.gameObject, out producting.m_Table, out producting.m_NoneUI);
         tankFactory.m_ProductingContent = producting;
+        Tab(tankFactory.m_SencondToggle, production.gameObject, 3);
+        Tab(tankFactory.m_ThirdToggle, producting.gameObject, 3);
 
         RefitFactoryUI refitFactory = Panel<RefitFactoryUI>(control, "RefitFactoryUI", out bg);
         control.m_RefitFactoryUI = refitFactory;
@@ -231,13 +285,15 @@ public class CityBaseScene
         refitFactory.m_ThirdToggle = Toggle(refitFactory.gameObject, "ThirdToggle");
         RefitContent refit = Widget<RefitContent>(refitFactory.gameObject, "RefitContent");
         refit.m_TankItemPrefab = tankItem;
-        refit.m_TankCreationInfoContent = Info<RefitTankInfo>(refit.gameObject);
+        refit.m_TankCreationInfoContent = RefitInfo(refit.gameObject);
         refit.m_ProductionScrollView = List(refit.gameObject, refit.m_TankCreationInfoContent.gameObject, out refit.m_ProductionTable, out refit.m_ScrollViewBoxCollider, out refit.m_CloseScrollView, out refit.m_CloseTankInfo);
         refitFactory.m_ProductionContent = refit;
         RefitingContent refiting = Widget<RefitingContent>(refitFactory.gameObject, "RefitingContent");
         refiting.m_TankCreatingItemPrefab = creatingItem;
         refiting.m_ScrollView = Queue(refiting.gameObject, out refiting.m_Table, out refiting.m_NoneUI);
         refitFactory.m_ProductingContent = refiting;
+        Tab(refitFactory.m_SecondToggle, refit.gameObject, 4);
+        Tab(refitFactory.m_ThirdToggle, refiting.gameObject, 4);
 
         ResCreateUI resCreate = Panel<ResCreateUI>(control, "ResCreateUI", out bg);
         control.m_ResCreateUI = resCreate;
@@ -266,6 +322,14 @@ public class CityBaseScene
         bg.m_MainTitle = Widget<UILabel>(bg.gameObject, "Title");
         bg.m_CloseObj = Button(bg.gameObject, "CloseButton").gameObject;
         return panel;
+    }
+
+    /// <summary>A tab's page, shown while its toggle is on; the tabs of a panel share a group number (one on at a time).</summary>
+    static void Tab(CommonToggleUI toggle, GameObject page, int group)
+    {
+        page.SetActive(false);
+        Set(toggle.m_ToggleObj, "group", group);
+        toggle.gameObject.AddComponent<UIToggledObjects>().activate.Add(page);
     }
 
     static CommonToggleUI Toggle(GameObject panel, string name)
@@ -361,6 +425,125 @@ public class CityBaseScene
         none.m_DirectButton = Button(none.gameObject, "DirectButton");
         none.m_DirectLabel = Widget<UILabel>(none.m_DirectButton.gameObject, "Label");
         return scroll;
+    }
+
+    /// <summary>A row of a tank list: icon, name, count owned, time a tank, the lock label (list rows only) and its toggle.</summary>
+    static TankItemContent TankItemRow(GameObject parent, string name, bool locks)
+    {
+        TankItemContent item = Widget<TankItemContent>(parent, name);
+        GameObject go = item.gameObject;
+        item.m_Icon = Widget<UISprite>(go, "Icon");
+        item.m_NameLabel = Widget<UILabel>(go, "Name");
+        item.m_CurrentCountTitleLabel = Widget<UILabel>(go, "CountTitle");
+        item.m_CountValueLabel = Widget<UILabel>(go, "Count");
+        item.m_SpriteTime = Widget<UISprite>(go, "SpriteTime");
+        item.m_PerCreationTimeLabel = Widget<UILabel>(go, "Time");
+        if (locks) item.m_LabelLock = Widget<UILabel>(go, "Lock");
+        item.m_ToggleButton = Button(go, "ToggleButton").gameObject;
+        item.m_ButtonTankInfo = Button(go, "InfoButton");
+        return item;
+    }
+
+    /// <summary>The detail of the tank school's production tab: the tank, its stats, costs, count and create button.</summary>
+    static TankCreationInfoContent TankInfo(GameObject content)
+    {
+        TankCreationInfoContent info = Info<TankCreationInfoContent>(content);
+        GameObject go = info.gameObject;
+        info.m_TrankItemContent = TankItemRow(go, "TankItem", false);
+        info.m_Hp = Widget<UILabel>(go, "Hp");
+        info.m_Attack = Widget<UILabel>(go, "Attack");
+        info.m_AttackType = Widget<UILabel>(go, "AttackType");
+        info.m_CreateTotalTime = Widget<UILabel>(go, "TotalTime");
+        info.m_CreateButton = Button(go, "CreateButton");
+        info.m_ShowInfoButton = Button(go, "InfoButton");
+        info.m_ProgressUI = Needs(go, out info.m_TypeLabel, out info.m_NeedLabel, out info.m_OwnLabel, out info.m_NeedItemTable);
+        return info;
+    }
+
+    /// <summary>The same for the refit factory.</summary>
+    static RefitTankInfo RefitInfo(GameObject content)
+    {
+        RefitTankInfo info = Info<RefitTankInfo>(content);
+        GameObject go = info.gameObject;
+        info.m_TrankItemContent = TankItemRow(go, "TankItem", false);
+        info.m_Hp = Widget<UILabel>(go, "Hp");
+        info.m_Attack = Widget<UILabel>(go, "Attack");
+        info.m_AttackTypeSprite = Widget<UISprite>(go, "AttackTypeIcon");
+        info.m_AttackType = Widget<UILabel>(go, "AttackType");
+        info.m_CreateTotalTime = Widget<UILabel>(go, "TotalTime");
+        info.m_CreateButton = Button(go, "CreateButton");
+        info.m_ShowInfoButton = Button(go, "InfoButton");
+        info.m_ProgressUI = Needs(go, out info.m_TypeLabel, out info.m_NeedLabel, out info.m_OwnLabel, out info.m_NeedItemTable);
+        return info;
+    }
+
+    /// <summary>The cost table of a production detail (its rows made from UI/Common/NeedItem) with its titles, and the count picker.</summary>
+    static ProgressUI Needs(GameObject go, out UILabel type, out UILabel need, out UILabel own, out UITable table)
+    {
+        type = Widget<UILabel>(go, "TypeLabel");
+        need = Widget<UILabel>(go, "NeedLabel");
+        own = Widget<UILabel>(go, "OwnLabel");
+        table = Widget<UITable>(go, "NeedItemTable");
+        ProgressUI progress = Widget<ProgressUI>(go, "Progress");
+        progress.m_Label = Widget<UILabel>(progress.gameObject, "Label");
+        progress.m_Slider = Widget<UISlider>(progress.gameObject, "Slider");
+        return progress;
+    }
+
+    /// <summary>A row of the tank queues: icon, name, progress and time, the waiting note, cancel and speed-up.</summary>
+    static TankCreatingItemContent TankQueueRow(GameObject parent, string name)
+    {
+        TankCreatingItemContent row = Widget<TankCreatingItemContent>(parent, name);
+        GameObject go = row.gameObject;
+        row.m_Icon = Widget<UISprite>(go, "Icon");
+        row.m_NameLabel = Widget<UILabel>(go, "Name");
+        row.m_UpgradeSlider = Widget<UISlider>(go, "Progress");
+        row.m_UpgradeSliderTimeLabel = Widget<UILabel>(go, "Time");
+        row.m_WaitLabel = Widget<UILabel>(go, "Wait");
+        row.m_CancelButton = Button(go, "CancelButton");
+        row.m_SpeedUpButton = Button(go, "SpeedUpButton");
+        return row;
+    }
+
+    /// <summary>The same for the workshop's queue.</summary>
+    static WorkShopPropPropduingItem PropQueueRow(GameObject parent, string name)
+    {
+        WorkShopPropPropduingItem row = Widget<WorkShopPropPropduingItem>(parent, name);
+        GameObject go = row.gameObject;
+        row.m_Icon = Widget<UISprite>(go, "Icon");
+        row.m_NameLabel = Widget<UILabel>(go, "Name");
+        row.m_UpgradeSlider = Widget<UISlider>(go, "Progress");
+        row.m_UpgradeSliderTimeLabel = Widget<UILabel>(go, "Time");
+        row.m_LabelWait = Widget<UILabel>(go, "Wait");
+        row.m_CancelButton = Button(go, "CancelButton");
+        row.m_SpeedUpButton = Button(go, "SpeedUpButton");
+        return row;
+    }
+
+    /// <summary>A tile of the workshop's prop list: icon, name, count held, time a prop and its toggle.</summary>
+    static WorkShopPropItem PropItemRow(GameObject parent, string name)
+    {
+        WorkShopPropItem item = Widget<WorkShopPropItem>(parent, name);
+        GameObject go = item.gameObject;
+        item.m_Icon = Widget<UISprite>(go, "Icon");
+        item.m_NameLabel = Widget<UILabel>(go, "Name");
+        item.m_CurrentCountTitleLabel = Widget<UILabel>(go, "CountTitle");
+        item.m_CountValueLabel = Widget<UILabel>(go, "Count");
+        item.m_SpriteTime = Widget<UISprite>(go, "SpriteTime");
+        item.m_PerCreationTimeLabel = Widget<UILabel>(go, "Time");
+        item.m_ToggleButton = Button(go, "ToggleButton").gameObject;
+        return item;
+    }
+
+    /// <summary>The detail of the workshop's production tab: the prop, its costs, count and create button.</summary>
+    static WorkShopPropInfo PropInfo(GameObject content)
+    {
+        WorkShopPropInfo info = Info<WorkShopPropInfo>(content);
+        info.m_WorkShopPropItem = PropItemRow(info.gameObject, "PropItem");
+        info.m_CreateTotalTime = Widget<UILabel>(info.gameObject, "TotalTime");
+        info.m_CreateButton = Button(info.gameObject, "CreateButton");
+        info.m_ProgressUI = Needs(info.gameObject, out info.m_TypeLabel, out info.m_NeedLabel, out info.m_OwnLabel, out info.m_NeedItemTable);
+        return info;
     }
 
     static BuildingItem BuildingItemRow(GameObject parent, string name)
