@@ -62,7 +62,7 @@ public class ArnaBattleUI : MonoBehaviour {
 		ArnaMenu.s_instace.m_net.StartGetReportData(ShowUI);
 	}
 	public void ShowUI(){
-		// The daily challenge limit is 5, shown as used over limit.
+		// The daily challenge limit is 5, shown as left over limit.
 		this.m_battleNumberLabel.text = m_selfData.m_daynum+"/5";
 		this.m_owinLabel.text = m_selfData.m_onwin+"";
 		this.m_lastRank.text = m_selfData.m_lastRank+"";

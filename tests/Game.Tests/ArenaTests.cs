@@ -44,6 +44,10 @@ public class ArenaTests
         BattleRecordItemUI[] records = battle.m_recordUI.m_grid.gameObject.GetComponentsInChildren<BattleRecordItemUI>();
         Assert.Equal(new[] { "暴风挑战了你", "你挑战了山猫" }, records.Select(r => r.m_MailTitle.text));
         Assert.Equal(new[] { "[ff0000]下降-3", "[00ffff]上升5" }, records.Select(r => r.m_MailFrom.text));
+        records[1].gameObject.SendMessage("OnClick");
+        BattleLogMessageUI log = MessageControl.Instance.m_BattleLogMessageUI;
+        Assert.True(log.gameObject.activeInHierarchy);
+        Assert.Equal("战斗记录", log.m_Title.text);
 
         menu.CloseUI();
         menu.OpenUI();
