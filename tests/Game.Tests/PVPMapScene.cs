@@ -8,7 +8,7 @@
 // tank-slot prefabs sit under an inactive holder. PVPMapUI.ChenkInput, which no code calls, is the
 // coordinate inputs' own change callback. Build() makes them; the map opens on the next frames.
 // Open(), after TestGame.SignIn, enters City Base (CityBaseScene.Enter: the base's place on the
-// map comes with the city's data), asks GameControl for the map (state 21, as TaskUI's jumps do),
+// map comes with the city's data), does what a test asks there, asks GameControl for the map (state 21, as TaskUI's jumps do),
 // builds the scene when "PVPMap" loads and runs until the map's first cells (1062 -> 1063) are in.
 using System;
 using System.Reflection;
@@ -23,10 +23,11 @@ public class PVPMapScene
     public ScoutUI Scout;
     public MenuUIControl Menu;
 
-    public static PVPMapScene Open()
+    public static PVPMapScene Open(Action inCity = null)
     {
         PVPMapScene scene = null;
         CityBaseScene.Enter();
+        if (inCity != null) inCity();
         Engine.LevelLoaded += name =>
         {
             if (name == "PVPMap") scene = Build();

@@ -1,7 +1,8 @@
 // The world map jobs J46-J51 (jobs.md §2.K): each from its start in the PVPMap scene objects
 // (PVPMapScene) or City Base, through the game's own classes and the stand-in server, whose map
 // (replies/1062.json) holds the player's base at (97, 6), an iron mine at (99, 6), an enemy base
-// at (96, 5), a base in truce at (98, 5) and a crystal mine at (100, 7) that costs 200 gold to scout.
+// at (96, 5), the base of an army-group ally (副官, of replies/1110.json) at (95, 7), a base in
+// truce at (98, 5) and a crystal mine at (100, 7) that costs 200 gold to scout.
 using System.Linq;
 using LitJson;
 using UnityEngine;
@@ -331,6 +332,40 @@ public class PVPMapTests
     });
 
     [Fact]
+    public void J49_GarrisonAnAllysBaseFromItsTip() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open(() =>
+        {
+            ArmyGroupUI group = CityBaseArmyGroup.Build();
+            Engine.RunUntil(() => group.m_isGetSelfDataOk, 5);
+        });
+
+        PVPMapScene.Click(scene.Cell(95, 7));
+        Assert.Equal("驻军", scene.Tip.m_attackButton.GetComponentInChildren<UILabel>().text);
+        PVPMapScene.Click(scene.Tip.m_attackButton);
+        ArmyUI army = scene.Menu.m_ArmyUI;
+        FormationAttackContent formation = army.m_FormationAttackContent;
+        Assert.Equal("驻军", formation.m_LabelAttack.text);
+        Assert.Equal("95", formation.m_LabelPosX.text);
+        PVPMapScene.Click(formation.m_ButtonAutoPower);
+        PVPMapScene.Click(formation.m_ButtonAttack);
+        Assert.True(Engine.RunUntil(() => !army.gameObject.activeSelf, 5));
+
+        JsonData sent = JsonMapper.ToObject(Body(game, 1118));
+        Assert.Equal(3496, (int)sent["baseid"]);
+        Assert.Equal(6, sent["amy"].Count);
+        ArmyQueueData garrison = User.m_userTaskExecuteData.GetGarrisonData(702);
+        Assert.Equal("副官", garrison.targetName);
+        Assert.Equal(1, garrison.m_QueueType);
+        Assert.Equal(1, User.m_userTankData.GetTankCountData(4002).Count);
+        Assert.Equal(10, User.m_resource.physical);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
     public void J50_SpeedUpAMarchAndItsReturnAndRecallAGatheringFromTheMarchButtonsTaskTab() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
@@ -340,6 +375,14 @@ public class PVPMapTests
         Assert.Equal(new[] { "敌人", "铝矿", "副官" }, rows.Select(row => row.m_LabelTargetName.text));
         Assert.Equal("Lv12 (96,5)", rows[0].m_LabelTargetInfo.text);
         Assert.Equal(ResStrData.GetString(254), rows[0].m_LabelTimeTitle.text);
+        CityBaseScene.Click(rows[0].m_ButtonInfo.gameObject);
+        TaskArmyInfoMessageUI info = MessageControl.Instance.m_TaskArmyInfoMessageUI;
+        Assert.True(info.gameObject.activeSelf);
+        Assert.Equal("部队状态：[31F805]行军", info.m_LabelArmyStatusTitle.text);
+        Assert.Equal("载重：[31F805]1K", info.m_LabelResTitle.text);
+        TaskArmyInfoItem tanks = info.m_ArmyTable.gameObject.GetComponentInChildren<TaskArmyInfoItem>();
+        Assert.Equal("59式坦克", tanks.m_TankName.text);
+        Assert.Equal("5", tanks.m_TankCount.text);
 
         CityBaseScene.Click(rows[0].m_ButtonSpeedUp.gameObject);
         Assert.Equal("花费10钻石加速？", prompt.m_messageLabel.text);
@@ -440,6 +483,29 @@ public class PVPMapTests
         Assert.Equal("{\"queueid\":501,\"opt\":0,\"type\":0}", Body(game, 1066));
         Assert.True(Engine.RunUntil(() => game.Server.Commands.Last(c => c != 1138) == 1070, 2));
         Assert.Equal(TaskArmyItem.TaskArmyType.Exit, User.m_userTaskExecuteData.GetArmyQueueDataById(501).taskArmyType);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J50_AnEmptyTaskTabsGoButtonLeadsToTheMap() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        Assert.True(game.SignIn());
+        PVPMapScene scene = PVPMapScene.Open();
+        PVPMapScene.Click(scene.Cell(96, 5));
+        PVPMapScene.Click(scene.Tip.m_attackButton);
+        ArmyUI army = scene.Menu.m_ArmyUI;
+
+        CityBaseScene.Click(army.m_TaskExecuteToggle.gameObject);
+        TaskArmyContent tasks = army.m_TaskArmyContent;
+        Assert.True(tasks.m_NoneQueueGobj.activeInHierarchy);
+        Assert.Equal("没有任务", tasks.m_LabelNone.text);
+        int loads = Engine.LoadedLevels.Count;
+        CityBaseScene.Click(tasks.m_ButtonGo.gameObject);
+
+        Assert.False(army.gameObject.activeSelf);
+        Assert.True(Engine.RunUntil(() => Engine.LoadedLevels.Count > loads, 2));
+        Assert.Equal("PVPMap", Engine.LoadedLevel);
         Assert.Empty(Engine.Exceptions);
     });
 
