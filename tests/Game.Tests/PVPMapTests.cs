@@ -129,8 +129,7 @@ public class PVPMapTests
         PVPMapScene.Click(scene.Tip.m_scoutButton);
         Assert.Equal("花费20钻石对该地区进行侦察?", prompt.m_messageLabel.text);
         game.Server.SetReply(1070, MailSync(JsonMapper.ToObject(ReplyFile(1064))["report"].ToJson()));
-        Engine.RunFrame();
-        PVPMapScene.Click(prompt.m_confirmButton);
+        Confirm(prompt);
         Assert.True(Engine.RunUntil(() => scene.Scout.gameObject.activeSelf, 5));
         Engine.RunFrame();
 
@@ -168,8 +167,7 @@ public class PVPMapTests
         Assert.StartsWith("敌人：(等级.12", scene.Tip.m_targetLabel.text);
         game.Server.SetReply(1070, MailSync(report));
         PVPMapScene.Click(scene.Tip.m_scoutButton);
-        Engine.RunFrame();
-        PVPMapScene.Click(CommonUIManager.Instance.m_messageTip.m_confirmButton);
+        Confirm(CommonUIManager.Instance.m_messageTip);
         Assert.True(Engine.RunUntil(() => scene.Scout.gameObject.activeSelf, 5));
         Engine.RunFrame();
 
@@ -212,8 +210,7 @@ public class PVPMapTests
         int syncs = game.Server.Commands.Count(c => c == 1070);
         PVPMapScene.Click(scene.Cell(99, 6));
         PVPMapScene.Click(scene.Tip.m_scoutButton);
-        Engine.RunFrame();
-        PVPMapScene.Click(prompt.m_confirmButton);
+        Confirm(prompt);
         Engine.RunFor(1);
         Assert.Contains(1064, game.Server.Commands);
         Assert.False(scene.Scout.gameObject.activeSelf);
