@@ -1,5 +1,7 @@
 // Stand-in of NGUI's UIInput: a text field. Its label shows the value, or the default text while
-// the value is empty; the label's text at the start becomes the default text.
+// the value is empty; the label's text at the start becomes the default text. A change of the
+// value runs onChange, as NGUI does (a view wires its form checks there).
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -7,6 +9,9 @@ public class UIInput : MonoBehaviour
     // Label that shows the field.
     [SerializeField] UILabel label;
     [SerializeField] string mValue = "";
+
+    /// <summary>Run after the value changes.</summary>
+    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     string mDefaultText;
     bool mDefaultTaken;
@@ -18,8 +23,10 @@ public class UIInput : MonoBehaviour
         set
         {
             TakeDefaultText();
+            string before = mValue;
             mValue = value ?? "";
             UpdateLabel();
+            if (mValue != before) EventDelegate.Execute(onChange);
         }
     }
 

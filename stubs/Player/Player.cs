@@ -54,13 +54,11 @@ public static class Player
     }
 
     /// <summary>
-    /// Runs the start path from the Start scene to the City Base request, signing in user;
-    /// NetworkUtil.m_loginUrl must name the server. say hears a line per step. False if a step
-    /// does not come within its time.
+    /// Builds the Start scene, and from now on each scene the game loads (Start again, Loading),
+    /// as Unity's player does. say hears a line per scene.
     /// </summary>
-    public static bool SignIn(string user, Action<string> say)
+    public static StartScene Boot(Action<string> say)
     {
-        Engine.AndroidUserName = user;
         Engine.LevelLoaded += name =>
         {
             if (name == "Start")
@@ -77,6 +75,18 @@ public static class Player
         };
         StartScene start = StartScene.Build();
         say("built the Start scene");
+        return start;
+    }
+
+    /// <summary>
+    /// Runs the start path from the Start scene until GameControl asks for scene (the City Base,
+    /// unless told otherwise), signing in user; NetworkUtil.m_loginUrl must name the server. say
+    /// hears a line per step. False if a step does not come within its time.
+    /// </summary>
+    public static bool SignIn(string user, Action<string> say, string scene = "City Base")
+    {
+        Engine.AndroidUserName = user;
+        StartScene start = Boot(say);
         if (!Step(say, "the Welcome screen shows", () => StartScene.Ready(start.Welcome.mLoginButton))) return false;
         start.ClickLogin();
         say("clicked login; the sign-in activity signs in " + user);
@@ -84,7 +94,7 @@ public static class Player
         say("server: " + start.ChooseServer.m_serverItem.m_nameLabel.text + " at " + NetworkUtil.m_serverUrl);
         start.ClickEnterGame();
         say("clicked enter game");
-        if (!Step(say, "GameControl asks for City Base", () => GameControl.m_self.LoadSceneName == "City Base")) return false;
+        if (!Step(say, "GameControl asks for " + scene, () => GameControl.m_self.LoadSceneName == scene)) return false;
         List<string> sent = new List<string>();
         foreach (Engine.LogEntry e in Engine.Logs)
             if (e.Message.StartsWith("send data: ")) sent.Add(e.Message.Substring(11));

@@ -1,7 +1,9 @@
 // The host's part, not the game: the objects Unity's "Start" scene would hold for the classes the
 // start path runs (GameControl, its login root with LoginControl, LoginNetwork and the login
-// windows, and the persistent BattleData that SyncData finds by name), each with just the widgets
-// and references those classes read. The windows start hidden; LoginControl opens them.
+// windows, the role window with its avatar list, the UI camera with MenuUIControl for the server
+// list, and the persistent BattleData that SyncData finds by name), each with just the widgets and
+// references those classes read. The windows start hidden; LoginControl opens them. The form
+// checks are wired to the inputs' onChange, as the views do.
 using UnityEngine;
 
 public class StartScene
@@ -10,6 +12,11 @@ public class StartScene
     public LoginControl Login;
     public WelcomeUI Welcome;
     public ChooseServerUI ChooseServer;
+    public RegisterUI Register;
+    public RoleUI Role;
+
+    /// <summary>The Start scene built last (the game loads "Start" again on a change of account).</summary>
+    public static StartScene Current;
 
     public static StartScene Build()
     {
@@ -55,10 +62,21 @@ public class StartScene
         registerUI.mConfirmPasswordInput = Widget<UIInput>(registerUI.gameObject, "ConfirmPasswordInput");
         registerUI.mConfirmButton = Widget<UIButton>(registerUI.gameObject, "ConfirmButton");
         registerUI.mCancelButton = Widget<UIButton>(registerUI.gameObject, "CancelButton");
+        foreach (UIInput input in new[] { registerUI.mUserNameInput, registerUI.mPasswordInput, registerUI.mConfirmPasswordInput })
+            input.onChange.Add(new EventDelegate(registerUI.ChenkInput));
         login.mRegisterWindow = registerUI.GetComponent<UIPanel>();
 
-        // The role window (J6) opens only after the tutorial; its widgets are not built here.
-        login.mRoleWindow = Window<RoleUI>(loginRoot, "RoleWindow").GetComponent<UIPanel>();
+        RoleUI role = Window<RoleUI>(loginRoot, "RoleWindow");
+        role.m_randomButton = Widget<UIButton>(role.gameObject, "RandomButton");
+        role.m_roleNameInput = Widget<UIInput>(role.gameObject, "NameInput");
+        role.m_roleNameInput.onChange.Add(new EventDelegate(role.ChenkInput));
+        role.m_manButton = Widget<UIButton>(role.gameObject, "ManButton");
+        role.m_womanButton = Widget<UIButton>(role.gameObject, "WomanButton");
+        role.m_startButton = Widget<UIButton>(role.gameObject, "StartButton");
+        role.m_leftButton = Widget<UIButton>(role.gameObject, "LeftButton");
+        role.m_rightButton = Widget<UIButton>(role.gameObject, "RightButton");
+        role.m_avatarListUI = AvatarList(role.gameObject);
+        login.mRoleWindow = role.GetComponent<UIPanel>();
 
         ChooseServerUI chooseServer = Window<ChooseServerUI>(loginRoot, "ChooseServer");
         chooseServer.m_enterGameButton = Widget<UIButton>(chooseServer.gameObject, "EnterGameButton");
@@ -77,10 +95,43 @@ public class StartScene
 
         new GameObject("BattleData").AddComponent<BattleData>();
 
+        GameObject uiCamera = Widget<Camera>(new GameObject("UI Root"), "Camera").gameObject;
+        uiCamera.AddComponent<UICamera>();
+        Widget<MenuUIControl>(uiCamera, "MenuUIControl");
+
         scene.Login = login;
         scene.Welcome = welcome;
         scene.ChooseServer = chooseServer;
+        scene.Register = registerUI;
+        scene.Role = role;
+        Current = scene;
         return scene;
+    }
+
+    // The avatar strip: a scroll view whose centred child is the chosen avatar, three avatars 300
+    // apart (the middle one centred), and the avatar template it adds while dragging.
+    static RoleAvatarListUI AvatarList(GameObject parent)
+    {
+        RoleAvatarListUI list = Widget<RoleAvatarListUI>(parent, "AvatarList");
+        list.m_scrollView = Widget<UIScrollView>(list.gameObject, "ScrollView");
+        list.m_scrollView.gameObject.AddComponent<UIPanel>();
+        list.m_centerOnChild = Widget<UICenterOnChild>(list.m_scrollView.gameObject, "Avatars");
+        for (int i = 0; i < 3; i++)
+            Avatar(list.m_centerOnChild.gameObject, list.m_scrollView).transform.localPosition = new Vector3(300 * (i - 1), 0, 0);
+        GameObject template = new GameObject("Template");
+        template.transform.parent = list.transform;
+        template.SetActive(false);
+        list.m_roleAvatarFab = Avatar(template, null).gameObject;
+        return list;
+    }
+
+    static RoleAvatar Avatar(GameObject parent, UIScrollView view)
+    {
+        RoleAvatar avatar = Widget<RoleAvatar>(parent, "Avatar");
+        avatar.gameObject.AddComponent<UIDragScrollView>().scrollView = view;
+        avatar.mAvatarTexture = Widget<UITexture>(avatar.gameObject, "Texture");
+        avatar.mAvatarTexture.gameObject.AddComponent<UIDragScrollView>().scrollView = view;
+        return avatar;
     }
 
     /// <summary>A click on the Welcome screen's login button, as NGUI delivers it.</summary>

@@ -4,7 +4,8 @@
 // NetworkUtil.m_loginUrl pointed at it. game.SignIn(user) then runs the real start path with the
 // Player's scene builders (stubs/Player): the Start scene, the Welcome screen's login click, the
 // device sign-in of user, "enter game", the Loading scene's data sync, until GameControl asks for
-// "City Base"; it returns false if a step never comes, and game.Steps lists the steps seen.
+// "City Base" (or the scene named); it returns false if a step never comes, and game.Steps lists
+// the steps seen. game.Boot() only builds the Start scene (and the scenes loaded later).
 // From there a test goes on with Engine.RunFrame/RunUntil. Dispose stops the server.
 using System;
 using System.Collections.Generic;
@@ -24,9 +25,14 @@ public sealed class TestGame : IDisposable
         NetworkUtil.m_loginUrl = Server.Address;
     }
 
-    public bool SignIn(string user = "tester")
+    public bool SignIn(string user = "tester", string scene = "City Base")
     {
-        return Player.SignIn(user, Steps.Add);
+        return Player.SignIn(user, Steps.Add, scene);
+    }
+
+    public StartScene Boot()
+    {
+        return Player.Boot(Steps.Add);
     }
 
     public void Dispose()

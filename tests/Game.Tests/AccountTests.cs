@@ -1,0 +1,141 @@
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+public class AccountTests
+{
+    // Nothing in the code opens the register window (the device's register activity stands for
+    // it), so the test opens it with LoginControl's own state.
+    static RegisterUI OpenRegister(TestGame game)
+    {
+        StartScene start = game.Boot();
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(start.Welcome.mLoginButton), 10f));
+        start.Login.SetState(LoginControl.LoginState.Register);
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(start.Register.mConfirmButton), 10f));
+        return start.Register;
+    }
+
+    static void Fill(RegisterUI form, string name, string pwd, string confirm)
+    {
+        form.mUserNameInput.value = name;
+        form.mPasswordInput.value = pwd;
+        form.mConfirmPasswordInput.value = confirm;
+    }
+
+    [Fact]
+    public void RegisterStoresTheServersKeyThenLogsInWithTheNewAccount() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        RegisterUI form = OpenRegister(game);
+
+        Fill(form, "bob", "secret", "secret");
+        StartScene.Click(form.mConfirmButton.gameObject);
+
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(StartScene.Current.ChooseServer.m_enterGameButton), 10f));
+        Assert.Equal(new[] { 1000, 1006 }, game.Server.Commands);
+        JsonData register = game.Server.Requests[0]["body"], login = game.Server.Requests[1]["body"];
+        Assert.Equal("bob", (string)register["uname"]);
+        Assert.Equal("secret", (string)register["pwd"]);
+        Assert.Equal("bob", (string)login["uname"]);
+        Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", (string)login["md5"]);
+        Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", FileManager.GetGlobalConfig(CONFIG_KEY.MD));
+        Assert.Equal("bob", FileManager.GetDesGlobalConfig(CONFIG_KEY.ACCOUNT));
+        Assert.Equal("secret", FileManager.GetDesGlobalConfig(CONFIG_KEY.PASSWORD));
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void RegisterFormWantsEveryFieldAndTheSamePasswordTwice() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        RegisterUI form = OpenRegister(game);
+
+        Fill(form, "bob", "secret", "");
+        Assert.False(form.mConfirmButton.isEnabled);
+
+        form.mConfirmPasswordInput.value = "secrets";
+        Assert.True(form.mConfirmButton.isEnabled);
+        StartScene.Click(form.mConfirmButton.gameObject);
+        Engine.RunFor(1f);
+
+        MessageTip tip = CommonUIManager.Instance.m_messageTip;
+        Assert.True(tip.gameObject.activeInHierarchy);
+        Assert.Equal(ResStrData.GetString(30), tip.m_titleLabel.text);
+        Assert.Equal(ResStrData.GetString(31), tip.m_messageLabel.text);
+        Assert.Equal("", form.mPasswordInput.value);
+        Assert.False(form.mConfirmButton.isEnabled);
+        Assert.Empty(game.Server.Commands);
+    });
+
+    [Fact]
+    public void RegisterRefusedForAnExistingNameShowsWhyAndClearsThePasswords() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1000, "{\"res_code\":4}");
+        RegisterUI form = OpenRegister(game);
+
+        Fill(form, "bob", "secret", "secret");
+        StartScene.Click(form.mConfirmButton.gameObject);
+
+        MessageTip tip = CommonUIManager.Instance.m_messageTip;
+        Assert.True(Engine.RunUntil(() => tip.gameObject.activeInHierarchy, 10f));
+        Assert.Equal(ResStrData.GetString(28), tip.m_titleLabel.text);
+        Assert.Equal(new[] { 1000 }, game.Server.Commands);
+        Assert.Equal("bob", form.mUserNameInput.value);
+        Assert.Equal("", form.mConfirmPasswordInput.value);
+        Assert.True(form.gameObject.activeInHierarchy);
+    });
+
+    // What the tutorial leaves (J7): the guide over and the zone server chosen before it.
+    static RoleUI OpenRoleAfterTutorial(TestGame game)
+    {
+        GuideDataUtil.m_IsOver = true;
+        NetworkUtil.SetServerUrl(game.Server.Address);
+        StartScene start = game.Boot();
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(start.Role.m_startButton), 10f));
+        return start.Role;
+    }
+
+    [Fact]
+    public void CreateRoleSendsTheChosenNameSexAndAvatarThenEntersTheGame() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        RoleUI role = OpenRoleAfterTutorial(game);
+        Assert.Contains(role.m_roleNameInput.value, RandomPlayerNameConfig.Instance.m_playerNameList);
+
+        StartScene.Click(role.m_womanButton.gameObject);
+        StartScene.Click(role.m_startButton.gameObject);
+
+        Assert.True(Engine.RunUntil(() => GameControl.m_self.LoadSceneName == "City Base", 30f), string.Join("\n", game.Steps));
+        Assert.Equal(new[] { 1014, 1020, 1078 }, game.Server.Commands.GetRange(0, 3));
+        JsonData body = game.Server.Requests[0]["body"];
+        Assert.Equal(role.m_roleNameInput.value, (string)body["name"]);
+        Assert.Equal(2, (int)body["gender"]);
+        Assert.Equal("12", (string)body["face_url"]);
+        Assert.Equal("9695805721018384", User.m_playerInfo.uid);
+        Assert.Equal("雷霆", User.m_playerInfo.playerName);
+        Assert.Equal("12", User.m_playerInfo.userPic);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void CreateRoleRefusesATooLongNameAndEmptiesTheNameTheServerRefuses() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1014, "{\"res_code\":4}");
+        RoleUI role = OpenRoleAfterTutorial(game);
+        MessageTip tip = CommonUIManager.Instance.m_messageTip;
+
+        role.m_roleNameInput.value = "一二三四五六";
+        StartScene.Click(role.m_startButton.gameObject);
+        Engine.RunFor(1f);
+        Assert.Equal(ResStrData.GetString(39), tip.m_messageLabel.text);
+        Assert.Empty(game.Server.Commands);
+
+        role.m_roleNameInput.value = "一二三四五";
+        StartScene.Click(role.m_startButton.gameObject);
+        Assert.True(Engine.RunUntil(() => game.Server.Commands.Count == 1 && tip.m_titleLabel.text == ResStrData.GetString(28), 10f));
+        Assert.Equal("", role.m_roleNameInput.value);
+        Assert.False(role.m_startButton.isEnabled);
+    });
+}
