@@ -416,11 +416,12 @@ public class NetworkUtil
 	}
 
 	/// <summary>
-	/// Initialises on demand, so the first send works even before Init has been called.
+	/// Initialises on demand, so the first send works even before Init has been called, and after
+	/// GameControl.ResetLogin has destroyed the manager.
 	/// </summary>
 	private static void SendDataUntiy(NetworkRequestData requestData)
 	{
-		if(!m_initOk)
+		if(!m_initOk || m_net == null)
 		{
 			Init();
 		}

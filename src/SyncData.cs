@@ -198,7 +198,7 @@ public class SyncData : MonoBehaviour
         // Set before the state change so code that runs on entering state 3 already sees the load
         // as finished.
         m_LOADOVER = true;
-        GameControl.m_self.SetState(3);
+        SetState(SyncData.STATE.MAIN_MENU);
     }
 
     public enum STATE

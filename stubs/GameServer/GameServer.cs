@@ -2,8 +2,9 @@
 // client's HTTP POSTs on 127.0.0.1 and keeps no game rules. The request is the one form field that
 // NetWorkManager sends ({cmd, cmd_type, sk, body}); the reply to command N is
 // {"cmd":N+1,"cmd_type":2,"body":...}, its body taken from a reply a test set, else from
-// replies/N.json, else from the project's own expected replies (NetworkDebugCmd). A reply that
-// lists zone servers names this server instead.
+// replies/N.json, else from the project's own expected replies (NetworkDebugCmd); or, where a test
+// set an error code, {"cmd":N+1,"error_code":code,"msg":...} with no body. A reply that lists
+// zone servers names this server instead.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +18,7 @@ public class GameServer : IDisposable
 {
     readonly HttpListener listener = new HttpListener();
     readonly Dictionary<int, string> replies = new Dictionary<int, string>();
+    readonly Dictionary<int, int> errors = new Dictionary<int, int>();
     readonly List<JsonData> requests = new List<JsonData>();
 
     public int Port { get; private set; }
@@ -51,16 +53,32 @@ public class GameServer : IDisposable
         get { return Requests.ConvertAll(r => (int)r["cmd"]); }
     }
 
-    /// <summary>Answers command cmd with this body from now on.</summary>
+    /// <summary>Answers command cmd with this body from now on (null: the usual body again).</summary>
     public void SetReply(int cmd, string body)
     {
-        lock (replies) replies[cmd] = body;
+        lock (replies)
+        {
+            replies[cmd] = body;
+            errors.Remove(cmd);
+        }
+    }
+
+    /// <summary>Answers command cmd with this error code instead of a body from now on.</summary>
+    public void SetError(int cmd, int code)
+    {
+        lock (replies) errors[cmd] = code;
     }
 
     public string Reply(int cmd)
     {
         string body;
-        lock (replies) replies.TryGetValue(cmd, out body);
+        int error;
+        lock (replies)
+        {
+            replies.TryGetValue(cmd, out body);
+            if (errors.TryGetValue(cmd, out error))
+                return "{\"cmd\":" + NET_COMMAND.GetRequestCmdId(cmd) + ",\"error_code\":" + error + ",\"msg\":\"stand-in error\"}";
+        }
         string file = Path.Combine(AppContext.BaseDirectory, "replies", cmd + ".json");
         if (body == null && File.Exists(file))
             body = File.ReadAllText(file);

@@ -138,4 +138,47 @@ public class AccountTests
         Assert.Equal("", role.m_roleNameInput.value);
         Assert.False(role.m_startButton.isEnabled);
     });
+
+    [Fact]
+    public void DataOutOfSyncTipLogsInAgainWithTheKeptAccount() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        game.Server.SetReply(1010, "{\"res_code\":99}");
+        Assert.False(game.SignIn("alice"));
+        NetworkTip tip = CommonUIManager.Instance.m_networkTip;
+        Assert.True(tip.gameObject.activeInHierarchy);
+        Assert.Equal(ResStrData.GetString(85), tip.title);
+        Assert.Equal(ResStrData.GetString(86), tip.message);
+
+        game.Server.SetReply(1010, null);
+        StartScene.Click(tip.mConfirmButton.gameObject);
+
+        Assert.True(Engine.RunUntil(() => GameControl.m_self.LoadSceneName == "City Base", 30f), string.Join("\n", game.Steps));
+        Assert.Equal(new[] { 1006, 1010, 1006, 1010, 1020 }, game.Server.Commands.GetRange(0, 5));
+        Assert.Equal("player1", (string)game.Server.Requests[2]["body"]["uname"]);
+        Assert.Equal("123", (string)game.Server.Requests[2]["body"]["pwd"]);
+        Assert.False(User.IsAutoLogin);
+        Assert.Equal("指挥官", User.m_playerInfo.playerName);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void SessionEndedByTheServerGoesBackToTheWelcomeScreenAndLogsInAgain() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        Assert.True(game.SignIn("alice"));
+        game.Server.SetError(1138, 3);
+        StartScene first = StartScene.Current;
+
+        Assert.True(Engine.RunUntil(() => StartScene.Current != first && StartScene.Ready(StartScene.Current.Welcome.mLoginButton), 30f));
+        Assert.Equal(0, User.m_resource.gold.currentValue);
+        Assert.Equal("http://" + game.Server.Address, NetworkUtil.m_serverUrl);
+
+        game.Server.SetReply(1138, null);
+        int sent = game.Server.Commands.Count;
+        StartScene.Current.ClickLogin();
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(StartScene.Current.ChooseServer.m_enterGameButton), 10f));
+        Assert.Equal(1006, game.Server.Commands[sent]);
+        Assert.Empty(Engine.Exceptions);
+    });
 }
