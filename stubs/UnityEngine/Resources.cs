@@ -3,6 +3,7 @@
 // loaded once and cached by file.
 //   <path>.txt / .bytes / .json / .xml / .csv  -> TextAsset (its text)
 //   <path>.png / .jpg                          -> Texture2D (size from the image header)
+//   <path>.mat                                 -> Material (a view's material; the file's text is not read)
 //   <path>.prefab                              -> a prefab GameObject (the JSON format below)
 // A missing path asked for as Texture/Texture2D, or a missing path under "texture/", gives a
 // blank 1x1 placeholder Texture2D; any other missing path gives null.
@@ -66,6 +67,7 @@ namespace UnityEngine
         static readonly string[] PrefabExt = { ".prefab" };
         static readonly string[] TextExt = { ".txt", ".bytes", ".json", ".xml", ".csv" };
         static readonly string[] ImageExt = { ".png", ".jpg" };
+        static readonly string[] MaterialExt = { ".mat" };
 
         internal static void ClearCache() => s_cache.Clear();
 
@@ -134,6 +136,7 @@ namespace UnityEngine
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return new[] { PrefabExt };
             if (typeof(TextAsset).IsAssignableFrom(type)) return new[] { TextExt };
             if (typeof(Texture).IsAssignableFrom(type)) return new[] { ImageExt };
+            if (typeof(Material).IsAssignableFrom(type)) return new[] { MaterialExt };
             return new string[0][];
         }
 
@@ -174,6 +177,10 @@ namespace UnityEngine
                 if (TextExt.Contains(ext))
                 {
                     obj = new TextAsset(File.ReadAllText(file));
+                }
+                else if (ext == ".mat")
+                {
+                    obj = new Material();
                 }
                 else
                 {
