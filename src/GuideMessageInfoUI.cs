@@ -64,10 +64,8 @@ public class GuideMessageInfoUI : MonoBehaviour {
 	
 	void OnCloseClick (GameObject gobj)
 	{
-		// The close button runs the same delegate as a click on the dialog body; m_OnCloseDelegate
-		// is never called here.
-		if (_onGobjdelegate != null) {
-			_onGobjdelegate ();
+		if (m_OnCloseDelegate != null) {
+			m_OnCloseDelegate ();
 		}
 	}
 }

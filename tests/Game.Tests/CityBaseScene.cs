@@ -8,7 +8,8 @@
 //     BuildTouch; the 3D UI camera; "Building2dUIs" with its own camera; "CityArmy" with its 24
 //     tank slots "t_<n>/<level>"; "ChatNet";
 //   "UI Root/Camera": BuildingUIControl with its eight panels (hidden until opened), MainMenuUI,
-//     MainBottomUI and MenuUIControl;
+//     MainBottomUI and MenuUIControl; "GuideCity" (the tutorial's steps) with the cameras and
+//     menus it points into;
 //   the templates that the scene's prefab fields point at, under the hidden "Prefabs".
 // Build() makes them; Enter() makes them when the game loads "City Base" and runs until the
 // city's data (1012 -> 1013) is in. Other jobs add their own scene objects here.
@@ -24,6 +25,7 @@ public class CityBaseScene
     public MainBottomUI MainBottom;
     public MenuUIControl MenuControl;
     public TouchManager Touch;
+    public GuideCity Guide;
 
     /// <summary>Builds the scene when the game loads "City Base"; runs frames until the city has its data.</summary>
     public static CityBaseScene Enter()
@@ -86,6 +88,7 @@ public class CityBaseScene
 
         Building2dUIs uis = new GameObject("Building2dUIs").AddComponent<Building2dUIs>();
         uis.m_2dCamera = Widget<Camera>(uis.gameObject, "2dCamera");
+        uis.m_list = new System.Collections.Generic.List<Building2dUI>(); // serialized: empty, not null
         Building2dUI ui = Widget<Building2dUI>(prefabs, "Build2dUI");
         ui.m_processBar = Widget<UISlider>(ui.gameObject, "ProcessBar");
         ui.m_timelabel = Widget<UILabel>(ui.gameObject, "Time");
@@ -128,6 +131,14 @@ public class CityBaseScene
         scene.MainBottom.m_landObj.SetActive(false);
         city.m_mainBottomUI = scene.MainBottom;
         scene.MenuControl = Widget<MenuUIControl>(uiCamera, "MenuUIControl");
+
+        scene.Guide = new GameObject("GuideCity").AddComponent<GuideCity>();
+        scene.Guide.m_City3DCamera = cityDrag.GetComponent<Camera>();
+        scene.Guide.m_Res3DCamera = landDrag.GetComponent<Camera>();
+        scene.Guide.m_CityUICamera = uiCamera.GetComponent<Camera>();
+        scene.Guide.m_MainMenuUI = scene.MainMenu;
+        scene.Guide.m_BottomUI = scene.MainBottom;
+        scene.Guide.m_ClickToBaseMode = scene.MainBottom.m_mapButton.gameObject;
         return scene;
     }
 
