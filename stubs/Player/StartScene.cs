@@ -1,9 +1,9 @@
 // The host's part, not the game: the objects Unity's "Start" scene would hold for the classes the
 // start path runs (GameControl, its login root with LoginControl, LoginNetwork and the login
 // windows, the role window with its avatar list, the UI camera with MenuUIControl for the server
-// list, and the persistent BattleData that SyncData finds by name), each with just the widgets and
-// references those classes read. The windows start hidden; LoginControl opens them. The form
-// checks are wired to the inputs' onChange, as the views do.
+// list, and the persistent BattleData that SyncData finds by name and the battle scenes by tag),
+// each with just the widgets and references those classes read. The windows start hidden;
+// LoginControl opens them. The form checks are wired to the inputs' onChange, as the views do.
 using UnityEngine;
 
 public class StartScene
@@ -93,7 +93,11 @@ public class StartScene
         scene.Game.m_loginRoot = loginRoot;
         game.SetActive(true);
 
-        new GameObject("BattleData").AddComponent<BattleData>();
+        // Named and tagged "BattleData" (TAG.BATTLE_DATA): SyncData finds it by name, the battle
+        // scenes (MapBattle, MapBatlle1, BattleController) by tag, as BattleData.GetInstance makes it.
+        GameObject battleData = new GameObject("BattleData");
+        battleData.tag = "BattleData";
+        battleData.AddComponent<BattleData>();
 
         GameObject uiCamera = Widget<Camera>(new GameObject("UI Root"), "Camera").gameObject;
         uiCamera.AddComponent<UICamera>();

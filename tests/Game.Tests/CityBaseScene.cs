@@ -6,10 +6,13 @@
 //     model "1"; "ObjectRoot/Ground": the plots "ground1".., "groundt1".. with their model;
 //   the city camera (MainCamera) and the land camera, each with DragPlane; TouchManager with
 //     BuildTouch; the 3D UI camera; "Building2dUIs" with its own camera; "CityArmy" with its 24
-//     tank slots "t_<n>/<level>"; "ChatNet";
-//   "UI Root/Camera": BuildingUIControl with its eight panels (hidden until opened), MainMenuUI,
-//     MainBottomUI and MenuUIControl; "GuideCity" (the tutorial's steps) with the cameras and
-//     menus it points into;
+//     tank slots "t_<n>/<level>"; "ChatNet" with its ChatUI; "TimeUpdateUtil" (ticks the production
+//     and march queues);
+//   "UI Root/Camera": BuildingUIControl with its eight panels (hidden until opened; a production
+//     panel's tabs show their pages), MainMenuUI (with its ActivityUI), MainBottomUI, MenuUIControl,
+//     PowerUPUI, and UserInfoControl with UserNetwork and the profile panels UserInfoUI, RankUI,
+//     HonorUI and StorageUI (hidden); ChatUI (the last message and the hidden chat window);
+//   "GuideCity" (the tutorial's steps) with the cameras and menus it points into;
 //   the templates that the scene's prefab fields point at, under the hidden "Prefabs".
 // Build() makes them; Enter() makes them when the game loads "City Base" and runs until the
 // city's data (1012 -> 1013) is in. Other jobs add their own scene objects here.
@@ -25,6 +28,9 @@ public class CityBaseScene
     public MainBottomUI MainBottom;
     public MenuUIControl MenuControl;
     public TouchManager Touch;
+    public UserInfoControl UserInfo;
+    public PowerUPUI PowerUP;
+    public ChatUI Chat;
     public GuideCity Guide;
 
     /// <summary>Builds the scene when the game loads "City Base"; runs frames until the city has its data.</summary>
@@ -111,7 +117,8 @@ public class CityBaseScene
         }
         city.m_army.m_cityArmyBoxFab = Widget<CityArmyTank>(prefabs, "CityArmyBox").gameObject;
 
-        new GameObject("ChatNet").AddComponent<ChatNet>();
+        ChatNet chatNet = new GameObject("ChatNet").AddComponent<ChatNet>();
+        new GameObject("TimeUpdateUtil").AddComponent<TimeUpdateUtil>();
 
         GameObject uiCamera = Child(new GameObject("UI Root"), "Camera");
         uiCamera.AddComponent<Camera>();
@@ -131,6 +138,10 @@ public class CityBaseScene
         scene.MainBottom.m_landObj.SetActive(false);
         city.m_mainBottomUI = scene.MainBottom;
         scene.MenuControl = Widget<MenuUIControl>(uiCamera, "MenuUIControl");
+        scene.MainMenu.m_activityUI = BuildActivity(uiCamera);
+        scene.PowerUP = BuildPowerUP(uiCamera, prefabs);
+        scene.UserInfo = BuildUserInfo(uiCamera, prefabs);
+        chatNet.m_cheatUI = scene.Chat = BuildChat(uiCamera, prefabs);
 
         scene.Guide = new GameObject("GuideCity").AddComponent<GuideCity>();
         scene.Guide.m_City3DCamera = cityDrag.GetComponent<Camera>();
@@ -140,6 +151,44 @@ public class CityBaseScene
         scene.Guide.m_BottomUI = scene.MainBottom;
         scene.Guide.m_ClickToBaseMode = scene.MainBottom.m_mapButton.gameObject;
         return scene;
+    }
+
+    /// <summary>
+    /// The chat: the last message and the open button on the main screen; the chat window with the
+    /// channel buttons, the input, send and close, and a page a channel (world, private, legion)
+    /// holding "Frame/ScrollView" (ChatScorllView, its grid first; it shows and hides its page, two
+    /// levels up) and the name label of whom the private channel talks to.
+    /// </summary>
+    static ChatUI BuildChat(GameObject uiCamera, GameObject prefabs)
+    {
+        ChatUI chat = Widget<ChatUI>(uiCamera, "ChatUI");
+        chat.m_lastMessageLabel = Widget<UILabel>(chat.gameObject, "LastMessage");
+        chat.m_openButton = Button(chat.gameObject, "OpenButton");
+        ChatMessageUI message = Widget<ChatMessageUI>(prefabs, "ChatMessage");
+        message.m_headSprite = Widget<UITexture>(message.gameObject, "Head");
+        message.m_name = Widget<UILabel>(message.gameObject, "Name");
+        message.m_text = Widget<UILabel>(message.gameObject, "Text");
+        message.m_textMuml = Widget<UILabel>(message.gameObject, "TextMultiline");
+        ChatWindow window = chat.m_chatWindow = StartScene.Window<ChatWindow>(chat.gameObject, "ChatWindow");
+        string[] channels = { "World", "Private", "Legion" };
+        window.m_channelButtons = new UIButton[channels.Length];
+        window.m_scrollViews = new ChatScorllView[channels.Length];
+        for (int i = 0; i < channels.Length; i++)
+        {
+            window.m_channelButtons[i] = Button(window.gameObject, channels[i] + "Button");
+            GameObject page = Child(window.gameObject, channels[i]);
+            ChatScorllView view = Widget<ChatScorllView>(Child(page, "Frame"), "ScrollView");
+            Widget<UIGrid>(view.gameObject, "Grid").cellHeight = 80f;
+            view.gameObject.AddComponent<UIScrollView>();
+            view.m_chatMessageFab = message.gameObject;
+            view.m_channel = (CHAT_CHANNEL)i;
+            view.m_toChatNameLabel = Widget<UILabel>(page, "ToName");
+            window.m_scrollViews[i] = view;
+        }
+        window.m_input = Widget<UIInput>(window.gameObject, "Input");
+        window.m_sendButton = Button(window.gameObject, "SendButton");
+        window.m_closeButton = Button(window.gameObject, "CloseButton");
+        return chat;
     }
 
     static DragPlane CameraWithDrag(GameObject root)
@@ -158,6 +207,12 @@ public class CityBaseScene
         tech.m_ButtonInfo = Button(techItem, "InfoButton");
         tech.m_ButtonCancel = Button(techItem, "CancelButton");
         tech.m_ButtonSpeedUp = Button(techItem, "SpeedUpButton");
+        tech.m_TechIcon = Widget<UISprite>(techItem, "Icon");
+        tech.m_TechName = Widget<UILabel>(techItem, "Name");
+        tech.m_RemainingTime = Widget<UILabel>(techItem, "Time");
+        tech.m_LabelWait = Widget<UILabel>(techItem, "Wait");
+        tech.m_LabelLimit = Widget<UILabel>(techItem, "Limit");
+        tech.m_ProgressSlider = Widget<UISlider>(techItem, "Progress");
 
         CommondCenterUI center = Panel<CommondCenterUI>(control, "CommondCenterUI", out CommonBgUI bg);
         control.m_CommondCenterUI = center;
@@ -178,6 +233,7 @@ public class CityBaseScene
         technology.m_TechnologyContent.m_TechItemPrefab = techItem;
         technology.m_TechnologyContent.m_ScrollView = Widget<UIScrollView>(technology.m_TechnologyContent.gameObject, "ScrollView");
         technology.m_TechnologyContent.m_Table = Widget<UITable>(technology.m_TechnologyContent.m_ScrollView.gameObject, "Table");
+        Tab(technology.m_SencondToggle, technology.m_TechnologyContent.gameObject, 1);
 
         WarhouseUI warhouse = Panel<WarhouseUI>(control, "WarhouseUI", out bg);
         control.m_WarhouseUI = warhouse;
@@ -199,14 +255,16 @@ public class CityBaseScene
         workShop.m_SencondToggle = Toggle(workShop.gameObject, "SecondToggle");
         workShop.m_ThirdToggle = Toggle(workShop.gameObject, "ThirdToggle");
         WorkShopPropContent props = Widget<WorkShopPropContent>(workShop.gameObject, "PropContent");
-        props.m_PropItemPrefab = Widget<WorkShopPropItem>(prefabs, "PropItem");
-        props.m_WorkShopInfo = Info<WorkShopPropInfo>(props.gameObject);
+        props.m_PropItemPrefab = PropItemRow(prefabs, "PropItem");
+        props.m_WorkShopInfo = PropInfo(props.gameObject);
         props.m_ProductionScrollView = List(props.gameObject, props.m_WorkShopInfo.gameObject, out props.m_ProductionTable, out props.m_ScrollViewBoxCollider, out props.m_CloseScrollView, out props.m_CloseTankInfo);
         workShop.m_WorkShopPropContent = props;
         WorkShopProduingContent produing = Widget<WorkShopProduingContent>(workShop.gameObject, "ProduingContent");
-        produing.m_WorkShopPropItemPrefab = Widget<WorkShopPropPropduingItem>(prefabs, "PropProduingItem");
+        produing.m_WorkShopPropItemPrefab = PropQueueRow(prefabs, "PropProduingItem");
         produing.m_ScrollView = Queue(produing.gameObject, out produing.m_Table, out produing.m_NoneUI);
         workShop.m_WorkShopProduingContent = produing;
+        Tab(workShop.m_SencondToggle, props.gameObject, 2);
+        Tab(workShop.m_ThirdToggle, produing.gameObject, 2);
 
         TankFactoryUI tankFactory = Panel<TankFactoryUI>(control, "TankFactoryUI", out bg);
         control.m_TankFactoryUI = tankFactory;
@@ -215,17 +273,19 @@ public class CityBaseScene
         tankFactory.m_FirstToggle = Toggle(tankFactory.gameObject, "FirstToggle");
         tankFactory.m_SencondToggle = Toggle(tankFactory.gameObject, "SecondToggle");
         tankFactory.m_ThirdToggle = Toggle(tankFactory.gameObject, "ThirdToggle");
-        TankItemContent tankItem = Widget<TankItemContent>(prefabs, "TankItem");
+        TankItemContent tankItem = TankItemRow(prefabs, "TankItem", true);
         ProductionContent production = Widget<ProductionContent>(tankFactory.gameObject, "ProductionContent");
         production.m_TankItemPrefab = tankItem;
-        production.m_TankCreationInfoContent = Info<TankCreationInfoContent>(production.gameObject);
+        production.m_TankCreationInfoContent = TankInfo(production.gameObject);
         production.m_ProductionScrollView = List(production.gameObject, production.m_TankCreationInfoContent.gameObject, out production.m_ProductionTable, out production.m_ScrollViewBoxCollider, out production.m_CloseScrollView, out production.m_CloseTankInfo);
         tankFactory.m_ProductionContent = production;
-        TankCreatingItemContent creatingItem = Widget<TankCreatingItemContent>(prefabs, "TankCreatingItem");
+        TankCreatingItemContent creatingItem = TankQueueRow(prefabs, "TankCreatingItem");
         ProductingContent producting = Widget<ProductingContent>(tankFactory.gameObject, "ProductingContent");
         producting.m_TankCreatingItemPrefab = creatingItem;
         producting.m_ScrollView = Queue(producting.gameObject, out producting.m_Table, out producting.m_NoneUI);
         tankFactory.m_ProductingContent = producting;
+        Tab(tankFactory.m_SencondToggle, production.gameObject, 3);
+        Tab(tankFactory.m_ThirdToggle, producting.gameObject, 3);
 
         RefitFactoryUI refitFactory = Panel<RefitFactoryUI>(control, "RefitFactoryUI", out bg);
         control.m_RefitFactoryUI = refitFactory;
@@ -236,13 +296,15 @@ public class CityBaseScene
         refitFactory.m_ThirdToggle = Toggle(refitFactory.gameObject, "ThirdToggle");
         RefitContent refit = Widget<RefitContent>(refitFactory.gameObject, "RefitContent");
         refit.m_TankItemPrefab = tankItem;
-        refit.m_TankCreationInfoContent = Info<RefitTankInfo>(refit.gameObject);
+        refit.m_TankCreationInfoContent = RefitInfo(refit.gameObject);
         refit.m_ProductionScrollView = List(refit.gameObject, refit.m_TankCreationInfoContent.gameObject, out refit.m_ProductionTable, out refit.m_ScrollViewBoxCollider, out refit.m_CloseScrollView, out refit.m_CloseTankInfo);
         refitFactory.m_ProductionContent = refit;
         RefitingContent refiting = Widget<RefitingContent>(refitFactory.gameObject, "RefitingContent");
         refiting.m_TankCreatingItemPrefab = creatingItem;
         refiting.m_ScrollView = Queue(refiting.gameObject, out refiting.m_Table, out refiting.m_NoneUI);
         refitFactory.m_ProductingContent = refiting;
+        Tab(refitFactory.m_SecondToggle, refit.gameObject, 4);
+        Tab(refitFactory.m_ThirdToggle, refiting.gameObject, 4);
 
         ResCreateUI resCreate = Panel<ResCreateUI>(control, "ResCreateUI", out bg);
         control.m_ResCreateUI = resCreate;
@@ -271,6 +333,14 @@ public class CityBaseScene
         bg.m_MainTitle = Widget<UILabel>(bg.gameObject, "Title");
         bg.m_CloseObj = Button(bg.gameObject, "CloseButton").gameObject;
         return panel;
+    }
+
+    /// <summary>A tab's page, shown while its toggle is on; the tabs of a panel share a group number (one on at a time).</summary>
+    static void Tab(CommonToggleUI toggle, GameObject page, int group)
+    {
+        page.SetActive(false);
+        Set(toggle.m_ToggleObj, "group", group);
+        toggle.gameObject.AddComponent<UIToggledObjects>().activate.Add(page);
     }
 
     static CommonToggleUI Toggle(GameObject panel, string name)
@@ -368,6 +438,125 @@ public class CityBaseScene
         return scroll;
     }
 
+    /// <summary>A row of a tank list: icon, name, count owned, time a tank, the lock label (list rows only) and its toggle.</summary>
+    static TankItemContent TankItemRow(GameObject parent, string name, bool locks)
+    {
+        TankItemContent item = Widget<TankItemContent>(parent, name);
+        GameObject go = item.gameObject;
+        item.m_Icon = Widget<UISprite>(go, "Icon");
+        item.m_NameLabel = Widget<UILabel>(go, "Name");
+        item.m_CurrentCountTitleLabel = Widget<UILabel>(go, "CountTitle");
+        item.m_CountValueLabel = Widget<UILabel>(go, "Count");
+        item.m_SpriteTime = Widget<UISprite>(go, "SpriteTime");
+        item.m_PerCreationTimeLabel = Widget<UILabel>(go, "Time");
+        if (locks) item.m_LabelLock = Widget<UILabel>(go, "Lock");
+        item.m_ToggleButton = Button(go, "ToggleButton").gameObject;
+        item.m_ButtonTankInfo = Button(go, "InfoButton");
+        return item;
+    }
+
+    /// <summary>The detail of the tank school's production tab: the tank, its stats, costs, count and create button.</summary>
+    static TankCreationInfoContent TankInfo(GameObject content)
+    {
+        TankCreationInfoContent info = Info<TankCreationInfoContent>(content);
+        GameObject go = info.gameObject;
+        info.m_TrankItemContent = TankItemRow(go, "TankItem", false);
+        info.m_Hp = Widget<UILabel>(go, "Hp");
+        info.m_Attack = Widget<UILabel>(go, "Attack");
+        info.m_AttackType = Widget<UILabel>(go, "AttackType");
+        info.m_CreateTotalTime = Widget<UILabel>(go, "TotalTime");
+        info.m_CreateButton = Button(go, "CreateButton");
+        info.m_ShowInfoButton = Button(go, "InfoButton");
+        info.m_ProgressUI = Needs(go, out info.m_TypeLabel, out info.m_NeedLabel, out info.m_OwnLabel, out info.m_NeedItemTable);
+        return info;
+    }
+
+    /// <summary>The same for the refit factory.</summary>
+    static RefitTankInfo RefitInfo(GameObject content)
+    {
+        RefitTankInfo info = Info<RefitTankInfo>(content);
+        GameObject go = info.gameObject;
+        info.m_TrankItemContent = TankItemRow(go, "TankItem", false);
+        info.m_Hp = Widget<UILabel>(go, "Hp");
+        info.m_Attack = Widget<UILabel>(go, "Attack");
+        info.m_AttackTypeSprite = Widget<UISprite>(go, "AttackTypeIcon");
+        info.m_AttackType = Widget<UILabel>(go, "AttackType");
+        info.m_CreateTotalTime = Widget<UILabel>(go, "TotalTime");
+        info.m_CreateButton = Button(go, "CreateButton");
+        info.m_ShowInfoButton = Button(go, "InfoButton");
+        info.m_ProgressUI = Needs(go, out info.m_TypeLabel, out info.m_NeedLabel, out info.m_OwnLabel, out info.m_NeedItemTable);
+        return info;
+    }
+
+    /// <summary>The cost table of a production detail (its rows made from UI/Common/NeedItem) with its titles, and the count picker.</summary>
+    static ProgressUI Needs(GameObject go, out UILabel type, out UILabel need, out UILabel own, out UITable table)
+    {
+        type = Widget<UILabel>(go, "TypeLabel");
+        need = Widget<UILabel>(go, "NeedLabel");
+        own = Widget<UILabel>(go, "OwnLabel");
+        table = Widget<UITable>(go, "NeedItemTable");
+        ProgressUI progress = Widget<ProgressUI>(go, "Progress");
+        progress.m_Label = Widget<UILabel>(progress.gameObject, "Label");
+        progress.m_Slider = Widget<UISlider>(progress.gameObject, "Slider");
+        return progress;
+    }
+
+    /// <summary>A row of the tank queues: icon, name, progress and time, the waiting note, cancel and speed-up.</summary>
+    static TankCreatingItemContent TankQueueRow(GameObject parent, string name)
+    {
+        TankCreatingItemContent row = Widget<TankCreatingItemContent>(parent, name);
+        GameObject go = row.gameObject;
+        row.m_Icon = Widget<UISprite>(go, "Icon");
+        row.m_NameLabel = Widget<UILabel>(go, "Name");
+        row.m_UpgradeSlider = Widget<UISlider>(go, "Progress");
+        row.m_UpgradeSliderTimeLabel = Widget<UILabel>(go, "Time");
+        row.m_WaitLabel = Widget<UILabel>(go, "Wait");
+        row.m_CancelButton = Button(go, "CancelButton");
+        row.m_SpeedUpButton = Button(go, "SpeedUpButton");
+        return row;
+    }
+
+    /// <summary>The same for the workshop's queue.</summary>
+    static WorkShopPropPropduingItem PropQueueRow(GameObject parent, string name)
+    {
+        WorkShopPropPropduingItem row = Widget<WorkShopPropPropduingItem>(parent, name);
+        GameObject go = row.gameObject;
+        row.m_Icon = Widget<UISprite>(go, "Icon");
+        row.m_NameLabel = Widget<UILabel>(go, "Name");
+        row.m_UpgradeSlider = Widget<UISlider>(go, "Progress");
+        row.m_UpgradeSliderTimeLabel = Widget<UILabel>(go, "Time");
+        row.m_LabelWait = Widget<UILabel>(go, "Wait");
+        row.m_CancelButton = Button(go, "CancelButton");
+        row.m_SpeedUpButton = Button(go, "SpeedUpButton");
+        return row;
+    }
+
+    /// <summary>A tile of the workshop's prop list: icon, name, count held, time a prop and its toggle.</summary>
+    static WorkShopPropItem PropItemRow(GameObject parent, string name)
+    {
+        WorkShopPropItem item = Widget<WorkShopPropItem>(parent, name);
+        GameObject go = item.gameObject;
+        item.m_Icon = Widget<UISprite>(go, "Icon");
+        item.m_NameLabel = Widget<UILabel>(go, "Name");
+        item.m_CurrentCountTitleLabel = Widget<UILabel>(go, "CountTitle");
+        item.m_CountValueLabel = Widget<UILabel>(go, "Count");
+        item.m_SpriteTime = Widget<UISprite>(go, "SpriteTime");
+        item.m_PerCreationTimeLabel = Widget<UILabel>(go, "Time");
+        item.m_ToggleButton = Button(go, "ToggleButton").gameObject;
+        return item;
+    }
+
+    /// <summary>The detail of the workshop's production tab: the prop, its costs, count and create button.</summary>
+    static WorkShopPropInfo PropInfo(GameObject content)
+    {
+        WorkShopPropInfo info = Info<WorkShopPropInfo>(content);
+        info.m_WorkShopPropItem = PropItemRow(info.gameObject, "PropItem");
+        info.m_CreateTotalTime = Widget<UILabel>(info.gameObject, "TotalTime");
+        info.m_CreateButton = Button(info.gameObject, "CreateButton");
+        info.m_ProgressUI = Needs(info.gameObject, out info.m_TypeLabel, out info.m_NeedLabel, out info.m_OwnLabel, out info.m_NeedItemTable);
+        return info;
+    }
+
     static BuildingItem BuildingItemRow(GameObject parent, string name)
     {
         BuildingItem item = Widget<BuildingItem>(parent, name);
@@ -427,6 +616,222 @@ public class CityBaseScene
             b.gameObject.AddComponent<TweenPosition>();
         menu.m_arrowChildObj.SetActive(false);
         return menu;
+    }
+
+    /// <summary>The activities window (hidden): its three tabs, the list with its first-recharge and growth-fund pages, the daily and announcement pages.</summary>
+    static ActivityUI BuildActivity(GameObject uiCamera)
+    {
+        ActivityUI activity = Child(uiCamera, "ActivityUI").AddComponent<ActivityUI>();
+        activity.gameObject.SetActive(false);
+        GameObject go = activity.gameObject;
+        activity.m_toggle_1 = Widget<UIToggle>(go, "Toggle1");
+        activity.m_toggle_2 = Widget<UIToggle>(go, "Toggle2");
+        activity.m_toggle_3 = Widget<UIToggle>(go, "Toggle3");
+        activity.m_listUI = Widget<ActivityListUI>(go, "List");
+        activity.m_listUI.m_fistGoldUI = Widget<ActFirstGoldUI>(go, "FirstGold");
+        activity.m_listUI.m_growUI = Widget<ActGrowUI>(go, "Grow");
+        activity.m_listUI.m_fistGoldUI.m_listUI = activity.m_listUI;
+        activity.m_listUI.m_growUI.m_listUI = activity.m_listUI;
+        activity.m_dayUI = Widget<ActDayUI>(go, "Day");
+        activity.m_annUI = Widget<AnnUI>(go, "Ann");
+        return activity;
+    }
+
+    /// <summary>The battle power window: PowerUPUI, whose first child is the (hidden) window with the five power rows in a grid.</summary>
+    static PowerUPUI BuildPowerUP(GameObject uiCamera, GameObject prefabs)
+    {
+        GameObject go = Child(uiCamera, "PowerUPUI");
+        go.SetActive(false);
+        PowerUPUI power = go.AddComponent<PowerUPUI>();
+        GameObject window = Child(go, "Window");
+        window.SetActive(false);
+        power.m_title = Widget<UILabel>(window, "Title");
+        power.m_text = Widget<UILabel>(window, "Text");
+        power.m_powerText = Widget<UILabel>(window, "Power");
+        power.m_bar = Widget<UIProgressBar>(window, "Bar");
+        power.m_curProgressLabel = Widget<UILabel>(window, "Progress");
+        power.m_scorll = Widget<UIScrollView>(window, "ScrollView");
+        Widget<UIGrid>(power.m_scorll.gameObject, "Grid");
+        PowerItemUI item = Widget<PowerItemUI>(prefabs, "PowerItem");
+        item.m_Icon = Widget<UISprite>(item.gameObject, "Icon");
+        item.m_upTitle = Widget<UILabel>(item.gameObject, "UpTitle");
+        item.m_downTitle = Widget<UILabel>(item.gameObject, "DownTitle");
+        item.m_value = Widget<UILabel>(item.gameObject, "Value");
+        item.m_bar = Widget<UIProgressBar>(item.gameObject, "Bar");
+        power.m_powerItemFab = item.gameObject;
+        power.m_number = 5;
+        go.SetActive(true);
+        return power;
+    }
+
+    /// <summary>
+    /// The profile: UserInfoControl with UserNetwork on its object, and its four hidden panels: UserInfoUI
+    /// (detail, skill and build tabs, each a toggle showing its page), RankUI, HonorUI and StorageUI.
+    /// </summary>
+    static UserInfoControl BuildUserInfo(GameObject uiCamera, GameObject prefabs)
+    {
+        GameObject go = Child(uiCamera, "UserInfoControl");
+        go.AddComponent<UserNetwork>();
+        UserInfoControl control = go.AddComponent<UserInfoControl>();
+
+        UserInfoUI info = StartScene.Window<UserInfoUI>(go, "UserInfoUI");
+        info.m_CommonBgUI = Bg(info.gameObject);
+        info.m_detailUI = BuildUserDetail(info.gameObject);
+        info.m_skillUI = BuildUserSkill(info.gameObject, prefabs);
+        info.m_buildUI = Child(info.gameObject, "Build").AddComponent<UserBuildUI>();
+        info.m_buildUI.gameObject.SetActive(false);
+        info.m_buildUI.m_scrollView = Widget<UIScrollView>(info.m_buildUI.gameObject, "ScrollView");
+        info.m_buildUI.m_scrollContent = Child(info.m_buildUI.m_scrollView.gameObject, "Content");
+        info.m_detailButton = Tab(info.gameObject, "DetailTab", info.m_detailUI.gameObject, out info.m_detailLabel);
+        info.m_skillButton = Tab(info.gameObject, "SkillTab", info.m_skillUI.gameObject, out info.m_skillLabel);
+        info.m_buildButton = Tab(info.gameObject, "BuildTab", info.m_buildUI.gameObject, out info.m_BuildLabel);
+        control.m_userInfoUI = info;
+
+        RankUI rank = StartScene.Window<RankUI>(go, "RankUI");
+        rank.m_titleLabel = Widget<UILabel>(rank.gameObject, "Title");
+        rank.m_closeButton = Button(rank.gameObject, "CloseButton");
+        rank.m_rankIcon = Widget<UISprite>(rank.gameObject, "RankIcon");
+        rank.m_userNameLabel = Widget<UILabel>(rank.gameObject, "UserName");
+        rank.m_userRankNameLabel = Widget<UILabel>(rank.gameObject, "RankName");
+        rank.m_rankInfoButton = Button(rank.gameObject, "RankInfoButton");
+        rank.m_medalStatisticsLabel = Widget<UILabel>(rank.gameObject, "MedalStatistics");
+        rank.m_todayMedal = Property(rank.gameObject, "TodayMedal");
+        rank.m_totalMedal = Property(rank.gameObject, "TotalMedal");
+        rank.m_currentMedal = Property(rank.gameObject, "CurrentMedal");
+        control.m_rankUI = rank;
+
+        HonorUI honor = StartScene.Window<HonorUI>(go, "HonorUI");
+        honor.m_titleLabel = Widget<UILabel>(honor.gameObject, "Title");
+        honor.m_closeButton = Button(honor.gameObject, "CloseButton");
+        honor.m_remarkLabel = Widget<UILabel>(honor.gameObject, "Remark");
+        honor.m_honorContent = Child(honor.gameObject, "Content");
+        HonorItemUI honorItem = Widget<HonorItemUI>(prefabs, "HonorItem");
+        honorItem.m_icon = Widget<UISprite>(honorItem.gameObject, "Icon");
+        honorItem.m_nameLabel = Widget<UILabel>(honorItem.gameObject, "Name");
+        honorItem.m_consumeLabel = Widget<UILabel>(honorItem.gameObject, "Consume");
+        honorItem.m_operateButton = Button(honorItem.gameObject, "OperateButton");
+        honor.m_honorItemFab = honorItem.gameObject;
+        control.m_honorUI = honor;
+
+        StorageUI storage = StartScene.Window<StorageUI>(go, "StorageUI");
+        storage.m_titleLabel = Widget<UILabel>(storage.gameObject, "Title");
+        storage.m_closeButton = Button(storage.gameObject, "CloseButton");
+        storage.m_protectResLabel = Widget<UILabel>(storage.gameObject, "ProtectRes");
+        storage.m_normalContent = Child(storage.gameObject, "Normal");
+        storage.m_crystal = ResItem(storage.m_normalContent, "Crystal");
+        storage.m_iron = ResItem(storage.m_normalContent, "Iron");
+        storage.m_lead = ResItem(storage.m_normalContent, "Lead");
+        storage.m_oil = ResItem(storage.m_normalContent, "Oil");
+        storage.m_titanium = ResItem(storage.m_normalContent, "Titanium");
+        AddResourceUI add = Widget<AddResourceUI>(storage.gameObject, "AddResource");
+        add.m_resItem = ResItem(add.gameObject, "ResItem");
+        add.m_scrollView = Widget<UIScrollView>(add.gameObject, "ScrollView");
+        add.m_resPropsContent = Child(add.m_scrollView.gameObject, "Content");
+        add.m_resPropsFab = (GameObject)Resources.Load("UI/Common/BufferPanel/ResProps");
+        storage.m_addResource = add;
+        storage.m_playCloseList = Widget<UIPlayTween>(storage.gameObject, "PlayCloseList").gameObject;
+        storage.m_PlayCloseAddContent = Widget<UIPlayTween>(storage.gameObject, "PlayCloseAdd").gameObject;
+        control.m_storageUI = storage;
+        return control;
+    }
+
+    static UserDetailUI BuildUserDetail(GameObject parent)
+    {
+        UserDetailUI d = Child(parent, "Detail").AddComponent<UserDetailUI>();
+        GameObject go = d.gameObject;
+        go.SetActive(false);
+        d.m_userPic = Widget<UITexture>(go, "Pic");
+        d.m_nameLabel = Widget<UILabel>(go, "Name");
+        d.m_battlePowerLabel = Widget<UILabel>(go, "BattlePower");
+        d.m_troopsNumLabel = Widget<UILabel>(go, "TroopsNum");
+        d.m_levelLabel = Widget<UILabel>(go, "Level");
+        d.m_expProgress = Widget<UIProgressBar>(go, "Exp");
+        d.m_expProgressLabel = Widget<UILabel>(d.m_expProgress.gameObject, "Label");
+        d.m_energyLabel = Widget<UILabel>(go, "EnergyTitle");
+        d.m_energyProgress = Widget<UIProgressBar>(go, "Energy");
+        d.m_energyProgressLabel = Widget<UILabel>(d.m_energyProgress.gameObject, "Label");
+        d.m_energyUpgradeButton = Button(go, "EnergyButton");
+        d.m_rankIcon = Widget<UISprite>(go, "RankIcon");
+        d.m_rankLabel = Widget<UILabel>(go, "Rank");
+        d.m_medalLabel = Widget<UILabel>(go, "Medal");
+        d.m_medalTroopsLabel = Widget<UILabel>(go, "MedalTroops");
+        d.m_medalRankButton = Button(go, "MedalRankButton");
+        d.m_medalShopButton = Button(go, "MedalShopButton");
+        d.m_rankListButton = Button(go, "RankListButton");
+        d.m_commandLabel = Widget<UILabel>(go, "CommandTitle");
+        d.m_commandLevelLabel = Widget<UILabel>(go, "CommandLevel");
+        d.m_commandTroopsLabel = Widget<UILabel>(go, "CommandTroops");
+        d.m_commandInfoButton = Button(go, "CommandInfoButton");
+        d.m_commandUpgradeButton = Button(go, "CommandUpgradeButton");
+        d.m_prestigeLabel = Widget<UILabel>(go, "Prestige");
+        d.m_prestigeProgress = Widget<UIProgressBar>(go, "PrestigeProgress");
+        d.m_prestigeProgressLabel = Widget<UILabel>(d.m_prestigeProgress.gameObject, "Label");
+        d.m_prestigeRemarkLabel = Widget<UILabel>(go, "PrestigeRemark");
+        d.m_prestigeInfoButton = Button(go, "PrestigeInfoButton");
+        d.m_prestigeUpgradeButton = Button(go, "PrestigeUpgradeButton");
+        return d;
+    }
+
+    static UserSkillUI BuildUserSkill(GameObject parent, GameObject prefabs)
+    {
+        UserSkillUI s = Child(parent, "Skill").AddComponent<UserSkillUI>();
+        s.gameObject.SetActive(false);
+        s.m_scrollView = Widget<UIScrollView>(s.gameObject, "ScrollView");
+        s.m_scrollContent = Child(s.m_scrollView.gameObject, "Content");
+        SkillItemUI item = Widget<SkillItemUI>(prefabs, "SkillItem");
+        item.gameObject.AddComponent<UIDragScrollView>();
+        item.m_skillIcon = Widget<UISprite>(item.gameObject, "Icon");
+        item.m_nameLabel = Widget<UILabel>(item.gameObject, "Name");
+        item.m_infoButton = Button(item.gameObject, "InfoButton");
+        item.m_upgradeButton = Button(item.gameObject, "UpgradeButton");
+        s.m_skillItemFab = item.gameObject;
+        s.m_autoUpgradeButton = Button(s.gameObject, "AutoUpgradeButton");
+        s.m_resetButton = Button(s.gameObject, "ResetButton");
+        s.m_buyButton = Button(s.gameObject, "BuyButton");
+        s.m_honorMedalLabel = Widget<UILabel>(s.gameObject, "SkillBooks");
+        return s;
+    }
+
+    /// <summary>A panel's background: its title and close button.</summary>
+    static CommonBgUI Bg(GameObject panel)
+    {
+        CommonBgUI bg = Widget<CommonBgUI>(panel, "CommonBg");
+        bg.m_MainTitle = Widget<UILabel>(bg.gameObject, "Title");
+        bg.m_CloseObj = Button(bg.gameObject, "CloseButton").gameObject;
+        return bg;
+    }
+
+    /// <summary>A tab: one of a group of toggles, showing its page while it is on.</summary>
+    static UIToggle Tab(GameObject panel, string name, GameObject page, out UILabel label)
+    {
+        UIToggle toggle = Widget<UIToggle>(panel, name);
+        Set(toggle, "group", 1);
+        toggle.gameObject.AddComponent<BoxCollider2D>();
+        toggle.gameObject.AddComponent<UIToggledObjects>().activate.Add(page);
+        label = Widget<UILabel>(toggle.gameObject, "Label");
+        return toggle;
+    }
+
+    static PropertyUI Property(GameObject parent, string name)
+    {
+        PropertyUI p = Widget<PropertyUI>(parent, name);
+        p.m_title = Widget<UILabel>(p.gameObject, "Title");
+        p.m_content = Widget<UILabel>(p.gameObject, "Content");
+        return p;
+    }
+
+    /// <summary>A storage row: the resource's name, icon, output and fill, and its add button; the row takes clicks too.</summary>
+    static ResItemUI ResItem(GameObject parent, string name)
+    {
+        ResItemUI r = Widget<ResItemUI>(parent, name);
+        r.gameObject.AddComponent<BoxCollider2D>();
+        r.m_nameLabel = Widget<UILabel>(r.gameObject, "Name");
+        r.m_resIcon = Widget<UISprite>(r.gameObject, "Icon");
+        r.m_outputLabel = Widget<UILabel>(r.gameObject, "Output");
+        r.m_progress = Widget<UIProgressBar>(r.gameObject, "Progress");
+        r.m_progressLabel = Widget<UILabel>(r.m_progress.gameObject, "Label");
+        r.m_operateButton = Button(r.gameObject, "OperateButton");
+        return r;
     }
 
     static ResUI Res(GameObject parent, string name)
