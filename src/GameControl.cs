@@ -321,7 +321,7 @@ public class GameState
 public class GameStateType
 {
 	public const int BATTLE = (int)GameControl.STATE.BATTLE;
-	public const int GameState_LGWizard = (int)GameControl.STATE.MAIN_MENU;
+	public const int GameState_LGWizard = (int)GameControl.STATE.SYNC_DATA;
 	public const int GameState_BaseFirstEnter = (int)GameControl.STATE.START_SCENE;
 }
 

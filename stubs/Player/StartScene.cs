@@ -95,9 +95,12 @@ public class StartScene
 
         // Named and tagged "BattleData" (TAG.BATTLE_DATA): SyncData finds it by name, the battle
         // scenes (MapBattle, MapBatlle1, BattleController) by tag, as BattleData.GetInstance makes it.
+        // Its teach battles, played by SetDemoModeData(n > 0) (the tutorial's guided battle is 1):
+        // the project's own expected battle (data/tools/testcmd, a reply less its closing brace).
         GameObject battleData = new GameObject("BattleData");
         battleData.tag = "BattleData";
-        battleData.AddComponent<BattleData>();
+        string battle = ((TextAsset)Resources.Load("data/tools/testcmd")).text.Split('\n')[0] + "}";
+        battleData.AddComponent<BattleData>().m_teachSkillDatas = new[] { "", LitJson.JsonMapper.ToObject(battle)["body"].ToJson() };
 
         GameObject uiCamera = Widget<Camera>(new GameObject("UI Root"), "Camera").gameObject;
         uiCamera.AddComponent<UICamera>();

@@ -418,11 +418,13 @@ public class CityBaseScene
         f.SetValue(component, value is string name && f.FieldType.IsEnum ? Enum.Parse(f.FieldType, name) : value);
     }
 
-    /// <summary>The detail part of a production tab, tweened in over the list.</summary>
+    /// <summary>The detail part of a production tab, a widget tweened (faded and scaled) in over the list.</summary>
     static T Info<T>(GameObject content) where T : Component
     {
         T info = Widget<T>(content, "Info");
+        info.gameObject.AddComponent<UIWidget>();
         info.gameObject.AddComponent<TweenAlpha>();
+        info.gameObject.AddComponent<TweenScale>();
         return info;
     }
 

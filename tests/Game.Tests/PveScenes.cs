@@ -38,6 +38,17 @@ static class PveScenes
     /// </summary>
     public static void EnterBattleLevel(TestGame game, string battle = "6vs6")
     {
+        BuildOnLoad(battle);
+        if (!game.SignIn()) throw new InvalidOperationException("sign-in failed:\n" + string.Join("\n", game.Steps));
+        CityBaseScene.Click(CityBaseScene.Enter().MainBottom.m_battleLevelButton.gameObject);
+        if (!Engine.RunUntil(() => Engine.LoadedLevel == "BattleLevel" && UnityEngine.Object.FindObjectOfType(typeof(LevelChapterUI)) != null, 5))
+            throw new TimeoutException("the BattleLevel scene did not come");
+        Engine.RunFor(0.5f);
+    }
+
+    /// <summary>From now on builds the BattleLevel scene, and battle for "6vs6", when the game loads them.</summary>
+    public static void BuildOnLoad(string battle = "6vs6")
+    {
         Engine.LevelLoaded += name =>
         {
             // A scene file's root is inactive: its copy takes the root's own name (not "(Clone)",
@@ -48,10 +59,5 @@ static class PveScenes
             root.name = scene.name;
             root.SetActive(true);
         };
-        if (!game.SignIn()) throw new InvalidOperationException("sign-in failed:\n" + string.Join("\n", game.Steps));
-        CityBaseScene.Click(CityBaseScene.Enter().MainBottom.m_battleLevelButton.gameObject);
-        if (!Engine.RunUntil(() => Engine.LoadedLevel == "BattleLevel" && UnityEngine.Object.FindObjectOfType(typeof(LevelChapterUI)) != null, 5))
-            throw new TimeoutException("the BattleLevel scene did not come");
-        Engine.RunFor(0.5f);
     }
 }

@@ -5,14 +5,14 @@ public class TutorialTests
 {
     static GuideUI Guide => GuideControl.Instance.m_GuideUI;
 
-    // A click on the guide's dialog, or on the frame of its mask when it points at a target.
+    // A click, a frame after it shows, on the guide's dialog, or on the frame of its mask when it
+    // points at a target.
     static void ClickGuide()
     {
+        Engine.RunFrame();
         GameObject target = Guide.m_MaskEffectUI.gameObject.activeSelf ? Guide.m_MaskEffectUI.m_SpriteKuang.gameObject : Guide.m_MessageUI.m_SpriteBg.gameObject;
         StartScene.Click(target);
     }
-
-    static bool GuideShows(int step) => Engine.RunUntil(() => Guide.gameObject.activeSelf && GuideDataUtil.Instance._monoData.m_Id == step, 10f);
 
     // A new player (the passport login answers PLAYER_NOT_EXIST) enters the guide and the demo
     // battle. That battle (another job's scene) holds a GuideCity; its MapBatlle1.CountFps shows
@@ -25,8 +25,11 @@ public class TutorialTests
         new GameObject("GuideCity").AddComponent<GuideCity>();
     }
 
+    // The guide's dialog of a step shows (steps that point on at once show their text one id on).
+    static bool Shows(int step) => Engine.RunUntil(() => Guide.gameObject.activeSelf && Guide.m_MessageUI.m_LabelInfo.text == GuideDataUtil.Instance.GetGuideMonoData(step).m_MessageInfo, 10f);
+
     [Fact]
-    public void NewPlayerGetsTheTutorialWithItsDemoBattleThenBuildsATankFactory() => Sandbox.Run(() =>
+    public void NewPlayerGetsTheTutorialFromTheDemoBattleThroughTheCityToTheGuidedBattle() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         EnterDemoBattle(game);
@@ -38,30 +41,33 @@ public class TutorialTests
 
         bool fought = false;
         GuideCity.Instance.ShowStep0(() => fought = true);
-        Assert.Equal(GuideDataUtil.Instance.GetGuideMonoData(0).m_MessageInfo, Guide.m_MessageUI.m_LabelInfo.text);
+        Assert.True(Shows(0));
         ClickGuide();
         Assert.True(fought);
 
-        // The battle's end: its ResultUI shows step 1, whose click leaves for the city.
+        // The battle's end: its ResultUI shows step 1, whose click syncs the data and enters the city.
         new GameObject("ResultUI").AddComponent<ResultUI>().Show(0);
         ClickGuide();
         Assert.False(CONFIG.CLOSE_NET_WORK);
         CityBaseScene city = CityBaseScene.Enter();
+        Assert.Equal(5000, User.m_resource.crystal.currentValue);
+        PveScenes.BuildOnLoad();
 
-        Building school = city.City.GetBuilding(BUILDING_TYPE.TANK_SCHOOL);
-        Assert.True(GuideShows(2));
-        Assert.Same(school.gameObject, Guide._clickGobj);
-        ClickGuide();
-        Assert.True(GuideShows(3));
-        Assert.Same(city.UIControl.m_TankFactoryUI.m_ConstructionUI.m_Btn_Build.gameObject, Guide._clickGobj);
-        ClickGuide();
-        Assert.Equal(Building.BUILDING_STATE.BUILDING, school.GetState());
-
-        // The faked build order ends a second later; then step 4 points at the built factory.
-        ServerTimeUtil.GetInstance().SetServerLongTime(ServerTimeUtil.GetInstance().GetServerTime() + 2);
-        Assert.True(GuideShows(4));
-        Assert.Same(school.gameObject, Guide._clickGobj);
-        Assert.True(Engine.RunUntil(() => school.GetState() == Building.BUILDING_STATE.NOMAL, 5f));
+        // Each step points at what to click: the tank school, build, the school again, produce a
+        // tank, close, the battle-level button, chapter 1, level 1, auto formation, attack. Attack
+        // starts the guided battle (teach battle 1, a 3D battle of another job's scene).
+        for (int step = 2; step <= 11; step++)
+        {
+            // The clock moves on two seconds a step: the faked build order ends in one.
+            ServerTimeUtil.GetInstance().SetServerLongTime(ServerTimeUtil.GetInstance().GetServerTime() + 2);
+            Assert.True(Shows(step), "step " + step);
+            if (step == 6) Assert.Single(User.m_userTankData.TankCreatingQueueData); // step 5's faked order
+            ClickGuide();
+        }
+        Assert.Equal(Building.BUILDING_STATE.NOMAL, city.City.GetBuilding(BUILDING_TYPE.TANK_SCHOOL).GetState());
+        Assert.Equal(BattleData.BATTLE_MODE.SKILL_TEACH, BattleData.GetInstance().M_mode);
+        Assert.Equal(5, GameControl.m_self.GetState());
+        Assert.Equal("6vs6", GameControl.m_self.LoadSceneName);
         Assert.Equal(new[] { 1006, 1010 }, game.Server.Commands);
         Assert.Empty(Engine.Exceptions);
     });
