@@ -181,4 +181,66 @@ public class AccountTests
         Assert.Equal(1006, game.Server.Commands[sent]);
         Assert.Empty(Engine.Exceptions);
     });
+
+    // The options window in City Base, from MenuUIControl.ShowSetting (nothing in the code calls
+    // it; a button would).
+    static SettingUI OpenOptions(TestGame game)
+    {
+        Assert.True(game.SignIn("alice"));
+        CityBaseScene scene = CityBaseScene.Enter();
+        scene.MenuControl.ShowSetting();
+        Engine.RunFrame();
+        return scene.MenuControl.m_settingControl.m_settingUI;
+    }
+
+    [Fact]
+    public void ChangeAccountLeavesTheCityForTheWelcomeScreenWhereAnotherAccountSignsIn() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        SettingUI options = OpenOptions(game);
+        StartScene first = StartScene.Current;
+
+        StartScene.Click(options.m_changeAccountObj);
+
+        Assert.True(Engine.RunUntil(() => StartScene.Current != first && StartScene.Ready(StartScene.Current.Welcome.mLoginButton), 10f));
+        Assert.Equal("http://" + game.Server.Address, NetworkUtil.m_serverUrl);
+        int sent = game.Server.Commands.Count;
+        Engine.RunFor(20f);
+        Assert.Equal(sent, game.Server.Commands.Count);
+
+        Engine.AndroidUserName = "bob";
+        StartScene.Current.ClickLogin();
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(StartScene.Current.ChooseServer.m_enterGameButton), 10f));
+        Assert.Equal("bob", (string)game.Server.Requests[sent]["body"]["uname"]);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void ServerListPicksAnotherServerAndTheStartSceneEntersIt() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        JsonData login = JsonMapper.ToObject(NetworkDebugCmd.GetDebugCmdStr(1006))["body"];
+        JsonData mars = JsonMapper.ToObject("{\"id\":2,\"name\":\"火星\",\"ip\":\"\",\"port\":0,\"state\":1}");
+        login["zone_svr"].Add(mars);
+        game.Server.SetReply(1006, login.ToJson());
+        SettingUI options = OpenOptions(game);
+
+        StartScene.Click(options.m_serverListObj);
+        ServerUI servers = MenuUIControl.Instance.m_serverUI;
+        Assert.True(Engine.RunUntil(() => servers.m_allListUI.m_scrollBackground.transform.childCount == 2, 5f));
+        Engine.RunFrame();
+        GameObject item = servers.m_allListUI.m_scrollBackground.transform.GetChild(1).gameObject;
+        Assert.Equal("火星", item.GetComponent<ServerItemUI>().m_nameLabel.text);
+        int sent = game.Server.Commands.Count;
+        StartScene first = StartScene.Current;
+        StartScene.Click(item);
+
+        Assert.True(Engine.RunUntil(() => StartScene.Current != first && StartScene.Ready(StartScene.Current.ChooseServer.m_enterGameButton), 10f));
+        Assert.Equal("火星", StartScene.Current.ChooseServer.m_serverItem.m_nameLabel.text);
+        Assert.Null(ServerManager.Instance.m_selectedServerInfo);
+        StartScene.Current.ClickEnterGame();
+        Assert.True(Engine.RunUntil(() => GameControl.m_self.LoadSceneName == "City Base" && game.Server.Commands.Count > sent, 30f));
+        Assert.Equal(1010, game.Server.Commands[sent]);
+        Assert.Empty(Engine.Exceptions);
+    });
 }
