@@ -12,6 +12,7 @@
 //     panel's tabs show their pages), MainMenuUI (with its ActivityUI), MainBottomUI, MenuUIControl,
 //     PowerUPUI, and UserInfoControl with UserNetwork and the profile panels UserInfoUI, RankUI,
 //     HonorUI and StorageUI (hidden); ChatUI (the last message and the hidden chat window);
+//   "GuideCity" (the tutorial's steps) with the cameras and menus it points into;
 //   the templates that the scene's prefab fields point at, under the hidden "Prefabs".
 // Build() makes them; Enter() makes them when the game loads "City Base" and runs until the
 // city's data (1012 -> 1013) is in. Other jobs add their own scene objects here.
@@ -30,6 +31,7 @@ public class CityBaseScene
     public UserInfoControl UserInfo;
     public PowerUPUI PowerUP;
     public ChatUI Chat;
+    public GuideCity Guide;
 
     /// <summary>Builds the scene when the game loads "City Base"; runs frames until the city has its data.</summary>
     public static CityBaseScene Enter()
@@ -92,6 +94,7 @@ public class CityBaseScene
 
         Building2dUIs uis = new GameObject("Building2dUIs").AddComponent<Building2dUIs>();
         uis.m_2dCamera = Widget<Camera>(uis.gameObject, "2dCamera");
+        uis.m_list = new System.Collections.Generic.List<Building2dUI>(); // serialized: empty, not null
         Building2dUI ui = Widget<Building2dUI>(prefabs, "Build2dUI");
         ui.m_processBar = Widget<UISlider>(ui.gameObject, "ProcessBar");
         ui.m_timelabel = Widget<UILabel>(ui.gameObject, "Time");
@@ -139,6 +142,14 @@ public class CityBaseScene
         scene.PowerUP = BuildPowerUP(uiCamera, prefabs);
         scene.UserInfo = BuildUserInfo(uiCamera, prefabs);
         chatNet.m_cheatUI = scene.Chat = BuildChat(uiCamera, prefabs);
+
+        scene.Guide = new GameObject("GuideCity").AddComponent<GuideCity>();
+        scene.Guide.m_City3DCamera = cityDrag.GetComponent<Camera>();
+        scene.Guide.m_Res3DCamera = landDrag.GetComponent<Camera>();
+        scene.Guide.m_CityUICamera = uiCamera.GetComponent<Camera>();
+        scene.Guide.m_MainMenuUI = scene.MainMenu;
+        scene.Guide.m_BottomUI = scene.MainBottom;
+        scene.Guide.m_ClickToBaseMode = scene.MainBottom.m_mapButton.gameObject;
         return scene;
     }
 
@@ -407,11 +418,13 @@ public class CityBaseScene
         f.SetValue(component, value is string name && f.FieldType.IsEnum ? Enum.Parse(f.FieldType, name) : value);
     }
 
-    /// <summary>The detail part of a production tab, tweened in over the list.</summary>
+    /// <summary>The detail part of a production tab, a widget tweened (faded and scaled) in over the list.</summary>
     static T Info<T>(GameObject content) where T : Component
     {
         T info = Widget<T>(content, "Info");
+        info.gameObject.AddComponent<UIWidget>();
         info.gameObject.AddComponent<TweenAlpha>();
+        info.gameObject.AddComponent<TweenScale>();
         return info;
     }
 

@@ -1,0 +1,97 @@
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests
+{
+    static GuideUI Guide => GuideControl.Instance.m_GuideUI;
+
+    // A click, a frame after it shows, on the guide's dialog, or on the frame of its mask when it
+    // points at a target.
+    static void ClickGuide()
+    {
+        Engine.RunFrame();
+        GameObject target = Guide.m_MaskEffectUI.gameObject.activeSelf ? Guide.m_MaskEffectUI.m_SpriteKuang.gameObject : Guide.m_MessageUI.m_SpriteBg.gameObject;
+        StartScene.Click(target);
+    }
+
+    // A new player (the passport login answers PLAYER_NOT_EXIST) enters the guide and the demo
+    // battle. That battle (another job's scene) holds a GuideCity; its MapBatlle1.CountFps shows
+    // step 0 before the battle starts.
+    static void EnterDemoBattle(TestGame game)
+    {
+        game.Server.SetReply(1010, "{\"res_code\":14}");
+        Assert.True(game.SignIn("newbie", "6vs6"), string.Join("\n", game.Steps));
+        Assert.True(Engine.RunUntil(() => Engine.LoadedLevel == "6vs6", 30f));
+        new GameObject("GuideCity").AddComponent<GuideCity>();
+    }
+
+    // The guide's dialog of a step shows (steps that point on at once show their text one id on).
+    static bool Shows(int step) => Engine.RunUntil(() => Guide.gameObject.activeSelf && Guide.m_MessageUI.m_LabelInfo.text == GuideDataUtil.Instance.GetGuideMonoData(step).m_MessageInfo, 10f);
+
+    [Fact]
+    public void NewPlayerGetsTheTutorialFromTheDemoBattleThroughTheCityToTheGuidedBattle() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        EnterDemoBattle(game);
+        Assert.True(GuideDataUtil.m_IsGuide);
+        Assert.True(DEBUG_TRACE.DEBUG_NET_COMMAND);
+        Assert.True(CONFIG.CLOSE_NET_WORK);
+        Assert.Equal(BattleData.BATTLE_MODE.DEMO, BattleData.GetInstance().M_mode);
+        Assert.Equal("9695805721018383", User.m_playerInfo.uid);
+
+        bool fought = false;
+        GuideCity.Instance.ShowStep0(() => fought = true);
+        Assert.True(Shows(0));
+        ClickGuide();
+        Assert.True(fought);
+
+        // The battle's end: its ResultUI shows step 1, whose click syncs the data and enters the city.
+        new GameObject("ResultUI").AddComponent<ResultUI>().Show(0);
+        ClickGuide();
+        Assert.False(CONFIG.CLOSE_NET_WORK);
+        CityBaseScene city = CityBaseScene.Enter();
+        Assert.Equal(5000, User.m_resource.crystal.currentValue);
+        PveScenes.BuildOnLoad();
+
+        // Each step points at what to click: the tank school, build, the school again, produce a
+        // tank, close, the battle-level button, chapter 1, level 1, auto formation, attack. Attack
+        // starts the guided battle (teach battle 1, a 3D battle of another job's scene).
+        for (int step = 2; step <= 11; step++)
+        {
+            // The clock moves on two seconds a step: the faked build order ends in one.
+            ServerTimeUtil.GetInstance().SetServerLongTime(ServerTimeUtil.GetInstance().GetServerTime() + 2);
+            Assert.True(Shows(step), "step " + step);
+            if (step == 6) Assert.Single(User.m_userTankData.TankCreatingQueueData); // step 5's faked order
+            ClickGuide();
+        }
+        Assert.Equal(Building.BUILDING_STATE.NOMAL, city.City.GetBuilding(BUILDING_TYPE.TANK_SCHOOL).GetState());
+        Assert.Equal(BattleData.BATTLE_MODE.SKILL_TEACH, BattleData.GetInstance().M_mode);
+        Assert.Equal(5, GameControl.m_self.GetState());
+        Assert.Equal("6vs6", GameControl.m_self.LoadSceneName);
+        Assert.Equal(new[] { 1006, 1010 }, game.Server.Commands);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void ClosingTheTutorialEndsItAndOpensRoleCreation() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        EnterDemoBattle(game);
+        GuideCity.Instance.ShowStep0(() => { });
+
+        StartScene.Click(Guide.m_MessageUI.m_ButtonClose.gameObject);
+        MessageTip tip = CommonUIManager.Instance.m_messageTip;
+        Assert.True(tip.gameObject.activeInHierarchy);
+        Assert.False(Guide.gameObject.activeSelf);
+        Engine.RunFrame();
+        StartScene.Click(tip.m_confirmButton.gameObject);
+
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(StartScene.Current.Role.m_startButton), 10f));
+        Assert.False(GuideDataUtil.m_IsGuide);
+        Assert.False(GuideDataUtil.m_IsOver);
+        Assert.False(DEBUG_TRACE.DEBUG_NET_COMMAND);
+        Assert.False(CONFIG.CLOSE_NET_WORK);
+        Assert.Equal("Start", Engine.LoadedLevel);
+        Assert.Empty(Engine.Exceptions);
+    });
+}
