@@ -472,7 +472,7 @@ namespace UnityEngine
         static Type Search(string name, Type baseType)
         {
             var matches = new List<Type>();
-            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (Assembly asm in Loaded())
             {
                 if (asm.IsDynamic) continue;
                 Type[] types;
@@ -484,10 +484,14 @@ namespace UnityEngine
             return matches.OrderBy(t => t.FullName == name ? 0 : t.Namespace == null ? 1 : t.Namespace == "UnityEngine" ? 2 : 3).FirstOrDefault();
         }
 
+        /// <summary>The assemblies loaded beside this one (its load context, when a host runs several).</summary>
+        static IEnumerable<Assembly> Loaded() =>
+            System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Resources).Assembly).Assemblies;
+
         static void LoadReferencedAssemblies()
         {
-            var seen = new HashSet<string>(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name));
-            var queue = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            var seen = new HashSet<string>(Loaded().Select(a => a.GetName().Name));
+            var queue = new Queue<Assembly>(Loaded());
             while (queue.Count > 0)
             {
                 foreach (AssemblyName n in queue.Dequeue().GetReferencedAssemblies())
