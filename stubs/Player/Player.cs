@@ -49,6 +49,7 @@ public static class Player
         }
         foreach (Engine.LogEntry e in Engine.Errors)
             Console.WriteLine("game error: " + e);
+        Engine.Quit();
         if (server != null) server.Dispose();
         return done ? 0 : 1;
     }

@@ -1,7 +1,6 @@
 // Stand-in of Unity's player loop, and the host's handle on it (not Unity API): a host runs
 // frames (RunFrame, RunUntil, RunFor), hears about level loads, reads the log, sets the
-// Resources folder, data folders and the Android sign-in user, and resets everything between
-// tests. Each frame: game time += 0.05 s * timeScale; Android callbacks; Start; Update; Invoke
+// Resources folder, data folders and the Android sign-in user, and quits. Each frame: game time += 0.05 s * timeScale; Android callbacks; Start; Update; Invoke
 // timers; wait for every in-flight WWW; coroutines; LateUpdate; OnGUI; then at the end of the
 // frame the pending Destroys and level loads.
 using System;
@@ -47,18 +46,13 @@ namespace UnityEngine
 
         // ------------------------------------------------------------------ host API
 
-        /// <summary>Game time: the sum of the frames' deltaTime since the last Reset.</summary>
-        public static float GameTime => (float)s_time;
-
-        public static int FrameCount => s_frame;
-
         /// <summary>Raised at the end of the frame in which Application.LoadLevel(Additive/Async) asked for a level; the host creates that scene's objects.</summary>
         public static event Action<string> LevelLoaded;
 
         /// <summary>The last level loaded by LoadLevel/LoadLevelAsync (not additive).</summary>
         public static string LoadedLevel { get; private set; }
 
-        /// <summary>Every level loaded since the last Reset, additive ones included, in order.</summary>
+        /// <summary>Every level loaded, additive ones included, in order.</summary>
         public static IReadOnlyList<string> LoadedLevels => s_loadedLevels;
 
         /// <summary>Folder that Resources.Load reads; default: Resources beside the assemblies.</summary>
@@ -78,7 +72,7 @@ namespace UnityEngine
         public static string AndroidUserName { get; set; }
 
         /// <summary>Real seconds the loop waits for a WWW before failing it with "timeout".</summary>
-        public static float WwwTimeoutSeconds { get; set; } = 30f;
+        const float WwwTimeoutSeconds = 30f;
 
         /// <summary>Echo Debug.Log output and caught exceptions to the console.</summary>
         public static bool EchoLog { get; set; }
@@ -160,42 +154,6 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in s_behaviours.ToArray())
                 if (!mb.m_destroyed && mb.m_gameObject.IsLiveActive) Messages.Send(mb, "OnApplicationQuit");
-        }
-
-        /// <summary>
-        /// Destroys every scene object (DontDestroyOnLoad ones too, with OnDisable/OnDestroy), then
-        /// clears the stand-in's state: time and frames, timers, coroutines, pending WWWs, level
-        /// names, the Resources cache, the log, Random's seed, timeScale, the Android user and the
-        /// LevelLoaded handlers. The folders and EchoLog are kept.
-        /// </summary>
-        public static void Reset()
-        {
-            foreach (GameObject go in s_objects.ToArray())
-                if (!go.m_destroyed && go.m_transform.m_parent == null) DestroyGameObject(go);
-            s_objects.Clear();
-            s_behaviours.Clear();
-            s_coroutines.Clear();
-            s_invokes.Clear();
-            s_pendingDestroys.Clear();
-            s_pendingLoads.Clear();
-            s_asyncLoads.Clear();
-            foreach (WWW w in s_wwws.ToArray()) w.Dispose();
-            s_wwws.Clear();
-            s_deviceCallbacks.Clear();
-            s_loadedLevels.Clear();
-            LoadedLevel = null;
-            LevelLoaded = null;
-            AndroidUserName = null;
-            s_logs.Clear();
-            s_errors.Clear();
-            s_exceptions.Clear();
-            s_time = 0;
-            s_frame = 0;
-            s_inFrame = false;
-            Time.s_timeScale = 1f;
-            Application.s_targetFrameRate = -1;
-            Random.ResetSeed();
-            Resources.ClearCache();
         }
 
         // ------------------------------------------------------------------ logging

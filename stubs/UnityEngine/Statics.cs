@@ -73,13 +73,12 @@ namespace UnityEngine
         static string Text(object message) => message == null ? "Null" : message.ToString();
     }
 
-    /// <summary>Seeded with a fixed number (again at Engine.Reset), so runs repeat exactly.</summary>
+    /// <summary>Seeded with a fixed number, so runs repeat exactly.</summary>
     public sealed class Random
     {
         const int Seed = 20140101;
         static System.Random s_random = new System.Random(Seed);
 
-        internal static void ResetSeed() => s_random = new System.Random(Seed);
 
         /// <summary>min (inclusive) to max (exclusive); min when max &lt;= min.</summary>
         public static int Range(int min, int max) => max <= min ? min : s_random.Next(min, max);

@@ -1,6 +1,6 @@
 // Stand-in of Unity 4's WWW and WWWForm: a real HTTP GET (or a POST of the form as
 // application/x-www-form-urlencoded) through HttpClient; "file://" URLs read the file. The
-// player loop waits (real time, up to Engine.WwwTimeoutSeconds) for every request in flight
+// player loop waits (real time, up to 30 s) for every request in flight
 // before it resumes coroutines; a coroutine waiting on a WWW goes on in the frame after the one it
 // asked in, as in Unity, so a request takes one frame of game time; isDone, error, text and bytes
 // change only then, on the loop's thread.
