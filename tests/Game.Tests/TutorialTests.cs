@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -26,10 +27,10 @@ public class TutorialTests
     }
 
     // The guide's dialog of a step shows (steps that point on at once show their text one id on).
-    static bool Shows(int step) => Engine.RunUntil(() => Guide.gameObject.activeSelf && Guide.m_MessageUI.m_LabelInfo.text == GuideDataUtil.Instance.GetGuideMonoData(step).m_MessageInfo, 10f);
+    static bool Shows(int step, float seconds = 10f) => Engine.RunUntil(() => Guide.gameObject.activeSelf && Guide.m_MessageUI.m_LabelInfo.text == GuideDataUtil.Instance.GetGuideMonoData(step).m_MessageInfo, seconds);
 
     [Fact]
-    public void NewPlayerGetsTheTutorialFromTheDemoBattleThroughTheCityToTheGuidedBattle() => Sandbox.Run(() =>
+    public void NewPlayerGetsTheTutorialFromTheDemoBattleThroughTheCityAndTheGuidedBattleBackToTheCity() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         EnterDemoBattle(game);
@@ -55,7 +56,7 @@ public class TutorialTests
 
         // Each step points at what to click: the tank school, build, the school again, produce a
         // tank, close, the battle-level button, chapter 1, level 1, auto formation, attack. Attack
-        // starts the guided battle (teach battle 1, a 3D battle of another job's scene).
+        // starts the guided battle (teach battle 1, in the turn-based 6vs6 scene).
         for (int step = 2; step <= 11; step++)
         {
             // The clock moves on two seconds a step: the faked build order ends in one.
@@ -67,7 +68,20 @@ public class TutorialTests
         Assert.Equal(Building.BUILDING_STATE.NOMAL, city.City.GetBuilding(BUILDING_TYPE.TANK_SCHOOL).GetState());
         Assert.Equal(BattleData.BATTLE_MODE.SKILL_TEACH, BattleData.GetInstance().M_mode);
         Assert.Equal(5, GameControl.m_self.GetState());
-        Assert.Equal("6vs6", GameControl.m_self.LoadSceneName);
+
+        // The guided battle plays to its end; its ResultUI shows step 12 on the win window's close
+        // button, whose click ends the battle (MapBatlle1.SetGameOver) back to City Base: its city
+        // data (1012, answered in debug mode) adds the tank school the guide built and shows step 13
+        // on the world button.
+        Assert.True(Shows(12, 300f), "step 12");
+        Assert.Equal("6vs6", Engine.LoadedLevel);
+        Assert.True(((ResultUI)Object.FindObjectOfType(typeof(ResultUI))).m_winWinUI.gameObject.activeSelf);
+        ClickGuide();
+        Assert.True(Shows(13), "step 13");
+        Assert.Equal(new[] { "6vs6", "Loading", "City Base" }, Engine.LoadedLevels.Skip(Engine.LoadedLevels.Count - 3));
+        City town = City.s_instance;
+        Assert.Equal(1, town.GetBuilding(BUILDING_TYPE.TANK_SCHOOL).m_data.m_level);
+
         Assert.Equal(new[] { 1006, 1010 }, game.Server.Commands);
         Assert.Empty(Engine.Exceptions);
     });
