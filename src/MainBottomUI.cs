@@ -56,11 +56,21 @@ public class MainBottomUI : MonoBehaviour
         {
             City.s_instance.SetCityMode(City.MODE.CITY);
             ChangeModeMainMenu();
+            // 引导用代码：回到主城后指向任务按钮
+            if (GuideDataUtil.m_IsGuide && GuideDataUtil.Instance._monoData.m_Id == 21)
+            {
+                GuideCity.Instance.ShowStep21();
+            }
         }
         else
         {
             City.s_instance.SetCityMode(City.MODE.LAND);
             ChangeModeLand();
+            // 引导用代码：到了郊外指向第一块空地
+            if (GuideDataUtil.m_IsGuide && GuideDataUtil.Instance._monoData.m_Id == 14)
+            {
+                GuideCity.Instance.ShowStep14();
+            }
         }
     }
 

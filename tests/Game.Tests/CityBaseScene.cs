@@ -4,7 +4,8 @@
 //   "ObjectRoot/Buildings": one Building object per entry of each type's BuildMapData, named as
 //     City.m_buildObjNameStr says ("cangku1", "cangku2".. when a type has several), each with its
 //     model "1"; "ObjectRoot/Ground": the plots "ground1".., "groundt1".. with their model;
-//   the city camera (MainCamera) and the land camera, each with DragPlane; TouchManager with
+//   the city camera and the land camera, each with DragPlane and tagged MainCamera (one is active at
+//   a time: Camera.main is the 3D camera of the city mode or the land mode); TouchManager with
 //     BuildTouch; the 3D UI camera; "Building2dUIs" with its own camera; "CityArmy" with its 24
 //     tank slots "t_<n>/<level>"; "ChatNet" with its ChatUI; "TimeUpdateUtil" (ticks the production
 //     and march queues);
@@ -83,6 +84,7 @@ public class CityBaseScene
         cityDrag.gameObject.tag = "MainCamera";
         city.m_landCameraRoot = new GameObject("LandCamera");
         DragPlane landDrag = CameraWithDrag(city.m_landCameraRoot);
+        landDrag.gameObject.tag = "MainCamera";
         city.m_landCameraRoot.SetActive(false);
 
         GameObject touch = new GameObject("TouchManager");

@@ -82,6 +82,18 @@ public class TutorialTests
         City town = City.s_instance;
         Assert.Equal(1, town.GetBuilding(BUILDING_TYPE.TANK_SCHOOL).m_data.m_level);
 
+        // The world button goes out to the land: its three plots become an iron mine, an oil well
+        // and a lead mine on the client alone; then back to the base.
+        for (int step = 13; step <= 20; step++)
+        {
+            Assert.True(Shows(step), "step " + step);
+            if (step == 15) Assert.Equal(City.MODE.LAND, town.GetCityMode());
+            ClickGuide();
+        }
+        Assert.True(Shows(21), "step 21");
+        Assert.Equal(City.MODE.CITY, town.GetCityMode());
+        Assert.Equal(new[] { BUILDING_TYPE.IRON_FATCORY, BUILDING_TYPE.OIL_WELL, BUILDING_TYPE.LEAD_FATCORY },
+            Enumerable.Range(1, 3).Select(n => town.m_gourndTr.Find("ground" + n).GetComponent<Building>().m_type));
         Assert.Equal(new[] { 1006, 1010 }, game.Server.Commands);
         Assert.Empty(Engine.Exceptions);
     });
