@@ -727,14 +727,20 @@ public class CityBaseScene
         storage.m_lead = ResItem(storage.m_normalContent, "Lead");
         storage.m_oil = ResItem(storage.m_normalContent, "Oil");
         storage.m_titanium = ResItem(storage.m_normalContent, "Titanium");
+        // The add panel: a hidden widget that the list's close trigger tweens (fades and scales) in.
         AddResourceUI add = Widget<AddResourceUI>(storage.gameObject, "AddResource");
+        add.gameObject.AddComponent<UIWidget>();
+        add.gameObject.AddComponent<TweenAlpha>();
+        add.gameObject.AddComponent<TweenScale>();
+        add.gameObject.SetActive(false);
         add.m_resItem = ResItem(add.gameObject, "ResItem");
         add.m_scrollView = Widget<UIScrollView>(add.gameObject, "ScrollView");
         add.m_resPropsContent = Child(add.m_scrollView.gameObject, "Content");
         add.m_resPropsFab = (GameObject)Resources.Load("UI/Common/BufferPanel/ResProps");
         storage.m_addResource = add;
-        storage.m_playCloseList = Widget<UIPlayTween>(storage.gameObject, "PlayCloseList").gameObject;
-        storage.m_PlayCloseAddContent = Widget<UIPlayTween>(storage.gameObject, "PlayCloseAdd").gameObject;
+        storage.m_playCloseList = Trigger(storage.gameObject, "PlayCloseList", add.gameObject, "ifDisabledOnPlay", "EnableThenPlay");
+        storage.m_PlayCloseAddContent = Trigger(storage.gameObject, "PlayCloseAdd", add.gameObject, "disableWhenFinished", "DisableAfterReverse");
+        Set(storage.m_PlayCloseAddContent.GetComponent<UIPlayTween>(), "playDirection", "Reverse");
         control.m_storageUI = storage;
         return control;
     }

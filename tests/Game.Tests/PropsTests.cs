@@ -202,6 +202,7 @@ public class PropsTests
         CityBaseScene.Click(city.MainMenu.m_resObj);
         Engine.RunFrame();
         CityBaseScene.Click(storage.m_crystal.m_operateButton.gameObject);
+        Engine.RunFrame(); // the add panel comes in and lays its rows
         Engine.RunFrame();
         ResPropsUI row = storage.m_addResource.m_resPropsContent.transform.GetChild(0).GetComponent<ResPropsUI>();
         Assert.False(storage.m_normalContent.activeSelf);

@@ -30,7 +30,7 @@ public class TutorialTests
     static bool Shows(int step, float seconds = 10f) => Engine.RunUntil(() => Guide.gameObject.activeSelf && Guide.m_MessageUI.m_LabelInfo.text == GuideDataUtil.Instance.GetGuideMonoData(step).m_MessageInfo, seconds);
 
     [Fact]
-    public void NewPlayerGetsTheTutorialFromTheDemoBattleThroughTheCityAndTheGuidedBattleBackToTheCity() => Sandbox.Run(() =>
+    public void NewPlayerGetsTheTutorialFromTheDemoBattleThroughTheCityAndTheGuidedBattleToRoleCreation() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         EnterDemoBattle(game);
@@ -83,17 +83,36 @@ public class TutorialTests
         Assert.Equal(1, town.GetBuilding(BUILDING_TYPE.TANK_SCHOOL).m_data.m_level);
 
         // The world button goes out to the land: its three plots become an iron mine, an oil well
-        // and a lead mine on the client alone; then back to the base.
-        for (int step = 13; step <= 20; step++)
+        // and a lead mine on the client alone; then back to the base, the tasks (faked lists), the
+        // commander (command level, a skill), the storage and a crystal prop.
+        long crystal = User.m_resource.crystal.currentValue;
+        for (int step = 13; step <= 32; step++)
         {
             Assert.True(Shows(step), "step " + step);
             if (step == 15) Assert.Equal(City.MODE.LAND, town.GetCityMode());
+            if (step == 21) Assert.Equal(City.MODE.CITY, town.GetCityMode());
+            if (step == 22) Assert.Equal(1, User.m_userTaskData.GetTaskListByMainType(UserTaskData.TaskMainType.Role).Single(t => t.m_TaskId == 6001).m_Status);
             ClickGuide();
         }
-        Assert.True(Shows(21), "step 21");
-        Assert.Equal(City.MODE.CITY, town.GetCityMode());
         Assert.Equal(new[] { BUILDING_TYPE.IRON_FATCORY, BUILDING_TYPE.OIL_WELL, BUILDING_TYPE.LEAD_FATCORY },
             Enumerable.Range(1, 3).Select(n => town.m_gourndTr.Find("ground" + n).GetComponent<Building>().m_type));
+        Assert.Equal(5, Enumerable.Range(1, 3).Sum(n => User.m_userTaskData.GetTaskListByMainType((UserTaskData.TaskMainType)n).Count));
+        Assert.Equal(2, User.m_playerInfo.commandLevel);
+        Assert.Equal(1, User.m_skill.precisionLevel);
+        Assert.Equal(crystal + 10000, User.m_resource.crystal.currentValue);
+
+        // Step 33, the last, ends the guide data as it shows (GuideDataUtil.StepOver past the end);
+        // its click reloads: back to the Start scene and role creation (J6).
+        Assert.True(Engine.RunUntil(() => Guide.gameObject.activeSelf && Guide.m_MessageUI.m_LabelInfo.text == "引导结束，祝你旗开得胜！", 10f));
+        Assert.False(GuideDataUtil.m_IsGuide);
+        Assert.True(GuideDataUtil.m_IsOver);
+        Assert.False(DEBUG_TRACE.DEBUG_NET_COMMAND);
+        ClickGuide();
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(StartScene.Current.Role.m_startButton), 10f));
+        Assert.Equal("Start", Engine.LoadedLevel);
+        Assert.Null(Object.FindObjectOfType(typeof(GuideControl)));
+        Assert.False(GuideDataUtil.m_IsOver);
+        Assert.False(CONFIG.CLOSE_NET_WORK);
         Assert.Equal(new[] { 1006, 1010 }, game.Server.Commands);
         Assert.Empty(Engine.Exceptions);
     });
