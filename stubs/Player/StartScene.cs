@@ -177,8 +177,14 @@ public class StartScene
     /// <summary>A child object of parent with a T.</summary>
     public static T Widget<T>(GameObject parent, string name) where T : Component
     {
+        return Child(parent, name).AddComponent<T>();
+    }
+
+    /// <summary>An empty child object of parent.</summary>
+    public static GameObject Child(GameObject parent, string name)
+    {
         GameObject go = new GameObject(name);
         go.transform.parent = parent.transform;
-        return go.AddComponent<T>();
+        return go;
     }
 }

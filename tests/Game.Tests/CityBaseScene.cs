@@ -880,12 +880,7 @@ public class CityBaseScene
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
+    static GameObject Child(GameObject parent, string name) => StartScene.Child(parent, name);
 
     static T Widget<T>(GameObject parent, string name) where T : Component => StartScene.Widget<T>(parent, name);
 }

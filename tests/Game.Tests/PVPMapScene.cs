@@ -128,10 +128,7 @@ public class PVPMapScene
     }
 
     /// <summary>A click, as NGUI delivers it.</summary>
-    public static void Click(Component button)
-    {
-        button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-    }
+    public static void Click(Component button) => StartScene.Click(button.gameObject);
 
     static GameObject Cell(GameObject parent)
     {
@@ -217,17 +214,9 @@ public class PVPMapScene
         return go.AddComponent<T>();
     }
 
-    static T Widget<T>(GameObject parent, string name) where T : Component
-    {
-        return Child(parent, name).AddComponent<T>();
-    }
+    static T Widget<T>(GameObject parent, string name) where T : Component => StartScene.Widget<T>(parent, name);
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
+    static GameObject Child(GameObject parent, string name) => StartScene.Child(parent, name);
 
     /// <summary>Sets a view's private serialized setting, as the scene file would.</summary>
     static void Set(object target, string field, object value)
