@@ -219,7 +219,7 @@ public class UserWorkShopData
             propQueueData.PropInfo = propbaseData;
             // As in AnylizePropQueueJsonData, the whole order's time: one unit's time by the count.
             propQueueData.m_TotalTime = propbaseData.m_CreateTime * netData.num;
-            propQueueData.m_RemainingTime = propbaseData.m_CreateTime;
+            propQueueData.m_RemainingTime = propQueueData.m_TotalTime;
             propQueueData.UpdateTime();
 
             m_WorkShopPropQueueDataList.Add(propQueueData);
@@ -250,7 +250,7 @@ public class UserWorkShopData
         // Example: a create time of 60 with num 5 gives a total of 300; the remaining time is then
         // overwritten by UpdateTime when the entry is producing.
         propQueueData.m_TotalTime = propbaseData.m_CreateTime * num;
-        propQueueData.m_RemainingTime = propbaseData.m_CreateTime;
+        propQueueData.m_RemainingTime = propQueueData.m_TotalTime;
         propQueueData.UpdateTime();
 
         return propQueueData;

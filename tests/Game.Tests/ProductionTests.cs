@@ -322,21 +322,35 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J22_CancellingARunningPropOrderGivesBackTheShareOfItsTimeLeft() => Sandbox.Run(() =>
+    public void J22_CancellingAWaitingPropOrderGivesItsWholeCostBackAndARunningOneTheShareOfItsTimeLeft() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
-        game.Server.SetReply(1078, "{\"res_code\":0,\"bag\":[{\"instance_id\":\"it_2\",\"template_id\":601205,\"count\":2}]}");
+        game.Server.SetReply(1078, "{\"res_code\":0,\"bag\":[{\"instance_id\":\"it_2\",\"template_id\":601205,\"count\":4}]}");
         WorkShopPropContent props = OpenWorkshop(game);
-        game.Server.SetReply(1048, "{\"res_code\":0,\"instance_id\":\"bd_500007_0\",\"id\":2,\"status\":0,\"nowtime\":" + Now + ",\"endtime\":" + (Now + 120) + "}");
-        Click(Choose(props).m_CreateButton);
-        Assert.Equal(5000 - 2 * 100, User.m_resource.crystal.currentValue);
-        Assert.Equal(0, User.m_props.GetPropsCountByTemplateId(601205));
+        WorkShopPropInfo info = Choose(props);
+        info.m_ProgressUI.ButtonDecrease();
+        game.Server.SetReply(1048, "{\"res_code\":0,\"instance_id\":\"bd_500007_0\",\"id\":2,\"status\":1,\"nowtime\":" + Now + ",\"endtime\":0}");
+        Click(info.m_CreateButton);
+        Assert.Equal(5000 - 3 * 100, User.m_resource.crystal.currentValue);
+        Assert.Equal(1, User.m_props.GetPropsCountByTemplateId(601205));
 
         Click(Row<WorkShopPropPropduingItem>(props._workShopUI.m_WorkShopProduingContent.m_Table, 0).m_CancelButton);
         Click(Tip().m_confirmButton);
 
         Assert.Equal("{\"instance_id\":\"bd_500007_0\",\"id\":2}", Body(game, 1052));
-        Assert.InRange(User.m_resource.crystal.currentValue, 4998, 5000);
+        Assert.Equal(5000, User.m_resource.crystal.currentValue);
+        Assert.Equal(4, User.m_props.GetPropsCountByTemplateId(601205));
+
+        Click(props._workShopUI.m_SencondToggle);
+        game.Server.SetReply(1048, "{\"res_code\":0,\"instance_id\":\"bd_500007_0\",\"id\":3,\"status\":0,\"nowtime\":" + Now + ",\"endtime\":" + (Now + 120) + "}");
+        Click(Choose(props).m_CreateButton);
+        Assert.Equal(5000 - 4 * 100, User.m_resource.crystal.currentValue);
+
+        Click(Row<WorkShopPropPropduingItem>(props._workShopUI.m_WorkShopProduingContent.m_Table, 0).m_CancelButton);
+        Click(Tip().m_confirmButton);
+
+        Assert.Equal("{\"instance_id\":\"bd_500007_0\",\"id\":3}", Body(game, 1052));
+        Assert.InRange(User.m_resource.crystal.currentValue, 4798, 4800);
         Assert.Empty(User.m_userWorkShopData.WorkShopPropQueueDataList);
         Assert.Empty(Engine.Exceptions);
     });
