@@ -194,9 +194,11 @@ public class PropsTests
     });
 
     [Fact]
-    public void StorageRowBuysAndUsesAResourcePropItLacks() => Sandbox.Run(() =>
+    public void StorageRowsListTheirPropsAndBuyOrUseThem() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
+        game.Server.SetReply(1078, "{\"res_code\":0,\"bag\":[{\"instance_id\":\"it_601012_1\",\"template_id\":601012,\"count\":1}," +
+            "{\"instance_id\":\"it_601013_1\",\"template_id\":601013,\"count\":1}]}");
         CityBaseScene city = EnterCity(game);
         StorageUI storage = city.UserInfo.m_storageUI;
         CityBaseScene.Click(city.MainMenu.m_resObj);
@@ -218,6 +220,22 @@ public class PropsTests
         Assert.Equal(new[] { 1088, 1094 }, game.Server.Commands.Where(c => c == 1088 || c == 1094));
         Assert.Equal(65, User.m_resource.gold.currentValue);
         Assert.Equal("水晶箱(小)使用成功", Banner);
+
+        // Each other row lists its props; the owned oil and lead props are used (1094 names oil titanium, lead uranium).
+        foreach ((ResItemUI res, string name, string key) in new[] { (storage.m_iron, "铁矿箱(小)", null), (storage.m_oil, "石油箱(小)", "titanium"),
+            (storage.m_lead, "铅矿箱(小)", "uranium"), (storage.m_titanium, "钛矿箱(小)", null) })
+        {
+            CityBaseScene.Click(storage.m_addResource.m_resItem.m_operateButton.gameObject);
+            CityBaseScene.Click(res.m_operateButton.gameObject);
+            Engine.RunFrame();
+            Assert.Equal(2, storage.m_addResource.m_resPropsContent.transform.childCount);
+            Assert.Equal(name, row.m_titleLabel.text);
+            if (key == null) continue;
+            game.Server.SetReply(1094, "{\"res_code\":0,\"sync_update\":{\"resource\":{\"" + key + "\":1600}}}");
+            CityBaseScene.Click(row.m_useButton.gameObject);
+            Assert.True(Engine.RunUntil(() => res.resourceInfo.currentValue == 1600, 5f));
+            Assert.Equal(name + "使用成功", Banner);
+        }
         NoErrors();
     });
 
@@ -287,7 +305,7 @@ public class PropsTests
         ResoucesAddUI add = MessageControl.Instance.m_ResourcesAddUI;
         Assert.True(add.gameObject.activeSelf);
         Engine.RunFrame();
-        PropUseItem item = add.m_Table.gameObject.GetComponentsInChildren<PropUseItem>().Single();
+        PropUseItem item = add.m_Table.gameObject.GetComponentsInChildren<PropUseItem>().Last();
         Assert.Equal("铁矿箱(小)", item.m_LabelProductName.text);
         CityBaseScene.Click(item.m_ButtonUse.gameObject);
         Assert.True(Engine.RunUntil(() => User.m_resource.iron.currentValue == 1100, 5f));
