@@ -61,8 +61,6 @@ public class TaskArmyNetControl : MonoBehaviour
 
     void Start()
     {
-        NetworkUtil.RegisterResponseMethod(1103, this, "handleBuyBuyPhysicalResponse");
-
         NetworkUtil.RegisterResponseMethod(1061, SERVER_TYPE.ROOM, this, "ResponsePVMBattle");
         NetworkUtil.RegisterResponseMethod(1067, SERVER_TYPE.ROOM, this, "ResponseTroopsUpdate");
         NetworkUtil.RegisterResponseMethod(1069, SERVER_TYPE.ROOM, this, "ResponseSaveFormation");
@@ -78,6 +76,7 @@ public class TaskArmyNetControl : MonoBehaviour
 
     public void BuyPhysical()
     {
+        NetworkUtil.RegisterResponseMethod(1103, this, "handleBuyBuyPhysicalResponse");
         NetworkRequestData requestData = new NetworkRequestData(1102, SERVER_TYPE.ROOM, null, 1, ResStrData.GetString(21));
         NetworkUtil.SendData(requestData);
     }

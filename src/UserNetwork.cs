@@ -17,7 +17,6 @@ public class UserNetwork : MonoBehaviour {
         NetworkUtil.RegisterResponseMethod(1037,SERVER_TYPE.ROOM,this,"HandleSkillResetResponse");
         NetworkUtil.RegisterResponseMethod(1039, this, "HandleUpgradeCommandResponse");
         NetworkUtil.RegisterResponseMethod(1101, this, "HandleDrawReputeResponse");
-        NetworkUtil.RegisterResponseMethod(1103,this,"handleBuyBuyPhysicalResponse");
         
 	}
 
@@ -277,6 +276,7 @@ public class UserNetwork : MonoBehaviour {
     public void BuyPhysical(IntDelegate callBack)
     {
         m_callBack = callBack;
+        NetworkUtil.RegisterResponseMethod(1103,this,"handleBuyBuyPhysicalResponse");
         // There is no CLOSE_NET_WORK check here, unlike the other requests.
         NetworkUtil.SendData(new NetworkRequestData(1102, SERVER_TYPE.ROOM, null,1,ResStrData.GetString(21)));
     }

@@ -251,6 +251,15 @@ public class ProfileTests
 
         Assert.Equal(1102, game.Server.Commands.Last(c => c != 1138));
         Assert.Equal(70 - 5, User.m_resource.gold.currentValue);
+
+        // The profile's energy button after it: its 1103 goes back to the profile's network and panel.
+        UserDetailUI detail = city.UserInfo.m_userInfoUI.m_detailUI;
+        User.m_playerInfo.vip = 1;
+        CityBaseScene.Click(detail.m_energyUpgradeButton.gameObject);
+        Engine.RunFrame();
+        CityBaseScene.Click(Tip.m_confirmButton.gameObject);
+        Assert.True(Engine.RunUntil(() => detail.m_energyProgressLabel.text == "10/20", 5f));
+        Assert.Equal(70 - 5 - 10, User.m_resource.gold.currentValue);
         NoErrors();
     });
 

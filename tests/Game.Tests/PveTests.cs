@@ -117,7 +117,7 @@ public class PveTests
     }
 
     [Fact]
-    public void NoPhysicalOrNoTankStopsTheAttack() => Sandbox.Run(() =>
+    public void NoPhysicalOrNoTankStopsTheAttackAndThePromptBuysEnergy() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         PveScenes.Replies(game.Server);
@@ -139,6 +139,14 @@ public class PveTests
         Engine.RunFor(1);
         Assert.DoesNotContain(1056, game.Server.Commands);
         Assert.Equal("BattleLevel", Engine.LoadedLevel);
+
+        // The prompt buys energy: its 1103 reaches the army network that sent 1102.
+        Click(tip.m_confirmButton);
+        Engine.RunFrame();
+        Engine.RunFrame();
+        Click(tip.m_confirmButton);
+        Assert.True(Engine.RunUntil(() => User.m_resource.physical == 5, 5f));
+        Assert.Equal(70 - 5, User.m_resource.gold.currentValue);
         AssertNoErrors();
     });
 
