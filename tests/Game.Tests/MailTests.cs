@@ -17,9 +17,11 @@ public class MailTests
         MailSystemUI ui = OpenMail(game);
 
         Assert.True(ui.m_BattleToggle.m_ToggleObj.value);
-        Assert.Equal(new[] { "你好", "登录奖励" }, Titles(ui.m_MailBoxContent.m_Table));
-        Assert.Equal(new[] { "驻防eve", "侦查报告" }, Titles(ui.m_BattleLogContent.m_Table));
-        Assert.Equal(new[] { "集合" }, Titles(ui.m_SendBoxContent.m_Table));
+        Assert.Equal(new[] { "驻防eve", "侦查报告" }, Shown(ui));
+        CityBaseScene.Click(ui.m_SendToggle.gameObject);
+        Assert.Equal(new[] { "集合" }, Shown(ui));
+        CityBaseScene.Click(ui.m_MailToggle.gameObject);
+        Assert.Equal(new[] { "你好", "登录奖励" }, Shown(ui));
         Assert.Equal("1", ui.m_MailToggle.m_TipLabel.text);
         Assert.Equal("未读(1)", ui.m_MailBoxContent.m_UnReadItem.text);
 
@@ -44,12 +46,13 @@ public class MailTests
         using TestGame game = new TestGame();
         MailSystemUI ui = OpenMail(game);
         MailBoxContent box = ui.m_MailBoxContent;
+        CityBaseScene.Click(ui.m_MailToggle.gameObject);
         Assert.True(box.m_ButtonLoad.gameObject.activeSelf);
         Assert.False(ui.m_SendBoxContent.m_ButtonLoad.gameObject.activeSelf);
         game.Server.SetReply(1070, "{\"res_code\":0,\"report_size\":2,\"inmail_size\":3,\"outmail_size\":1,\"rp_unrd_size\":2,\"im_unrd_size\":0,\"inbox\":[" +
             "{\"queueid\":10,\"senderid\":\"u_eve\",\"sendername\":\"eve\",\"createtime\":1442960000,\"title\":\"停战\",\"mainbody\":\"\",\"type\":0,\"legionid\":0}]}");
 
-        box.gameObject.SendMessage("OnMailLoadClick", box.m_ButtonLoad.gameObject);
+        CityBaseScene.Click(box.m_ButtonLoad.gameObject);
         Assert.True(Engine.RunUntil(() => Titles(box.m_Table).Length == 3, 5f));
 
         Assert.Equal("{\"type\":2,\"newtype\":2,\"dtbegin\":11,\"dtsize\":10}", Body(game, 1070));
@@ -62,7 +65,14 @@ public class MailTests
     public void J38_DeletingAMailThenAllEmptiesTheBoxAndAnEmptyBoxSendsNothing() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
-        MailBoxContent box = OpenMail(game).m_MailBoxContent;
+        MailSystemUI ui = OpenMail(game);
+        MailBoxContent box = ui.m_MailBoxContent;
+        CityBaseScene.Click(ui.m_SendToggle.gameObject);
+        CityBaseScene.Click(ui.m_SendBoxContent.m_ButtonDelete.gameObject);
+        Assert.True(Engine.RunUntil(() => Titles(ui.m_SendBoxContent.m_Table).Length == 0, 5f));
+        Assert.Equal("{\"type\":3,\"bAll\":1,\"queueid\":0}", Body(game, 1074));
+        CityBaseScene.Click(ui.m_MailToggle.gameObject);
+        Assert.Equal(new[] { "你好", "登录奖励" }, Titles(box.m_Table));
         CityBaseScene.Click(Row<MailBoxItem>(box.m_Table, 0).gameObject);
 
         CityBaseScene.Click(MessageControl.Instance.m_MailInfoMessageUI.m_ButtonDelete.gameObject);
@@ -79,7 +89,7 @@ public class MailTests
         Assert.Empty(User.m_userMailData.m_MailBoxDic);
         CityBaseScene.Click(box.m_ButtonDelete.gameObject);
         Engine.RunFor(1f);
-        Assert.Equal(2, game.Server.Commands.Count(c => c == 1074));
+        Assert.Equal(3, game.Server.Commands.Count(c => c == 1074));
     });
 
     [Fact]
@@ -87,6 +97,7 @@ public class MailTests
     {
         using TestGame game = new TestGame();
         MailSystemUI ui = OpenMail(game);
+        CityBaseScene.Click(ui.m_MailToggle.gameObject);
         CityBaseScene.Click(Row<MailBoxItem>(ui.m_MailBoxContent.m_Table, 0).gameObject);
         CityBaseScene.Click(MessageControl.Instance.m_MailInfoMessageUI.m_ButtonReturn.gameObject);
         MailSendMessageUI send = MessageControl.Instance.m_MailSendMessgeUI;
@@ -98,6 +109,7 @@ public class MailTests
         CityBaseScene.Click(send.m_ButtonReturn.gameObject);
         Assert.True(Engine.RunUntil(() => !send.gameObject.activeSelf, 5f));
 
+        CityBaseScene.Click(ui.m_SendToggle.gameObject);
         JsonData body = game.Server.Requests.Last(r => (int)r["cmd"] == 1130)["body"];
         Assert.Equal("bob", (string)body["sendToName"]);
         Assert.Equal(System.Uri.EscapeDataString("好的"), (string)body["title"]);
@@ -112,7 +124,7 @@ public class MailTests
     {
         using TestGame game = new TestGame();
         MailSystemUI ui = OpenMail(game);
-        CityBaseScene.Click(ui.m_MailBoxContent.m_ButtonWrite.gameObject);
+        CityBaseScene.Click(ui.m_BattleLogContent.m_ButtonWrite.gameObject);
         MailSendMessageUI send = MessageControl.Instance.m_MailSendMessgeUI;
         Assert.True(send.m_ButtonSender.enabled);
         MessageTip tip = CommonUIManager.Instance.m_messageTip;
@@ -222,6 +234,12 @@ public class MailTests
     static string[] Titles(UITable table)
     {
         return table.gameObject.GetComponentsInChildren<UILabel>().Where(l => l.name == "Title").Select(l => l.text).ToArray();
+    }
+
+    /// <summary>The titles of the rows the window shows: the lists of the tabs that are on.</summary>
+    static string[] Shown(MailSystemUI ui)
+    {
+        return new[] { ui.m_MailBoxContent.m_Table, ui.m_BattleLogContent.m_Table, ui.m_SendBoxContent.m_Table }.SelectMany(Titles).ToArray();
     }
 
     /// <summary>The body of the last request cmd, as the server got it.</summary>

@@ -25,6 +25,13 @@ public class TaskTests
         Assert.Equal(new[] { "生产坦克 进度：2/5" }, Rows(ui.m_TaskNormalContent.m_TaskTable));
         Assert.Equal("1/3", ui.m_TaskNormalContent.m_ORItem.m_ProgressLabel.text);
         Assert.False(Row(ui, 2001).m_TaskGo.gameObject.activeSelf);
+        Assert.False(ui.m_TaskNormalContent.gameObject.activeSelf);
+
+        CityBaseScene.Click(Row(ui, 2001).m_TaskInfoButton.gameObject);
+        TaskRewardMessageUI info = MessageControl.Instance.m_TaskRewardMessageUI;
+        Assert.Equal(new[] { "将指挥中心升级到2级", "进度：已完成" }, new[] { info.m_TaskInfo.text, info.m_TaskProgress.text });
+        Assert.Equal(new[] { "资金 20", "属性实晶 1000" },
+            info.m_RewardTable.gameObject.GetComponentsInChildren<RewardItem>().Select(r => r.m_LabelName.text + " " + r.m_LabelCount.text));
 
         CityBaseScene.Click(Row(ui, 3001).m_TaskGo.gameObject);
 
@@ -35,25 +42,31 @@ public class TaskTests
     });
 
     [Fact]
-    public void J36_GettingAFinishedTasksRewardAddsItShowsItAndReloadsTheList() => Sandbox.Run(() =>
+    public void J36_GettingFinishedTasksRewardsFromTheDailyBarAndTheListAddsThemShowsThemAndReloadsTheList() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
+        game.Server.SetReply(1090, "{\"res_code\":0,\"dataArr\":[{\"questid\":2001,\"target\":2,\"status\":1},{\"questid\":4002,\"target\":3,\"status\":1}]}");
         Assert.True(game.SignIn());
         CityBaseScene scene = CityBaseScene.Enter();
         scene.MenuControl.ShowTaskUI();
         TaskUI ui = scene.MenuControl.m_TaskUI;
-        game.Server.SetReply(1090, "{\"res_code\":0,\"dataArr\":[{\"questid\":2001,\"target\":2,\"status\":2}]}");
         long gold = User.m_resource.gold.currentValue, crystal = User.m_resource.crystal.currentValue;
 
+        CityBaseScene.Click(ui.m_SecondToggle.gameObject);
+        Assert.False(ui.m_TaskMainContent.gameObject.activeSelf);
+        CityBaseScene.Click(ui.m_TaskNormalContent.m_ORItem.m_TaskGet.gameObject);
+        Assert.True(Engine.RunUntil(() => User.m_resource.crystal.currentValue == crystal + 500 && game.Server.Commands.Last() == 1090, 5f));
+        game.Server.SetReply(1090, "{\"res_code\":0,\"dataArr\":[{\"questid\":2001,\"target\":2,\"status\":2}]}");
+        CityBaseScene.Click(ui.m_FirstToggle.gameObject);
         CityBaseScene.Click(Row(ui, 2001).m_TaskGet.gameObject);
         Assert.True(Engine.RunUntil(() => Row(ui, 2001).m_Progress.text == "进度：已领取奖励", 5f));
 
         Assert.Equal(2001, (int)game.Server.Requests.Last(r => (int)r["cmd"] == 1092)["body"]["questid"]);
         Assert.Equal(1090, game.Server.Commands.Last());
         Assert.Equal(gold + 20, User.m_resource.gold.currentValue);
-        Assert.Equal(crystal + 1000, User.m_resource.crystal.currentValue);
-        Assert.Equal(2, User.m_props.GetPropsCountByTemplateId(601204));
-        RewardTipMessageUI tip = MessageControl.Instance.gameObject.GetComponentsInChildren<RewardTipMessageUI>().Single(t => t.gameObject.activeSelf);
+        Assert.Equal(crystal + 1500, User.m_resource.crystal.currentValue);
+        Assert.Equal(3, User.m_props.GetPropsCountByTemplateId(601204));
+        RewardTipMessageUI tip = MessageControl.Instance.gameObject.GetComponentsInChildren<RewardTipMessageUI>().Last(t => t.gameObject.activeSelf);
         Assert.Equal("任务完成，您获得", tip.m_TipTitleLabel.text);
         Assert.Equal(new[] { "资金: 20", "属性实晶: 1000" }, tip.m_Table.gameObject.GetComponentsInChildren<UILabel>().Select(l => l.text));
         Assert.False(ui.m_FirstToggle.m_TipObj.activeSelf);
