@@ -80,6 +80,7 @@ public class LevelRaidsUtil
         mUserStop = false;
         RaidsResultInfo resultInfo = new RaidsResultInfo();
         resultInfo.index = m_raidResultList.Count + 1;
+        resultInfo.state = RaidsState.Raisding_prepare;
         m_raidResultList.Add(resultInfo);
     }
 

@@ -77,7 +77,7 @@ public class RaidsItemUI : MonoBehaviour
     {
         mRaidsResultInfo = raidsResultInfo;
         m_titleLabel.text = string.Format("[{0}]第{1}次扫荡[-]", "40CEFE", mRaidsResultInfo.index);
-        if (raidsResultInfo.state == RaidsState.Raidsing)
+        if (raidsResultInfo.state != RaidsState.RaidsFinish)
         {
             m_raidsResultObj.SetActive(false);
             m_raidsingLabel.gameObject.SetActive(true);

@@ -317,6 +317,7 @@ public class PveTests
     {
         using TestGame game = new TestGame();
         PveScenes.Replies(game.Server);
+        game.Server.SetReply(1024, PveScenes.Tanks1025.Replace("\"repairGroup\":[]", "\"repairGroup\":[{\"tempid\":1001,\"cnt\":1,\"slot\":0},{\"tempid\":2002,\"cnt\":2,\"slot\":0}]"));
         LevelInfoUI info = OpenLevel(game, 1);
         Click(info.m_raidsButton);
         Engine.RunFor(0.2f);
@@ -332,20 +333,19 @@ public class PveTests
         Assert.NotNull(raids);
         Assert.False(army.gameObject.activeSelf);
 
-        // The first raid repairs nothing; its battle loses 1 tank and 2 tank destroyers, which the
-        // second raid repairs with crystal. Stop during the third one's countdown.
-        Engine.RunUntil(() => LevelRaidsUtil.Instance.raidsResultList.Count == 3, 20);
-        Assert.Equal(2, LevelRaidsUtil.Instance.raidsResultList.Count(r => r.state == RaidsState.RaidsFinish));
+        // The first raid repairs 1 tank and 2 tank destroyers with crystal; its battle loses as
+        // many. Stop during the second one's countdown, which drops its prepared entry.
+        Engine.RunUntil(() => LevelRaidsUtil.Instance.raidsResultList.Count == 2, 20);
         Assert.True(raids.m_countdownTip.activeSelf);
         Click(raids.m_stopRaidsButton);
         Engine.RunFor(1.5f);
         Assert.Equal("停止扫荡", CommonUIManager.Instance.m_bannerTip.m_messageLabel.text);
         Engine.RunFor(5);
 
-        Assert.Equal(new[] { 1076, 1056, 1076, 1056 }, game.Server.Commands.SkipWhile(c => c != 1076).Where(c => c == 1076 || c == 1056).ToArray());
+        Assert.Equal(new[] { 1076, 1056 }, game.Server.Commands.SkipWhile(c => c != 1076).Where(c => c == 1076 || c == 1056).ToArray());
         Assert.All(game.Server.Requests.Where(r => (int)r["cmd"] == 1056), r => Assert.Equal(1, (int)r["body"]["level_id"]));
         Assert.Equal(5000 - (20 * 1 + 30 * 2), User.m_resource.crystal.currentValue);
-        Assert.Equal(8, User.m_resource.physical);
+        Assert.Equal(9, User.m_resource.physical);
         Assert.Equal("BattleLevel", Engine.LoadedLevel);
 
         RaidsItemUI first = raids.m_scrollContent.transform.Find("RaidsItem_0").GetComponent<RaidsItemUI>();
@@ -353,8 +353,8 @@ public class PveTests
         Assert.True(first.m_raidsResultObj.activeSelf);
         Assert.Equal(3, first.m_rewardList.transform.childCount);
         Assert.Equal(2, first.m_consumeTankList.transform.childCount);
-        RaidsItemUI second = raids.m_scrollContent.transform.Find("RaidsItem_1").GetComponent<RaidsItemUI>();
-        Assert.Equal("[FE0000]80[-]", second.m_consumeResContentLabel.text);
+        Assert.Equal("[FE0000]80[-]", first.m_consumeResContentLabel.text);
+        Assert.Equal(1, raids.m_scrollContent.transform.childCount);
         Assert.False(raids.m_stopRaidsButton.gameObject.activeSelf);
         AssertNoErrors();
     });
