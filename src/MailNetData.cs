@@ -828,6 +828,7 @@ public class UserMailData
         JsonData defendData = JsonUtil.GetKeyToJsondata(data, "lastemytk");
 
         mbl.mailId = queueId;
+        mbl.mailTitle = mailTitle;
         mbl.mailMap = mailMap;
         mbl.mailReward = AnylizeRewardJsonData(rewardData);
         mbl.attackFormationArr = AnylizeBattleTankJsonData(attackData);
