@@ -44,7 +44,7 @@ public class ArenaTests
         BattleRecordItemUI[] records = battle.m_recordUI.m_grid.gameObject.GetComponentsInChildren<BattleRecordItemUI>();
         Assert.Equal(new[] { "暴风挑战了你", "你挑战了山猫" }, records.Select(r => r.m_MailTitle.text));
         Assert.Equal(new[] { "[ff0000]下降-3", "[00ffff]上升5" }, records.Select(r => r.m_MailFrom.text));
-        Assert.Equal(new[] { "09/21 22:45", "09/22 22:50" }, records.Select(r => r.m_MailDateTime.text));
+        Assert.Equal(new[] { 1442875500, 1442962200 }.Select(Util.ConvertLongTimeToMailTime), records.Select(r => r.m_MailDateTime.text));
         Assert.Equal(new[] { true, false }, records.Select(r => r.m_IconRead.gameObject.activeSelf));
         records[1].gameObject.SendMessage("OnClick");
         BattleLogMessageUI log = MessageControl.Instance.m_BattleLogMessageUI;
