@@ -4,6 +4,7 @@
 // list, and the persistent BattleData that SyncData finds by name and the battle scenes by tag),
 // each with just the widgets and references those classes read. The windows start hidden;
 // LoginControl opens them. The form checks are wired to the inputs' onChange, as the views do.
+using System.Reflection;
 using UnityEngine;
 
 public class StartScene
@@ -48,6 +49,8 @@ public class StartScene
         loginUI.mConfirmButton = Widget<UIButton>(loginUI.gameObject, "ConfirmButton");
         loginUI.mCancelButton = Widget<UIButton>(loginUI.gameObject, "CancelButton");
         loginUI.mRemenberPasswordToggle = Widget<UIToggle>(loginUI.gameObject, "RememberToggle");
+        foreach (UIInput input in new[] { loginUI.mUserNameInput, loginUI.mPasswordInput })
+            input.onChange.Add(new EventDelegate(loginUI.ChenkInput));
         login.mLoginWindow = loginUI.GetComponent<UIPanel>();
 
         RegisterUI registerUI = Window<RegisterUI>(loginRoot, "RegisterWindow");
@@ -121,7 +124,12 @@ public class StartScene
     {
         RoleAvatarListUI list = Widget<RoleAvatarListUI>(parent, "AvatarList");
         list.m_scrollView = Widget<UIScrollView>(list.gameObject, "ScrollView");
-        list.m_scrollView.gameObject.AddComponent<UIPanel>();
+        // Its panel clips (NGUI's soft clip, the window's width, serialized in the view): scrolling
+        // moves the clip region, whose middle picks the centred avatar.
+        UIPanel strip = list.m_scrollView.gameObject.AddComponent<UIPanel>();
+        FieldInfo clipping = typeof(UIPanel).GetField("mClipping", BindingFlags.Instance | BindingFlags.NonPublic);
+        clipping.SetValue(strip, System.Enum.Parse(clipping.FieldType, "SoftClip"));
+        typeof(UIPanel).GetField("mClipRange", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(strip, new Vector4(0, 0, 960, 256));
         list.m_centerOnChild = Widget<UICenterOnChild>(list.m_scrollView.gameObject, "Avatars");
         for (int i = 0; i < 3; i++)
             Avatar(list.m_centerOnChild.gameObject, list.m_scrollView).transform.localPosition = new Vector3(300 * (i - 1), 0, 0);

@@ -104,6 +104,8 @@ public class AccountTests
         Assert.Contains(role.m_roleNameInput.value, RandomPlayerNameConfig.Instance.m_playerNameList);
 
         StartScene.Click(role.m_womanButton.gameObject);
+        StartScene.Click(role.m_rightButton.gameObject);
+        Engine.RunFor(2f);
         StartScene.Click(role.m_startButton.gameObject);
 
         Assert.True(Engine.RunUntil(() => GameControl.m_self.LoadSceneName == "City Base", 30f), string.Join("\n", game.Steps));
@@ -111,7 +113,7 @@ public class AccountTests
         JsonData body = game.Server.Requests[0]["body"];
         Assert.Equal(role.m_roleNameInput.value, (string)body["name"]);
         Assert.Equal(2, (int)body["gender"]);
-        Assert.Equal("12", (string)body["face_url"]);
+        Assert.Equal("13", (string)body["face_url"]);
         Assert.Equal("9695805721018384", User.m_playerInfo.uid);
         Assert.Equal("雷霆", User.m_playerInfo.playerName);
         Assert.Equal("12", User.m_playerInfo.userPic);
@@ -150,7 +152,7 @@ public class AccountTests
         Assert.Equal(ResStrData.GetString(85), tip.title);
         Assert.Equal(ResStrData.GetString(86), tip.message);
 
-        game.Server.SetReply(1010, null);
+        game.Server.SetReply(1010, StartTests.PlayerAtVip(10));
         StartScene.Click(tip.mConfirmButton.gameObject);
 
         Assert.True(Engine.RunUntil(() => GameControl.m_self.LoadSceneName == "City Base", 30f), string.Join("\n", game.Steps));
@@ -159,6 +161,7 @@ public class AccountTests
         Assert.Equal("123", (string)game.Server.Requests[2]["body"]["pwd"]);
         Assert.False(User.IsAutoLogin);
         Assert.Equal("指挥官", User.m_playerInfo.playerName);
+        Assert.Equal(6, User.m_resource.m_buildQueue.maxVaule);
         Assert.Empty(Engine.Exceptions);
     });
 

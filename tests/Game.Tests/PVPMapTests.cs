@@ -252,7 +252,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J48_TruceAnOccupiedTargetAndAFullMarchQueueStopTheAttack() => Sandbox.Run(() =>
+    public void J48_TruceAnOccupiedTargetAndAFullMarchQueueStopTheAttackAndVip1AllowsASecondMarch() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         PveScenes.Replies(game.Server);
@@ -280,6 +280,11 @@ public class PVPMapTests
         Attack(scene, 99, 6);
         Assert.Equal("等级队列已满请升级vip等级", prompt.m_messageLabel.text);
         Assert.Equal(2, game.Server.Commands.Count(c => c == 1060));
+
+        CityTests.Recharge(game, 1, 170);
+        Attack(scene, 99, 6);
+        Assert.True(Engine.RunUntil(() => !scene.Menu.m_ArmyUI.gameObject.activeSelf, 5));
+        Assert.Equal(3, game.Server.Commands.Count(c => c == 1060));
         Assert.Empty(Engine.Exceptions);
     });
 

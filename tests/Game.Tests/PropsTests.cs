@@ -311,7 +311,7 @@ public class PropsTests
         VipUI vip = city.MenuControl.m_vipControl.m_vipUI;
         Assert.Equal("VIP_shuzi_0", vip.m_vipSprite.spriteName);
         Assert.Equal("再充值100钻石升级为贵宾1（赠送钻石不计）", vip.m_remarkLabel.text);
-        Assert.Equal(3, vip.m_scrollContent.transform.childCount);
+        Assert.Equal(11, vip.m_scrollContent.transform.childCount);
 
         VipItemUI vip2 = vip.m_scrollContent.transform.GetChild(2).GetComponent<VipItemUI>();
         Assert.Equal("VIP2", vip2.m_nameLabel.text);

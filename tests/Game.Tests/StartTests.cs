@@ -1,13 +1,23 @@
 using System.Linq;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
 public class StartTests
 {
+    /// <summary>The server's usual player (1010 -> 1011) at this VIP tier.</summary>
+    public static string PlayerAtVip(int vip)
+    {
+        JsonData reply = JsonMapper.ToObject(NetworkDebugCmd.GetDebugCmdStr(1010))["body"];
+        reply["player"]["vip"] = vip;
+        return reply.ToJson();
+    }
+
     [Fact]
     public void SignInSyncsThePlayersDataThenAsksForCityBase() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
+        game.Server.SetReply(1010, PlayerAtVip(3));
 
         Assert.True(game.SignIn("alice"), string.Join("\n", game.Steps));
 
@@ -16,7 +26,8 @@ public class StartTests
         Assert.Equal("alice", (string)game.Server.Requests[0]["body"]["uname"]);
         Assert.Equal("指挥官", User.m_playerInfo.playerName);
         Assert.Equal(1, User.m_playerInfo.level);
-        Assert.Equal(2, User.m_resource.m_buildQueue.maxVaule);
+        Assert.Equal(3, User.m_playerInfo.vip);
+        Assert.Equal(4, User.m_resource.m_buildQueue.maxVaule);
         Assert.Equal(5000, User.m_resource.crystal.currentValue);
         Assert.Equal(70, User.m_resource.gold.currentValue);
         Assert.Equal(1, User.m_props.GetPropsCountByTemplateId(601204));
@@ -26,7 +37,7 @@ public class StartTests
     });
 
     [Fact]
-    public void RefusedLoginShowsTheErrorAndGoesNoFurther() => Sandbox.Run(() =>
+    public void RefusedLoginShowsTheErrorAndAnExistingAccountLogsInOnTheLoginForm() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1006, "{\"res_code\":2}");
@@ -39,5 +50,23 @@ public class StartTests
         Assert.Equal(ResStrData.GetString(33), tip.m_messageLabel.text);
         Assert.Equal(new[] { 1006 }, game.Server.Commands);
         Assert.True(LoginControl.currentControl.m_welcomeUI.gameObject.activeSelf);
+
+        game.Server.SetReply(1006, "{\"res_code\":8,\"uname\":\"alice\"}");
+        StartScene.Current.ClickLogin();
+        LoginUI form = StartScene.Current.Login.mLoginWindow.GetComponent<LoginUI>();
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(form.mConfirmButton), 10f));
+        Assert.False(form.mConfirmButton.isEnabled);
+        form.mPasswordInput.value = "secret";
+        Assert.True(form.mConfirmButton.isEnabled);
+        form.mUserNameInput.value = "";
+        Assert.False(form.mConfirmButton.isEnabled);
+        form.mUserNameInput.value = "bob";
+        Assert.True(form.mConfirmButton.isEnabled);
+        game.Server.SetReply(1006, null);
+        StartScene.Click(form.mConfirmButton.gameObject);
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(StartScene.Current.ChooseServer.m_enterGameButton), 10f));
+        JsonData login = game.Server.Requests[2]["body"];
+        Assert.Equal("bob", (string)login["uname"]);
+        Assert.Equal("secret", (string)login["pwd"]);
     });
 }
