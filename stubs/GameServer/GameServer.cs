@@ -4,9 +4,11 @@
 // {"cmd":N+1,"cmd_type":2,"body":...}, its body taken from a reply a test set, else from
 // replies/N.json, else from the project's own expected replies (NetworkDebugCmd); or, where a test
 // set an error code, {"cmd":N+1,"error_code":code,"msg":...} with no body. A reply that lists
-// zone servers names this server instead.
+// zone servers names this server instead; the heartbeat of replies/1138.json tells its serverTime
+// plus the seconds since the server started.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -20,6 +22,7 @@ public class GameServer : IDisposable
     readonly Dictionary<int, string> replies = new Dictionary<int, string>();
     readonly Dictionary<int, int> errors = new Dictionary<int, int>();
     readonly List<JsonData> requests = new List<JsonData>();
+    readonly Stopwatch clock = Stopwatch.StartNew();
 
     public int Port { get; private set; }
 
@@ -80,7 +83,8 @@ public class GameServer : IDisposable
                 return "{\"cmd\":" + NET_COMMAND.GetRequestCmdId(cmd) + ",\"error_code\":" + error + ",\"msg\":\"stand-in error\"}";
         }
         string file = Path.Combine(AppContext.BaseDirectory, "replies", cmd + ".json");
-        if (body == null && File.Exists(file))
+        bool own = body == null && File.Exists(file);
+        if (own)
             body = File.ReadAllText(file);
         JsonData reply;
         if (body != null)
@@ -103,6 +107,8 @@ public class GameServer : IDisposable
                 zones[i]["port"] = Port;
             }
         }
+        if (own && reply["body"].ContainsKey("serverTime"))
+            reply["body"]["serverTime"] = (long)reply["body"]["serverTime"] + (long)clock.Elapsed.TotalSeconds;
         return reply.ToJson();
     }
 
