@@ -194,8 +194,19 @@ public class Building : MonoBehaviour {
         SetState(BUILDING_STATE.DISABLE);
     }
 
+    /// <summary>
+    /// The removed resource building leaves its plot empty, to be built on again.
+    /// </summary>
     public void ReBuild()
     {
+        m_city.m_buildings[(int)m_type - 1].Remove(this);
+        m_city.GetAllExistBuilding().Remove(this);
+        m_ui.CloseInfor();
+        Destroy(m_3dmodeObj);
+        Destroy(m_data.gameObject);
+        m_3dmodeObj = null;
+        m_data = null;
+        m_type = BUILDING_TYPE.NOMAO_RESOURCE;
     }
 
     /// <summary>
@@ -391,9 +402,8 @@ public class Building : MonoBehaviour {
 
     public void StartRebuild(IntDelegate callBack)
     {
-        // The callback is called at once with 1 and never reaches the server. A null callBack
-        // throws.
-        callBack(1);
+        // The remove goes to the server as event REBUILD; its reply calls ReBuild.
+        m_city.m_net.StartCreateBuild(m_data, CityNetworkManager.ENEY_TYPE.REBUILD, 0, callBack);
     }
 
     public BUILDING_STATE GetState()

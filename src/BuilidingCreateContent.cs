@@ -182,7 +182,15 @@ public class BuilidingCreateContent : MonoBehaviour
 			return;
 		}
 		
-		_resUI._building.StartBuildResoure(false,0,null,type);
+		Building building = _resUI._building;
+		building.StartBuildResoure(false,0,delegate(int resCode) {
+			// A refused order leaves the plot empty again.
+			if(resCode != 0)
+			{
+				Destroy(building.m_data.gameObject);
+				building.m_data = null;
+			}
+		},type);
 				
 		_resUI.CloseUI();
 		

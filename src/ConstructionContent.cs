@@ -242,6 +242,9 @@ public class ConstructionContent : MonoBehaviour
 	{
 		if(resCode == 0)
 		{
+			// The building is gone: the next enable waits for InitData, as the first one does.
+			_isStart = false;
+			_parentGobj.SendMessage("CloseUI",SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

@@ -167,12 +167,15 @@ public class CityTests
     });
 
     [Fact]
-    public void J14_APlotListsTheResourceBuildingsAndBuildsTheChosenOne() => Sandbox.Run(() =>
+    public void J14_APlotListsTheResourceBuildingsAndBuildsTheChosenOneAfterARefusal() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
         CityBaseScene scene = CityBaseScene.Enter();
         Building plot = Plot(scene.City, 2);
+        game.Server.SetReply(1016, "{\"res_code\":5}");
+        CityBaseScene.Click(ChooseOnPlot(scene, plot, 0).m_Btn_Build.gameObject);
+        Assert.True(Engine.RunUntil(() => plot.m_data == null, 1f));
         BuildingInfoContent info = ChooseOnPlot(scene, plot, 0);
         Assert.True(info.m_Btn_Build.isEnabled);
         game.Server.SetReply(1016, Order(12, 2, "bd_iron_2", CityNetworkManager.ENEY_TYPE.CREATE, Now + 30));
@@ -218,7 +221,7 @@ public class CityTests
     public void J13_J14_J15_AFullQueueStopsBuildingAndUpgradingWithItsMessage() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
-        JsonData map = JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "1012.json")));
+        JsonData map = Map();
         map["buildingsArr"][0]["FinishUPTime"] = 1442962202 + 600;
         map["buildingsArr"][1]["FinishUPTime"] = 1442962202 + 600;
         game.Server.SetReply(1012, map.ToJson());
@@ -363,27 +366,73 @@ public class CityTests
     });
 
     [Fact]
-    public void J17_RemovingAResourceBuildingAsksForOkAndSendsNothing() => Sandbox.Run(() =>
+    public void J11_J15_J16_ACityAtLevelThreeLoadsAndUpgradesFinishByTheirTimerWithTheNextLevel() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
+        JsonData map = Map();
+        for (int i = 2; i < map["buildingsArr"].Count; i++) map["buildingsArr"][i]["level"] = 3;
+        game.Server.SetReply(1012, map.ToJson());
         Assert.True(game.SignIn());
         CityBaseScene scene = CityBaseScene.Enter();
-        Building iron = scene.City.GetBuilding(BUILDING_TYPE.IRON_FATCORY, 1);
-        Open(iron, scene.UIControl.m_ResoucesUI.m_CommonBgUI, "铝矿 等级:1");
+        BuildingUIControl ui = scene.UIControl;
+        Open(scene.City.GetBuilding(BUILDING_TYPE.IRON_FATCORY, 1), ui.m_ResoucesUI.m_CommonBgUI, "铝矿 等级:3");
+        Assert.Equal("每小时生产300铝矿，并提供6K的铝矿容量", ui.m_ResoucesUI.m_ConstructionUI.m_Description.text);
+        Close(ui.m_ResoucesUI.m_ConstructionUI);
+        Open(scene.City.GetBuilding(STORE, 1), ui.m_WarhouseUI.m_CommonBgUI, "仓库 等级:3");
+        Close(ui.m_WarhouseUI.m_ConstructionUI);
+
+        Building post = scene.City.GetBuilding(BUILDING_TYPE.COMMAND_POST);
+        UpgradeByTheTimer(game, post, ui.m_CommondCenterUI.m_CommonBgUI, ui.m_CommondCenterUI.m_ConstructionUI, "作战指挥部 等级:2");
+        Assert.Equal(3, scene.City.m_cmdCenterLevel);
+        Assert.Equal(180, post.m_data.m_upLevelNeedTime);
+        Assert.Equal("作战指挥部 等级:3", ui.m_CommondCenterUI.m_CommonBgUI.m_MainTitle.text);
+        Close(ui.m_CommondCenterUI.m_ConstructionUI);
+        Building school = scene.City.GetBuilding(BUILDING_TYPE.SCIENCE_SCHOOL);
+        UpgradeByTheTimer(game, school, ui.m_TechnologyUI.m_CommonBgUI, ui.m_TechnologyUI.m_ConstructionUI, "科研中心 等级:1");
+        Assert.Equal(2, school.m_data.m_level);
+        Assert.Equal(120, school.m_data.m_upLevelNeedTime);
+        Assert.Equal("bd_500003_0", school.m_data.m_instanceId);
+        Assert.Equal(0, User.m_resource.m_buildQueue.currentValue);
+        Assert.Empty(Engine.Exceptions);
+    });
+
+    [Fact]
+    public void J17_RemovingAnIronMineAndAnOilWellLeavesEmptyPlotsToBuildOn() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        JsonData map = Map();
+        map["buildingsArr"].Add(JsonMapper.ToObject("{\"instance_id\":\"bd_500013_2\",\"template_id\":500013,\"index\":2,\"position\":2,\"FinishBldTime\":0,\"FinishUPTime\":0,\"bldType\":13,\"level\":1}"));
+        game.Server.SetReply(1012, map.ToJson());
+        Assert.True(game.SignIn());
+        CityBaseScene scene = CityBaseScene.Enter();
+        ResoucesUI ui = scene.UIControl.m_ResoucesUI;
         ConformOKMessageBox box = CommonUIManager.Instance.m_okMessageBox;
-        int sent = game.Server.Commands.Count;
 
-        CityBaseScene.Click(scene.UIControl.m_ResoucesUI.m_ConstructionUI.m_Btn_Remove.gameObject);
-        Assert.True(box.gameObject.activeSelf);
-        Assert.Equal("您确定要移除此建筑?", box.m_text1.text);
-        box.GetComponentInChildren<UIInput>().value = "ok";
-        CityBaseScene.Click(box.gameObject);
-        Engine.RunFor(0.5f);
+        foreach ((BUILDING_TYPE type, int index, string title) in new[] { (BUILDING_TYPE.IRON_FATCORY, 1, "铝矿 等级:1"), (BUILDING_TYPE.OIL_WELL, 2, "钛矿 等级:1") })
+        {
+            Building building = scene.City.GetBuilding(type, index);
+            string instance = building.m_data.m_instanceId;
+            Open(building, ui.m_CommonBgUI, title);
+            game.Server.SetReply(1016, Order((int)type, index, instance, CityNetworkManager.ENEY_TYPE.REBUILD, 0));
+            CityBaseScene.Click(ui.m_ConstructionUI.m_Btn_Remove.gameObject);
+            Assert.Equal("您确定要移除此建筑?", box.m_text1.text);
+            box.GetComponentInChildren<UIInput>().value = "ok";
+            CityBaseScene.Click(box.gameObject);
+            Assert.True(Engine.RunUntil(() => building.m_data == null, 1f));
 
-        Assert.False(box.gameObject.activeSelf);
-        Assert.Equal(BUILDING_TYPE.IRON_FATCORY, iron.m_type);
-        Assert.Equal(Building.BUILDING_STATE.NOMAL, iron.GetState());
-        Assert.DoesNotContain(game.Server.Commands.Skip(sent), c => c == 1016 || c == 1018);
+            JsonData order = game.Server.Requests.Last(r => (int)r["cmd"] == 1016)["body"];
+            Assert.Equal(7, (int)order["event_type"]);
+            Assert.Equal(instance, (string)order["instance_id"]);
+            Assert.Equal(BUILDING_TYPE.NOMAO_RESOURCE, building.m_type);
+            Assert.DoesNotContain(building, scene.City.GetAllExistBuilding());
+            Assert.False(ui.gameObject.activeSelf);
+        }
+
+        Building plot = Plot(scene.City, 1);
+        game.Server.SetReply(1016, Order(13, 1, "bd_oil_1", CityNetworkManager.ENEY_TYPE.CREATE, Now + 30));
+        CityBaseScene.Click(ChooseOnPlot(scene, plot, 1).m_Btn_Build.gameObject);
+        Assert.True(Engine.RunUntil(() => plot.GetState() == Building.BUILDING_STATE.BUILDING, 1f));
+        Assert.Equal(BUILDING_TYPE.OIL_WELL, plot.m_type);
         Assert.Empty(Engine.Exceptions);
     });
 
@@ -430,6 +479,23 @@ public class CityTests
     });
 
     static long Now => ServerTimeUtil.GetInstance().GetServerTime();
+
+    /// <summary>The city of replies/1012.json, for a test to change.</summary>
+    static JsonData Map() => JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "1012.json")));
+
+    /// <summary>Upgrades a building from its panel for 60 s; the heartbeat tells a minute later and the timer finishes it.</summary>
+    static void UpgradeByTheTimer(TestGame game, Building building, CommonBgUI bg, ConstructionContent panel, string title)
+    {
+        Open(building, bg, title);
+        string instance = building.m_data.m_instanceId;
+        game.Server.SetReply(1018, Order((int)building.m_type, 0, instance, CityNetworkManager.ENEY_TYPE.UP_LEVEL, Now + 60));
+        CityBaseScene.Click(panel.m_Btn_Upgrade.gameObject);
+        Assert.True(Engine.RunUntil(() => building.GetState() == Building.BUILDING_STATE.UP_LEVELING, 1f));
+        game.Server.SetReply(1018, Order((int)building.m_type, 0, instance, CityNetworkManager.ENEY_TYPE.UP_LEVEL_FINISH, 0));
+        game.Server.SetReply(1138, "{\"res_code\":0,\"serverTime\":" + (Now + 60) + "}");
+        Assert.True(Engine.RunUntil(() => building.GetState() == Building.BUILDING_STATE.NOMAL, 6f));
+        Assert.Equal(6, (int)game.Server.Requests.Last(r => (int)r["cmd"] == 1018)["body"]["event_type"]);
+    }
 
     /// <summary>The player, a frame after the message shows, clicks its confirm button.</summary>
     static void Confirm()
