@@ -510,7 +510,7 @@ public class CityTests
         ",\"event_type\":" + (int)evt + ",\"FinishBldTime\":" + finish + ",\"FinishUPTime\":" + finish + ",\"gold\":" + gold + "}";
 
     /// <summary>The player recharges (1136 -> 1137, a test's own pay) and comes out at vip with gold.</summary>
-    public static void Recharge(TestGame game, int vip, int gold)
+    internal static void Recharge(TestGame game, int vip, int gold)
     {
         game.Server.SetReply(1136, "{\"res_code\":0,\"vip\":" + vip + ",\"gold\":" + gold + ",\"recharge\":1,\"recharge_gold\":" + gold + "}");
         CommonNetwork.GetInstance().Recharge(1, null);
