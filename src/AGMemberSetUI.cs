@@ -190,9 +190,11 @@ public class AGMemberSetUI : MonoBehaviour {
 	
 	/// <summary>
 	/// A vice leader looking at a member can kick only. The promote label is set on a hidden
-	/// button, and mail and chat keep whatever click handlers an earlier layout left on them.
+	/// button, and mail and chat get their own click handlers here.
 	/// </summary>
 	private void Lead_vVsMemberMenu(){
+		UIEventListener.Get(m_1Button.gameObject).onClick = SendMail;
+		UIEventListener.Get(m_2Button.gameObject).onClick = Chat;
 		m_1Button.gameObject.SetActive(true);
 		m_2Button.gameObject.SetActive(true);
 		m_3Button.gameObject.SetActive(false);
