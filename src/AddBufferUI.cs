@@ -89,7 +89,7 @@ public class AddBufferUI : MonoBehaviour
                     child.GetComponent<ResPropsUI>().onUseProps = OnUsePropsFinish;
                     child.GetComponent<UIDragScrollView>().scrollView = m_scrollView;
                 }
-                count = mContentTransform.childCount;
+                count = resPropsConfig.propsIds.Count;
             }
             else
             {
