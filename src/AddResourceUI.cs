@@ -90,7 +90,7 @@ public class AddResourceUI : MonoBehaviour
                     child.GetComponent<ResPropsUI>().propsInfo = info;
                     child.GetComponent<UIDragScrollView>().scrollView = m_scrollView;
                 }
-                count = mContentTransform.childCount;
+                count = resPropsConfig.propsIds.Count;
             }
             else
             {
