@@ -50,6 +50,7 @@ public class ArmyTankSelectMessageUI : MonoBehaviour {
         _maxCount = armyCount + commCount + upCount;
 
         Init();
+        _isStart = true;
         
         // Handlers are assigned rather than added, so reopening the dialog does not stack clicks.
         UIEventListener listener = UIEventListener.Get( m_ButtonConfirm.gameObject );
