@@ -189,7 +189,7 @@ public class ArnaNet : MonoBehaviour {
     public void StartReadReport(VoidDelegate callBack,int queueid)  // 设置已读
     {
 
-        NetworkUtil.SendData(new NetworkRequestData(1152, SERVER_TYPE.ROOM, new NetCmd_ReadJJcRecord(), 3, ResStrData.GetString(21), ResStrData.GetString(73)));
+        NetworkUtil.SendData(new NetworkRequestData(1154, SERVER_TYPE.ROOM, new NetCmd_ReadJJcRecord(), 3, ResStrData.GetString(21), ResStrData.GetString(73)));
 
         m_callBack = callBack;
     }
