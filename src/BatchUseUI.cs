@@ -36,8 +36,8 @@ public class BatchUseUI : MonoBehaviour
 
 	void UpdateContent ()
 	{
-		// The slider gets one step per owned item, so dragging lands on whole counts.
-		m_numProgress.numberOfSteps = mPropsInfo.propsNum;
+		// The slider gets one step per possible count (0..owned), so dragging lands on whole counts.
+		m_numProgress.numberOfSteps = mPropsInfo.propsNum + 1;
 		m_nameLabel.text = mPropsInfo.propsTemplate.name;
 		m_desLabel.text = mPropsInfo.propsTemplate.des;
 		useNum = 0;
