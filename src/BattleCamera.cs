@@ -98,7 +98,7 @@ public class BattleCamera : MonoBehaviour {
         {
             case BATTLE_CAMERA_STATE.NOMAL:
                 SetState(BATTLE_CAMERA_STATE.ROTATE);
-                User.m_battleConfigData.m_cameraConfig = 1;
+                User.m_battleConfigData.m_cameraConfig = (int)BATTLE_CAMERA_STATE.ROTATE;
                 break;
             case BATTLE_CAMERA_STATE.ROTATE:
                 // While the camera is tweening back, a ROTATE request is ignored.
@@ -108,7 +108,7 @@ public class BattleCamera : MonoBehaviour {
                 else
                 {
                     SetState(BATTLE_CAMERA_STATE.NOMAL);
-                    User.m_battleConfigData.m_cameraConfig = 0;
+                    User.m_battleConfigData.m_cameraConfig = (int)BATTLE_CAMERA_STATE.NOMAL;
                 }
                 break;
             case BATTLE_CAMERA_STATE.FAR:
