@@ -7,8 +7,8 @@ using UnityEngine;
 public class BattleController : MonoBehaviour 
 {
     /// <summary>
-    /// Results are seen from the first side: GAME_LOSE when it is wiped out, GAME_WIN when the
-    /// second side is; PEACE means the fight goes on.
+    /// Results are seen from the player's side: GAME_LOSE when it is wiped out, GAME_WIN when the
+    /// enemy side is; PEACE means the fight goes on.
     /// </summary>
     public const int GAME_WIN = 0;
     public const int GAME_LOSE = 1;
@@ -295,13 +295,13 @@ public class BattleController : MonoBehaviour
 
     private int CheckIsLiveTank()
     {
-        // The first side is checked first, so if both are dead the result is GAME_LOSE.
-        bool isDead=m_first.GetAllDead();
+        // The player's side is checked first, so if both are dead the result is GAME_LOSE.
+        bool isDead=m_player.GetAllDead();
         if(isDead)
         {
             return GAME_LOSE;
         }
-        isDead=m_two.GetAllDead();
+        isDead=m_enemy.GetAllDead();
         if(isDead)
         {
             return GAME_WIN;
