@@ -187,6 +187,7 @@ public class BattleLevelControl : MonoBehaviour {
             }
             else 
             {
+                StopRaids();
                 //完成了10次战斗，停止扫荡
                 if (LevelRaidsUtil.Instance.raidsResultList.Count >= LevelRaidsUtil.RaidsNum)
                 {
@@ -199,6 +200,7 @@ public class BattleLevelControl : MonoBehaviour {
         else
         {
             //体力不足，停止
+            StopRaids();
             CommonUIManager.Instance.m_messageTip.Show("提示", "体力不足，已停止扫荡。");
         }
 
