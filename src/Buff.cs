@@ -152,7 +152,7 @@ public class Buff : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only the surplus over 10000 is carried over; an exact 10000 is not reset. At zero or below,
+	/// Only the surplus over 10000 is carried over. At zero or below,
 	/// the manager removes and destroys this buff.
 	/// </summary>
 	private void DecTime()
@@ -161,7 +161,7 @@ public class Buff : MonoBehaviour {
 
 		if (m_time > 0)
 		{
-			if (m_tickTime > 10000)
+			if (m_tickTime >= 10000)
 			{
 				m_tickTime = m_tickTime - 10000;
 			}
