@@ -182,6 +182,8 @@ public class BuffManager : MonoBehaviour {
 		{
 			for(int i = 0; i < m_bfConfig.Length; ++i)
 			{	
+				if( m_bfConfig[i] == null ) continue;
+				
 				GameObject obj = GameObject.Instantiate(m_bfConfig[i]) as GameObject;
 				
 				obj.transform.parent = thisTransform;
@@ -211,8 +213,7 @@ public class BuffManager : MonoBehaviour {
 			
 			m_bfConfig = new GameObject[allBFNumber];
 			
-			// Zero or negative ids leave a null slot, which ConfigBF would later pass to
-			// Instantiate.
+			// Zero or negative ids leave a null slot, which ConfigBF skips.
 			for(int i = allBFNumber - 1 ; i >= 0; --i)
 			{
 				if( data[i] > 0 )
