@@ -88,7 +88,7 @@ public class BuffUI : MonoBehaviour {
 	public void ShowBF( int index )
 	{
 		//关闭其他按钮的界面
-		for( int i= 0 ; i< MAX_BUFFER_BUTTON_NUMBER - 1  ; i++ )
+		for( int i= 0 ; i< MAX_BUFFER_BUTTON_NUMBER  ; i++ )
 		{
 			if( i != index )
 			{
@@ -331,15 +331,14 @@ public class BuffUI : MonoBehaviour {
 						if( m_buffButton[ allButtonIndex ].activeSelf == false )
 						{
 							m_buffButton[ allButtonIndex ].SetActive( true );
-
-							if( totalPercent > 0 )
-							{
-								m_bfValue[ allButtonIndex ].text = ZHENG_SINGLE + totalPercent + VALULE_SINGLE;
-							}
-							else
-							{
-								m_bfValue[ allButtonIndex ].text = totalPercent + VALULE_SINGLE;
-							}
+						}
+						if( totalPercent > 0 )
+						{
+							m_bfValue[ allButtonIndex ].text = ZHENG_SINGLE + totalPercent + VALULE_SINGLE;
+						}
+						else
+						{
+							m_bfValue[ allButtonIndex ].text = totalPercent + VALULE_SINGLE;
 						}
 				
 						//如果展开buff界面
