@@ -669,7 +669,7 @@ public class Built : MonoBehaviour {
 				int critHitPercent = m_selfTank.m_critPercent + critBuffpercent - objTankData.m_defancePercent;
 				// Crit uses the same roll shifted by the miss band, so the crit range sits right
 				// after the miss range.
-				if(randRes < (critHitPercent + deff)){
+				if(randRes < (critHitPercent + Mathf.Max(deff, 0))){
 					m_isCritAttack = true;
 				}
 

@@ -238,7 +238,7 @@ public class CellBall : MonoBehaviour {
                     // The same roll decides crit: since a hit means randomValue >= randomStart,
                     // crit happens in [randomStart, randomStart + attckPercent). With 1000 and
                     // 2000 that is rolls 1000 to 2999, a 20% chance.
-                    if (randomValue < attckPercent + randomStart)
+                    if (randomValue < attckPercent + Mathf.Max(randomStart, 0))
                     {
                         m_isCritAttack = true;
                     }

@@ -310,5 +310,6 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static int Abs(int value) => Math.Abs(value);
         public static float Abs(float f) => Math.Abs(f);
+        public static int Max(int a, int b) => a > b ? a : b;
     }
 }
