@@ -462,10 +462,6 @@ public class GameUIAtlas
 
 public class COLOR_DEFINE
 {
-	/// <summary>
-	/// Unity Color channels run 0 to 1, so values of 255 clamp to full intensity wherever they are
-	/// used.
-	/// </summary>
-	public static Color ORANGE = new Color(255f,144f,0,255f);
-	public static Color PURPLE = new Color(255f,0f,255f,255f);
+	public static Color ORANGE = new Color(1f,144f/255f,0,1f);
+	public static Color PURPLE = new Color(1f,0f,1f,1f);
 }
