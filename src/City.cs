@@ -153,7 +153,9 @@ public class City : MonoBehaviour {
 			case BUILDING_TYPE.TAI_FATCORY:
 			// Resource factories are also appended to their own type list, so the type loops in
 			// ProBuildingData see them.
-			m_buildings[(int)type -1].Add(build);
+			if (!m_buildings[(int)type -1].Contains(build)) {
+				m_buildings[(int)type -1].Add(build);
+			}
 			break;
 		}
 
@@ -302,8 +304,7 @@ public class City : MonoBehaviour {
 		case BUILDING_TYPE.IRON_FATCORY:
 			case BUILDING_TYPE.OIL_WELL:
 			case BUILDING_TYPE.LEAD_FATCORY:
-				// Only this branch switches to LAND mode. The TAI branch changes the bottom UI but
-				// keeps the current mode.
+				// This branch and the TAI branch below both switch to LAND mode.
 				typeInt = RESOURCE_BUILDING_MAX;
 			
 				SetCityMode(MODE.LAND);
@@ -314,6 +315,10 @@ public class City : MonoBehaviour {
 			case BUILDING_TYPE.TAI_FATCORY:
 			case BUILDING_TYPE.NOMAO_RESOURCE:
 			case BUILDING_TYPE.TAI_RESOURCE:
+				if (type == BUILDING_TYPE.TAI_FATCORY) {
+					typeInt = RESOURCE_BUILDING_MAX+1;
+				}
+				SetCityMode(MODE.LAND);
 				m_mainBottomUI.ChangeModeLand();
 				nextCamera = m_landCameraRoot.transform.GetChild(0).camera;
 				go = m_buildings[typeInt][index].gameObject;
