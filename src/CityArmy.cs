@@ -14,6 +14,7 @@ public class CityArmy : MonoBehaviour
     private int m_count;
 
     private bool m_isShowDebugMenu = false;
+    private bool m_isInited = false;
 
     public void ShowArmy()
     {
@@ -24,7 +25,7 @@ public class CityArmy : MonoBehaviour
 
         // The first call reserves 24 UI entries at the end of the shared list; m_startIndex marks
         // where they begin.
-        if ( 0 == m_count )
+        if ( !m_isInited )
         {
             Init();
         }
@@ -76,6 +77,7 @@ public class CityArmy : MonoBehaviour
 
     private void Init()
     {
+        m_isInited = true;
         m_2duis = Building2dUIs.s_instance;
         m_startIndex = m_2duis.m_list.Count;
 
@@ -91,13 +93,17 @@ public class CityArmy : MonoBehaviour
 
     private void Cleaer()
     {
+        for ( int n = 0; n < m_count; n++ )
+        {
+            m_2duis.m_list[ m_startIndex + n ].CloseUI();
+        }
+
         for ( int i = 0; i < m_thisTransform.childCount; i++ )
         {
             Transform t_1 = m_thisTransform.GetChild( i );
             for ( int j = 0; j < t_1.childCount; j++ )
             {
                 Transform t_2 = t_1.GetChild( j );
-                m_2duis.m_list[ m_startIndex + i * j ].CloseUI();
                 for ( int k = 0; k < t_2.childCount; k++ )
                 {
                     Transform t_3 = t_2.GetChild( k );
