@@ -59,7 +59,7 @@ public class CommandUpgradeConfig : MonoBehaviour
     /// </summary>
     public CommandUpgrade GetCommandUpgrade(int level)
     {
-        if (m_commandUpgradeList != null && level > 0 && level < m_commandUpgradeList.Count)
+        if (m_commandUpgradeList != null && level > 0 && level <= m_commandUpgradeList.Count)
         {
             CommandUpgrade data = m_commandUpgradeList[level - 1];
 
@@ -75,7 +75,7 @@ public class CommandUpgradeConfig : MonoBehaviour
     /// </summary>
     public int GetCommandTroopsNum(int level)
     {
-        if (m_commandUpgradeList != null && level > 0 && level < m_commandUpgradeList.Count)
+        if (m_commandUpgradeList != null && level > 0 && level <= m_commandUpgradeList.Count)
         {
             CommandUpgrade data = m_commandUpgradeList[level - 1];
             return data.troopsNum;
