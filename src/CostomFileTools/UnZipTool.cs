@@ -131,7 +131,7 @@ namespace CostomFileTools
                 addFile.Read(buffer, 0, buffer.Length);
 
                 //设置ZipEntry对象  
-                ZipEntry entry = new ZipEntry(Name.Substring(filesdirectorypath.Length - dirnamelength));
+                ZipEntry entry = new ZipEntry(Name.Substring(Path.GetFullPath(filesdirectorypath).Length - dirnamelength));
                 entry.DateTime = (DateTime)obj.Value;
                 entry.Size = addFile.Length;
                 addFile.Close();
@@ -254,12 +254,19 @@ namespace CostomFileTools
 
                     //创建文件目录  
                     CreateDirList(fileName);
+                    if (theEntry.IsDirectory)
+                    {
+                        continue;
+                    }
                     string theFileName = filescreatepath + UnZipTool.FILE_PATH_SPLIT_CHAR + fileName;
                     string pathAndName = theFileName.Replace('\\', UnZipTool.FILE_PATH_SPLIT_CHAR);       //统一分隔符
                     FileStream streamWriter = File.Create(pathAndName);
-                    byte[] data = new byte[theEntry.Size];
-                    s.Read(data, 0, data.Length);
-                    streamWriter.Write(data, 0, data.Length);
+                    byte[] data = new byte[2048];
+                    int size;
+                    while ((size = s.Read(data, 0, data.Length)) > 0)
+                    {
+                        streamWriter.Write(data, 0, size);
+                    }
                     streamWriter.Close();
                     //设置文件最后修改时间  
                     File.SetLastWriteTime(theFileName, theEntry.DateTime);
