@@ -242,6 +242,8 @@ public class DragPlane : MonoBehaviour
                 Debug.Log("drag move plane begin");		
                 FingerIndex = fingerIndex;
                 FingerPos = fingerPos;
+                m_lastMoveTouchPos = fingerPos;
+                m_last2MoveTouchpos = fingerPos;
                 Dragging = true;
                Vector3 movePos = TouchPlane(fingerPos);
 		        if (movePos != Vector3.zero )
