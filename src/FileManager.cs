@@ -86,8 +86,8 @@ public class FileManager
     }
 
     /// <summary>
-    /// The path is built each call from the current user name, but mUserConfigDic is loaded only
-    /// once, so after a switch of user the old user's values are written to the new file.
+    /// The path is built each call from the current user name, and mUserConfigDic is reloaded
+    /// whenever that path differs from the one it was loaded from.
     /// </summary>
     private static string GetUserConfigDataPath()
     {
@@ -165,9 +165,10 @@ public class FileManager
     public static void SetUserConfig(string value, string key)
     {
         string dataPath = GetUserConfigDataPath();
-        if (mUserConfigDic == null)
+        if (mUserConfigDic == null || mUserConfigPath != dataPath)
         {
             mUserConfigDic = ReadConfigXmlToDictionary(dataPath);
+            mUserConfigPath = dataPath;
         }
         if (mUserConfigDic.ContainsKey(key))
         {
@@ -182,9 +183,11 @@ public class FileManager
 
     public static string GetUserConfig(string key)
     {
-        if (mUserConfigDic == null)
+        string dataPath = GetUserConfigDataPath();
+        if (mUserConfigDic == null || mUserConfigPath != dataPath)
         {
-            mUserConfigDic = ReadConfigXmlToDictionary(GetUserConfigDataPath());
+            mUserConfigDic = ReadConfigXmlToDictionary(dataPath);
+            mUserConfigPath = dataPath;
         }
         if (mUserConfigDic.ContainsKey(key))
         {
