@@ -254,9 +254,9 @@ public class FormationAttackContent : MonoBehaviour
                         //检查出征个数
                         int executeCount = User.m_userTaskExecuteData.GetExecuteCount();
 
-                        // Uses <=, so a launch is still allowed when the running count equals the
+                        // Uses <, so a launch is refused once the running count reaches the
                         // VIP runQueue limit.
-                        if (executeCount <= VipConfig.Instance.GetVipInfoByIndex(User.m_playerInfo.vip).runQueue)
+                        if (executeCount < VipConfig.Instance.GetVipInfoByIndex(User.m_playerInfo.vip).runQueue)
                         {
                             // The handler is replaced with = before each request, so only the most
                             // recent screen gets the reply.
@@ -272,7 +272,7 @@ public class FormationAttackContent : MonoBehaviour
                         //检查出征个数
                         int garrisonCount = User.m_userTaskExecuteData.GetExecuteCount();
 
-                        if (garrisonCount <= VipConfig.Instance.GetVipInfoByIndex(User.m_playerInfo.vip).runQueue)
+                        if (garrisonCount < VipConfig.Instance.GetVipInfoByIndex(User.m_playerInfo.vip).runQueue)
                         {
                             NetManager.Instance.TaskArmyNet.onGarrison = OnBattleCallBack;
                             NetManager.Instance.TaskArmyNet.RequestGarrison(_armyUI._mapInfo.baseID, _attackFormationDataList);
