@@ -289,7 +289,10 @@ public class GameControl : MonoBehaviour {
 	void Start () 
 	{
 		// Skips the PLAY_MOVE intro and goes straight to login.
-		SetState( (int)STATE.LOGIN );
+		if( m_loginRoot != null )
+		{
+			SetState( (int)STATE.LOGIN );
+		}
 	}
 	
 	// Update is called once per frame
