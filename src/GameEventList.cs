@@ -177,7 +177,7 @@ public class GameEventList : MonoBehaviour {
     /// </summary>
     void OnDestroy()
     {
-        if (self != null)
+        if (self == this)
         {
             self.PrintEvent();
             self = null;
