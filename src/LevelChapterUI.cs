@@ -166,7 +166,7 @@ public class LevelChapterUI : MonoBehaviour
                 m_currentChapterFlag.SetActive(true);
                 m_currentChapterFlag.transform.parent = chapter;
                 // Lifts the flag 110 units above the tile.
-                m_currentChapterFlag.transform.localPosition = new Vector3(0f, chapter.localPosition.y + 110f, 0f);
+                m_currentChapterFlag.transform.localPosition = new Vector3(0f, 110f, 0f);
             }
         }
     }
