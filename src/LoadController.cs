@@ -22,6 +22,7 @@ public class LoadController : MonoBehaviour {
 	string m_progressLabel;
 	bool m_isBeginLoad;
 	string m_pakgeLevelPath;
+	static AssetBundle s_pakgeBundle;
 	// Use this for initialization
 	void Awake()
 	{
@@ -143,7 +144,12 @@ public class LoadController : MonoBehaviour {
 			m_pakgeLevelPath = GameControl.m_self.m_loadPakgeScenePath;
 			Debug.Log("load asset bound : " + m_pakgeLevelPath);
 			// The bundle is opened before LoadLevelAsync so that its scene can be found by name.
+			if(s_pakgeBundle != null)
+			{
+				s_pakgeBundle.Unload(false);
+			}
 			AssetBundle bundle = AssetBundle.CreateFromFile(m_pakgeLevelPath);
+			s_pakgeBundle = bundle;
 			Object obj = bundle.mainAsset;
 			m_loadAsync = Application.LoadLevelAsync(m_loadLevelName);
 			
