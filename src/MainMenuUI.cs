@@ -746,15 +746,15 @@ public class PowerUPUI : MonoBehaviour
         //SAT百分比
         int totalSat = User.m_userTechnologyData.GetTankTechTotalLevel();
         // Tech progress measures total tank tech level against 8 per point of prestige. Zero
-        // prestige divides by zero.
-        progress = totalSat / (8f * User.m_resource.prestige);
+        // prestige is shown as 0%.
+        progress = User.m_resource.prestige != 0 ? totalSat / (8f * User.m_resource.prestige) : 0;
         powerNum = 0;
         SetItemData(POWER.SAT, progress, "" + powerNum);
 
         //兵强百分比
         float tempPower = User.m_userTankData.m_TankFormationMinPower;
         float allPower = User.m_userTankData.m_TankFactoryCanMaxPower;
-        progress = tempPower / allPower;
+        progress = allPower != 0 ? tempPower / allPower : 0;
         TankPropertyInfo tempp = BuildBaseDataUtil.Inst.m_TankDataUtil.GetPropertyInfoById(User.m_userTankData.m_TankFactoryCanMaxPowerTankId);
         string tname = string.Empty;
         if (tempp != null)
