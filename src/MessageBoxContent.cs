@@ -317,13 +317,14 @@ public class MessageBoxContent : MonoBehaviour {
     }
 
     /// <summary>
-    /// No onConfirm is assigned, so pressing confirm runs whatever callback the shared tip kept
-    /// from the last prompt that set one.
+    /// onConfirm is set to an empty handler, so pressing confirm does nothing beyond closing the
+    /// notice.
     /// </summary>
     public void ShowTankQueueBackMessage() {
         _title = "提  示";
         _message = "部队已经返回！";
 
+        CommonUIManager.Instance.m_messageTip.onConfirm = OnShowNotEnoughMessageConfirm;
         CommonUIManager.Instance.m_messageTip.Show(_title, _message, "确 定", string.Empty, true);
     }
 
