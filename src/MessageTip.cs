@@ -149,6 +149,7 @@ public class MessageTip : BaseTip
 	{
 		// Shows with the previous content but resets close-on-confirm to true.
 		mCloseOnConfirm = true;
+		UpdateContent();
 		ShowBase();
 	}
 
