@@ -254,8 +254,6 @@ public class NetworkDebugCmd
 						+ "{\"size\":1,"+ face2 +"," +mpStr+ "\"t\":["+tank+"]" +err+ "}}";
 				break;
 		case (int)CMD_GAME.BATTLE_WITH_BUILDING:
-				str += ((int)CMD_GAME.BATTLE_WITH_BUILDING+ 1) + ",\"body\":";
-
 				string threeDBuilding = "\"3dmode\":[1021,1021,1021,1021,1021]";//3d模型
 				str += ((int)CMD_GAME.CMD_RESET+ 1) + ",\"body\":";
 
@@ -293,9 +291,9 @@ public class NetworkDebugCmd
 				int mpBuilding=90;
 				string mpStrBuilding="\"power_time\":"+serverTimeBuilding+",\"mp\":"+mpBuilding+",";
 
-				// This skill entry ends with a comma, and the next concatenation adds another.
-				string skills = "\"skill\":[{\"id\":260001,\"index\":1,\"aIndex\":1,\"time\":106425}],";
-                string tickTimeBuilding="\ticktime\":165";
+				// This skill entry ends without a comma, and the next concatenation adds one.
+				string skills = "\"skill\":[{\"id\":260001,\"index\":1,\"aIndex\":1,\"time\":106425}]";
+                string tickTimeBuilding="\"ticktime\":165";
 				str+="{\"res_code\":0,\"battleId\":123456,\"seed\":123,\"scene\":" + sceneBuilding 
 						+"," + skills 
 						+","+ tickTimeBuilding
