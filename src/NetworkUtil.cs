@@ -149,17 +149,16 @@ public class NetworkUtil
 	}
 	
 	/// <summary>
-	/// The lookup uses the combined key, while the read uses the bare cmdId. The two agree only
-	/// when the type is 0.
+	/// The lookup and the read both use the reply id of cmdId, the key ResponseData stores entries
+	/// under.
 	/// </summary>
 	public static void CancelAutoRetry(int cmdId , SERVER_TYPE type)
 	{
-		int cmdHeader = (int)type << 16 ;
-		int key = cmdId | cmdHeader;
+		int key = NET_COMMAND.GetRequestCmdId(cmdId);
 		
 		if(m_net.m_autoNetDatas.ContainsKey( key ))
 		{
-			NetworkRequestData removeRequestData = m_net.m_autoNetDatas[cmdId];
+			NetworkRequestData removeRequestData = m_net.m_autoNetDatas[key];
 			removeRequestData.m_isAutoRetry = false;
 		}		
 
@@ -172,11 +171,12 @@ public class NetworkUtil
 	{
 		int ret = 0;
 		
-		// Requests built here get the default server type and the standard waiting text.
+		// Requests built here get the given server type and the standard waiting text.
 		ret = SendCmdData(
 		new NetworkRequestData
 		{
 		cmdID		= cmdId,
+		cmdType		= type,
 		requestBody	= obj,
 		sendOption	= sendOption,
 		waitingText = ResStrData.GetString(21)
@@ -353,8 +353,7 @@ public class NetworkUtil
 			Debug.Log(cmdId);
 			JsonData body  = recData["body"];
 			Net_Command_ResponseInfo_Map.DispatchCmdJsonData(cmdId , cmdType , body , requestData);
-			// m_autoNetDatas is keyed by the bare cmdId here, which is not the combined key
-			// checked in CancelAutoRetry.
+			// m_autoNetDatas is keyed by the reply's cmd here, as CancelAutoRetry looks it up.
 			if(requestData.m_isAutoRetry && m_net.m_autoNetDatas.ContainsKey(cmdId))
 			{
 				m_net.m_autoNetDatas.Remove(cmdId);
