@@ -27,6 +27,8 @@ public class OreMapUI : MonoBehaviour
 	private bool m_needLocation;
 	private int m_needLocationX;
 	private int m_needLocationY;
+
+	private GameObject m_locationFlag;
 	
     private bool mStarted;
 
@@ -329,8 +331,15 @@ public class OreMapUI : MonoBehaviour
 
 		if (tf != null)
 		{
+			if (m_locationFlag != null)
+			{
+				Destroy(m_locationFlag);
+			}
+
 			GameObject flag = Object.Instantiate(m_locationFab) as GameObject;
+			flag.transform.parent = tf;
 			flag.transform.position = tf.position;
+			m_locationFlag = flag;
 		}
 	}
 
