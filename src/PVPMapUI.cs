@@ -91,12 +91,13 @@ public class PVPMapUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// int.Parse throws on non-numeric input; ChenkInput only refills empty fields.
+	/// ChenkInput refills empty fields; float text shown while dragging is rounded to whole coordinates.
 	/// </summary>
 	private void OnSearchButtonClick(GameObject obj)
 	{
-		int x = int.Parse (m_coordinateX.value);
-		int y = int.Parse (m_coordinateY.value);
+		ChenkInput ();
+		int x = Mathf.RoundToInt (float.Parse (m_coordinateX.value));
+		int y = Mathf.RoundToInt (float.Parse (m_coordinateY.value));
 
 		LocationMap (x, y);
 	}
