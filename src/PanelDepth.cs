@@ -46,6 +46,7 @@ public class PanelDepth : MonoBehaviour
 	public void SetDepth(int depth)
 	{
 		int target = depth - m_PanelDepth;
+		m_PanelDepth = depth;
 		m_MaxDepth = m_PanelDepth;
 		for (int i = 0; i < m_AllPanel.Length; i++)
 		{
