@@ -79,8 +79,8 @@ public class PrestigeUpgradeConfig : MonoBehaviour
                 }
             }
 
-            // Prestige above the last threshold is capped at the last index.
-            if(prestige> m_prestigeUpgradeList[m_prestigeUpgradeList.Count-1])
+            // Prestige at or above the last threshold is capped at the last index.
+            if(prestige>= m_prestigeUpgradeList[m_prestigeUpgradeList.Count-1])
             {
                 return m_prestigeUpgradeList.Count-1;
             }
