@@ -66,9 +66,9 @@ public class PropUseItem : MonoBehaviour
 		}
 		else
 		{
+			_propsInfo = null;
 			PropsTemplate propsTemplate = BuildBaseDataUtil.Inst.m_WorkShopDataUtil.GetPropsInfoById(propdId);
-			if (propsTemplate != null)
-				_propsTemplate = propsTemplate;
+			_propsTemplate = propsTemplate;
 		}
 
 		Init();
