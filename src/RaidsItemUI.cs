@@ -233,8 +233,8 @@ public class RaidsItemUI : MonoBehaviour
         if (mRewardTransform.childCount > 0)
         {
             Transform lastTransform = mRewardTransform.GetChild(mRewardTransform.childCount - 1);
-            Vector3 lastTransformPos = transform.InverseTransformPoint(lastTransform.position);
-            // The split line goes 10 below the last reward cell, measured in this object's space.
+            Vector3 lastTransformPos = m_rewardSplitObj.transform.parent.InverseTransformPoint(lastTransform.position);
+            // The split line goes 10 below the last reward cell, measured in the split line's parent space.
             m_rewardSplitObj.transform.localPosition = new Vector3(0f, lastTransformPos.y - 10f, 0f);
             Vector3 externalPropsPos = transform.InverseTransformPoint(m_rewardSplitObj.transform.position);
             return externalPropsPos.y;
