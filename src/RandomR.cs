@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Each instance keeps its own first state word, but Y, Z and W are static, so every instance
-/// shares them and one sequence depends on calls made on all others.
+/// Each instance keeps its own state words, so one sequence does not depend on calls made on
+/// other instances, and seeding resets the whole state.
 /// </summary>
 public class RandomR  {
     private const uint MAX = 0xffffffFF;
@@ -12,11 +12,14 @@ public class RandomR  {
     public void SetSeedData(uint value)
     {
         random_seed_val = value;
+        Y = 362436069;
+        Z = 521288629;
+        W = 88675123;
     }
 
-    private static uint Y = 362436069;
-    private static uint Z = 521288629;
-    private static uint W = 88675123;
+    private uint Y = 362436069;
+    private uint Z = 521288629;
+    private uint W = 88675123;
     public uint RandomInt()
     {
         // Xorshift step: the oldest state word is shifted and mixed with the newest; the three
@@ -41,6 +44,7 @@ public class RandomR  {
     public uint RandomInt(uint low, uint high)
     {
         uint n = high - low;
+        if (n == 0) return low;
         uint val = (low + (RandomInt() % n));
         return val;
     }
