@@ -107,9 +107,9 @@ public class ProductionContent : MonoBehaviour
 
 	private void ClearTankItems()
 	{
-		for (int i = 0; i < m_ProductionTable.transform.childCount; i++)
+		for (int i = m_ProductionTable.transform.childCount - 1; i >= 0; i--)
 		{
-			NGUITools.Destroy(m_ProductionTable.transform.GetChild(i));
+			NGUITools.Destroy(m_ProductionTable.transform.GetChild(i).gameObject);
 		}
 		_TankItemList = null;
 	}

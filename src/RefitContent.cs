@@ -120,10 +120,10 @@ public class RefitContent : MonoBehaviour
     /// </summary>
     void ClearTankItems()
     {
-        for (int i = 0; i < m_ProductionTable.transform.childCount; i++)
+        for (int i = m_ProductionTable.transform.childCount - 1; i >= 0; i--)
         {
-            // Destroy may be deferred, so the child count stays stable while this loop runs.
-            NGUITools.Destroy(m_ProductionTable.transform.GetChild(i));
+            // Destroy detaches the child at once, so the loop walks from the last index down.
+            NGUITools.Destroy(m_ProductionTable.transform.GetChild(i).gameObject);
         }
         _TankItemList = null;
     }
