@@ -78,6 +78,7 @@ public class RepeatAnimation : MonoBehaviour {
 	{
 		StopAllCoroutines();
 		m_thisAnimation.Stop();
+		m_index = 0;
 	}
 
 	IEnumerator ChangeAnimation( float time )
@@ -102,8 +103,8 @@ public class RepeatAnimation : MonoBehaviour {
 		}
 		else
 		{	
-			// Sets m_index to 0 implicitly? No; Stop ends m_Animation2, so Update would loop again
-			// only if m_index is still 1.
+			// StopAnimation resets m_index to 0, so Update does not loop again once Stop ends
+			// m_Animation2.
 			StopAnimation();
 			m_thisAnimation.Play( m_endAnimationName );
 		}
