@@ -242,9 +242,9 @@ public class ResManager : MonoBehaviour
     {
         Object obj = null;
         path = m_rootAssetResPath + path;
-        // The format adds its own "." before EXTRA_NAME, which already starts with a dot, so the
-        // file looked for ends in "..unity3d".
-        path = string.Format("{0}.{1}", path, EXTRA_NAME);
+        // EXTRA_NAME already starts with a dot, so no "." is added before it and the file looked
+        // for ends in ".unity3d".
+        path = string.Format("{0}{1}", path, EXTRA_NAME);
         Debug.Log("load object : " + path);
         AssetBundle pakge = AssetBundle.CreateFromFile(path);
         if (pakge != null)
