@@ -39,6 +39,8 @@ public class SkillData : MonoBehaviour
     public int m_mp;
     //成长占用MP值
     public double m_growMP;
+    //1级占用MP值
+    int m_baseMp = -1;
 
     //伤害范围颜色
     string m_attackValueColor = "[FF0000]";
@@ -127,7 +129,8 @@ public class SkillData : MonoBehaviour
     //技能等级
     public void SetSkillLevel(int level) {
         m_skillLevel = level;
-        m_mp = GetMpCost(level, m_mp, m_growMP);
+        if (m_baseMp < 0) m_baseMp = m_mp;
+        m_mp = GetMpCost(level, m_baseMp, m_growMP);
     }
 
     //等级计算技能mp
@@ -146,7 +149,7 @@ public class SkillData : MonoBehaviour
     {
         //dataTable 文件转换格式
         m_skillText = System.String.Format(m_skillText, m_attackMinPower + System.String.Empty, m_attackMaxPower + System.String.Empty);
-        string shortText = System.String.Empty;
+        string shortText = m_skillShortText;
         m_skillShortText =  System.String.Format(shortText, m_attackValueColor + m_attackMinPower + "[-]", m_attackValueColor + m_attackMaxPower + "[-]");
     }
 }
