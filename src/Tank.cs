@@ -175,7 +175,10 @@ public class Tank : MonoBehaviour
                 m_skill.UseSkill(m_attackPosition);
                 break;
             case TANK_STATE.HURT:
-                m_tankAI.StopMove();
+                if (m_tankAI != null)
+                {
+                    m_tankAI.StopMove();
+                }
                 PlayAnimation(ANIMATION_HURT);
                 break;
             case TANK_STATE.DEAD:
