@@ -465,8 +465,8 @@ public class TankLeader : MonoBehaviour
 	//计算当前有几个坦克存活
 	public int GetTankNumber()
 	{
-		// Besides returning the count, this overwrites m_tankNumber, which the HP and skill scans
-		// use as their loop bound.
+		// Besides returning the count, this overwrites m_tankNumber, which GetAttackValue uses
+		// as its divisor.
 		m_tankNumber=0;
 		int length =m_tankObjs.Length;
 		for(int i=0;i<length;++i)
@@ -687,7 +687,7 @@ public class TankLeader : MonoBehaviour
 	public int GetHpValue()
 	{
 		m_tanksCurrentHp=0;
-		for(int i=0;i<m_tankNumber;++i)
+		for(int i=0;i<6;++i)
 		{
 			Tank tank=GetTank(i+1);
 			if(tank!=null)
@@ -704,7 +704,7 @@ public class TankLeader : MonoBehaviour
 		// been computed yet.
 		if(m_tanksMaxHp==0)
 		{
-			for(int i=0;i<m_tankNumber;++i)
+			for(int i=0;i<6;++i)
 			{
 				Tank tank=GetTank(i+1);
 				if(tank!=null)
@@ -723,7 +723,7 @@ public class TankLeader : MonoBehaviour
 		m_attackSkillNumber=0;
 		m_bigRangeAttackNumber=0;
 		m_smallRangeAttackNumber=0;
-		for(int i=0;i<m_tankNumber;++i)
+		for(int i=0;i<6;++i)
 		{
 			Tank tank=GetTank(i+1);
 			if(tank!=null)
@@ -755,7 +755,7 @@ public class TankLeader : MonoBehaviour
 	public int GetRepairSkillNumber()
 	{
 		m_repairSkillNumber=0;
-		for(int i=0;i<m_tankNumber;++i)
+		for(int i=0;i<6;++i)
 		{
 			Tank tank=GetTank(i+1);
 			if(tank!=null)
