@@ -63,6 +63,10 @@ public class TankLeaderAI : MonoBehaviour {
 		// Fixed six slots; positions are 1..6.
 		m_maxTankNumber = 6;
 		m_randomIndex = new int[m_maxTankNumber];
+		m_canUseSkill = new int[m_maxTankNumber];
+		m_mp70Skill = new int[m_maxTankNumber];
+		m_killTankSkills = new int[m_maxTankNumber];
+		m_killTankSkillNumbers = new int[m_maxTankNumber];
 		Debug.Log("max tank number : " + m_maxTankNumber);
 	}
 	
@@ -146,11 +150,11 @@ public class TankLeaderAI : MonoBehaviour {
 					if(m_killTankSkillNumber > 0){
 						GetCanUseSkill(m_killTankSkills, m_killTankSkillNumber);
 						if(m_canUseSkillNumber > 0){
-							position = m_canUseSkill[0];
+							position = m_canUseSkill[0] + 1;
 						}else{
 							GetMp70Skill(m_killTankSkills, m_killTankSkillNumber);
 							if(m_mp70SkillNumber > 0){
-								position = m_mp70Skill[0];
+								position = m_mp70Skill[0] + 1;
 								SetWaitSkllPostion(position);
 							}else{
 								isNextSkill = true;
@@ -274,7 +278,7 @@ public class TankLeaderAI : MonoBehaviour {
 			if(tank != null){
 				int number = tank.GetTankSkill().GetSkillKillTankNumber();
 				if(number > 0){
-					m_killTankSkills[m_killTankSkillNumber] = skill[i] + 1;
+					m_killTankSkills[m_killTankSkillNumber] = skill[i];
 					m_killTankSkillNumbers[m_killTankSkillNumber++] = number;
 				}
 			}
