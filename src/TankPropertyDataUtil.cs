@@ -34,9 +34,10 @@ public class TankPropertyDataUtil  {
 
 			tankPropertyInfo = obj.GetComponent<TankPropertyInfo>();
 			
-			// A prefab without TankPropertyInfo adds null to the list. Find then reads Id on it,
-			// so later lookups would throw.
-			_tankPropertyList.Add(tankPropertyInfo);
+			// A prefab without TankPropertyInfo is not added to the list, since Find reads Id on
+			// each entry.
+			if(tankPropertyInfo != null)
+				_tankPropertyList.Add(tankPropertyInfo);
 		}
 		return tankPropertyInfo;
 	}
