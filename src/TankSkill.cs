@@ -381,13 +381,17 @@ public class TankSkill : MonoBehaviour {
 		// 攻击坦克数直接为1
 		int averagAttackHpValue = (m_skillData.m_attackMaxPower + m_skillData.m_attackMinPower)/2;
 		
-		// This overwrites m_attackRange and m_cellIndex. m_attackTankNumber comes from the last
-		// ProSkillAttackValue run.
+		// This overwrites m_attackRange and m_cellIndex, and ProSkillAttackValue recounts
+		// m_attackTankNumber for that range.
 		CoutAttackRange(m_attackPostion);
+		ProSkillAttackValue();
 		averagAttackHpValue = averagAttackHpValue/m_attackTankNumber;
 		for(int i = m_attackTankNumber-1; i>=0; i--)
 		{
-			int ballPos = m_map.GetPostionFormCellIndex(m_attackRange[i], m_tankData.m_isPlayer);
+			if(m_attackRange[i] <= 0)
+				continue;
+			
+			int ballPos = m_map.GetPostionFormCellIndex(m_attackRange[i], !m_tankData.m_isPlayer);
 			
 			Tank obj = m_enemyLeader.GetTank(ballPos);
 			if(obj == null)
@@ -407,10 +411,14 @@ public class TankSkill : MonoBehaviour {
 		int score = 0;
 		int averagAttackHpValue = (m_skillData.m_attackMaxPower + m_skillData.m_attackMinPower)/2;
 		CoutAttackRange(m_attackPostion);
+		ProSkillAttackValue();
 		averagAttackHpValue = averagAttackHpValue/m_attackTankNumber;
 		for(int i = m_attackTankNumber-1; i>=0; i--)
 		{
-			int ballPos = m_map.GetPostionFormCellIndex(m_attackRange[i], m_tankData.m_isPlayer);
+			if(m_attackRange[i] <= 0)
+				continue;
+			
+			int ballPos = m_map.GetPostionFormCellIndex(m_attackRange[i], !m_tankData.m_isPlayer);
 			
 			Tank obj = m_enemyLeader.GetTank(ballPos);
 			if(obj == null)
@@ -966,7 +974,7 @@ public class TankSkill : MonoBehaviour {
 			
 			// Only the ball for the last target schedules the end of the skill, after that ball's
 			// attack time.
-			if(m_attckIndex == m_attackMaxNumber - 1)
+			if(m_attckIndex == m_attackMaxNumber - 1 && (m_attackRange[1] > 0 || m_ballNumber == m_ballMaxNumber - 1))
 			{
 				StartCoroutine(CellBallEndSkill(cellBall.m_attckTime));
 			}
@@ -991,7 +999,7 @@ public class TankSkill : MonoBehaviour {
 			}
 			
 			// 验证该ball是否为最后一个
-			if(m_ballNumber == m_ballMaxNumber - 1)
+			if((m_attackRange[1] > 0 && m_attckIndex == m_attackMaxNumber - 1) || (m_attackRange[1] <= 0 && m_ballNumber == m_ballMaxNumber - 1))
 			{
 				// 最后一个球攻击
 				flyBallData.SetLastSkillBall();
@@ -1043,7 +1051,7 @@ public class TankSkill : MonoBehaviour {
 			}
 			
 			// 验证该ball是否为最后一个
-			if(m_ballNumber == m_ballMaxNumber - 1)
+			if((m_attackRange[1] > 0 && m_attckIndex == m_attackMaxNumber - 1) || (m_attackRange[1] <= 0 && m_ballNumber == m_ballMaxNumber - 1))
 			{
 				// 最后一个球攻击
 				layserBallData.SetLastSkillBall();
@@ -1063,7 +1071,7 @@ public class TankSkill : MonoBehaviour {
 			flyCellBallObj.transform.parent = thisTransform.parent;
 			
 			// 验证该ball是否为最后一个
-			if(m_attckIndex == m_attackMaxNumber - 1)
+			if(m_attckIndex == m_attackMaxNumber - 1 && (m_attackRange[1] > 0 || m_ballNumber == m_ballMaxNumber - 1))
 			{
 				// 最后一个球攻击
 				flyCellBallData.SetLastSkillBall();
@@ -1268,6 +1276,10 @@ public class TankSkill : MonoBehaviour {
 	private void OpenSkillPartical()
 	{
 		// 展示UI图片
+		if(m_redayOkParticle != null)
+		{
+			Destroy(m_redayOkParticle);
+		}
 		m_redayOkParticle = (GameObject)Instantiate(m_readyOk3dModeFab, m_redayOkParTranform.position, m_redayOkParTranform.rotation);
 		m_redayOkParticle.transform.parent = m_redayOkParTranform;
 		m_redayOkParticle.SetActive(true);
