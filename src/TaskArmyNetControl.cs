@@ -15,6 +15,7 @@ public class TaskArmyNetControl : MonoBehaviour
     #region TroopsUpdate
 
     private NetData_TroopsUpdate _netData_TroopsUpdate;
+    private Queue<NetData_TroopsUpdate> _pendingTroopsUpdates = new Queue<NetData_TroopsUpdate>();
 
     private int _netData_SpeedUpGold = 0;
     public VoidDelegate onTroopsUpdate;
@@ -41,6 +42,7 @@ public class TaskArmyNetControl : MonoBehaviour
 
     public VoidDelegate onUpdateGarrison;
     private NetData_TroopsUpdate _netData_UpdateGarrison;
+    private Queue<NetData_TroopsUpdate> _pendingGarrisonUpdates = new Queue<NetData_TroopsUpdate>();
 
     #endregion
 
@@ -166,14 +168,15 @@ public class TaskArmyNetControl : MonoBehaviour
         netdata.opt = opt;
 
         _netData_TroopsUpdate = netdata;
+        _pendingTroopsUpdates.Enqueue(netdata);
 
         TaskArmyNet.NetTroopsUpdate(netdata);
     }
     public void RequestTroopsUpdate(int queueId, int opt, int gold)
     {
         // The gold amount is stored before sending, because the response only deducts it for opt 1
-        // (speed-up). Only one pending request is tracked at a time: a second request before the
-        // reply overwrites the stored data.
+        // (speed-up). Only one pending gold amount is tracked at a time: a second request before the
+        // reply overwrites it.
         _netData_SpeedUpGold = gold;
         RequestTroopsUpdate(queueId, opt);
     }
@@ -181,8 +184,12 @@ public class TaskArmyNetControl : MonoBehaviour
     {
         int result = JsonUtil.GetKeyToInt(data, "res_code");
 
-        // The reply is matched to the last request sent, not to an id in the reply. If the queue
+        // The reply is matched to the oldest pending request, not to an id in the reply. If the queue
         // is already gone locally, the whole response is skipped, including error messages.
+        if (_pendingTroopsUpdates.Count > 0)
+        {
+            _netData_TroopsUpdate = _pendingTroopsUpdates.Dequeue();
+        }
         ArmyQueueData armyQueueData = User.m_userTaskExecuteData.GetArmyQueueDataById(_netData_TroopsUpdate.queueid);
         if (armyQueueData != null)
         {
@@ -467,16 +474,21 @@ public class TaskArmyNetControl : MonoBehaviour
         _netData_UpdateGarrison.type = type;
         _netData_UpdateGarrison.opt = opt;
         _netData_SpeedUpGold = gold;
+        _pendingGarrisonUpdates.Enqueue(_netData_UpdateGarrison);
         TaskArmyNet.NetUpdateGarrion(_netData_UpdateGarrison);
     }
     private void ResponseUpdateGarrison(JsonData data)
     {
         int result = JsonUtil.GetKeyToInt(data, "res_code");
 
-        // The garrison is looked up before the result is checked, so a missing queue throws even
-        // on an error reply.
+        // The reply is matched to the oldest pending request. The garrison is looked up before the
+        // result is checked; a missing queue gives stage 0.
+        if (_pendingGarrisonUpdates.Count > 0)
+        {
+            _netData_UpdateGarrison = _pendingGarrisonUpdates.Dequeue();
+        }
         ArmyQueueData param = User.m_userTaskExecuteData.GetGarrisonData(_netData_UpdateGarrison.queueid);
-        int _stage = param.Stage;
+        int _stage = param != null ? param.Stage : 0;
 
 
         if (result == 0)
