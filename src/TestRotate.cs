@@ -31,7 +31,7 @@ public class TestRotate : MonoBehaviour {
     	
 		float step = this.speed * Time.deltaTime;
     	
-    	transform.rotation = Quaternion.FromToRotation(transform.forward,forward);
+    	transform.rotation = Quaternion.FromToRotation(transform.forward,forward) * transform.rotation;
 	}
 
 	

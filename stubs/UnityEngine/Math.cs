@@ -167,6 +167,8 @@ namespace UnityEngine
             a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
             a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 
+        public static Quaternion operator *(Quaternion lhs, Quaternion rhs) => Mul(lhs, rhs);
+
         internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         internal static Vector3 Rotate(Quaternion q, Vector3 v)
