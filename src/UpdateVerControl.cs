@@ -78,7 +78,7 @@ public class UpdateVerControl : MonoBehaviour {
 	void Start () {
 		NetworkUtil.RegisterResponseMethod(2006,this,"ResponseUpdateVersion");
 
-		GotoNext();
+		StartSendUpdateVerNetCmd();
 	}
 
 	void Update () {
