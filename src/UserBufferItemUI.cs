@@ -87,10 +87,15 @@ public class UserBufferItemUI : MonoBehaviour
 
     private void RefreshTime()
     {
-        // This keeps ticking even after endTime has passed; the remaining time then goes negative
-        // and the progress goes above 1.
+        // Once endTime has passed, the countdown stops and the remaining-time row is hidden.
         if (mBufferInfo != null)
         {
+            if (mBufferInfo.endTime <= ServerTimeUtil.GetInstance().GetServerTime())
+            {
+                m_remainTime.SetActive(false);
+                CancelInvoke("RefreshTime");
+                return;
+            }
             m_timeLabel.text = Util.ConvertIntToHMSString((int)(mBufferInfo.endTime - ServerTimeUtil.GetInstance().GetServerTime()));
             m_timeProgress.value = (float)(ServerTimeUtil.GetInstance().GetServerTime() + mBufferInfo.time - mBufferInfo.endTime) / (float)mBufferInfo.time;
         }
