@@ -36,13 +36,14 @@ public class UserBuildUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Device factories are skipped, but child index still follows i, so a skipped index leaves
-	/// that child position unused or stale.
+	/// Device factories are skipped, and child index follows the count of shown buildings, so
+	/// rows stay packed without unused or stale positions.
 	/// </summary>
 	public void RefreshList()
 	{
 		IList<Building> buildList = City.s_instance.GetAllExistBuilding ();
 		float localY = 0f;
+		int shown = 0;
 		for (int i = 0; i < buildList.Count; i++)
 		{
 			if(buildList[i].m_data.m_type==BUILDING_TYPE.DEVICE_FACTORY)
@@ -50,9 +51,9 @@ public class UserBuildUI : MonoBehaviour {
 				continue;
 			}
 
-			if(i<mScrollTransform.childCount)
+			if(shown<mScrollTransform.childCount)
 			{
-				Transform build = mScrollTransform.GetChild(i);
+				Transform build = mScrollTransform.GetChild(shown);
 				build.GetComponent<BuildItemUI>().building = buildList[i];
 			}
 			else
@@ -67,12 +68,13 @@ public class UserBuildUI : MonoBehaviour {
 			// Spacing advances only for shown buildings, so new rows pack without gaps from
 			// skipped entries.
 			localY -= KYSpacing;
+			shown++;
 		}
-		// Extra rows beyond the building count are destroyed from the end so earlier child indices
+		// Extra rows beyond the shown building count are destroyed from the end so earlier child indices
 		// stay valid during removal.
-		if(buildList.Count<mScrollTransform.childCount)
+		if(shown<mScrollTransform.childCount)
 		{
-			for(int i=mScrollTransform.childCount-1;i>=buildList.Count;i--)
+			for(int i=mScrollTransform.childCount-1;i>=shown;i--)
 			{
 				DestroyImmediate(mScrollTransform.GetChild(i).gameObject);
 			}
