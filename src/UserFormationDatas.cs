@@ -99,7 +99,7 @@ public class UserFormationDatas {
     {
         // Counts formations already in this slot; a second formation for the same index is
         // ignored, not replaced.
-        int totalIndex = userFormationList.Where<UserFormation>(f => (f.formationInfo.formationIndex == formationInfo.formationIndex)).Count<UserFormation>();
+        int totalIndex = userFormationList.Where<UserFormation>(f => (f.formationInfo != null && f.formationInfo.formationIndex == formationInfo.formationIndex)).Count<UserFormation>();
 
         if (totalIndex <= 0)
         {
@@ -117,7 +117,7 @@ public class UserFormationDatas {
     public UserFormation GetUserFormationByIndex(int formationIndex)
     {
         // Returns the first match when several formations share a slot, and null when none does.
-        List<UserFormation> list = userFormationList.Where<UserFormation>(f => (f.formationInfo.formationIndex == formationIndex)).ToList<UserFormation>();
+        List<UserFormation> list = userFormationList.Where<UserFormation>(f => (f.formationInfo != null && f.formationInfo.formationIndex == formationIndex)).ToList<UserFormation>();
 
         if (list != null && list.Count > 0)
             return list[0];
