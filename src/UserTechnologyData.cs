@@ -155,8 +155,7 @@ public class UserTechnologyData
     /// </summary>
     public void RefreshTechQueueUIData()
     {
-        // Only the first running entry (status 0) is counted, so _queueNum is always 0 or 1
-        // however many entries are queued.
+        // Every running entry (status 0) is counted in _queueNum.
         lock (_userTechQueueDataList)
         {
             _queueNum = 0;
@@ -167,7 +166,7 @@ public class UserTechnologyData
 
             if (_minQueueData != null)
             {
-                _queueNum += 1;
+                _queueNum = _userTechQueueDataList.FindAll(s => s.Status == 0).Count;
             }
         }
     }
@@ -363,7 +362,7 @@ public class UserTechLevelData
     }
     public UserTechLevelData(int _type, int _level, int _index)
     {
-        type = _type;
+        eType = _type;
         level = _level;
         index = _index;
     }
