@@ -283,13 +283,13 @@ public class UserTechnologyData
 
         _userTechQueueDataList = new List<UserTechQueueData>();
         JsonData queueDatás = JsonUtil.GetKeyToJsondata(data, "proGroup");
-        // finishTime is read as an int, and BuildingId is not set on these entries. Level data has
-        // been rebuilt by this point, so the FinishTime setter can find it.
+        // BuildingId is not set on these entries. Level data has been rebuilt by this point, so
+        // the FinishTime setter can find it.
         for (int i = 0; i < queueDatás.Count; i++)
         {
             JsonData queueData = queueDatás[i];
             int type = JsonUtil.GetKeyToInt(queueData, "type");
-            int finishTime = JsonUtil.GetKeyToInt(queueData, "finishTime");
+            long finishTime = JsonUtil.GetKeyToLong(queueData, "finishTime");
             int status = JsonUtil.GetKeyToInt(queueData, "status");
 
             UserTechQueueData userTechQueueData = new UserTechQueueData();

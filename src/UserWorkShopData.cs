@@ -200,8 +200,8 @@ public class UserWorkShopData
             int queueId = JsonUtil.GetKeyToInt(data, "id");
             int status = JsonUtil.GetKeyToInt(data, "status");
             long nowtime = JsonUtil.GetKeyToLong(data, "nowtime");
-            // Read with the int getter, although it is stored into a long.
-            long endtime = JsonUtil.GetKeyToInt(data, "endtime");
+            // Read with the long getter, as it is stored into a long.
+            long endtime = JsonUtil.GetKeyToLong(data, "endtime");
 
             // Syncs server time first so that UpdateTime below measures the remaining time against
             // the server clock.
