@@ -331,13 +331,13 @@ public class Util : MonoBehaviour
     public static string ColorToHxString(Color c)
     {
         int i = 0;
-        // Packs the colour as RRGGBBAA. The leading zeros are dropped by "{0:X}", so the string
-        // can be shorter than 8 characters.
+        // Packs the colour as RRGGBBAA. "{0:X8}" keeps the leading zeros, so the string is
+        // always 8 characters.
         i |= Mathf.RoundToInt(c.r * 255) << 24;
         i |= Mathf.RoundToInt(c.g * 255) << 16;
         i |= Mathf.RoundToInt(c.b * 255) << 8;
         i |= Mathf.RoundToInt(c.a * 255);
-        return string.Format("{0:X}",i);
+        return string.Format("{0:X8}",i);
     }
 
     /// <summary>
