@@ -164,13 +164,14 @@ public class WorkShopPropInfo : MonoBehaviour
     private void CanCreateCount()
     {
         List<int> tmpLineNums = new List<int>();
-        // A zero cost is treated as 1 so the division cannot be by zero; a free resource then
-        // limits the count to the amount held.
+        // A zero cost is treated as 1 so the division cannot be by zero; a free crystal cost then
+        // limits the count to the crystal held, while a free item cost sets no limit.
         long crystal = _propInfo.m_Crystal == 0 ? 1 : _propInfo.m_Crystal;
         int honor = _propInfo.m_Honor == 0 ? 1 : _propInfo.m_Honor;
         tmpLineNums.Add((int)(User.m_resource.crystal.currentValue / crystal));
         int techBlueprint = User.m_props.GetPropsCountByTemplateId(601205);
-        tmpLineNums.Add((int)(techBlueprint / honor));
+        if (_propInfo.m_Honor != 0)
+            tmpLineNums.Add((int)(techBlueprint / honor));
         // Ascending sort, so index 0 holds the tighter limit. Example: 500 crystal at 50 each
         // gives 10, 3 items at 1 each gives 3, so the count is 3.
         tmpLineNums.Sort((left, right) =>
