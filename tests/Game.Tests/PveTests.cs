@@ -235,6 +235,8 @@ public class PveTests
         Assert.Contains(Enumerable.Range(1, 6).Select(player.GetTank), t => t != null && t.m_tankData.m_hp < t.m_tankData.m_maxHp);
         Assert.Equal(1, player.m_bf.GetBf(0, (int)USE_TYPE.ATTACK).m_Id);
         Assert.Equal(2, player.m_bf.GetBf(0, (int)USE_TYPE.CRIT).m_Id);
+        // Each skill's ready effect replaces the last one under its tank.
+        Assert.All(player.m_tankObjs.Concat(enemy.m_tankObjs), t => Assert.True(t.transform.Find("SkillUIPosition").childCount <= 1));
 
         WinnerWinUI win = result.m_winWinUI;
         Assert.Equal("50", win.m_expTr.Find("Label").GetComponent<UILabel>().text);
