@@ -32,8 +32,8 @@ public class AccountTests
         StartScene.Click(form.mConfirmButton.gameObject);
 
         Assert.True(Engine.RunUntil(() => StartScene.Ready(StartScene.Current.ChooseServer.m_enterGameButton), 10f));
-        Assert.Equal(new[] { 1000, 1006 }, game.Server.Commands);
-        JsonData register = game.Server.Requests[0]["body"], login = game.Server.Requests[1]["body"];
+        Assert.Equal(new[] { 2005, 1000, 1006 }, game.Server.Commands);
+        JsonData register = game.Server.Requests[1]["body"], login = game.Server.Requests[2]["body"];
         Assert.Equal("bob", (string)register["uname"]);
         Assert.Equal("secret", (string)register["pwd"]);
         Assert.Equal("bob", (string)login["uname"]);
@@ -64,7 +64,7 @@ public class AccountTests
         Assert.Equal(ResStrData.GetString(31), tip.m_messageLabel.text);
         Assert.Equal("", form.mPasswordInput.value);
         Assert.False(form.mConfirmButton.isEnabled);
-        Assert.Empty(game.Server.Commands);
+        Assert.Equal(new[] { 2005 }, game.Server.Commands);
     });
 
     [Fact]
@@ -80,7 +80,7 @@ public class AccountTests
         MessageTip tip = CommonUIManager.Instance.m_messageTip;
         Assert.True(Engine.RunUntil(() => tip.gameObject.activeInHierarchy, 10f));
         Assert.Equal(ResStrData.GetString(28), tip.m_titleLabel.text);
-        Assert.Equal(new[] { 1000 }, game.Server.Commands);
+        Assert.Equal(new[] { 2005, 1000 }, game.Server.Commands);
         Assert.Equal("bob", form.mUserNameInput.value);
         Assert.Equal("", form.mConfirmPasswordInput.value);
         Assert.True(form.gameObject.activeInHierarchy);
@@ -156,9 +156,9 @@ public class AccountTests
         StartScene.Click(tip.mConfirmButton.gameObject);
 
         Assert.True(Engine.RunUntil(() => GameControl.m_self.LoadSceneName == "City Base", 30f), string.Join("\n", game.Steps));
-        Assert.Equal(new[] { 1006, 1010, 1006, 1010, 1020 }, game.Server.Commands.GetRange(0, 5));
-        Assert.Equal("player1", (string)game.Server.Requests[2]["body"]["uname"]);
-        Assert.Equal("123", (string)game.Server.Requests[2]["body"]["pwd"]);
+        Assert.Equal(new[] { 2005, 1006, 1010, 2005, 1006, 1010, 1020 }, game.Server.Commands.GetRange(0, 7));
+        Assert.Equal("player1", (string)game.Server.Requests[4]["body"]["uname"]);
+        Assert.Equal("123", (string)game.Server.Requests[4]["body"]["pwd"]);
         Assert.False(User.IsAutoLogin);
         Assert.Equal("指挥官", User.m_playerInfo.playerName);
         Assert.Equal(6, User.m_resource.m_buildQueue.maxVaule);

@@ -21,9 +21,10 @@ public class StartTests
 
         Assert.True(game.SignIn("alice"), string.Join("\n", game.Steps));
 
-        Assert.Equal(new[] { 1006, 1010, 1020, 1078, 1070, 1040, 1090, 1024 }, game.Server.Commands.Take(8));
-        Assert.All(game.Server.Commands.Skip(8), cmd => Assert.Equal(1138, cmd));
-        Assert.Equal("alice", (string)game.Server.Requests[0]["body"]["uname"]);
+        Assert.Equal(new[] { 2005, 1006, 1010, 1020, 1078, 1070, 1040, 1090, 1024 }, game.Server.Commands.Take(9));
+        Assert.All(game.Server.Commands.Skip(9), cmd => Assert.Equal(1138, cmd));
+        Assert.Equal(CONFIG.VERSION, (string)game.Server.Requests[0]["body"]["ver"]);
+        Assert.Equal("alice", (string)game.Server.Requests[1]["body"]["uname"]);
         Assert.Equal("指挥官", User.m_playerInfo.playerName);
         Assert.Equal(1, User.m_playerInfo.level);
         Assert.Equal(3, User.m_playerInfo.vip);
@@ -48,7 +49,7 @@ public class StartTests
         Assert.True(tip.gameObject.activeInHierarchy);
         Assert.Equal(ResStrData.GetString(32), tip.m_titleLabel.text);
         Assert.Equal(ResStrData.GetString(33), tip.m_messageLabel.text);
-        Assert.Equal(new[] { 1006 }, game.Server.Commands);
+        Assert.Equal(new[] { 2005, 1006 }, game.Server.Commands);
         Assert.True(LoginControl.currentControl.m_welcomeUI.gameObject.activeSelf);
 
         game.Server.SetReply(1006, "{\"res_code\":8,\"uname\":\"alice\"}");
@@ -65,7 +66,7 @@ public class StartTests
         game.Server.SetReply(1006, null);
         StartScene.Click(form.mConfirmButton.gameObject);
         Assert.True(Engine.RunUntil(() => StartScene.Ready(StartScene.Current.ChooseServer.m_enterGameButton), 10f));
-        JsonData login = game.Server.Requests[2]["body"];
+        JsonData login = game.Server.Requests[3]["body"];
         Assert.Equal("bob", (string)login["uname"]);
         Assert.Equal("secret", (string)login["pwd"]);
     });

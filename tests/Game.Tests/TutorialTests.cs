@@ -113,7 +113,7 @@ public class TutorialTests
         Assert.Null(Object.FindObjectOfType(typeof(GuideControl)));
         Assert.False(GuideDataUtil.m_IsOver);
         Assert.False(CONFIG.CLOSE_NET_WORK);
-        Assert.Equal(new[] { 1006, 1010 }, game.Server.Commands);
+        Assert.Equal(new[] { 2005, 1006, 1010 }, game.Server.Commands);
         Assert.Empty(Engine.Exceptions);
     });
 
