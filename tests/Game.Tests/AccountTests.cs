@@ -246,4 +246,29 @@ public class AccountTests
         Assert.Equal(1010, game.Server.Commands[sent]);
         Assert.Empty(Engine.Exceptions);
     });
+
+    [Fact]
+    public void AnAccountSignedInAfterAChangeOfAccountReadsItsOwnSettingsFile() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        SettingUI options = OpenOptions(game);
+        User.m_battleConfigData.m_autoUseSkill = 1;
+        User.m_battleConfigData.SaveSetting();
+        StartScene first = StartScene.Current;
+        StartScene.Click(options.m_changeAccountObj);
+        Assert.True(Engine.RunUntil(() => StartScene.Current != first && StartScene.Ready(StartScene.Current.Welcome.mLoginButton), 10f));
+
+        JsonData login = JsonMapper.ToObject(NetworkDebugCmd.GetDebugCmdStr(1006))["body"];
+        login["uname"] = "bob";
+        game.Server.SetReply(1006, login.ToJson());
+        Engine.AndroidUserName = "bob";
+        StartScene.Current.ClickLogin();
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(StartScene.Current.ChooseServer.m_enterGameButton), 10f));
+        StartScene.Current.ClickEnterGame();
+
+        Assert.True(Engine.RunUntil(() => GameControl.m_self.LoadSceneName == "City Base", 30f), string.Join("\n", game.Steps));
+        Assert.Equal("bob", User.m_accountInfo.userName);
+        Assert.Null(FileManager.GetUserConfig("BattleAutoSkill"));
+        Assert.Empty(Engine.Exceptions);
+    });
 }
