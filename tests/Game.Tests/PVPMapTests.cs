@@ -539,4 +539,26 @@ public class PVPMapTests
     /// <summary>The task tab's rows that stand.</summary>
     static TaskArmyItem[] Rows(TaskArmyContent tasks) =>
         tasks.m_TaskArmyTable.gameObject.GetComponentsInChildren<TaskArmyItem>().Where(row => row != null).ToArray();
+
+    [Fact]
+    public void J50_TwoMarchesAndTwoGarrisonsArrivingInTheSameTickAreEachUpdated() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
+        JsonData tanks = JsonMapper.ToObject(MarchingTanks().Replace("\"stage\":2", "\"stage\":1")
+            .Replace("1442962799", "1442962000").Replace("1442962499", "1442962000").Replace("1442962599", "1442962000"));
+        tanks["troopSending"].Add(JsonMapper.ToObject(tanks["troopSending"][0].ToJson().Replace("701", "702")));
+        game.Server.SetReply(1024, tanks.ToJson());
+        game.Server.SetReply(1066, "{\"res_code\":0,\"queueid\":0}");
+        game.Server.SetReply(1120, "{\"res_code\":0,\"troops\":{\"queueid\":0}}");
+        Assert.True(game.SignIn());
+        game.Server.SetReply(1070, MailSync());
+        CityBaseScene.Enter();
+
+        Assert.True(Engine.RunUntil(() => game.Server.Commands.Count(c => c == 1066) == 2 && game.Server.Commands.Count(c => c == 1120) == 2, 3));
+        Engine.RunFor(1);
+        Assert.Equal(0, User.m_userTaskExecuteData.GetExecuteCount());
+        Assert.Empty(User.m_userTaskExecuteData.GarrisonQueueDataList);
+        Assert.Empty(Engine.Exceptions);
+    });
 }
