@@ -98,6 +98,12 @@ public class PVPMapTests
         map.m_coordinateX.value = "";
         map.ChenkInput();
         Assert.Equal("97", map.m_coordinateX.value);
+
+        map.m_coordinateX.value = "300";
+        map.m_coordinateY.value = "";
+        PVPMapScene.Click(map.m_searchButton);
+        Engine.RunFor(0.2f);
+        Assert.Equal("{\"x\":300,\"y\":6,\"index\":3900}", Body(game, 1062));
         Assert.Empty(Engine.Exceptions);
     });
 
