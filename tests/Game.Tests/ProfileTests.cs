@@ -44,6 +44,7 @@ public class ProfileTests
         Assert.True(city.PowerUP.transform.GetChild(0).gameObject.activeSelf);
         Assert.Equal(ResStrData.GetString(303), city.PowerUP.m_title.text);
         Assert.Equal(5, city.PowerUP.m_scorll.transform.GetChild(0).childCount);
+        Assert.Equal("1%", city.PowerUP.m_curProgressLabel.text); // no prestige and no producible tank count as 0%
         NoErrors();
     });
 
@@ -267,4 +268,22 @@ public class ProfileTests
     {
         Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
     }
+
+    [Fact]
+    public void TopCommandLevelAndPrestigeShowTheLastEntriesOfTheirTables() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        Assert.True(game.SignIn());
+        CityBaseScene city = CityBaseScene.Enter();
+        User.m_playerInfo.commandLevel = 5;
+        User.m_resource.prestige = 600;
+        CityBaseScene.Click(city.MainMenu.m_userObj);
+        Engine.RunFrame();
+
+        UserDetailUI detail = city.UserInfo.m_userInfoUI.m_detailUI;
+        Assert.Equal("带兵数量：[FFFFFF]5[-][3AFF8F]+5[-]", detail.m_commandTroopsLabel.text);
+        Assert.Equal("声望等级.2", detail.m_prestigeLabel.text);
+        Assert.Equal("600/600", detail.m_prestigeProgressLabel.text);
+        NoErrors();
+    });
 }
