@@ -142,7 +142,9 @@ public class PropsTests
         Engine.RunFrame();
         Assert.False(batch.m_useButton.isEnabled);
         Assert.False(batch.m_subButton.isEnabled);
-        for (int i = 0; i < 3; i++) CityBaseScene.Click(batch.m_addButton.gameObject);
+        CityBaseScene.Click(batch.m_addButton.gameObject);
+        Assert.Equal(1f / 3f, batch.m_numProgress.value, 4); // the slider's step of 1 of 3
+        for (int i = 0; i < 2; i++) CityBaseScene.Click(batch.m_addButton.gameObject);
         Assert.False(batch.m_addButton.isEnabled);
         Assert.Equal("[40CEFE]数量[-][70FF0A]3/3[-]", batch.m_useNumLabel.text);
 
