@@ -381,4 +381,26 @@ public class PveTests
         Assert.Null(Find<ArmyUI>());
         AssertNoErrors();
     });
+
+    [Fact]
+    public void RaidStopsWhenTheEnergyRunsOut() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
+        game.Server.SetReply(1020, PveScenes.Resources1021.Replace(@"""physical"":10", @"""physical"":1"));
+        Click(OpenLevel(game, 1).m_raidsButton);
+        Engine.RunFor(0.2f);
+        FormationAttackContent formation = Find<ArmyUI>().m_FormationAttackContent;
+        Click(formation.m_ButtonAutoPower);
+        Click(formation.m_ButtonSaodang);
+        LevelRaidsUI raids = Find<LevelRaidsUI>();
+
+        MessageTip tip = CommonUIManager.Instance.m_messageTip;
+        Assert.True(Engine.RunUntil(() => tip.gameObject.activeSelf, 20));
+        Assert.Equal("体力不足，已停止扫荡。", tip.m_messageLabel.text);
+        Assert.Equal(0, User.m_resource.physical);
+        Assert.Single(LevelRaidsUtil.Instance.raidsResultList);
+        Assert.False(raids.m_stopRaidsButton.gameObject.activeSelf);
+        AssertNoErrors();
+    });
 }
