@@ -155,8 +155,7 @@ public class UserTechnologyData
     /// </summary>
     public void RefreshTechQueueUIData()
     {
-        // Only the first running entry (status 0) is counted, so _queueNum is always 0 or 1
-        // however many entries are queued.
+        // Every running entry (status 0) is counted in _queueNum.
         lock (_userTechQueueDataList)
         {
             _queueNum = 0;
@@ -167,7 +166,7 @@ public class UserTechnologyData
 
             if (_minQueueData != null)
             {
-                _queueNum += 1;
+                _queueNum = _userTechQueueDataList.FindAll(s => s.Status == 0).Count;
             }
         }
     }
@@ -284,13 +283,13 @@ public class UserTechnologyData
 
         _userTechQueueDataList = new List<UserTechQueueData>();
         JsonData queueDatás = JsonUtil.GetKeyToJsondata(data, "proGroup");
-        // finishTime is read as an int, and BuildingId is not set on these entries. Level data has
-        // been rebuilt by this point, so the FinishTime setter can find it.
+        // BuildingId is not set on these entries. Level data has been rebuilt by this point, so
+        // the FinishTime setter can find it.
         for (int i = 0; i < queueDatás.Count; i++)
         {
             JsonData queueData = queueDatás[i];
             int type = JsonUtil.GetKeyToInt(queueData, "type");
-            int finishTime = JsonUtil.GetKeyToInt(queueData, "finishTime");
+            long finishTime = JsonUtil.GetKeyToLong(queueData, "finishTime");
             int status = JsonUtil.GetKeyToInt(queueData, "status");
 
             UserTechQueueData userTechQueueData = new UserTechQueueData();
@@ -363,7 +362,7 @@ public class UserTechLevelData
     }
     public UserTechLevelData(int _type, int _level, int _index)
     {
-        type = _type;
+        eType = _type;
         level = _level;
         index = _index;
     }

@@ -167,6 +167,8 @@ namespace UnityEngine
             a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
             a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 
+        public static Quaternion operator *(Quaternion lhs, Quaternion rhs) => Mul(lhs, rhs);
+
         internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         internal static Vector3 Rotate(Quaternion q, Vector3 v)
@@ -310,5 +312,6 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static int Abs(int value) => Math.Abs(value);
         public static float Abs(float f) => Math.Abs(f);
+        public static int Max(int a, int b) => a > b ? a : b;
     }
 }

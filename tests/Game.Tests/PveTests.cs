@@ -235,6 +235,8 @@ public class PveTests
         Assert.Contains(Enumerable.Range(1, 6).Select(player.GetTank), t => t != null && t.m_tankData.m_hp < t.m_tankData.m_maxHp);
         Assert.Equal(1, player.m_bf.GetBf(0, (int)USE_TYPE.ATTACK).m_Id);
         Assert.Equal(2, player.m_bf.GetBf(0, (int)USE_TYPE.CRIT).m_Id);
+        // Each skill's ready effect replaces the last one under its tank.
+        Assert.All(player.m_tankObjs.Concat(enemy.m_tankObjs), t => Assert.True(t.transform.Find("SkillUIPosition").childCount <= 1));
 
         WinnerWinUI win = result.m_winWinUI;
         Assert.Equal("50", win.m_expTr.Find("Label").GetComponent<UILabel>().text);
@@ -377,6 +379,28 @@ public class PveTests
         Assert.True(tip.gameObject.activeSelf);
         Assert.Equal("获得本关三星评价可进行关卡扫荡", tip.m_messageLabel.text);
         Assert.Null(Find<ArmyUI>());
+        AssertNoErrors();
+    });
+
+    [Fact]
+    public void RaidStopsWhenTheEnergyRunsOut() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        PveScenes.Replies(game.Server);
+        game.Server.SetReply(1020, PveScenes.Resources1021.Replace(@"""physical"":10", @"""physical"":1"));
+        Click(OpenLevel(game, 1).m_raidsButton);
+        Engine.RunFor(0.2f);
+        FormationAttackContent formation = Find<ArmyUI>().m_FormationAttackContent;
+        Click(formation.m_ButtonAutoPower);
+        Click(formation.m_ButtonSaodang);
+        LevelRaidsUI raids = Find<LevelRaidsUI>();
+
+        MessageTip tip = CommonUIManager.Instance.m_messageTip;
+        Assert.True(Engine.RunUntil(() => tip.gameObject.activeSelf, 20));
+        Assert.Equal("体力不足，已停止扫荡。", tip.m_messageLabel.text);
+        Assert.Equal(0, User.m_resource.physical);
+        Assert.Single(LevelRaidsUtil.Instance.raidsResultList);
+        Assert.False(raids.m_stopRaidsButton.gameObject.activeSelf);
         AssertNoErrors();
     });
 }
