@@ -86,7 +86,7 @@ public class AccountTests
         Assert.True(form.gameObject.activeInHierarchy);
     });
 
-    // What the tutorial leaves (J7): the guide over and the zone server chosen before it.
+    // What the tutorial leaves: the guide over and the zone server chosen before it.
     static RoleUI OpenRoleAfterTutorial(TestGame game)
     {
         GuideDataUtil.m_IsOver = true;

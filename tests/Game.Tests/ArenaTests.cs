@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The arena (J52-J55): the Battle Centre building's panel in City Base, started from a tap
+// The arena: the Battle Centre building's panel in City Base, started from a tap
 // on the building and from the methods its buttons call.
 public class ArenaTests
 {

@@ -3,7 +3,7 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-// The army group (J56-J63): the Army Group building's panel in City Base, started from a tap on
+// The army group: the Army Group building's panel in City Base, started from a tap on
 // the building and from the methods its buttons call.
 public class ArmyGroupTests
 {

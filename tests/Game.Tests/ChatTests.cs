@@ -1,4 +1,4 @@
-// The chat job J42 (jobs.md §2.I): ChatNet in City Base (CityBaseScene) polls the talk (1096, its
+// The chat job: ChatNet in City Base (CityBaseScene) polls the talk (1096, its
 // first poll 5 s in; replies/1096.json brings a world and a legion message) into ChatUI and its
 // window, whose send goes out as 1098.
 using System.Linq;
@@ -8,7 +8,7 @@ using Xunit;
 public class ChatTests
 {
     [Fact]
-    public void J42_ThePollShowsTheMessagesInTheirChannelsAndSendingClearsTheInput() => Sandbox.Run(() =>
+    public void ThePollShowsTheMessagesInTheirChannelsAndSendingClearsTheInput() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -35,7 +35,7 @@ public class ChatTests
     });
 
     [Fact]
-    public void J42_APrivateMessageToNobodyShowsTheBannerOneDeliveredShowsHereAndAnEmptyInputSendsNothing() => Sandbox.Run(() =>
+    public void APrivateMessageToNobodyShowsTheBannerOneDeliveredShowsHereAndAnEmptyInputSendsNothing() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());

@@ -1,4 +1,4 @@
-// The city jobs J10-J18 (jobs.md §2.B-C): each from its start in the City Base scene objects
+// The city jobs: each from its start in the City Base scene objects
 // (CityBaseScene) through the game's own classes and the stand-in server.
 using System;
 using System.IO;
@@ -12,7 +12,7 @@ public class CityTests
     const BUILDING_TYPE STORE = BUILDING_TYPE.STORE_HOUSE;
 
     [Fact]
-    public void J10_HeartbeatSetsTheServerTimeAndRefreshesTheListedCommands() => Sandbox.Run(() =>
+    public void HeartbeatSetsTheServerTimeAndRefreshesTheListedCommands() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -33,7 +33,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J11_EnteringTheCityLoadsTheMapAndMakesEachBuildingFromItsData() => Sandbox.Run(() =>
+    public void EnteringTheCityLoadsTheMapAndMakesEachBuildingFromItsData() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -63,7 +63,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J12_TappingABuildingOpensThePanelOfItsTypeWithItsLevelData() => Sandbox.Run(() =>
+    public void TappingABuildingOpensThePanelOfItsTypeWithItsLevelData() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -92,7 +92,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J12_MainMenuShortcutsAndTheCreateIconOpenTheirPanels() => Sandbox.Run(() =>
+    public void MainMenuShortcutsAndTheCreateIconOpenTheirPanels() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -120,7 +120,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J12_LockedBuildingsShowTheirLockPrompt() => Sandbox.Run(() =>
+    public void LockedBuildingsShowTheirLockPrompt() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -142,7 +142,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J13_BuildingSpendsTheCostAndStartsTheCountdown() => Sandbox.Run(() =>
+    public void BuildingSpendsTheCostAndStartsTheCountdown() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -167,7 +167,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J14_APlotListsTheResourceBuildingsAndBuildsTheChosenOneAfterARefusal() => Sandbox.Run(() =>
+    public void APlotListsTheResourceBuildingsAndBuildsTheChosenOneAfterARefusal() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -195,7 +195,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J15_UpgradingSpendsTheCostAndTakesAQueueSlot() => Sandbox.Run(() =>
+    public void UpgradingSpendsTheCostAndTakesAQueueSlot() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -218,7 +218,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J13_J14_J15_AFullQueueStopsBuildingAndUpgradingWithItsMessage() => Sandbox.Run(() =>
+    public void AFullQueueStopsBuildingAndUpgradingWithItsMessage() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         JsonData map = Map();
@@ -251,7 +251,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J13_J14_J15_TooFewResourcesSwitchOffTheBuildAndUpgradeButtons() => Sandbox.Run(() =>
+    public void TooFewResourcesSwitchOffTheBuildAndUpgradeButtons() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1020, "{\"res_code\":0,\"nowtime\":1442962199,\"base_value\":{\"crystal\":5000,\"ironore\":50,\"oil\":600,\"leadore\":600,\"titanium\":12,\"gold\":70,\"physical\":0}}");
@@ -275,7 +275,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J16_ABuildIsCancelledThenFinishedByItsCountdown() => Sandbox.Run(() =>
+    public void ABuildIsCancelledThenFinishedByItsCountdown() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -310,7 +310,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J16_AnUpgradeIsCancelledThenFinishedWithGold() => Sandbox.Run(() =>
+    public void AnUpgradeIsCancelledThenFinishedWithGold() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -348,7 +348,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J16_SpeedingUpWithTooLittleGoldOffersToBuyGold() => Sandbox.Run(() =>
+    public void SpeedingUpWithTooLittleGoldOffersToBuyGold() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -366,7 +366,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J11_J15_J16_ACityAtLevelThreeLoadsAndUpgradesFinishByTheirTimerWithTheNextLevel() => Sandbox.Run(() =>
+    public void ACityAtLevelThreeLoadsAndUpgradesFinishByTheirTimerWithTheNextLevel() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         JsonData map = Map();
@@ -397,7 +397,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J17_RemovingAnIronMineAndAnOilWellLeavesEmptyPlotsToBuildOn() => Sandbox.Run(() =>
+    public void RemovingAnIronMineAndAnOilWellLeavesEmptyPlotsToBuildOn() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         JsonData map = Map();
@@ -437,7 +437,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J18_BuyingABuildSlotAfterAVipRiseAddsOneForAHundredGold() => Sandbox.Run(() =>
+    public void BuyingABuildSlotAfterAVipRiseAddsOneForAHundredGold() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -457,7 +457,7 @@ public class CityTests
     });
 
     [Fact]
-    public void J18_TheVipLimitOrTooLittleGoldStopsTheBuy() => Sandbox.Run(() =>
+    public void TheVipLimitOrTooLittleGoldStopsTheBuy() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());

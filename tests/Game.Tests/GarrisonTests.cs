@@ -3,7 +3,7 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-// Allied troops garrisoned in my base (J64): the main menu's garrison button in City Base and the
+// Allied troops garrisoned in my base: the main menu's garrison button in City Base and the
 // army group's defence option, through TaskArmyNet's 1124 and 1122.
 public class GarrisonTests
 {

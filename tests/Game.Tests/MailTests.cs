@@ -1,4 +1,4 @@
-// The mail jobs J37-J41 (jobs.md §2.H): from the mail window (MenuUIControl.ShowMailUI, which a
+// The mail jobs: from the mail window (MenuUIControl.ShowMailUI, which a
 // button of the scene calls; UI/Common/MailUI) in City Base, through the message views of
 // MessageControl, NetManager's MailSystemNetControl and the stand-in server. The mail sync at sign-in
 // (replies/1070.json) brings two inbox mails (12 from bob, unread; 11 from the system), one sent
@@ -11,7 +11,7 @@ using Xunit;
 public class MailTests
 {
     [Fact]
-    public void J37_TheMailWindowListsTheBoxesAndReadingAMailMarksItReadAndShowsIt() => Sandbox.Run(() =>
+    public void TheMailWindowListsTheBoxesAndReadingAMailMarksItReadAndShowsIt() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         MailSystemUI ui = OpenMail(game);
@@ -41,7 +41,7 @@ public class MailTests
     });
 
     [Fact]
-    public void J37_TheNextPageAddsItsMailsAndTheLoadButtonGoesWhenTheBoxIsIn() => Sandbox.Run(() =>
+    public void TheNextPageAddsItsMailsAndTheLoadButtonGoesWhenTheBoxIsIn() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         MailSystemUI ui = OpenMail(game);
@@ -62,7 +62,7 @@ public class MailTests
     });
 
     [Fact]
-    public void J38_DeletingAMailThenAllEmptiesTheBoxAndAnEmptyBoxSendsNothing() => Sandbox.Run(() =>
+    public void DeletingAMailThenAllEmptiesTheBoxAndAnEmptyBoxSendsNothing() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         MailSystemUI ui = OpenMail(game);
@@ -93,7 +93,7 @@ public class MailTests
     });
 
     [Fact]
-    public void J39_ReplyingToAMailSendsItAndPutsItInTheSentBox() => Sandbox.Run(() =>
+    public void ReplyingToAMailSendsItAndPutsItInTheSentBox() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         MailSystemUI ui = OpenMail(game);
@@ -120,7 +120,7 @@ public class MailTests
     });
 
     [Fact]
-    public void J39_AMailWithoutReceiverTitleOrTextIsNotSent() => Sandbox.Run(() =>
+    public void AMailWithoutReceiverTitleOrTextIsNotSent() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         MailSystemUI ui = OpenMail(game);
@@ -144,7 +144,7 @@ public class MailTests
     });
 
     [Fact]
-    public void J40_TakingAMailRewardAddsItAndShowsIt() => Sandbox.Run(() =>
+    public void TakingAMailRewardAddsItAndShowsIt() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         OpenMail(game);
@@ -161,7 +161,7 @@ public class MailTests
     });
 
     [Fact]
-    public void J41_ABattleReportShowsItsDetailAndReplayStartsTheBattleFromTheMail() => Sandbox.Run(() =>
+    public void ABattleReportShowsItsDetailAndReplayStartsTheBattleFromTheMail() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         MailSystemUI ui = OpenMail(game);
@@ -187,7 +187,7 @@ public class MailTests
     });
 
     [Fact]
-    public void J41_RevengeOpensTheAttackOnTheEnemyBaseAndAScoutReportShowsItsTarget() => Sandbox.Run(() =>
+    public void RevengeOpensTheAttackOnTheEnemyBaseAndAScoutReportShowsItsTarget() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         MailSystemUI ui = OpenMail(game);

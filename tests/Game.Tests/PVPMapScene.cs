@@ -1,4 +1,4 @@
-// The objects Unity's "PVPMap" scene would hold (jobs.md §1.6), each with just the widgets and
+// The objects Unity's "PVPMap" scene would hold, each with just the widgets and
 // references its classes read: under a UI camera, PVPMapControl with PVPMapNetwork; the map screen
 // PVPMapUI (hidden until PVPMapControl.Start shows it) with its inputs and buttons; the clipped
 // scroll view (960 x 640, hidden with the map screen) holding OreMapUI's cells and

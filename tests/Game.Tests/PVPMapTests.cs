@@ -1,4 +1,4 @@
-// The world map jobs J46-J51 (jobs.md §2.K): each from its start in the PVPMap scene objects
+// The world map jobs: each from its start in the PVPMap scene objects
 // (PVPMapScene) or City Base, through the game's own classes and the stand-in server, whose map
 // (replies/1062.json) holds the player's base at (97, 6), an iron mine at (99, 6), an enemy base
 // at (96, 5), the base of an army-group ally (副官, of replies/1110.json) at (95, 7), a base in
@@ -37,7 +37,7 @@ public class PVPMapTests
     static string Body(TestGame game, int cmd) => game.Server.Requests.Last(r => (int)r["cmd"] == cmd)["body"].ToJson();
 
     [Fact]
-    public void J46_BrowseTheMapFromTheOwnBaseDragItAndTapACell() => Sandbox.Run(() =>
+    public void BrowseTheMapFromTheOwnBaseDragItAndTapACell() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -70,7 +70,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J46_SearchGoesToTheTypedCellWithinTheMapAndEmptyOrLocationMeansTheOwnBase() => Sandbox.Run(() =>
+    public void SearchGoesToTheTypedCellWithinTheMapAndEmptyOrLocationMeansTheOwnBase() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -108,7 +108,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J46_TheOwnBasesTipOffersTheWayBackIntoTheCity() => Sandbox.Run(() =>
+    public void TheOwnBasesTipOffersTheWayBackIntoTheCity() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -124,7 +124,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J47_ScoutAMineForItsGoldAndReadTheReport() => Sandbox.Run(() =>
+    public void ScoutAMineForItsGoldAndReadTheReport() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -158,7 +158,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J47_ScoutingAPlayersBaseListsItsLootAndItsTanks() => Sandbox.Run(() =>
+    public void ScoutingAPlayersBaseListsItsLootAndItsTanks() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         string report = "[{\"queueid\":42," +
@@ -194,7 +194,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J47_ScoutingNeedsTheGoldAndNoTruceAndARefusalShowsNoReport() => Sandbox.Run(() =>
+    public void ScoutingNeedsTheGoldAndNoTruceAndARefusalShowsNoReport() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1064, "{\"res_code\":5}");
@@ -226,7 +226,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J48_AttackABaseFromItsTipWithTheStrongestFormation() => Sandbox.Run(() =>
+    public void AttackABaseFromItsTipWithTheStrongestFormation() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         PveScenes.Replies(game.Server);
@@ -258,7 +258,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J48_TruceAnOccupiedTargetAndAFullMarchQueueStopTheAttackAndVip1AllowsASecondMarch() => Sandbox.Run(() =>
+    public void TruceAnOccupiedTargetAndAFullMarchQueueStopTheAttackAndVip1AllowsASecondMarch() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         PveScenes.Replies(game.Server);
@@ -306,7 +306,7 @@ public class PVPMapTests
     }
 
     [Fact]
-    public void J51_SetTheBaseDefenceFromTheArmyPanelsFormationTab() => Sandbox.Run(() =>
+    public void SetTheBaseDefenceFromTheArmyPanelsFormationTab() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         PveScenes.Replies(game.Server);
@@ -340,7 +340,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J49_GarrisonAnAllysBaseFromItsTip() => Sandbox.Run(() =>
+    public void GarrisonAnAllysBaseFromItsTip() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         PveScenes.Replies(game.Server);
@@ -374,7 +374,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J50_SpeedUpAMarchAndItsReturnAndRecallAGatheringFromTheMarchButtonsTaskTab() => Sandbox.Run(() =>
+    public void SpeedUpAMarchAndItsReturnAndRecallAGatheringFromTheMarchButtonsTaskTab() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         TaskArmyContent tasks = OpenTasks(game);
@@ -421,7 +421,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J50_SpeedUpAndRecallAGarrisonOnItsWay() => Sandbox.Run(() =>
+    public void SpeedUpAndRecallAGarrisonOnItsWay() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1120, "{\"res_code\":0,\"troops\":{\"queueid\":701,\"stage\":3,\"endtime\":0,\"maxtime\":500,\"load\":800," +
@@ -447,7 +447,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J50_ASpeedUpNeedsTheGoldAQueueGoneOnTheServerIsDroppedAndARefusalKeepsIt() => Sandbox.Run(() =>
+    public void ASpeedUpNeedsTheGoldAQueueGoneOnTheServerIsDroppedAndARefusalKeepsIt() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         TaskArmyContent tasks = OpenTasks(game, PveScenes.Resources1021.Replace("\"gold\":70", "\"gold\":5"));
@@ -474,7 +474,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J50_AMarchUpdatesItselfWhenItArrivesAndItsReportIsFetched() => Sandbox.Run(() =>
+    public void AMarchUpdatesItselfWhenItArrivesAndItsReportIsFetched() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         PveScenes.Replies(game.Server);
@@ -495,7 +495,7 @@ public class PVPMapTests
     });
 
     [Fact]
-    public void J50_AnEmptyTaskTabsGoButtonLeadsToTheMap() => Sandbox.Run(() =>
+    public void AnEmptyTaskTabsGoButtonLeadsToTheMap() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -547,7 +547,7 @@ public class PVPMapTests
         tasks.m_TaskArmyTable.gameObject.GetComponentsInChildren<TaskArmyItem>().Where(row => row != null).ToArray();
 
     [Fact]
-    public void J50_TwoMarchesAndTwoGarrisonsArrivingInTheSameTickAreEachUpdated() => Sandbox.Run(() =>
+    public void TwoMarchesAndTwoGarrisonsArrivingInTheSameTickAreEachUpdated() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         PveScenes.Replies(game.Server);

@@ -1,4 +1,4 @@
-// The production jobs of City Base (jobs.md §2.D, J19-J23): each order from its button in the
+// The production jobs of City Base: each order from its button in the
 // building's panel (CityBaseScene) through NetManager's net control and the stand-in server, back
 // into User's data and the panel.
 using System.Linq;
@@ -11,10 +11,10 @@ public class ProductionTests
     /// <summary>The server time of the stand-in's heartbeat (replies/1138.json), which sets the game's clock every 5 s.</summary>
     const long Now = 1442962199;
 
-    // J19 produce tanks
+    // produce tanks
 
     [Fact]
-    public void J19_ProducingTanksTakesTheirCostAndTheQueueTimerAddsThem() => Sandbox.Run(() =>
+    public void ProducingTanksTakesTheirCostAndTheQueueTimerAddsThem() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         ProductionContent production = OpenTankSchool(game);
@@ -40,7 +40,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J19_SpeedingUpARunningOrderWithGoldAddsItsTanksAtOnce() => Sandbox.Run(() =>
+    public void SpeedingUpARunningOrderWithGoldAddsItsTanksAtOnce() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         ProductionContent production = OpenTankSchool(game);
@@ -62,7 +62,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J19_CancellingAWaitingOrderGivesItsWholeCostBack() => Sandbox.Run(() =>
+    public void CancellingAWaitingOrderGivesItsWholeCostBack() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         ProductionContent production = OpenTankSchool(game);
@@ -82,7 +82,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J19_AnOrderWhileOneRunsIsRefusedBeyondTheVipWaitQueue() => Sandbox.Run(() =>
+    public void AnOrderWhileOneRunsIsRefusedBeyondTheVipWaitQueue() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         ProductionContent production = OpenTankSchool(game);
@@ -98,7 +98,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J19_TooFewResourcesLeaveTheCreateButtonOff() => Sandbox.Run(() =>
+    public void TooFewResourcesLeaveTheCreateButtonOff() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1020, Resources(titanium: 4, gold: 70));
@@ -109,7 +109,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J19_ASpeedUpCostingMoreGoldThanHeldOffersToBuyGold() => Sandbox.Run(() =>
+    public void ASpeedUpCostingMoreGoldThanHeldOffersToBuyGold() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1020, Resources(titanium: 12, gold: 5));
@@ -123,7 +123,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J19_ARefusedOrderTakesNothingAndShowsTheReason() => Sandbox.Run(() =>
+    public void ARefusedOrderTakesNothingAndShowsTheReason() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         ProductionContent production = OpenTankSchool(game);
@@ -136,10 +136,10 @@ public class ProductionTests
         Assert.Empty(User.m_userTankData.TankCreatingQueueData);
     });
 
-    // J20 refit
+    // refit
 
     [Fact]
-    public void J20_RefittingTakesTheCostAndTheTimerTurnsSourceTanksIntoTheNewType() => Sandbox.Run(() =>
+    public void RefittingTakesTheCostAndTheTimerTurnsSourceTanksIntoTheNewType() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         RefitContent refit = OpenRefitFactory(game);
@@ -165,7 +165,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J20_CancellingAWaitingRefitGivesItsWholeCostBack() => Sandbox.Run(() =>
+    public void CancellingAWaitingRefitGivesItsWholeCostBack() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         RefitContent refit = OpenRefitFactory(game);
@@ -183,7 +183,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J20_WhenARefitFinishesTheNextWaitingOneStartsRunning() => Sandbox.Run(() =>
+    public void WhenARefitFinishesTheNextWaitingOneStartsRunning() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1024, TankSync(tanks: Tanks(2002, 2), refits: Queued("rq_a", 0, Now - 10) + "," + Queued("rq_b", 1, 0)));
@@ -200,7 +200,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J20_WithoutTanksOfTheSourceTypeTheRefitButtonIsOff() => Sandbox.Run(() =>
+    public void WithoutTanksOfTheSourceTypeTheRefitButtonIsOff() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1024, TankSync());
@@ -208,10 +208,10 @@ public class ProductionTests
         Assert.False(Choose(OpenRefitFactory(game), 2003).m_CreateButton.isEnabled);
     });
 
-    // J21 research
+    // research
 
     [Fact]
-    public void J21_ResearchTakesItsCostAndTheTimerRaisesTheLevel() => Sandbox.Run(() =>
+    public void ResearchTakesItsCostAndTheTimerRaisesTheLevel() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         TechnologyItemContent iron = OpenScienceSchool(game);
@@ -237,7 +237,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J21_SpeedingUpResearchWithGoldRaisesTheLevelAtOnce() => Sandbox.Run(() =>
+    public void SpeedingUpResearchWithGoldRaisesTheLevelAtOnce() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         TechnologyItemContent iron = OpenScienceSchool(game);
@@ -255,7 +255,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J21_CancellingWaitingResearchGivesItsWholeCostBack() => Sandbox.Run(() =>
+    public void CancellingWaitingResearchGivesItsWholeCostBack() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         TechnologyItemContent iron = OpenScienceSchool(game);
@@ -274,10 +274,10 @@ public class ProductionTests
         Assert.Empty(Engine.Exceptions);
     });
 
-    // J22 workshop props
+    // workshop props
 
     [Fact]
-    public void J22_MakingPropsTakesCrystalAndSkillBooksAndTheTimerAddsTheProps() => Sandbox.Run(() =>
+    public void MakingPropsTakesCrystalAndSkillBooksAndTheTimerAddsTheProps() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         WorkShopPropContent props = OpenWorkshop(game);
@@ -304,7 +304,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J22_SpeedingUpAPropOrderWithGoldAddsThePropsAtOnce() => Sandbox.Run(() =>
+    public void SpeedingUpAPropOrderWithGoldAddsThePropsAtOnce() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         WorkShopPropContent props = OpenWorkshop(game);
@@ -322,7 +322,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J22_CancellingAWaitingPropOrderGivesItsWholeCostBackAndARunningOneTheShareOfItsTimeLeft() => Sandbox.Run(() =>
+    public void CancellingAWaitingPropOrderGivesItsWholeCostBackAndARunningOneTheShareOfItsTimeLeft() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1078, "{\"res_code\":0,\"bag\":[{\"instance_id\":\"it_2\",\"template_id\":601205,\"count\":4}]}");
@@ -355,10 +355,10 @@ public class ProductionTests
         Assert.Empty(Engine.Exceptions);
     });
 
-    // J23 repair
+    // repair
 
     [Fact]
-    public void J23_RepairingAllWithCrystalPutsTheDamagedTanksBack() => Sandbox.Run(() =>
+    public void RepairingAllWithCrystalPutsTheDamagedTanksBack() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         ArmyUI army = OpenRepairTab(game);
@@ -379,7 +379,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J23_RepairingOneTankTypeWithGoldPutsOnlyThoseBack() => Sandbox.Run(() =>
+    public void RepairingOneTankTypeWithGoldPutsOnlyThoseBack() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         RepairTankContent repair = OpenRepairTab(game).m_RepairTankContent;
@@ -396,7 +396,7 @@ public class ProductionTests
     });
 
     [Fact]
-    public void J23_RepairingWithTooLittleCrystalOnlySaysSo() => Sandbox.Run(() =>
+    public void RepairingWithTooLittleCrystalOnlySaysSo() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1020, Resources(12, 70, crystal: 100));

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Profile jobs (J24-J28): from the main menu and the profile panels through UserInfoControl and the
+// Profile jobs: from the main menu and the profile panels through UserInfoControl and the
 // UserNetwork on its object to the stand-in server, and back to User and the panels.
 public class ProfileTests
 {

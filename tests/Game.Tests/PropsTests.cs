@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Item and money jobs (J29-J34): the shop, the bag, props that add resources and buffs, VIP,
+// Item and money jobs: the shop, the bag, props that add resources and buffs, VIP,
 // recharge and activities, from the main menu and the views the game loads to the stand-in server
 // and back to User and the views.
 public class PropsTests

@@ -1,4 +1,4 @@
-// J43-J45 (jobs.md §2.J): battle a level, raid a level, play a battle, from the BattleLevel scene
+// Battle a level, raid a level, play a battle, from the BattleLevel scene
 // (entered from City Base after the start path, PveScenes) through the army panel, the stand-in
 // server's 1056/1057 and the 6vs6 scene.
 using System.IO;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Leaderboards (J65): RankMenu's lists (the "Rank" scene's objects, which nothing loads) and the
+// Leaderboards: RankMenu's lists (the "Rank" scene's objects, which nothing loads) and the
 // arena's ranking, started from the methods their tab buttons call.
 public class RankTests
 {

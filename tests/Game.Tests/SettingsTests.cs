@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Game settings (J66), from MenuUIControl.ShowSetting (nothing in the code calls it; a button would)
+// Game settings, from MenuUIControl.ShowSetting (nothing in the code calls it; a button would)
 // in City Base: the options window, its game settings page, the sound and music switches.
 public class SettingsTests
 {

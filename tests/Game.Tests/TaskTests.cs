@@ -1,4 +1,4 @@
-// The task jobs J35-J36 (jobs.md §2.G): from the task button of City Base (CityBaseScene) through
+// The task jobs: from the task button of City Base (CityBaseScene) through
 // MenuUIControl, the task window (UI/Common/TaskUI), NetManager's TaskNetControl and the stand-in
 // server, whose task list (replies/1090.json) has one finished main task, 2001.
 using System.Linq;
@@ -8,7 +8,7 @@ using Xunit;
 public class TaskTests
 {
     [Fact]
-    public void J35_TheTaskButtonListsTheMainAndDailyTasksAndGoOpensTheTarget() => Sandbox.Run(() =>
+    public void TheTaskButtonListsTheMainAndDailyTasksAndGoOpensTheTarget() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());
@@ -42,7 +42,7 @@ public class TaskTests
     });
 
     [Fact]
-    public void J36_GettingFinishedTasksRewardsFromTheDailyBarAndTheListAddsThemShowsThemAndReloadsTheList() => Sandbox.Run(() =>
+    public void GettingFinishedTasksRewardsFromTheDailyBarAndTheListAddsThemShowsThemAndReloadsTheList() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         game.Server.SetReply(1090, "{\"res_code\":0,\"dataArr\":[{\"questid\":2001,\"target\":2,\"status\":1},{\"questid\":4002,\"target\":3,\"status\":1}]}");
@@ -74,7 +74,7 @@ public class TaskTests
     });
 
     [Fact]
-    public void J36_AClaimGoesOnceUntilItsReplyAndARefusalShowsItsMessageAndGivesNothing() => Sandbox.Run(() =>
+    public void AClaimGoesOnceUntilItsReplyAndARefusalShowsItsMessageAndGivesNothing() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
         Assert.True(game.SignIn());

@@ -102,7 +102,7 @@ public class TutorialTests
         Assert.Equal(crystal + 10000, User.m_resource.crystal.currentValue);
 
         // Step 33, the last, ends the guide data as it shows (GuideDataUtil.StepOver past the end);
-        // its click reloads: back to the Start scene and role creation (J6).
+        // its click reloads: back to the Start scene and role creation.
         Assert.True(Engine.RunUntil(() => Guide.gameObject.activeSelf && Guide.m_MessageUI.m_LabelInfo.text == "引导结束，祝你旗开得胜！", 10f));
         Assert.False(GuideDataUtil.m_IsGuide);
         Assert.True(GuideDataUtil.m_IsOver);
