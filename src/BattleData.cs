@@ -245,7 +245,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 			}
 			
 		}else{
-			NetworkUtil.ProDataOutSync(505);
+			NetworkUtil.ProDataOutSync(NET_COMMAND.BATTLE_EXIST_RESPONSE);
 		}
 		
 	}
@@ -261,7 +261,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 			
 		NBE2 = new Netcmd_BattleExist();
 		NBE2.battleId = m_battleId;
-		NetworkUtil.SendData(new NetworkRequestData(504,
+		NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.BATTLE_EXIST,
 			SERVER_TYPE.ROOM,NBE2,true,ResStrData.GetString(21),ResStrData.GetString(47),
 			NET_ACTION_STATE.RETURN_LOGIN));
 		
@@ -302,7 +302,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 		back = new NetCmd_PlayBackBattle ();
 		back.battleId = battleId;
 
-		NetworkUtil.SendData (371, back);
+		NetworkUtil.SendData (NET_COMMAND.BATTLE_PLAY_BACK, back);
 	}
 	
 	/// <summary>
@@ -356,10 +356,10 @@ public class BattleData:UnityEngine.MonoBehaviour{
 		
 		DonotDesotyObjs.GetInstance().AddObj(gameObject);
 		
-		NetworkUtil.RegisterResponseMethod (1057, this, "RequestBattle");
-		NetworkUtil.RegisterResponseMethod (505, this, "RequestBattleExist");
-		NetworkUtil.RegisterResponseMethod (372,this,"RequestPlayBackBattle");
-		NetworkUtil.RegisterResponseMethod (1147, this,"RequestBattle");
+		NetworkUtil.RegisterResponseMethod (NET_COMMAND.START_BATTLE_PVE_RESPONSE, this, "RequestBattle");
+		NetworkUtil.RegisterResponseMethod (NET_COMMAND.BATTLE_EXIST_RESPONSE, this, "RequestBattleExist");
+		NetworkUtil.RegisterResponseMethod (NET_COMMAND.BATTLE_PLAY_BACK_RESPONSE,this,"RequestPlayBackBattle");
+		NetworkUtil.RegisterResponseMethod (NCD_ROOM.ARNA_START_BATTLET_RESPONSE, this,"RequestBattle");
 		
 		
 		
@@ -434,7 +434,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 			}
 		}
 		
-		NetworkUtil.SendData (new NetworkRequestData(1056,
+		NetworkUtil.SendData (new NetworkRequestData(NET_COMMAND.START_BATTLE_PVE,
 			SERVER_TYPE.ROOM, nBattle, 3,ResStrData.GetString(21),ResStrData.GetString(45)));
 		
 		
@@ -445,7 +445,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 		cb = new NetCmd_CityBattle();
 		cb.batary = m_linup;
 		cb.shield = m_cancelDefance;
-		NetworkUtil.SendData (new NetworkRequestData(1146,
+		NetworkUtil.SendData (new NetworkRequestData(NCD_ROOM.ARNA_START_BATTLE,
 			SERVER_TYPE.ROOM,cb,3,ResStrData.GetString(21),ResStrData.GetString(45)));
 	}
 	
@@ -454,7 +454,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 		NetCmd_PvpJJcBattle pvp;
 		pvp = new NetCmd_PvpJJcBattle();
 		pvp.uid = m_pvpEnemyUId;
-		NetworkUtil.SendData(1146,pvp);
+		NetworkUtil.SendData(NCD_ROOM.ARNA_START_BATTLE,pvp);
 		
 	}
 	

@@ -28,7 +28,7 @@ public class ChatNet : MonoBehaviour
         m_sendText = message;
         // m_sendText keeps only the latest message. If two sends overlap, the echo of the first
         // reply shows the second text.
-        NetworkUtil.SendHideData(1098, obj);
+        NetworkUtil.SendHideData(NCD_TALK.SEND_CHAT, obj);
     }
     /// <summary>
     /// 发送消息返回
@@ -73,7 +73,7 @@ public class ChatNet : MonoBehaviour
     /// </summary>
     public void StartCheckTalkData()
     {
-        NetworkUtil.SendHideData(1096, null);
+        NetworkUtil.SendHideData(NCD_TALK.CHECK_CHAT, null);
     }
     /// <summary>
     /// 检查聊天消息
@@ -131,8 +131,8 @@ public class ChatNet : MonoBehaviour
     {
         // Reply ids are registered in Awake so they are ready before Start sends the first poll.
         // Replies are matched to methods by name.
-        NetworkUtil.RegisterResponseMethod(1099, this, "RequestSendMessage");
-        NetworkUtil.RegisterResponseMethod(1097, this, "RequestCheckMessage");
+        NetworkUtil.RegisterResponseMethod(NCD_TALK.SEND_CHAT_RESPONSE, this, "RequestSendMessage");
+        NetworkUtil.RegisterResponseMethod(NCD_TALK.CHECK_CHAT_RESPONSE, this, "RequestCheckMessage");
         s_self = this;
     }
     private void Start()

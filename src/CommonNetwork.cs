@@ -62,12 +62,12 @@ public class CommonNetwork : MonoBehaviour {
             // Uses the visible request (with the two ResStrData texts) only while Building2dUIs
             // exists. Otherwise the request is sent hidden with no payload.
             if (Building2dUIs.s_instance != null) {
-                NetworkRequestData requestData = new NetworkRequestData (304,
+                NetworkRequestData requestData = new NetworkRequestData (NET_COMMAND.SERVER_TIME,
                                                                          SERVER_TYPE.ROOM, null, 3, ResStrData.GetString (21),
                                                                          ResStrData.GetString (23));
                 NetworkUtil.SendData (requestData);
             } else {
-                NetworkUtil.SendHideData (304, null);
+                NetworkUtil.SendHideData (NET_COMMAND.SERVER_TIME, null);
             }
         }
     }
@@ -122,7 +122,7 @@ public class CommonNetwork : MonoBehaviour {
 
         item.clientTime = ServerTimeUtil.GetInstance ().GetServerTime ();
 
-        NetworkUtil.SendHideData (1138, item);
+        NetworkUtil.SendHideData (NET_COMMAND.CONNECT_HEART, item);
     }
     /// <summary>
     /// Handler for 1139. The server time is applied only on code 0, but the next heartbeat is
@@ -176,7 +176,7 @@ public class CommonNetwork : MonoBehaviour {
     {
         m_callBack = callBack;
 		
-        NetworkUtil.SendData (new NetworkRequestData (1020, SERVER_TYPE.ROOM, null, 
+        NetworkUtil.SendData (new NetworkRequestData (NET_COMMAND.SYNC_RESOURCE, SERVER_TYPE.ROOM, null, 
         	                                          1, ResStrData.GetString (21)));
     }
 	
@@ -323,7 +323,7 @@ public class CommonNetwork : MonoBehaviour {
             requestData.Add ("props_id", propsId);
             requestData.Add ("quantity", propsNum);
 
-            NetworkUtil.SendData (new NetworkRequestData (1088, SERVER_TYPE.ROOM, requestData,
+            NetworkUtil.SendData (new NetworkRequestData (NCD_ROOM.BUY_MALL_PROPS, SERVER_TYPE.ROOM, requestData,
                                                           3, ResStrData.GetString (21)));
 
         } else {
@@ -388,7 +388,7 @@ public class CommonNetwork : MonoBehaviour {
         requestData.Add ("x", x);
         requestData.Add ("y", y);
 
-        NetworkUtil.SendData (new NetworkRequestData (1094, SERVER_TYPE.ROOM, requestData,
+        NetworkUtil.SendData (new NetworkRequestData (NCD_ROOM.USE_PROPS, SERVER_TYPE.ROOM, requestData,
                                                       1, ResStrData.GetString (21)));
     }
 
@@ -509,7 +509,7 @@ public class CommonNetwork : MonoBehaviour {
     public void BuyBuildWorker (IntDelegate callBack)
     {
         m_callBack = callBack;
-        NetworkUtil.SendData (new NetworkRequestData (1126, SERVER_TYPE.ROOM, null,
+        NetworkUtil.SendData (new NetworkRequestData (NCD_ROOM.BUY_BUILD_WORKER, SERVER_TYPE.ROOM, null,
                                                       1, ResStrData.GetString (21)));
         
     }
@@ -581,22 +581,22 @@ public class CommonNetwork : MonoBehaviour {
     {
         switch (cmdId)
         {
-            case 1096:
+            case NCD_TALK.CHECK_CHAT:
                 if (null != ChatNet.s_self)
                 {
                     ChatNet.s_self.StartCheckTalkData();
                 }
                 break;
-            case 1020:
+            case NET_COMMAND.SYNC_RESOURCE:
                 StartSyncResource();
                 break;
-            case 1090:
+            case NCD_ROOM.TASK_LOAD:
                 NetManager.Instance.TaskNet.RequestTaskData();
                 break;
-            case 1070:
+            case NCD_ROOM.MAILDATA_SYN:
                 NetManager.Instance.MailSystemNet.RequestMailSyn(0, 0, 0, 0);
                 break;
-            case 1024:
+            case NCD_ROOM.TANK_DATAS:
                 NetManager.Instance.TankFactoryNet.RequestGetUserTankData();
                 break;
             default:
@@ -611,12 +611,12 @@ public class CommonNetwork : MonoBehaviour {
     /// </summary>
     void Start ()
     {
-        NetworkUtil.RegisterResponseMethod (305, this, "handleServerTimeResponse");
-		NetworkUtil.RegisterResponseMethod (1139, this, "RequestHeart");
-        NetworkUtil.RegisterResponseMethod (1021, SERVER_TYPE.ROOM, this, "handleSyncResourceResponse");
-        NetworkUtil.RegisterResponseMethod (1095, SERVER_TYPE.ROOM, this, "handleUsePropsResponse");
-        NetworkUtil.RegisterResponseMethod (1127, SERVER_TYPE.ROOM, this, "handleBuyBuildWorkerResponse");
-        NetworkUtil.RegisterResponseMethod (1089, SERVER_TYPE.ROOM, this, "HandleBuyPropsResponse");
+        NetworkUtil.RegisterResponseMethod (NET_COMMAND.SERVER_TIME_RESPONSE, this, "handleServerTimeResponse");
+		NetworkUtil.RegisterResponseMethod (NET_COMMAND.CONNECT_HEART_RESPONSE, this, "RequestHeart");
+        NetworkUtil.RegisterResponseMethod (NET_COMMAND.SYNC_RESOURCE_RESPONSE, SERVER_TYPE.ROOM, this, "handleSyncResourceResponse");
+        NetworkUtil.RegisterResponseMethod (NCD_ROOM.USE_PROPS_RESPONSE, SERVER_TYPE.ROOM, this, "handleUsePropsResponse");
+        NetworkUtil.RegisterResponseMethod (NCD_ROOM.BUY_BUILD_WORKER_RESPONSE, SERVER_TYPE.ROOM, this, "handleBuyBuildWorkerResponse");
+        NetworkUtil.RegisterResponseMethod (NCD_ROOM.BUY_MALL_PROPS_RESPONSE, SERVER_TYPE.ROOM, this, "HandleBuyPropsResponse");
         NetworkUtil.RegisterResponseMethod (1137, SERVER_TYPE.ROOM, this, "HandleRechargeResponse");
 		
 		if(!GuideDataUtil.m_IsGuide)

@@ -107,7 +107,7 @@ public class GameEventList : MonoBehaviour {
         {
             // A non-zero response code goes to NetworkUtil's out-of-sync handling under the same
             // request number 503.
-            NetworkUtil.ProDataOutSync(503);
+            NetworkUtil.ProDataOutSync(NET_COMMAND.BATTTLE_END_RESPONSE);
         }
        
     }
@@ -164,7 +164,7 @@ public class GameEventList : MonoBehaviour {
         {
             return;
         }
-        NetworkUtil.RegisterResponseMethod(503, this, "RequestResult");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.BATTTLE_END_RESPONSE, this, "RequestResult");
     }
 
 	void Start () 
@@ -255,7 +255,7 @@ public class GameEventList : MonoBehaviour {
             tempdata.skill[i] = m_skillEvent[i];
         }
         m_isSenddataState = true;
-        NetworkUtil.SendData(new NetworkRequestData(502, SERVER_TYPE.ROOM, tempdata, 
+        NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.BATTLE_END, SERVER_TYPE.ROOM, tempdata, 
             true, ResStrData.GetString(21), ResStrData.GetString(46), NET_ACTION_STATE.RETURN_LOGIN));
     }
 

@@ -12,10 +12,10 @@ public class LoginNetwork : MonoBehaviour
     /// </summary>
     void Start()
     {
-        NetworkUtil.RegisterResponseMethod(1007, this, "HandleLoginResponse");
-        NetworkUtil.RegisterResponseMethod(1011, this, "HandlePassportLoginResponse");
-        NetworkUtil.RegisterResponseMethod(1001, this, "HandleRegistResponse");
-        NetworkUtil.RegisterResponseMethod(1015, this, "HandleCreatePlayerResponse");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.LOGIN_RESPONSE, this, "HandleLoginResponse");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.PASSPORT_LOGIN_RESPONSE, this, "HandlePassportLoginResponse");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.ACCOUNT_REGISTRATION_RESPONSE, this, "HandleRegistResponse");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.CREATE_PLAYER_RESPONSE, this, "HandleCreatePlayerResponse");
     }
 
     public void StartLogin(string usename, string pwd)
@@ -56,7 +56,7 @@ public class LoginNetwork : MonoBehaviour
             }
 
             NetworkUtil.SendData(new NetworkRequestData(
-                1006,
+                NET_COMMAND.LOGIN_LOGIN,
                 SERVER_TYPE.LOGIN,
                 cmd,
                 SHOW_WAITING_SCREEN.ALPHA,
@@ -120,7 +120,7 @@ public class LoginNetwork : MonoBehaviour
         }
         else
         {
-            LoginControl.currentControl.ShowErrorMessage(rescode, 1006);
+            LoginControl.currentControl.ShowErrorMessage(rescode, NET_COMMAND.LOGIN_LOGIN);
         }
     }
 
@@ -137,7 +137,7 @@ public class LoginNetwork : MonoBehaviour
             Cmd.Add("passport_token", User.m_accountInfo.token);
 
             NetworkUtil.SendData(new NetworkRequestData(
-                1010,
+                NET_COMMAND.PASSPORT_LOGIN,
                 SERVER_TYPE.ROOM,
                 Cmd,
                 SHOW_WAITING_SCREEN.ALPHA,
@@ -225,7 +225,7 @@ public class LoginNetwork : MonoBehaviour
         else
         {
             //账号信息已失效
-            LoginControl.currentControl.ShowErrorMessage(rescode, 1010);
+            LoginControl.currentControl.ShowErrorMessage(rescode, NET_COMMAND.PASSPORT_LOGIN);
         }
     }
 
@@ -244,7 +244,7 @@ public class LoginNetwork : MonoBehaviour
             Cmd.Add("face_url", userPic); 
 
             NetworkUtil.SendData(new NetworkRequestData(
-                1014,
+                NET_COMMAND.CREATE_PLAYER,
                 SERVER_TYPE.LOGIN,
                 Cmd,
                 SHOW_WAITING_SCREEN.ALPHA,
@@ -322,7 +322,7 @@ public class LoginNetwork : MonoBehaviour
         }
         else
         {
-            LoginControl.currentControl.ShowErrorMessage(rescode, 1014);
+            LoginControl.currentControl.ShowErrorMessage(rescode, NET_COMMAND.CREATE_PLAYER);
         }
     }
 
@@ -340,7 +340,7 @@ public class LoginNetwork : MonoBehaviour
             param.pwd = pwd;
 
             NetworkUtil.SendData(new NetworkRequestData(
-                1000,
+                NET_COMMAND.ACCOUNT_REGISTRATION,
                 SERVER_TYPE.LOGIN,
                 param,
                 SHOW_WAITING_SCREEN.ALPHA,
@@ -368,7 +368,7 @@ public class LoginNetwork : MonoBehaviour
         }
         else
         {
-            LoginControl.currentControl.ShowErrorMessage(rescode, 1000);
+            LoginControl.currentControl.ShowErrorMessage(rescode, NET_COMMAND.ACCOUNT_REGISTRATION);
         }
     }
 }

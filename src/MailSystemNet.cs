@@ -20,29 +20,29 @@ public class MailSystemNet
 	public static void NetMailDataSYN(NetData_MailSyn netData)
 	{
 		// Sync sends no wait or error strings, unlike the other mail requests.
-		NetworkUtil.SendData(1070, SERVER_TYPE.ROOM, netData);
+		NetworkUtil.SendData(NCD_ROOM.MAILDATA_SYN, SERVER_TYPE.ROOM, netData);
 	}
 	
 	public static void NetMailRead(NetData_MailRead netData)
 	{
 		// The two resource strings go with the request; the same pair is used for read, delete,
 		// send and reward.
-		NetworkUtil.SendData(new NetworkRequestData(1072, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_READ, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
 	}
 	
 	public static void NetMailDelete(NetData_MailDelete netData)
 	{
-		NetworkUtil.SendData(new NetworkRequestData(1074, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_DELETE, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
 	}
 	
 	public static void NetMailSend(NetData_SendMail netData)
 	{
-		NetworkUtil.SendData(new NetworkRequestData(1130, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_SEND, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
 	}
 	
 	public static void NetGetReward(NetData_MailRead netData)
 	{
-		NetworkUtil.SendData(new NetworkRequestData(1132, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_GETREWARD, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
 	}
 }
 

@@ -48,11 +48,11 @@ public class MailSystemNetControl : MonoBehaviour
 	/// </summary>
 	void Start ()
 	{
-		NetworkUtil.RegisterResponseMethod(1071, SERVER_TYPE.ROOM, this, "ResponseMailSyn");
-		NetworkUtil.RegisterResponseMethod(1073, SERVER_TYPE.ROOM, this, "ResponseMailRead");
-		NetworkUtil.RegisterResponseMethod(1075, SERVER_TYPE.ROOM, this, "ResponseMailDelete");
-		NetworkUtil.RegisterResponseMethod(1131, SERVER_TYPE.ROOM, this, "ResponseSendMail");
-		NetworkUtil.RegisterResponseMethod(1133, SERVER_TYPE.ROOM, this, "ResponseGetReward");
+		NetworkUtil.RegisterResponseMethod(NCD_ROOM.MAILDATA_SYN_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseMailSyn");
+		NetworkUtil.RegisterResponseMethod(NCD_ROOM.MAILDATA_READ_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseMailRead");
+		NetworkUtil.RegisterResponseMethod(NCD_ROOM.MAILDATA_DELETE_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseMailDelete");
+		NetworkUtil.RegisterResponseMethod(NCD_ROOM.MAILDATA_SEND_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseSendMail");
+		NetworkUtil.RegisterResponseMethod(NCD_ROOM.MAILDATA_GETREWARD_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseGetReward");
 	}
 	
 	#region MailSyn

@@ -539,7 +539,7 @@ public class MapBattle : MonoBehaviour
 
         m_gameEvent = GameEventList.GetInStanceObj();
         // Response 507 is the server's reply to request 506 sent in SendFpsTime.
-        NetworkUtil.RegisterResponseMethod(507, this, "ReQuestFpsTime");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.BATTLE_FPS_TIME_RESPONSE, this, "ReQuestFpsTime");
 
         thisTransfrom = this.transform;
 
@@ -930,7 +930,7 @@ public class MapBattle : MonoBehaviour
 
             // The game starts only after ReQuestFpsTime receives the server's tick time, so both
             // sides advance by the same step per frame.
-            NetworkUtil.SendData(new NetworkRequestData(506, SERVER_TYPE.ROOM, getFpsTime, true, ResStrData.GetString(21), ResStrData.GetString(49), NET_ACTION_STATE.RETURN_LOGIN));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.BATTLE_FPS_TIME, SERVER_TYPE.ROOM, getFpsTime, true, ResStrData.GetString(21), ResStrData.GetString(49), NET_ACTION_STATE.RETURN_LOGIN));
         }
     }
 
@@ -949,7 +949,7 @@ public class MapBattle : MonoBehaviour
         {
             // On a non-zero code, the battle is never started and the out-of-sync handling for 507
             // runs instead.
-            NetworkUtil.ProDataOutSync(507);
+            NetworkUtil.ProDataOutSync(NET_COMMAND.BATTLE_FPS_TIME_RESPONSE);
         }
     }
 

@@ -10,6 +10,6 @@ public class MessageNet
     public static void SendNoticeSyn()
     {
         Dictionary<string, object> pair = new Dictionary<string, object>();
-        NetworkUtil.SendHideData( 1024, SERVER_TYPE.ROOM, pair );
+        NetworkUtil.SendHideData( NCD_ROOM.TANK_DATAS, SERVER_TYPE.ROOM, pair );
     }
 }
