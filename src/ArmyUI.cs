@@ -155,23 +155,23 @@ public class ArmyUI : MonoBehaviour
 
     private void Init()
     {
-        m_ArmySetToggle.m_TitleLabel.text = ResStrData.GetString(249);
-        m_ArmyAttackToggle.m_TitleLabel.text = ResStrData.GetString(250);
+        m_ArmySetToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYSET);
+        m_ArmyAttackToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYGO);
         m_TaskExecuteToggle.m_TitleLabel.text = "任务";
-        m_RepairToggle.m_TitleLabel.text = ResStrData.GetString(252);
+        m_RepairToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_ARMY_REPAIR);
 
         switch (_currentUIType)
         {
             case ArmyUIType.DefendUI:
             case ArmyUIType.PVPField:
-                m_CommonBgUI.m_MainTitle.text = ResStrData.GetString(249);
+                m_CommonBgUI.m_MainTitle.text = ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYSET);
                 m_FormationDefendContent.InitData(this);
                 break;
             case ArmyUIType.AttackUI:
             case ArmyUIType.AttackPVE:
             case ArmyUIType.AttackSaodang:
             case ArmyUIType.Garrison:
-                m_CommonBgUI.m_MainTitle.text = ResStrData.GetString(250);
+                m_CommonBgUI.m_MainTitle.text = ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYGO);
                 m_FormationAttackContent.InitData(this);
                 break;
         }

@@ -27,7 +27,7 @@ public class ArnaNet : MonoBehaviour {
     {
         
         // Reply arrives as message 1143 and is handled in ResponseGetData.
-        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_GET_DATA, SERVER_TYPE.ROOM, null, 3, ResStrData.GetString(21), ResStrData.GetString(73)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_GET_DATA, SERVER_TYPE.ROOM, null, 3, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
        
         // Stored after sending; the reply is processed later, so the callback is already set when
         // it runs.
@@ -102,7 +102,7 @@ public class ArnaNet : MonoBehaviour {
                 newData.Add(item.NewCloneNetData());
         }
         formationData.amy = newData.ToArray();
-        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_SET_DEFANCE, SERVER_TYPE.ROOM, formationData,  ResStrData.GetString(21), ResStrData.GetString(73)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_SET_DEFANCE, SERVER_TYPE.ROOM, formationData,  ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
         
     }
 
@@ -135,7 +135,7 @@ public class ArnaNet : MonoBehaviour {
     public void StartGetReward(VoidDelegate callBack)  // 获取排名、获得积分
     {
         
-        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_GET_REWARD, SERVER_TYPE.ROOM, null, 3, ResStrData.GetString(21), ResStrData.GetString(73)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_GET_REWARD, SERVER_TYPE.ROOM, null, 3, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
        
         m_callBack = callBack;
     }
@@ -165,7 +165,7 @@ public class ArnaNet : MonoBehaviour {
     public void StartGetReportData(VoidDelegate callBack)  // 获取竞技场战报信息
     {
         
-        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_GET_REPORT, SERVER_TYPE.ROOM, null, 3, ResStrData.GetString(21), ResStrData.GetString(73)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_GET_REPORT, SERVER_TYPE.ROOM, null, 3, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
        
         m_callBack = callBack;
     }
@@ -189,7 +189,7 @@ public class ArnaNet : MonoBehaviour {
     public void StartReadReport(VoidDelegate callBack,int queueid)  // 设置已读
     {
 
-        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_READ_REPORT, SERVER_TYPE.ROOM, new NetCmd_ReadJJcRecord(), 3, ResStrData.GetString(21), ResStrData.GetString(73)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_READ_REPORT, SERVER_TYPE.ROOM, new NetCmd_ReadJJcRecord(), 3, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 
         m_callBack = callBack;
     }
@@ -205,7 +205,7 @@ public class ArnaNet : MonoBehaviour {
 
     public void StartRemoveCd(VoidDelegate callBack)  // 移除竞技场CD
     {
-        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_REMOVE_CD, SERVER_TYPE.ROOM, null, 3, ResStrData.GetString(21), ResStrData.GetString(73)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.ARNA_REMOVE_CD, SERVER_TYPE.ROOM, null, 3, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 
         m_callBack = callBack;
     }

@@ -262,7 +262,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 		NBE2 = new Netcmd_BattleExist();
 		NBE2.battleId = m_battleId;
 		NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.BATTLE_EXIST,
-			SERVER_TYPE.ROOM,NBE2,true,ResStrData.GetString(21),ResStrData.GetString(47),
+			SERVER_TYPE.ROOM,NBE2,true,ResStrData.GetString(ResTextType.CONNECTING),ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BATTLEQUERY),
 			NET_ACTION_STATE.RETURN_LOGIN));
 		
 	}
@@ -435,7 +435,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 		}
 		
 		NetworkUtil.SendData (new NetworkRequestData(NET_COMMAND.START_BATTLE_PVE,
-			SERVER_TYPE.ROOM, nBattle, 3,ResStrData.GetString(21),ResStrData.GetString(45)));
+			SERVER_TYPE.ROOM, nBattle, 3,ResStrData.GetString(ResTextType.CONNECTING),ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BATTLESTART)));
 		
 		
 	}
@@ -446,7 +446,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 		cb.batary = m_linup;
 		cb.shield = m_cancelDefance;
 		NetworkUtil.SendData (new NetworkRequestData(NCD_ROOM.ARNA_START_BATTLE,
-			SERVER_TYPE.ROOM,cb,3,ResStrData.GetString(21),ResStrData.GetString(45)));
+			SERVER_TYPE.ROOM,cb,3,ResStrData.GetString(ResTextType.CONNECTING),ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BATTLESTART)));
 	}
 	
 	private void StartPvPBattle(){

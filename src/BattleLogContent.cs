@@ -161,8 +161,8 @@ public class BattleLogContent : MonoBehaviour
         int unReadItem = User.m_userMailData.battleLogUnReadCount;
         int totalItem = User.m_userMailData.battleLogDicCount;
 
-        m_UnReadItem.text = string.Format(ResStrData.GetString(294), unReadItem);
-        m_TotalItem.text = string.Format(ResStrData.GetString(295), totalItem);
+        m_UnReadItem.text = string.Format(ResStrData.GetString(ResStr_Index.ST_BL_UNREADTITLE), unReadItem);
+        m_TotalItem.text = string.Format(ResStrData.GetString(ResStr_Index.ST_BL_MESSAGECOUNTTITLE), totalItem);
     }
 
     private void ClearItem()

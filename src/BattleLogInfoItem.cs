@@ -79,7 +79,7 @@ public class BattleLogInfoItem : MonoBehaviour {
                         result = ResStrData.GetString(objStr.MAIL_DETAIL_CAPITURE);
                         break;
                     case MailMap.VIC_INFO_OUTPOST_LOSE:
-                        result = ResStrData.GetString(283);
+                        result = ResStrData.GetString(ResStr_Index.ST_BL_BATTLEFAIL);
                         break;
                     case MailMap.VIC_INFO_GARRISON_WIN:
                         result = ResStrData.GetString(objStr.MAIL_DETAIL_GARRISON_BATTLE);

@@ -58,7 +58,7 @@ public class BattleLogItem : MonoBehaviour {
                     m_MailTitle.text = string.Format(ResStrData.GetString(objStr.MAIL_TITLE_GARRISON), _mailBattleLog.mailMap.resName);
                     break;
                 case MailMap.VIC_INFO_FIELD:
-                    m_MailTitle.text = string.Format(ResStrData.GetString(290));
+                    m_MailTitle.text = string.Format(ResStrData.GetString(ResStr_Index.ST_BL_BATTLELOGTITLE));
                     break;
             }
         }

@@ -22,14 +22,14 @@ public class BattleUI : MonoBehaviour {
 		m_playerName.text = player.m_name;
 		m_enenyName.text = enemy.m_name;
 		
-		m_playerLevelLabel.text = ResStrData.GetString(122) + player.m_level;
-		m_enemyLevelLabel.text = ResStrData.GetString(122) + enemy.m_level;
+		m_playerLevelLabel.text = ResStrData.GetString(ResStr_Index.ST_BATTLE_LEVEL_TEXT) + player.m_level;
+		m_enemyLevelLabel.text = ResStrData.GetString(ResStr_Index.ST_BATTLE_LEVEL_TEXT) + enemy.m_level;
 		
 		m_playerOrderNumber.text = string.Empty + player.m_orderNumber;
 		m_enemyOrderNumber.text = string.Empty + enemy.m_orderNumber;
 		
-		m_turnTitle = ResStrData.GetString(121);
-		m_skipText.text = ResStrData.GetString(123);
+		m_turnTitle = ResStrData.GetString(ResStr_Index.ST_BATTLE_TURN_TEXT);
+		m_skipText.text = ResStrData.GetString(ResStr_Index.ST_BATTLE_SKIP_BUTTON_TEXT);
 		SetTurn (contro.m_curTurn, contro.m_maxTurn);
 		m_btContro = contro;
 		

@@ -159,8 +159,8 @@ public class BuildItemUI : MonoBehaviour
         if(User.m_resource.m_buildQueue.currentValue>= User.m_resource.m_buildQueue.maxVaule)
         {
             //队列已满
-            string strTitle = ResStrData.GetString(245);
-            string strInfo = ResStrData.GetString(247);
+            string strTitle = ResStrData.GetString(ResStr_Index.ST_PROMPT_TITLE);
+            string strInfo = ResStrData.GetString(ResStr_Index.ST_BUILD_QUEUE_FULL);
             CommonUIManager.Instance.m_messageTip.Show(strTitle, strInfo);
         }
         else

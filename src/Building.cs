@@ -705,24 +705,24 @@ public class Building : MonoBehaviour {
     void ShowLockPrompt()
     {
         string description = string.Empty;
-        string title = ResStrData.GetString(245);
-        string cancelStr = ResStrData.GetString(126);
+        string title = ResStrData.GetString(ResStr_Index.ST_PROMPT_TITLE);
+        string cancelStr = ResStrData.GetString(ResStr_Index.ST_BUTTON_CONFIRM);
 
         if (IsNotOpenBuild3dMode(m_type))
         {
-            description = ResStrData.GetString(246);
+            description = ResStrData.GetString(ResStr_Index.ST_BUILD_UNLOCK_TEXT_4);
         }
         else if (m_type == BUILDING_TYPE.DOWN_STORE)
         {
-            description = ResStrData.GetString(244);
+            description = ResStrData.GetString(ResStr_Index.ST_BUILD_UNLOCK_TEXT_3);
         }
         else if (m_data.m_maxBuildNumber > 1)
         {
-            description = ResStrData.GetString(243);
+            description = ResStrData.GetString(ResStr_Index.ST_BUILD_UNLOCK_TEXT_2);
         }
         else
         {
-            description = ResStrData.GetString(242);
+            description = ResStrData.GetString(ResStr_Index.ST_BUILD_UNLOCK_TEXT_1);
         }
         // {0} is the building name and {1} is the required command center level.
         description = string.Format(description, m_data.m_name, m_data.m_unlockLevel);

@@ -60,10 +60,10 @@ public class BuildingInfoContent : MonoBehaviour
 	{ 
 		m_BuilidingItemContent.InitData(_buildContent,_buildingData);
 		
-		m_TypeLabel.text = ResStrData.GetString(168);
-		m_NeedLabel.text = ResStrData.GetString(169);
-		m_OwnLabel.text = ResStrData.GetString(170);
-		m_Btn_BuildLabel.text = ResStrData.GetString(166);
+		m_TypeLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_TYPE);
+		m_NeedLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_NEED);
+		m_OwnLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_OWN);
+		m_Btn_BuildLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BUILD);
 		
 		InitNeedItem();
 	}
@@ -76,10 +76,10 @@ public class BuildingInfoContent : MonoBehaviour
 		Building cNeed = BuildingUIControl.Instance.m_City.GetBuilding(BUILDING_TYPE.COMMAND_POST);
 		int level = _buildingData.m_level;
 		// The building's level is checked against the command post level.
-		canBuilds[0] = m_NeedItemArray[0].Init(NeedItemType.Build,string.Empty,ResStrData.GetString(164),level,cNeed.m_data.m_level);
-		canBuilds[1] = m_NeedItemArray[1].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(2),ResStrData.GetString(155),_buildingData.m_createIronNumber,User.m_resource.iron.currentValue);
-		canBuilds[2] = m_NeedItemArray[2].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(3),ResStrData.GetString(156),_buildingData.m_createOilNumber,User.m_resource.oil.currentValue);
-		canBuilds[3] = m_NeedItemArray[3].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(4),ResStrData.GetString(157),_buildingData.m_createLeadNumber,User.m_resource.lead.currentValue);
+		canBuilds[0] = m_NeedItemArray[0].Init(NeedItemType.Build,string.Empty,ResStrData.GetString(ResStr_Index.ST_CENTER_NAME),level,cNeed.m_data.m_level);
+		canBuilds[1] = m_NeedItemArray[1].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(2),ResStrData.GetString(ResStr_Index.ST_RES_IRON),_buildingData.m_createIronNumber,User.m_resource.iron.currentValue);
+		canBuilds[2] = m_NeedItemArray[2].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(3),ResStrData.GetString(ResStr_Index.ST_RES_OIL),_buildingData.m_createOilNumber,User.m_resource.oil.currentValue);
+		canBuilds[3] = m_NeedItemArray[3].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(4),ResStrData.GetString(ResStr_Index.ST_RES_LEAD),_buildingData.m_createLeadNumber,User.m_resource.lead.currentValue);
 
 		m_NeedItemTable.repositionNow = true;	
 		

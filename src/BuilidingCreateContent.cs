@@ -175,8 +175,8 @@ public class BuilidingCreateContent : MonoBehaviour
 		// All build queues are busy: a tip is shown and nothing is built.
 		if(User.m_resource.m_buildQueue.currentValue >= User.m_resource.m_buildQueue.maxVaule)
 		{
-			string title = ResStrData.GetString(245);
-			string content = ResStrData.GetString(247);	
+			string title = ResStrData.GetString(ResStr_Index.ST_PROMPT_TITLE);
+			string content = ResStrData.GetString(ResStr_Index.ST_BUILD_QUEUE_FULL);	
 			CommonUIManager.Instance.m_messageTip.Show(title,content);
 		
 			return;

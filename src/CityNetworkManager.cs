@@ -44,7 +44,7 @@ public class CityNetworkManager : MonoBehaviour
     //Send msg to server, then wait server response. 
     public void StartGetCityDatas()
     {
-        NetworkUtil.SendData( new NetworkRequestData( NetResponseType.GET_CITY, SERVER_TYPE.ROOM, null, 7, ResStrData.GetString( 21 ), ResStrData.GetString( 72 ) ) );
+        NetworkUtil.SendData( new NetworkRequestData( NetResponseType.GET_CITY, SERVER_TYPE.ROOM, null, 7, ResStrData.GetString( ResTextType.CONNECTING ), ResStrData.GetString( ResStr_Index.ST_MESSAGE_NETERROR_CITYDATA ) ) );
     }
 
     public void SetCallBack( IntDelegate callBack )
@@ -94,8 +94,8 @@ public class CityNetworkManager : MonoBehaviour
 			                                             SERVER_TYPE.ROOM, 
 			                                             sendBuidlCmd, 
 			                                             3, 
-			                                             ResStrData.GetString( 21 ), 
-			                                             ResStrData.GetString( 73 ) ) );
+			                                             ResStrData.GetString( ResTextType.CONNECTING ), 
+			                                             ResStrData.GetString( ResTextType.CONNECT_FAIL ) ) );
 		}
 
         m_callBack = callBack;
@@ -306,8 +306,8 @@ public class CityNetworkManager : MonoBehaviour
 			                                             SERVER_TYPE.ROOM, 
 			                                             upLevelBuildCmd, 
 			                                             3, 
-			                                             ResStrData.GetString( 21 ), 
-			                                             ResStrData.GetString( 73 ) ) );
+			                                             ResStrData.GetString( ResTextType.CONNECTING ), 
+			                                             ResStrData.GetString( ResTextType.CONNECT_FAIL ) ) );
         }
 
         m_callBack = callBack;

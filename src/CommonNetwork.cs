@@ -63,8 +63,8 @@ public class CommonNetwork : MonoBehaviour {
             // exists. Otherwise the request is sent hidden with no payload.
             if (Building2dUIs.s_instance != null) {
                 NetworkRequestData requestData = new NetworkRequestData (NET_COMMAND.SERVER_TIME,
-                                                                         SERVER_TYPE.ROOM, null, 3, ResStrData.GetString (21),
-                                                                         ResStrData.GetString (23));
+                                                                         SERVER_TYPE.ROOM, null, 3, ResStrData.GetString (ResTextType.CONNECTING),
+                                                                         ResStrData.GetString (ResStr_Index.ST_MESSAGE_NETERROR_MSG));
                 NetworkUtil.SendData (requestData);
             } else {
                 NetworkUtil.SendHideData (NET_COMMAND.SERVER_TIME, null);
@@ -177,7 +177,7 @@ public class CommonNetwork : MonoBehaviour {
         m_callBack = callBack;
 		
         NetworkUtil.SendData (new NetworkRequestData (NET_COMMAND.SYNC_RESOURCE, SERVER_TYPE.ROOM, null, 
-        	                                          1, ResStrData.GetString (21)));
+        	                                          1, ResStrData.GetString (ResTextType.CONNECTING)));
     }
 	
     /// <summary>
@@ -324,7 +324,7 @@ public class CommonNetwork : MonoBehaviour {
             requestData.Add ("quantity", propsNum);
 
             NetworkUtil.SendData (new NetworkRequestData (NCD_ROOM.BUY_MALL_PROPS, SERVER_TYPE.ROOM, requestData,
-                                                          3, ResStrData.GetString (21)));
+                                                          3, ResStrData.GetString (ResTextType.CONNECTING)));
 
         } else {
         }
@@ -389,7 +389,7 @@ public class CommonNetwork : MonoBehaviour {
         requestData.Add ("y", y);
 
         NetworkUtil.SendData (new NetworkRequestData (NCD_ROOM.USE_PROPS, SERVER_TYPE.ROOM, requestData,
-                                                      1, ResStrData.GetString (21)));
+                                                      1, ResStrData.GetString (ResTextType.CONNECTING)));
     }
 
     /// <summary>
@@ -510,7 +510,7 @@ public class CommonNetwork : MonoBehaviour {
     {
         m_callBack = callBack;
         NetworkUtil.SendData (new NetworkRequestData (NCD_ROOM.BUY_BUILD_WORKER, SERVER_TYPE.ROOM, null,
-                                                      1, ResStrData.GetString (21)));
+                                                      1, ResStrData.GetString (ResTextType.CONNECTING)));
         
     }
 

@@ -188,16 +188,16 @@ public class TechnologyInfoMessageUI : MonoBehaviour
 		}
 
 		BuildingData buildingData = _building.m_data;
-		m_LabelType.text = ResStrData.GetString(168);
+		m_LabelType.text = ResStrData.GetString(ResStr_Index.ST_TEXT_TYPE);
 
-		m_LabelNeed.text = ResStrData.GetString(169);
-		m_LabelOwn.text = ResStrData.GetString(170);
+		m_LabelNeed.text = ResStrData.GetString(ResStr_Index.ST_TEXT_NEED);
+		m_LabelOwn.text = ResStrData.GetString(ResStr_Index.ST_TEXT_OWN);
 
 		int index = 0;
 		// Turns every row on first; the rows not filled are turned off again after the last
 		// requirement.
 		SetNeedItemArrayActive(index, true);
-		m_NeedItemArray[index].Init(NeedItemType.Build, string.Empty, ResStrData.GetString(203), _techBaseData.m_CenterLevel, buildingData.m_level);
+		m_NeedItemArray[index].Init(NeedItemType.Build, string.Empty, ResStrData.GetString(ResStr_Index.ST_TECHNOLOGY_NAME), _techBaseData.m_CenterLevel, buildingData.m_level);
 		index++;
 
 		// Prestige is compared as a level computed from raw prestige, not as the raw value.
@@ -213,7 +213,7 @@ public class TechnologyInfoMessageUI : MonoBehaviour
 		{
 			long current = User.m_resource.crystal.currentValue;
 			m_NeedItemArray[index].Init(NeedItemType.Resouce, UITools.GetSpriteNameFromRescourceType(ResourceType.Crystal),
-				ResStrData.GetString(154), _techBaseData.m_NeedCrystal, current);
+				ResStrData.GetString(ResStr_Index.ST_RES_CRYSTAL), _techBaseData.m_NeedCrystal, current);
 			index++;
 		}
 
@@ -221,7 +221,7 @@ public class TechnologyInfoMessageUI : MonoBehaviour
 		{
 			long current = User.m_resource.iron.currentValue;
 			m_NeedItemArray[index].Init(NeedItemType.Resouce, UITools.GetSpriteNameFromRescourceType(ResourceType.Iron),
-				ResStrData.GetString(155), _techBaseData.m_NeedIron, current);
+				ResStrData.GetString(ResStr_Index.ST_RES_IRON), _techBaseData.m_NeedIron, current);
 			index++;
 		}
 
@@ -229,7 +229,7 @@ public class TechnologyInfoMessageUI : MonoBehaviour
 		{
 			long current = User.m_resource.oil.currentValue;
 			m_NeedItemArray[index].Init(NeedItemType.Resouce, UITools.GetSpriteNameFromRescourceType(ResourceType.Oil),
-				ResStrData.GetString(156), _techBaseData.m_NeedOil, current);
+				ResStrData.GetString(ResStr_Index.ST_RES_OIL), _techBaseData.m_NeedOil, current);
 			index++;
 		}
 
@@ -239,7 +239,7 @@ public class TechnologyInfoMessageUI : MonoBehaviour
 		{
 			long current = User.m_resource.lead.currentValue;
 			m_NeedItemArray[index].Init(NeedItemType.Resouce, UITools.GetSpriteNameFromRescourceType(ResourceType.Lead),
-				ResStrData.GetString(157), _techBaseData.m_NeedLead, current);
+				ResStrData.GetString(ResStr_Index.ST_RES_LEAD), _techBaseData.m_NeedLead, current);
 			index++;
 		}
 
@@ -247,7 +247,7 @@ public class TechnologyInfoMessageUI : MonoBehaviour
 		{
 			long current = User.m_resource.titanium.currentValue;
 			m_NeedItemArray[index].Init(NeedItemType.Resouce, UITools.GetSpriteNameFromRescourceType(ResourceType.Titanium),
-				ResStrData.GetString(158), _techBaseData.m_NeedTitanium, current);
+				ResStrData.GetString(ResStr_Index.ST_RES_TITANIUM), _techBaseData.m_NeedTitanium, current);
 			index++;
 		}
 		
@@ -284,56 +284,56 @@ public class TechnologyInfoMessageUI : MonoBehaviour
 		switch (data.m_Type)
 		{
 			case 1:
-				content = string.Format(ResStrData.GetString(208), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_IRON_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 2:
-				content = string.Format(ResStrData.GetString(210), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_TANK_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 3:
-				content = string.Format(ResStrData.GetString(212), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_GUN_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 4:
-				content = string.Format(ResStrData.GetString(214), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_OIL_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 5:
-				content = string.Format(ResStrData.GetString(216), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_DESTROYER_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 6:
-				content = string.Format(ResStrData.GetString(218), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_ARMOR_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 7:
-				content = string.Format(ResStrData.GetString(220), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_LEAD_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 8:
-				content = string.Format(ResStrData.GetString(222), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_SELFGUN_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 9:
-				content = string.Format(ResStrData.GetString(224), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_BURST_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 10:
-				content = string.Format(ResStrData.GetString(226), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_TITANIUM_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 11:
-				content = string.Format(ResStrData.GetString(228), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_ROCKCAR_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 12:
-				content = string.Format(ResStrData.GetString(230), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_ROCK_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 13:
-				content = string.Format(ResStrData.GetString(232), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_BUILD_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 14:
-				content = string.Format(ResStrData.GetString(234), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_CRYSTAL_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 15:
 				// Type 15 is the only format that takes a second buff value.
-				content = string.Format(ResStrData.GetString(236), data.m_BuffValue / count * 0.01f, data.m_BuffValue2 / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_WAREHOUSE_INFO), data.m_BuffValue / count * 0.01f, data.m_BuffValue2 / count * 0.01f);
 				break;
 			case 16:
-				content = string.Format(ResStrData.GetString(238), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_BATTLEEXP_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 			case 17:
-				content = string.Format(ResStrData.GetString(240), data.m_BuffValue / count * 0.01f);
+				content = string.Format(ResStrData.GetString(ResStr_Index.ST_TECH_SPEED_INFO), data.m_BuffValue / count * 0.01f);
 				break;
 		}
 

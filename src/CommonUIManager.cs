@@ -68,9 +68,9 @@ public class CommonUIManager : MonoBehaviour {
 
         public void ShowDiamondNotEnough(int diamond)
         {
-            string titleStr = ResStrData.GetString(124);
-            string contentStr = ResStrData.GetString(125);
-            // String 125 is used as a format string with the diamond count as {0}.
+            string titleStr = ResStrData.GetString(ResStr_Index.ST_DIAMOND_NO_ENOUTH_TITLE);
+            string contentStr = ResStrData.GetString(ResStr_Index.ST_DIAMOND_NO_ENOUTH_TEXT);
+            // ST_DIAMOND_NO_ENOUTH_TEXT is used as a format string with the diamond count as {0}.
             contentStr = string.Format(contentStr, diamond);
             // Goes through Instance rather than this, so the shared popup is used even when called
             // on another copy.

@@ -88,13 +88,13 @@ public class CommondCenterUI : MonoBehaviour {
 	{
 		m_ConstructionUI.InitData(_building,gameObject)	;
 		
-		string str=ResStrData.GetString(175);
+		string str=ResStrData.GetString(ResStr_Index.ST_CENTER_INFOMATIONTEXT);
 
 		m_InfomationUI.InitData(str);
 
 
-		m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(166);
-		m_SecondToggle.m_TitleLabel.text =ResStrData.GetString(167);
+		m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BUILD);
+		m_SecondToggle.m_TitleLabel.text =ResStrData.GetString(ResStr_Index.ST_TEXT_INFOMATION);
 
 		SetDescription();
 
@@ -107,11 +107,11 @@ public class CommondCenterUI : MonoBehaviour {
 
 	void SetDescription()
 	{
-		m_CommonBgUI.m_MainTitle.text = string.Format(ResStrData.GetString(241),_building.m_data.m_name,_building.m_data.m_level);
+		m_CommonBgUI.m_MainTitle.text = string.Format(ResStrData.GetString(ResStr_Index.ST_TEXT_NAMELEVEL),_building.m_data.m_name,_building.m_data.m_level);
 		// Output and capacity come from the row for the building's current level, not the next
 		// one.
 		CommondCenterBaseData baseData = BuildBaseDataUtil.Inst.m_CommondCenterUtil.GetCommondCenterBaseData(_building.m_data.m_level);
-		m_ConstructionUI.m_Description.text =  string.Format(ResStrData.GetString(165),Util.ConvertIntToKMGString(baseData.production),Util.ConvertIntToKMGString(baseData.volume));
+		m_ConstructionUI.m_Description.text =  string.Format(ResStrData.GetString(ResStr_Index.ST_CENTER_INFOMATION),Util.ConvertIntToKMGString(baseData.production),Util.ConvertIntToKMGString(baseData.volume));
 
 	}
 	

@@ -125,8 +125,8 @@ public class ConstructionContent : MonoBehaviour
 		// request is blocked and a tip is shown instead.
 		if(User.m_resource.m_buildQueue.currentValue >=User.m_resource.m_buildQueue.maxVaule)
 		{
-			string title = ResStrData.GetString(245);
-			string content = ResStrData.GetString(247);
+			string title = ResStrData.GetString(ResStr_Index.ST_PROMPT_TITLE);
+			string content = ResStrData.GetString(ResStr_Index.ST_BUILD_QUEUE_FULL);
 
 
 			CommonUIManager.Instance.m_messageTip.Show(title,content);
@@ -156,8 +156,8 @@ public class ConstructionContent : MonoBehaviour
 
 		if(User.m_resource.m_buildQueue.currentValue >=User.m_resource.m_buildQueue.maxVaule)
 		{
-			string title = ResStrData.GetString(245);
-			string content = ResStrData.GetString(247);
+			string title = ResStrData.GetString(ResStr_Index.ST_PROMPT_TITLE);
+			string content = ResStrData.GetString(ResStr_Index.ST_BUILD_QUEUE_FULL);
 			
 			
 			CommonUIManager.Instance.m_messageTip.Show(title,content);
@@ -329,7 +329,7 @@ public class ConstructionContent : MonoBehaviour
 				NGUITools.SetActive(m_SpriteTime.gameObject,false);
 				NGUITools.SetActive(m_UpgradeTime.gameObject,false);
 
-				m_MaxLevelLabel.text = ResStrData.GetString(174);
+				m_MaxLevelLabel.text = ResStrData.GetString(ResStr_Index.ST_CENTER_MAXLEVEL);
 				return ;
 
 			}
@@ -341,16 +341,16 @@ public class ConstructionContent : MonoBehaviour
 		NGUITools.SetActive(m_UpgradeTime.gameObject,true);
 
 
-		m_TypeLabel.text = ResStrData.GetString(168);
-		m_NeedLabel.text = ResStrData.GetString(169);
-		m_OwnLabel.text = ResStrData.GetString(170);
+		m_TypeLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_TYPE);
+		m_NeedLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_NEED);
+		m_OwnLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_OWN);
 		
 		
-		m_Btn_UpgrdeLabel.text = ResStrData.GetString(171);
-		m_Btn_BuildLabel.text = ResStrData.GetString(166);
-		m_Btn_CancelLabel.text = ResStrData.GetString(172);
-		m_Btn_SpeedupLabel.text = ResStrData.GetString(173);
-		m_Btn_RemoveLabel.text = ResStrData.GetString(176);
+		m_Btn_UpgrdeLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_UPGRADE);
+		m_Btn_BuildLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BUILD);
+		m_Btn_CancelLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_CANCEL);
+		m_Btn_SpeedupLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_SPEEDUP);
+		m_Btn_RemoveLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_DESTROY);
 
 
 		long needIronCount =0 ;
@@ -450,7 +450,7 @@ public class ConstructionContent : MonoBehaviour
 			// Assumes the city always has a command post, since its level is the requirement for
 			// every other building.
 			Building mainBuilding = _city.GetBuilding(BUILDING_TYPE.COMMAND_POST);
-			result[0] = m_NeedItemArray[0].Init(NeedItemType.Build, string.Empty,ResStrData.GetString(164) ,buildingLevel,mainBuilding.m_data.m_level);
+			result[0] = m_NeedItemArray[0].Init(NeedItemType.Build, string.Empty,ResStrData.GetString(ResStr_Index.ST_CENTER_NAME) ,buildingLevel,mainBuilding.m_data.m_level);
 		}
 		else
 		{
@@ -458,9 +458,9 @@ public class ConstructionContent : MonoBehaviour
 			result[0] = 0;
 		}
 
-		result[1] =  m_NeedItemArray[1].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(2),ResStrData.GetString(155),needIronCount,User.m_resource.iron.currentValue,RefreshUI);
-		result[2] = m_NeedItemArray[2].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(3),ResStrData.GetString(156),needOilCount,User.m_resource.oil.currentValue,RefreshUI);
-		result[3] = m_NeedItemArray[3].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(4),ResStrData.GetString(157),needLeadCount,User.m_resource.lead.currentValue,RefreshUI);
+		result[1] =  m_NeedItemArray[1].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(2),ResStrData.GetString(ResStr_Index.ST_RES_IRON),needIronCount,User.m_resource.iron.currentValue,RefreshUI);
+		result[2] = m_NeedItemArray[2].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(3),ResStrData.GetString(ResStr_Index.ST_RES_OIL),needOilCount,User.m_resource.oil.currentValue,RefreshUI);
+		result[3] = m_NeedItemArray[3].Init(NeedItemType.Resouce,UITools.GetNguiAtlasResourecsSpriteName(4),ResStrData.GetString(ResStr_Index.ST_RES_LEAD),needLeadCount,User.m_resource.lead.currentValue,RefreshUI);
 		
 		_isCanCreate=true;
 		foreach(int temp in result)

@@ -60,7 +60,7 @@ public class DateT
         string add = string.Empty;
         if (m_day != 0)
         {
-            str += m_day + ResStrData.GetString(143);
+            str += m_day + ResStrData.GetString(ResStr_Index.ST_TIME_DAY);
         }
 
         if (m_hour != 0)
@@ -69,7 +69,7 @@ public class DateT
             {
                 str += add;
             }
-            str += m_hour + ResStrData.GetString(144);
+            str += m_hour + ResStrData.GetString(ResStr_Index.ST_TIME_HOUR);
         }
 
         if (m_minute != 0)
@@ -78,7 +78,7 @@ public class DateT
             {
                 str += add;
             }
-            str += m_minute + ResStrData.GetString(145);
+            str += m_minute + ResStrData.GetString(ResStr_Index.ST_TIME_MINUTE);
         }
 
         if (m_second != 0)
@@ -87,7 +87,7 @@ public class DateT
             {
                 str += add;
             }
-            str += m_second + ResStrData.GetString(146);
+            str += m_second + ResStrData.GetString(ResStr_Index.ST_TIME_SECOND);
         }
         return str;
     }
@@ -98,7 +98,7 @@ public class DateT
         string add = string.Empty;
         if (m_day != 0)
         {
-            str += m_day + ResStrData.GetString(143);
+            str += m_day + ResStrData.GetString(ResStr_Index.ST_TIME_DAY);
         }
 
         if (m_hour != 0)
@@ -107,7 +107,7 @@ public class DateT
             {
                 str += add;
             }
-            str += m_hour + ResStrData.GetString(144);
+            str += m_hour + ResStrData.GetString(ResStr_Index.ST_TIME_HOUR);
         }
 
         if (m_minute != 0)
@@ -116,7 +116,7 @@ public class DateT
             {
                 str += add;
             }
-            str += m_minute + ResStrData.GetString(145);
+            str += m_minute + ResStrData.GetString(ResStr_Index.ST_TIME_MINUTE);
         }
         return str;
     }
@@ -127,22 +127,22 @@ public class DateT
 
         if (time >= DAY_SECONDS)
         {
-            str_time = string.Format("{0:D2}{1}", time / DAY_SECONDS, ResStrData.GetString(143));
+            str_time = string.Format("{0:D2}{1}", time / DAY_SECONDS, ResStrData.GetString(ResStr_Index.ST_TIME_DAY));
             time %= DAY_SECONDS;
         }
         if (time >= HOUR_SECONDS)
         {
-            str_time = string.Format("{0}{1:D2}{2}", str_time, time / HOUR_SECONDS, ResStrData.GetString(144));
+            str_time = string.Format("{0}{1:D2}{2}", str_time, time / HOUR_SECONDS, ResStrData.GetString(ResStr_Index.ST_TIME_HOUR));
             time %= HOUR_SECONDS;
         }
         if (time >= MINUTE_SECONDS)
         {
-            str_time = string.Format("{0}{1:D2}{2}", str_time, time / MINUTE_SECONDS, ResStrData.GetString(145));
+            str_time = string.Format("{0}{1:D2}{2}", str_time, time / MINUTE_SECONDS, ResStrData.GetString(ResStr_Index.ST_TIME_MINUTE));
             time %= MINUTE_SECONDS;
         }
         if (time > 0)
         {
-            str_time = string.Format("{0}{1:D2}{2}", str_time, time, ResStrData.GetString(146));
+            str_time = string.Format("{0}{1:D2}{2}", str_time, time, ResStrData.GetString(ResStr_Index.ST_TIME_SECOND));
         }
 
         return str_time;
@@ -156,9 +156,9 @@ public class DateT
             long hour = (time % DAY_SECONDS) / HOUR_SECONDS;
             if (hour == 0)
             {
-                return string.Format("{0}{1}", day, ResStrData.GetString(143));
+                return string.Format("{0}{1}", day, ResStrData.GetString(ResStr_Index.ST_TIME_DAY));
             }
-            return string.Format("{0}{1}{2}{3}", day, ResStrData.GetString(143), hour, ResStrData.GetString(144));
+            return string.Format("{0}{1}{2}{3}", day, ResStrData.GetString(ResStr_Index.ST_TIME_DAY), hour, ResStrData.GetString(ResStr_Index.ST_TIME_HOUR));
         }
         else if (time >= HOUR_SECONDS)
         {
@@ -166,9 +166,9 @@ public class DateT
             long minute = (time % HOUR_SECONDS) / MINUTE_SECONDS;
             if (minute == 0)
             {
-                return string.Format("{0}{1}", hour, ResStrData.GetString(144));
+                return string.Format("{0}{1}", hour, ResStrData.GetString(ResStr_Index.ST_TIME_HOUR));
             }
-            return string.Format("{0}{1}{2}{3}", hour, ResStrData.GetString(144), minute, ResStrData.GetString(145));
+            return string.Format("{0}{1}{2}{3}", hour, ResStrData.GetString(ResStr_Index.ST_TIME_HOUR), minute, ResStrData.GetString(ResStr_Index.ST_TIME_MINUTE));
         }
         else if (time >= MINUTE_SECONDS)
         {
@@ -176,14 +176,14 @@ public class DateT
             long second = (time % MINUTE_SECONDS);
             if (second == 0)
             {
-                return string.Format("{0}{1}", minute, ResStrData.GetString(145));
+                return string.Format("{0}{1}", minute, ResStrData.GetString(ResStr_Index.ST_TIME_MINUTE));
             }
-            return string.Format("{0}{1}{2}{3}", minute, ResStrData.GetString(145), second, ResStrData.GetString(146));
+            return string.Format("{0}{1}{2}{3}", minute, ResStrData.GetString(ResStr_Index.ST_TIME_MINUTE), second, ResStrData.GetString(ResStr_Index.ST_TIME_SECOND));
         }
         else if (time > 0)
         {
-            return string.Format("{0}{1}", time, ResStrData.GetString(146));
+            return string.Format("{0}{1}", time, ResStrData.GetString(ResStr_Index.ST_TIME_SECOND));
         }
-        return ResStrData.GetString(147);
+        return ResStrData.GetString(ResStr_Index.ST_TIME_NONE);
     }
 }

@@ -99,7 +99,7 @@ public class FormationAttackContent : MonoBehaviour
         int commandTroopsNum = CommandUpgradeConfig.Instance.GetCommandTroopsNum(User.m_playerInfo.commandLevel);
         int rankTroopsNum = RankUpgradeConfig.Instance.GetRankUpgrade(User.m_resource.military).troopsNum;
 
-        m_LabelArmyCount.text = string.Format(ResStrData.GetString(257), userTroopsNum, commandTroopsNum + rankTroopsNum);
+        m_LabelArmyCount.text = string.Format(ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYCOUNT), userTroopsNum, commandTroopsNum + rankTroopsNum);
         // Each entry is drawn into the item at its Slot index, so Slot must be a valid index into
         // FormationTankItemArray.
         for (int i = 0; i < _attackFormationDataList.Length; i++)
@@ -117,10 +117,10 @@ public class FormationAttackContent : MonoBehaviour
             listener.onClick = OnTankRemoveXClick;
         }
 
-        m_LabelAutoPower.text = ResStrData.GetString(258);
-        m_LabelAutoRes.text = ResStrData.GetString(259);
-        m_LabelAttack.text = ResStrData.GetString(260);
-        m_LabelFormation.text = ResStrData.GetString(261);
+        m_LabelAutoPower.text = ResStrData.GetString(ResStr_Index.ST_ARMY_MAXPOWER);
+        m_LabelAutoRes.text = ResStrData.GetString(ResStr_Index.ST_ARMY_MAXRES);
+        m_LabelAttack.text = ResStrData.GetString(ResStr_Index.ST_TEXT_ATTACK);
+        m_LabelFormation.text = ResStrData.GetString(ResStr_Index.ST_TEXT_FORMATION);
         m_LabelSaodang.text = "扫  荡";
 
         switch (_armyUI._currentUIType)
@@ -138,8 +138,8 @@ public class FormationAttackContent : MonoBehaviour
                 // Travel time and target coordinates come from _mapInfo, so these two types need a
                 // MapObjInfo passed to InitData.
                 int armyAttackTime = TGConfig.GetArmyAttackTime(_armyUI._mapInfo);
-                m_LabelArmyTime.text = string.Format(ResStrData.GetString(262), Util.ConvertIntToHMSString(armyAttackTime));
-                m_LabelPosition.text = ResStrData.GetString(263);
+                m_LabelArmyTime.text = string.Format(ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYTIME), Util.ConvertIntToHMSString(armyAttackTime));
+                m_LabelPosition.text = ResStrData.GetString(ResStr_Index.ST_ARMY_TARGETPOS);
                 m_LabelPosX.text = _armyUI._mapInfo.x.ToString();
                 m_LabelPosY.text = _armyUI._mapInfo.y.ToString();
 
@@ -175,8 +175,8 @@ public class FormationAttackContent : MonoBehaviour
         int armyMaxPower = 0;
         int armyMaxRes = 0;
         Util.GetFormationMaxPowerAndRes(_attackFormationDataList, ref armyMaxPower, ref armyMaxRes);
-        m_LabelArmyRes.text = string.Format(ResStrData.GetString(264), Util.ConvertIntToKMGString(armyMaxRes));
-        m_LabelArmyPower.text = string.Format(ResStrData.GetString(265), Util.ConvertIntToKMGString(armyMaxPower));
+        m_LabelArmyRes.text = string.Format(ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYRESVALUE), Util.ConvertIntToKMGString(armyMaxRes));
+        m_LabelArmyPower.text = string.Format(ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYPOWERVALUE), Util.ConvertIntToKMGString(armyMaxPower));
     }
 
     private void SetButtonActive(bool attack, bool saodang)

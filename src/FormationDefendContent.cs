@@ -84,7 +84,7 @@ public class FormationDefendContent : MonoBehaviour
         int commandTroopsNum = CommandUpgradeConfig.Instance.GetCommandTroopsNum(User.m_playerInfo.commandLevel);
         int rankTroopsNum = RankUpgradeConfig.Instance.GetRankUpgrade(User.m_resource.military).troopsNum;
 
-        m_LabelArmyCount.text = string.Format(ResStrData.GetString(257), userTroopsNum, commandTroopsNum + rankTroopsNum);
+        m_LabelArmyCount.text = string.Format(ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYCOUNT), userTroopsNum, commandTroopsNum + rankTroopsNum);
         // Each entry fills the item at its Slot; the remove button uses loop index i, so the list
         // has to be in slot order.
         for (int i = 0; i < _defendFormationDataList.Length; i++)
@@ -100,11 +100,11 @@ public class FormationDefendContent : MonoBehaviour
             listener.onClick =OnTankRemoveXClick;
         }
 
-        m_LabelAutoPower.text = ResStrData.GetString(258);
-        m_LabelAutoRes.text = ResStrData.GetString(259);
-        m_LabelDefendSet.text = ResStrData.GetString(266);
-        m_LabelFormation.text = ResStrData.GetString(261);
-        m_LabelButtomInfo.text = ResStrData.GetString(267);
+        m_LabelAutoPower.text = ResStrData.GetString(ResStr_Index.ST_ARMY_MAXPOWER);
+        m_LabelAutoRes.text = ResStrData.GetString(ResStr_Index.ST_ARMY_MAXRES);
+        m_LabelDefendSet.text = ResStrData.GetString(ResStr_Index.ST_ARMY_SETFORMATION);
+        m_LabelFormation.text = ResStrData.GetString(ResStr_Index.ST_TEXT_FORMATION);
+        m_LabelButtomInfo.text = ResStrData.GetString(ResStr_Index.ST_ARMY_FORAMTIONINFO);
     }
 
     private void RefreshPowerResUI()
@@ -112,8 +112,8 @@ public class FormationDefendContent : MonoBehaviour
         int armyMaxPower = 0;
         int armyMaxRes = 0;
         Util.GetFormationMaxPowerAndRes(_defendFormationDataList, ref armyMaxPower, ref armyMaxRes);
-        m_LabelArmyRes.text = string.Format(ResStrData.GetString(264), Util.ConvertIntToKMGString(armyMaxRes));
-        m_LabelArmyPower.text = string.Format(ResStrData.GetString(265), Util.ConvertIntToKMGString(armyMaxPower));
+        m_LabelArmyRes.text = string.Format(ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYRESVALUE), Util.ConvertIntToKMGString(armyMaxRes));
+        m_LabelArmyPower.text = string.Format(ResStrData.GetString(ResStr_Index.ST_ARMY_ARMYPOWERVALUE), Util.ConvertIntToKMGString(armyMaxPower));
     }
 
     void OnAutoPowerClick(GameObject gobj)

@@ -256,7 +256,7 @@ public class GameEventList : MonoBehaviour {
         }
         m_isSenddataState = true;
         NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.BATTLE_END, SERVER_TYPE.ROOM, tempdata, 
-            true, ResStrData.GetString(21), ResStrData.GetString(46), NET_ACTION_STATE.RETURN_LOGIN));
+            true, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BATTLESEQ), NET_ACTION_STATE.RETURN_LOGIN));
     }
 
 

@@ -357,20 +357,20 @@ public class LoginControl : MonoBehaviour
 		
 		if(resCode == 1)  // 用户名不存在
 		{
-			errorTitle = ResStrData.GetString(26);
-			errorText = ResStrData.GetString(27);
+			errorTitle = ResStrData.GetString(ResStr_Index.ST_MESSAGE_USERNAMEREPEAT_TITLE);
+			errorText = ResStrData.GetString(ResStr_Index.ST_MESSAGE_USERNAMEREPEAT_MESSAGE);
 			CommonUIManager.Instance.m_messageTip.Show(errorTitle, errorText);
 		}
 		else if(resCode == 2 || resCode == 3)  // 用户名或密码错误
 		{
-			errorTitle = ResStrData.GetString(32);
-			errorText = ResStrData.GetString(33);
+			errorTitle = ResStrData.GetString(ResStr_Index.ST_MESSAGE_ILLEGALUSERNAME_TITLE);
+			errorText = ResStrData.GetString(ResStr_Index.ST_MESSAGE_ILLEGALUSERNAME_MESSAGE);
 			CommonUIManager.Instance.m_messageTip.Show(errorTitle, errorText);
 		}
 		else if(resCode == 4 || resCode == 5)  // 用户名已经存在
 		{
-			errorTitle = ResStrData.GetString(28);
-			errorText = ResStrData.GetString(29);
+			errorTitle = ResStrData.GetString(ResStr_Index.ST_MESSAGE_ILLEGALPASSWORD_TITLE);
+			errorText = ResStrData.GetString(ResStr_Index.ST_MESSAGE_ILLEGALPASSWORD_MESSAGE);
 			CommonUIManager.Instance.m_messageTip.Show(errorTitle, errorText);
 			// An existing-name error clears the saved password, so the next auto login does not
 			// reuse it.
@@ -378,14 +378,14 @@ public class LoginControl : MonoBehaviour
 		}
 		else if(resCode == 7)  // 默认角色名
 		{
-			errorTitle = ResStrData.GetString(24);
-			errorText = ResStrData.GetString(25);
+			errorTitle = ResStrData.GetString(ResStr_Index.ST_MESSAGE_EXCEEDACCOUNT_TITLE);
+			errorText = ResStrData.GetString(ResStr_Index.ST_MESSAGE_EXCEEDACCOUNT_MESSAGE);
 			CommonUIManager.Instance.m_messageTip.Show(errorTitle, errorText);
 		}
 		else if(resCode == 92)  // "系统错误"
 		{
-			errorTitle = ResStrData.GetString(34);
-			errorText = ResStrData.GetString(35);
+			errorTitle = ResStrData.GetString(ResStr_Index.ST_MESSAGE_USERNOTEXIST_TITLE);
+			errorText = ResStrData.GetString(ResStr_Index.ST_MESSAGE_USERNOTEXIST_MSG);
 			CommonUIManager.Instance.m_messageTip.Show(errorTitle, errorText);
 			// A system error clears both the saved account and the saved password.
 			FileManager.SetDesGlobalConfig(string.Empty, CONFIG_KEY.ACCOUNT);
@@ -393,20 +393,20 @@ public class LoginControl : MonoBehaviour
 		}
 		else if(resCode == 10)  // sid为空
 		{
-			errorTitle = ResStrData.GetString(40);
-			errorText = ResStrData.GetString(41);
+			errorTitle = ResStrData.GetString(ResStr_Index.ST_MESSAGE_PWDERROR_TITLE);
+			errorText = ResStrData.GetString(ResStr_Index.ST_MESSAGE_PWDERROR_MSG);
 			CommonUIManager.Instance.m_messageTip.Show(errorTitle, errorText);
 		}
 		else if(resCode == 11)  // 匿名玩家被锁定
 		{
-			errorTitle = ResStrData.GetString(36);
-			errorText = ResStrData.GetString(37);
+			errorTitle = ResStrData.GetString(ResStr_Index.ST_MESSAGE_ROLEREPEAT_TITLE);
+			errorText = ResStrData.GetString(ResStr_Index.ST_MESSAGE_ROLEREPEAT_MSG);
 			CommonUIManager.Instance.m_messageTip.Show(errorTitle, errorText);
 		}
 		else if(resCode == 12 || resCode == 13)  // 账户被封锁
 		{
-			errorTitle = ResStrData.GetString(38);
-			errorText = ResStrData.GetString(39);
+			errorTitle = ResStrData.GetString(ResStr_Index.ST_MESSAGE_ILLEGALROLE_TITLE);
+			errorText = ResStrData.GetString(ResStr_Index.ST_MESSAGE_ILLEGALROLE_MSG);
 			CommonUIManager.Instance.m_messageTip.Show(errorTitle, errorText);
 		}
 		else 

@@ -27,22 +27,22 @@ public class MailSystemNet
 	{
 		// The two resource strings go with the request; the same pair is used for read, delete,
 		// send and reward.
-		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_READ, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_READ, SERVER_TYPE.ROOM, netData, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 	}
 	
 	public static void NetMailDelete(NetData_MailDelete netData)
 	{
-		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_DELETE, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_DELETE, SERVER_TYPE.ROOM, netData, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 	}
 	
 	public static void NetMailSend(NetData_SendMail netData)
 	{
-		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_SEND, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_SEND, SERVER_TYPE.ROOM, netData, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 	}
 	
 	public static void NetGetReward(NetData_MailRead netData)
 	{
-		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_GETREWARD, SERVER_TYPE.ROOM, netData, ResStrData.GetString(21), ResStrData.GetString(73)));
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.MAILDATA_GETREWARD, SERVER_TYPE.ROOM, netData, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 	}
 }
 

@@ -72,10 +72,10 @@ public class MailSystemUI : MonoBehaviour
 
     void Init()
     {
-        m_CommonBgUI.m_MainTitle.text = ResStrData.GetString(299);
-         m_MailToggle.m_TitleLabel.text = ResStrData.GetString(300);
-         m_BattleToggle.m_TitleLabel.text = ResStrData.GetString(301);
-         m_SendToggle.m_TitleLabel.text = ResStrData.GetString(302);
+        m_CommonBgUI.m_MainTitle.text = ResStrData.GetString(ResStr_Index.ST_TEXT_MAILBOX);
+         m_MailToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_MAIL);
+         m_BattleToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BATTLELOG);
+         m_SendToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_SENDBOX);
         m_BattleLogContent.InitData(this);
         m_MailBoxContent.InitData(this);
         m_SendBoxContent.InitData(this);

@@ -800,9 +800,9 @@ public class PowerUPUI : MonoBehaviour
 
     public void SetData(long power)
     {
-        m_title.text = ResStrData.GetString(303);
-        m_text.text = ResStrData.GetString(305);
-        string str = ResStrData.GetString(306);
+        m_title.text = ResStrData.GetString(ResStr_Index.ST_POWER_UP_TITLE);
+        m_text.text = ResStrData.GetString(ResStr_Index.ST_POWER_UP_TEXT_1);
+        string str = ResStrData.GetString(ResStr_Index.ST_POWER_UP_TEXT_2);
         string temps = Util.ConvertIntToKMGString(power);
         m_powerText.text = string.Format(str, power, temps);
     }
@@ -876,36 +876,36 @@ public class PowerUPUI : MonoBehaviour
             {
                 case POWER.LEADER:
                     {
-                        string tp1 = ResStrData.GetString(307);
-                        string tp2 = ResStrData.GetString(312);
+                        string tp1 = ResStrData.GetString(ResStr_Index.ST_POWER_UP_ITEM_UP_1);
+                        string tp2 = ResStrData.GetString(ResStr_Index.ST_POWER_UP_ITEM_DOWN_1);
                         m_uis[i].InitStr(tp1, tp2, "4101", GotoLeader);
                     }
                     break;
                 case POWER.SKILL:
                     {
-                        string tp1 = ResStrData.GetString(308);
-                        string tp2 = ResStrData.GetString(313);
+                        string tp1 = ResStrData.GetString(ResStr_Index.ST_POWER_UP_ITEM_UP_2);
+                        string tp2 = ResStrData.GetString(ResStr_Index.ST_POWER_UP_ITEM_DOWN_2);
                         m_uis[i].InitStr(tp1, tp2, "4102", GotoSkill);
                     }
                     break;
                 case POWER.SAT:
                     {
-                        string tp1 = ResStrData.GetString(309);
-                        string tp2 = ResStrData.GetString(314);
+                        string tp1 = ResStrData.GetString(ResStr_Index.ST_POWER_UP_ITEM_UP_3);
+                        string tp2 = ResStrData.GetString(ResStr_Index.ST_POWER_UP_ITEM_DOWN_3);
                         m_uis[i].InitStr(tp1, tp2, "4103", GotoSat);
                     }
                     break;
                 case POWER.ARMY_QUITLY:
                     {
-                        string tp1 = ResStrData.GetString(310);
-                        string tp2 = ResStrData.GetString(315);
+                        string tp1 = ResStrData.GetString(ResStr_Index.ST_POWER_UP_ITEM_UP_4);
+                        string tp2 = ResStrData.GetString(ResStr_Index.ST_POWER_UP_ITEM_DOWN_4);
                         m_uis[i].InitStr(tp1, tp2, "4108", GotoAmy);
                     }
                     break;
                 case POWER.ARMY_NUMBER:
                     {
-                        string tp1 = ResStrData.GetString(311);
-                        string tp2 = ResStrData.GetString(316);
+                        string tp1 = ResStrData.GetString(ResStr_Index.ST_POWER_UP_ITEM_UP_5);
+                        string tp2 = ResStrData.GetString(ResStr_Index.ST_POWER_UP_ITEM_DOWN_5);
                         m_uis[i].InitStr(tp1, tp2, "4109", GotoAmy);
                     }
                     break;

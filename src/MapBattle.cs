@@ -930,7 +930,7 @@ public class MapBattle : MonoBehaviour
 
             // The game starts only after ReQuestFpsTime receives the server's tick time, so both
             // sides advance by the same step per frame.
-            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.BATTLE_FPS_TIME, SERVER_TYPE.ROOM, getFpsTime, true, ResStrData.GetString(21), ResStrData.GetString(49), NET_ACTION_STATE.RETURN_LOGIN));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.BATTLE_FPS_TIME, SERVER_TYPE.ROOM, getFpsTime, true, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_TICK), NET_ACTION_STATE.RETURN_LOGIN));
         }
     }
 

@@ -234,7 +234,7 @@ public class MenuUIControl : MonoBehaviour {
         CommonUIManager.Instance.m_messageTip.onConfirm = ToBuyGold;
         
         CommonUIManager.Instance.m_messageTip.Show( "提示", tip, 
-            ResStrData.GetString( 126 ), ResStrData.GetString( 127 ), true );
+            ResStrData.GetString( ResStr_Index.ST_BUTTON_CONFIRM ), ResStrData.GetString( ResStr_Index.ST_BUTTON_CANCEL ), true );
     }
 
     public void ToBuyGold()

@@ -25,25 +25,25 @@ public class MessageBoxContent : MonoBehaviour {
                 ShowNotEnoughMessage(title, onDelegate);
                 break;
             case SERVER_RESCODE.RE_CRYSTAL_NO_ENOUTH:
-                // The resource names for 154 to 158 come from the string table, while diamonds and
+                // The resource names for crystal to titanium come from the string table, while diamonds and
                 // energy use literals. Changing a table entry changes the prompt text.
-                title = ResStrData.GetString(154);
+                title = ResStrData.GetString(ResStr_Index.ST_RES_CRYSTAL);
                 ShowResNotEnoughMessage(title, onDelegate);
                 break;
             case SERVER_RESCODE.RE_IRONORE_NO_ENOUTH:
-                title = ResStrData.GetString(155);
+                title = ResStrData.GetString(ResStr_Index.ST_RES_IRON);
                 ShowResNotEnoughMessage(title, onDelegate);
                 break;
             case SERVER_RESCODE.RE_OIL_NO_ENOUTH:
-                title = ResStrData.GetString(156);
+                title = ResStrData.GetString(ResStr_Index.ST_RES_OIL);
                 ShowResNotEnoughMessage(title, onDelegate);
                 break;
             case SERVER_RESCODE.RE_LEADORE_NO_ENOUTH:
-                title = ResStrData.GetString(157);
+                title = ResStrData.GetString(ResStr_Index.ST_RES_LEAD);
                 ShowResNotEnoughMessage(title, onDelegate);
                 break;
             case SERVER_RESCODE.RE_TITANIUM_NO_ENOUTH:
-                title = ResStrData.GetString(158);
+                title = ResStrData.GetString(ResStr_Index.ST_RES_TITANIUM);
                 ShowResNotEnoughMessage(title, onDelegate);
                 break;
             case SERVER_RESCODE.RE_GOLD_NO_ENOUTH:

@@ -184,7 +184,7 @@ public class MessageTip : BaseTip
 	/// <param name="messageStr">Message string.</param>
 	public void Show (string titleStr, string messageStr)
 	{
-		Show(titleStr, messageStr, ResStrData.GetString(126), true);
+		Show(titleStr, messageStr, ResStrData.GetString(ResStr_Index.ST_BUTTON_CONFIRM), true);
 	}
 
 	/// <summary>
