@@ -51,7 +51,7 @@ public class NetWorkManager : MonoBehaviour
             string jsonStr = NetworkDebugCmd.GetDebugCmdStr(requestData.cmdID);
             // Command 504 answers in the same frame; other debug commands wait
             // DEBUG_NET_REPOSE_TIME first.
-            if (requestData.cmdID == 504)
+            if (requestData.cmdID == NET_COMMAND.BATTLE_EXIST)
             {
                 Debug.Log("Response debug Data:" + jsonStr);
                 ResponseData(jsonStr, requestData);

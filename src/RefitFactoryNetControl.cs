@@ -26,9 +26,9 @@ public class RefitFactoryNetControl : MonoBehaviour
     {
         // Method names are passed as strings, so renaming a Response method breaks dispatch
         // without a compile error.
-        NetworkUtil.RegisterResponseMethod(1081, SERVER_TYPE.ROOM, this, "ResponseRefitCreate");
-        NetworkUtil.RegisterResponseMethod(1083, SERVER_TYPE.ROOM, this, "ResponseRefitCreateFinish");
-        NetworkUtil.RegisterResponseMethod(1085, SERVER_TYPE.ROOM, this, "ResponseRefitCreateCancel");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.REFIT_PRODUCE_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseRefitCreate");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.REFIT_FINISH_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseRefitCreateFinish");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.REFIT_CANCEL_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseRefitCreateCancel");
     }
 
 

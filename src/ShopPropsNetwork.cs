@@ -14,8 +14,8 @@ public class ShopPropsNetwork : MonoBehaviour
 	{
 		// Handlers are registered by method name, so these strings must match the private method
 		// names below.
-		NetworkUtil.RegisterResponseMethod (1079, SERVER_TYPE.ROOM, this, "HandleLoadBagResponse");
-		NetworkUtil.RegisterResponseMethod (1087, SERVER_TYPE.ROOM, this, "HandleLoadPropsMallResponse");
+		NetworkUtil.RegisterResponseMethod (NCD_ROOM.BAG_LOAD_RESPONSE, SERVER_TYPE.ROOM, this, "HandleLoadBagResponse");
+		NetworkUtil.RegisterResponseMethod (NCD_ROOM.LOAD_PROPS_MALL_RESPONSE, SERVER_TYPE.ROOM, this, "HandleLoadPropsMallResponse");
 	}
 
 	public void LoadBag (IntDelegate callBack)
@@ -23,7 +23,7 @@ public class ShopPropsNetwork : MonoBehaviour
 		// Only one callback is held; a second LoadBag before the reply replaces the first.
 		m_callBack = callBack;
 		if (!CONFIG.CLOSE_NET_WORK) {
-			NetworkUtil.SendData (new NetworkRequestData (1078, SERVER_TYPE.ROOM, null, 
+			NetworkUtil.SendData (new NetworkRequestData (NCD_ROOM.BAG_LOAD, SERVER_TYPE.ROOM, null, 
 		 	                                         3, ResStrData.GetString (21)));
 		} else {
 		}
@@ -59,7 +59,7 @@ public class ShopPropsNetwork : MonoBehaviour
 	public void LoadPropsMall ()
 	{
 		if (!CONFIG.CLOSE_NET_WORK) {
-			NetworkUtil.SendData (new NetworkRequestData (1086, SERVER_TYPE.ROOM, null, 
+			NetworkUtil.SendData (new NetworkRequestData (NCD_ROOM.LOAD_PROPS_MALL, SERVER_TYPE.ROOM, null, 
 		 	                                         3, ResStrData.GetString (21)));
 		} else {
 		}

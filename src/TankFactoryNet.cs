@@ -12,26 +12,26 @@ public class TankFactoryNet  {
 		Dictionary<string, object> jd = new Dictionary<string, object>();
 		// Sent with SendHideData and no title strings, unlike the order requests below. The answer
 		// arrives as 1025.
-		NetworkUtil.SendHideData (1024, SERVER_TYPE.ROOM, jd);
+		NetworkUtil.SendHideData (NCD_ROOM.TANK_DATAS, SERVER_TYPE.ROOM, jd);
 	}
 	
 	
 	//造坦克
 	public static void NetTankCreate(NetData_TankCreate netdata)
 	{
-		NetworkUtil.SendData(new NetworkRequestData(1026, SERVER_TYPE.ROOM, netdata,
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TANKFACTORY_PRODUCE, SERVER_TYPE.ROOM, netdata,
 			ResStrData.GetString(21), ResStrData.GetString(73)));
 	}
 	//造坦克完成
 	public static void NetTankCreateFinish(NetData_TankCreateFinish netData)
 	{
-		NetworkUtil.SendData(new NetworkRequestData(1028, SERVER_TYPE.ROOM, netData,
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TANKFACTORY_PRODUCE_FINISH, SERVER_TYPE.ROOM, netData,
 			ResStrData.GetString(21), ResStrData.GetString(73)));
 	}
 	//退订单
 	public static void NetTankCreateCancel(NetData_TankCreateFinish netData)
 	{
-		NetworkUtil.SendData(new NetworkRequestData(1030, SERVER_TYPE.ROOM, netData,
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TANKFACTORY_PRODUCE_CANEL, SERVER_TYPE.ROOM, netData,
 			ResStrData.GetString(21), ResStrData.GetString(73)));
 	}
 	//加速
@@ -39,7 +39,7 @@ public class TankFactoryNet  {
 	{
 		// Speed-up goes out as 10001, and no handler for its answer is registered in
 		// TankFactoryNetControl.
-		NetworkUtil.SendData(new NetworkRequestData(10001, SERVER_TYPE.ROOM, netData,
+		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TANKFACTORY_PRODUCE_SPEEDUP, SERVER_TYPE.ROOM, netData,
 			ResStrData.GetString(21), ResStrData.GetString(73)));
 	}
 }

@@ -29,13 +29,13 @@ public class TankFactoryNetControl : MonoBehaviour
 	{
 		// Handlers are bound by method name, so renaming a Response method breaks its registration
 		// without a compile error.
-		NetworkUtil.RegisterResponseMethod(1025, SERVER_TYPE.ROOM,
+		NetworkUtil.RegisterResponseMethod(NCD_ROOM.TANK_DATAS_RESPONSE, SERVER_TYPE.ROOM,
 			this, "ResponseGetUserTankData");
-		NetworkUtil.RegisterResponseMethod(1027, SERVER_TYPE.ROOM,
+		NetworkUtil.RegisterResponseMethod(NCD_ROOM.TANKFACTORY_PRODUCE_RESPONSE, SERVER_TYPE.ROOM,
 			this, "ResponseTankCreate");
-		NetworkUtil.RegisterResponseMethod(1029, SERVER_TYPE.ROOM,
+		NetworkUtil.RegisterResponseMethod(NCD_ROOM.TANKFACTORY_PRODUCE_FINISH_RESPONSE, SERVER_TYPE.ROOM,
 			this, "ResponseTankCreateFinish");
-		NetworkUtil.RegisterResponseMethod(1031, SERVER_TYPE.ROOM,
+		NetworkUtil.RegisterResponseMethod(NCD_ROOM.TANKFACTORY_PRODUCE_CANEL_RESPONSE, SERVER_TYPE.ROOM,
 			this, "ResponseTankCreateCancel");
 	}
 

@@ -63,23 +63,23 @@ public class TaskArmyNetControl : MonoBehaviour
 
     void Start()
     {
-        NetworkUtil.RegisterResponseMethod(1061, SERVER_TYPE.ROOM, this, "ResponsePVMBattle");
-        NetworkUtil.RegisterResponseMethod(1067, SERVER_TYPE.ROOM, this, "ResponseTroopsUpdate");
-        NetworkUtil.RegisterResponseMethod(1069, SERVER_TYPE.ROOM, this, "ResponseSaveFormation");
-        NetworkUtil.RegisterResponseMethod(1077, SERVER_TYPE.ROOM, this, "ResponseRepairTank");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.PVM_BATTLE_RESPONSE, SERVER_TYPE.ROOM, this, "ResponsePVMBattle");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.TROOPS_UPDATE_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseTroopsUpdate");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.ARMY_SAVEFORMATION_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseSaveFormation");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.ARMY_REPAIRTANK_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseRepairTank");
 
-        NetworkUtil.RegisterResponseMethod(1119, SERVER_TYPE.ROOM, this, "ResponseGarrison");
-        NetworkUtil.RegisterResponseMethod(1121, SERVER_TYPE.ROOM, this, "ResponseUpdateGarrison");
-        NetworkUtil.RegisterResponseMethod(1123, SERVER_TYPE.ROOM, this, "ResponseGarrisonOption");
-        NetworkUtil.RegisterResponseMethod(1125, SERVER_TYPE.ROOM, this, "ResponseGarrisonStatusSet");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.ARMY_GARRISON_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseGarrison");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.ARMY_GARRISONQUEUE_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseUpdateGarrison");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.ARMY_GARRISONOPTION_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseGarrisonOption");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.ARMY_GARRISONUPDATE_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseGarrisonStatusSet");
     }
 
     #region 交易相关
 
     public void BuyPhysical()
     {
-        NetworkUtil.RegisterResponseMethod(1103, this, "handleBuyBuyPhysicalResponse");
-        NetworkRequestData requestData = new NetworkRequestData(1102, SERVER_TYPE.ROOM, null, 1, ResStrData.GetString(21));
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.BUY_PHYSICAL_RESPONSE, this, "handleBuyBuyPhysicalResponse");
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.BUY_PHYSICAL, SERVER_TYPE.ROOM, null, 1, ResStrData.GetString(21));
         NetworkUtil.SendData(requestData);
     }
     /// <summary>

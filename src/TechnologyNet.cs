@@ -12,7 +12,7 @@ public class TechnologyNet
         // The sync request goes out with an empty payload, through the send path named for hidden
         // sends.
         Dictionary<string, System.Object> data = new Dictionary<string, System.Object>();
-        NetworkUtil.SendHideData(1040, SERVER_TYPE.ROOM, data);
+        NetworkUtil.SendHideData(NCD_ROOM.BUILDINGDATASYN, SERVER_TYPE.ROOM, data);
     }
 
     /// <summary>
@@ -23,7 +23,7 @@ public class TechnologyNet
     {
         // Upgrade, finish and cancel share the same two ResStrData strings, 21 and 73, and the
         // same ROOM server; only the request code and the payload differ.
-        NetworkUtil.SendData(new NetworkRequestData(1042, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(21), ResStrData.GetString(73)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TECHNOLOGY_UPGRADE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(21), ResStrData.GetString(73)));
     }
 
     /// <summary>
@@ -34,7 +34,7 @@ public class TechnologyNet
     {
         // The finish payload is NetData_TechnologyFinish, not the NetData_Technology used for
         // upgrade and cancel.
-        NetworkUtil.SendData(new NetworkRequestData(1044, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(21), ResStrData.GetString(73)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TECHNOLOGY_FINISH, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(21), ResStrData.GetString(73)));
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ public class TechnologyNet
     /// <param name="netdata"></param>
     public static void NetTechnologyCancel(NetData_Technology netdata)
     {
-        NetworkUtil.SendData(new NetworkRequestData(1046, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(21), ResStrData.GetString(73)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TECHOLOGY_CANCEL, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(21), ResStrData.GetString(73)));
     }
 
     /// <summary>

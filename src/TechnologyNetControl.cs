@@ -335,10 +335,10 @@ public class TechnologyNetControl : MonoBehaviour
 	/// </summary>
 	private void Start()
     {
-        NetworkUtil.RegisterResponseMethod(1041, SERVER_TYPE.ROOM, this, "ResponseBuildingDataSyn");
-        NetworkUtil.RegisterResponseMethod(1043, SERVER_TYPE.ROOM, this, "ResponseTechnologyUpdate");
-        NetworkUtil.RegisterResponseMethod(1045, SERVER_TYPE.ROOM, this, "ResponseTechnologyFinish");
-        NetworkUtil.RegisterResponseMethod(1047, SERVER_TYPE.ROOM, this, "ResponseTechnologyCancel");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.BUILDINGDATASYN_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseBuildingDataSyn");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.TECHNOLOGY_UPGRADE_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseTechnologyUpdate");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.TECHNOLOGY_FINISH_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseTechnologyFinish");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.TECHNOLOGY_CANCEL_RESPONSE, SERVER_TYPE.ROOM, this, "ResponseTechnologyCancel");
     }
 }
 

@@ -76,7 +76,7 @@ public class UpdateVerControl : MonoBehaviour {
 	/// Registers the net INF.
 	/// </summary>
 	void Start () {
-		NetworkUtil.RegisterResponseMethod(2006,this,"ResponseUpdateVersion");
+		NetworkUtil.RegisterResponseMethod(NET_COMMAND.VERSION_VERIFY_RESPONSE,this,"ResponseUpdateVersion");
 
 		StartSendUpdateVerNetCmd();
 	}
@@ -97,7 +97,7 @@ public class UpdateVerControl : MonoBehaviour {
 		_cmd.chanl = CONFIG.CHANL;
 		_cmd.ver = CONFIG.VERSION;
 		NetworkUtil.SendData(new NetworkRequestData(
-			2005,SERVER_TYPE.LOGIN,_cmd, 3,ResStrData.GetString(ResStrData.Key.STR_21),ResStrData.GetString(ResStrData.Key.STR_42)));
+			NET_COMMAND.VERSION_VERIFY,SERVER_TYPE.LOGIN,_cmd, 3,ResStrData.GetString(ResStrData.Key.STR_21),ResStrData.GetString(ResStrData.Key.STR_42)));
 	}
 
 

@@ -12,11 +12,11 @@ public class UserNetwork : MonoBehaviour {
         // Handlers are registered by method name, so renaming a handler breaks dispatch without
         // any compile error. Each reply code is one above its request code, for example 1032 and
         // 1033.
-        NetworkUtil.RegisterResponseMethod(1033, SERVER_TYPE.ROOM, this, "HandleUpgradeSkillResponse");
-        NetworkUtil.RegisterResponseMethod(1035, SERVER_TYPE.ROOM, this, "HandleAutoUpgradeSkillResponse");
-        NetworkUtil.RegisterResponseMethod(1037,SERVER_TYPE.ROOM,this,"HandleSkillResetResponse");
-        NetworkUtil.RegisterResponseMethod(1039, this, "HandleUpgradeCommandResponse");
-        NetworkUtil.RegisterResponseMethod(1101, this, "HandleDrawReputeResponse");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.SKILL_UPGRADE_RESPONSE, SERVER_TYPE.ROOM, this, "HandleUpgradeSkillResponse");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.SKILL_AUTO_UPGRADE_RESPONSE, SERVER_TYPE.ROOM, this, "HandleAutoUpgradeSkillResponse");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.SKILL_RESET_RESPONSE,SERVER_TYPE.ROOM,this,"HandleSkillResetResponse");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.COMMAND_UPGRADE_RESPONSE, this, "HandleUpgradeCommandResponse");
+        NetworkUtil.RegisterResponseMethod(NET_COMMAND.REPUTE_DREW_RESPONSE, this, "HandleDrawReputeResponse");
         
 	}
 
@@ -73,7 +73,7 @@ public class UserNetwork : MonoBehaviour {
         {
             Dictionary<string, object> param = new Dictionary<string,object>();
             param.Add("type",type);
-            NetworkUtil.SendData(new NetworkRequestData(1032,SERVER_TYPE.ROOM,param,3,ResStrData.GetString(21)));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.SKILL_UPGRADE,SERVER_TYPE.ROOM,param,3,ResStrData.GetString(21)));
         }
         else
         {
@@ -112,7 +112,7 @@ public class UserNetwork : MonoBehaviour {
     {
         if (!CONFIG.CLOSE_NET_WORK)
         {
-            NetworkUtil.SendData(new NetworkRequestData(1034, SERVER_TYPE.ROOM, null,3,ResStrData.GetString(21)));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.SKILL_AUTO_UPGRADE, SERVER_TYPE.ROOM, null,3,ResStrData.GetString(21)));
         }
         else
         {
@@ -155,7 +155,7 @@ public class UserNetwork : MonoBehaviour {
     {
         if (!CONFIG.CLOSE_NET_WORK)
         {
-            NetworkUtil.SendData(new NetworkRequestData(1036, SERVER_TYPE.ROOM, null,3,ResStrData.GetString(21)));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.SKILL_RESET, SERVER_TYPE.ROOM, null,3,ResStrData.GetString(21)));
         }
         else
         {
@@ -210,7 +210,7 @@ public class UserNetwork : MonoBehaviour {
         {
             // This request goes to the LOGIN server, while its handler is registered without a
             // server type, unlike the skill requests.
-            NetworkUtil.SendData(new NetworkRequestData(1038, SERVER_TYPE.LOGIN, null,3,ResStrData.GetString(21)));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.COMMAND_UPGRADE, SERVER_TYPE.LOGIN, null,3,ResStrData.GetString(21)));
         }
         else
         {
@@ -251,7 +251,7 @@ public class UserNetwork : MonoBehaviour {
             param.Add("id",id);
             
 
-            NetworkUtil.SendData(new NetworkRequestData(1100, SERVER_TYPE.ROOM, param,3,ResStrData.GetString(21)));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.REPUTE_DREW, SERVER_TYPE.ROOM, param,3,ResStrData.GetString(21)));
         }
         else
         {
@@ -276,9 +276,9 @@ public class UserNetwork : MonoBehaviour {
     public void BuyPhysical(IntDelegate callBack)
     {
         m_callBack = callBack;
-        NetworkUtil.RegisterResponseMethod(1103,this,"handleBuyBuyPhysicalResponse");
+        NetworkUtil.RegisterResponseMethod(NCD_ROOM.BUY_PHYSICAL_RESPONSE,this,"handleBuyBuyPhysicalResponse");
         // There is no CLOSE_NET_WORK check here, unlike the other requests.
-        NetworkUtil.SendData(new NetworkRequestData(1102, SERVER_TYPE.ROOM, null,1,ResStrData.GetString(21)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.BUY_PHYSICAL, SERVER_TYPE.ROOM, null,1,ResStrData.GetString(21)));
     }
 
     private void handleBuyBuyPhysicalResponse(JsonData data)
