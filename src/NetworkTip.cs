@@ -107,7 +107,7 @@ public class NetworkTip : BaseTip
 
 			if(string.IsNullOrEmpty(mButtonText))
 			{
-				m_ButtonLabel.text = ResStrData.GetString(126);
+				m_ButtonLabel.text = ResStrData.GetString(ResStr_Index.ST_BUTTON_CONFIRM);
 			}
 			else
 			{
@@ -128,7 +128,7 @@ public class NetworkTip : BaseTip
 			else
 			{
 				mCancelButton.gameObject.SetActive(true);
-				mCancelButton.GetComponentInChildren<UILabel>().text = ResStrData.GetString(127);
+				mCancelButton.GetComponentInChildren<UILabel>().text = ResStrData.GetString(ResStr_Index.ST_BUTTON_CANCEL);
 				mConfirmButton.transform.localPosition = new Vector3(-ButtonOffset, 0, 0);
 			}
 			gameObject.GetComponent<UIPanel>().Refresh();
@@ -178,7 +178,7 @@ public class NetworkTip : BaseTip
 		{
 			if(string.IsNullOrEmpty(mButtonText))
 			{
-				m_ButtonLabel.text = ResStrData.GetString(126);
+				m_ButtonLabel.text = ResStrData.GetString(ResStr_Index.ST_BUTTON_CONFIRM);
 			}
 			else
 			{
@@ -200,7 +200,7 @@ public class NetworkTip : BaseTip
 	{
 		// The fourth argument here is hideCancel, so this overload hides the cancel button. The
 		// three-string overload shows it.
-		Show(titleStr, messageStr, ResStrData.GetString(126), true);		
+		Show(titleStr, messageStr, ResStrData.GetString(ResStr_Index.ST_BUTTON_CONFIRM), true);		
 	}
 	
 	/// <summary>
@@ -211,7 +211,7 @@ public class NetworkTip : BaseTip
 	/// <param name="hideCancel">If set to <c>true</c> hide cancel.</param>
 	public void Show (string titleStr, string messageStr, bool hideCancel)
 	{
-		Show(titleStr, messageStr, ResStrData.GetString(126), hideCancel);		
+		Show(titleStr, messageStr, ResStrData.GetString(ResStr_Index.ST_BUTTON_CONFIRM), hideCancel);		
 	}
 	
 	/// <summary>
@@ -269,7 +269,7 @@ public class NetworkTip : BaseTip
 		onConfirm = null;
 		
 		// Clearing through buttonText leaves the label empty until the next Show. The
-		// parameterless Show then substitutes string 126.
+		// parameterless Show then substitutes ST_BUTTON_CONFIRM.
 		title = string.Empty;
 		message = string.Empty;
 		buttonText = string.Empty;

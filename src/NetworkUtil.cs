@@ -179,7 +179,7 @@ public class NetworkUtil
 		cmdType		= type,
 		requestBody	= obj,
 		sendOption	= sendOption,
-		waitingText = ResStrData.GetString(21)
+		waitingText = ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING)
 		}
 		);
 
@@ -274,8 +274,8 @@ public class NetworkUtil
 		if( (requestData.sendOption & NetSendOption.ErrorTip) == NetSendOption.ErrorTip
 			||(requestData.sendOption & NetSendOption.Retry) == NetSendOption.Retry)
 		{
-			string titleErrorMessage         = string.IsNullOrEmpty(requestData.errorTitle)?ResStrData.GetString(22):requestData.errorTitle;
-			string contentErrorMessage       = string.IsNullOrEmpty(requestData.errorMsg)?ResStrData.GetString(23):requestData.errorMsg;
+			string titleErrorMessage         = string.IsNullOrEmpty(requestData.errorTitle)?ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_TITLE):requestData.errorTitle;
+			string contentErrorMessage       = string.IsNullOrEmpty(requestData.errorMsg)?ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_MSG):requestData.errorMsg;
 			
 			if((requestData.sendOption & NetSendOption.Retry) == NetSendOption.Retry)
 			{
@@ -285,7 +285,7 @@ public class NetworkUtil
 				{
 					CommonUIManager.Instance.m_networkTip.onCancel = requestData.m_requestMessageCall;
 				}
-				CommonUIManager.Instance.m_networkTip.Show(titleErrorMessage , contentErrorMessage,ResStrData.GetString(126),false);
+				CommonUIManager.Instance.m_networkTip.Show(titleErrorMessage , contentErrorMessage,ResStrData.GetString(ResStr_Index.ST_BUTTON_CONFIRM),false);
 
 			}
 
@@ -403,8 +403,8 @@ public class NetworkUtil
 	public static void ProDataOutSync(int cmdId)
 	{
 		Debug.Log("Error This cmd id : " + cmdId + " data out-sync!");
-		string str1 = ResStrData.GetString(85);
-		string str2 = ResStrData.GetString(86);
+		string str1 = ResStrData.GetString(ResStr_Index.ST_MESSAGE_DATA_OUT_SYNC_TILE);
+		string str2 = ResStrData.GetString(ResStr_Index.ST_MESSAGE_DATA_OUT_SYNC_TEXT);
 		CommonUIManager.Instance.m_networkTip.onConfirm = AutoLoginAction;
 		CommonUIManager.Instance.m_networkTip.Show(str1, str2);
 	}
