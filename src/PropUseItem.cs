@@ -137,7 +137,7 @@ public class PropUseItem : MonoBehaviour
 			string content = string.Format("花费{0}钻石购买1个{1}？", _propsTemplate.price, _propsTemplate.name);
 			// onConfirm is replaced each time, so only the most recently clicked item buys.
 			CommonUIManager.Instance.m_messageTip.onConfirm = ToBuyProps;
-			CommonUIManager.Instance.m_messageTip.Show("提示", content, ResStrData.GetString(126), ResStrData.GetString(127), true);
+			CommonUIManager.Instance.m_messageTip.Show("提示", content, ResStrData.GetString(ResStr_Index.ST_BUTTON_CONFIRM), ResStrData.GetString(ResStr_Index.ST_BUTTON_CANCEL), true);
 		}
 
 	}

@@ -116,9 +116,9 @@ public class RefitFactoryUI : MonoBehaviour
         SetDescription();
         FucntionForbiddenCheck();
         //title名称
-        m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(166);
-        m_SecondToggle.m_TitleLabel.text = ResStrData.GetString(183);
-        m_ThirdToggle.m_TitleLabel.text = ResStrData.GetString(184);
+        m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BUILD);
+        m_SecondToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_PRODUCE);
+        m_ThirdToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_PRODUCING);
     }
 
     public void ShowProductUI() 
@@ -177,8 +177,8 @@ public class RefitFactoryUI : MonoBehaviour
 
     void SetDescription()
     {
-        m_CommonBgUI.m_MainTitle.text = string.Format(ResStrData.GetString(241), _building.m_data.m_name, _building.m_data.m_level);
-        m_ConstructionUI.m_Description.text = string.Format(ResStrData.GetString(178), 5);
+        m_CommonBgUI.m_MainTitle.text = string.Format(ResStrData.GetString(ResStr_Index.ST_TEXT_NAMELEVEL), _building.m_data.m_name, _building.m_data.m_level);
+        m_ConstructionUI.m_Description.text = string.Format(ResStrData.GetString(ResStr_Index.ST_TANKFACTORY_INFOMATION), 5);
     }
 
     void OnEnable()

@@ -83,9 +83,9 @@ public class RefitTankInfo : MonoBehaviour {
 			NGUIAltasManager.Instance.SetSprite(ref m_AttackTypeSprite,NGUIAltasManager.IconType.Skill,"attack_"+_tankInfo.Attack_type);
 			m_AttackType.text = UIStrConfig.GetAttackTypeByType(_tankInfo.Attack_type);
 			
-			m_TypeLabel.text = ResStrData.GetString(168);
-			m_NeedLabel.text = ResStrData.GetString(169);
-			m_OwnLabel.text = ResStrData.GetString(170);
+			m_TypeLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_TYPE);
+			m_NeedLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_NEED);
+			m_OwnLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_OWN);
 
 			// Must run before the progress bar is set up, since it sets the count the bar starts
 			// from and whether the build button is enabled.
@@ -125,10 +125,10 @@ public class RefitTankInfo : MonoBehaviour {
 
 		// Row 0 compares the chosen count with the owned count of the source tank.
 		m_NeedItemArray[0].Init(NeedItemType.Tank,userTankData.TankPropInfo.m_IconId,userTankData.TankPropInfo.TankName,(long)m_ProgressUI.m_CurrentValue,(long)userTankData.Count);
-		m_NeedItemArray[1].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Iron),ResStrData.GetString(155),needIron*m_ProgressUI.m_CurrentValue,User.m_resource.iron.currentValue);
-		m_NeedItemArray[2].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Oil),ResStrData.GetString(156),needOil*m_ProgressUI.m_CurrentValue,User.m_resource.oil.currentValue);
-		m_NeedItemArray[3].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Lead),ResStrData.GetString(157),needLead*m_ProgressUI.m_CurrentValue,User.m_resource.lead.currentValue);
-		m_NeedItemArray[4].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Titanium),ResStrData.GetString(158),needTitanium*m_ProgressUI.m_CurrentValue,User.m_resource.titanium.currentValue);
+		m_NeedItemArray[1].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Iron),ResStrData.GetString(ResStr_Index.ST_RES_IRON),needIron*m_ProgressUI.m_CurrentValue,User.m_resource.iron.currentValue);
+		m_NeedItemArray[2].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Oil),ResStrData.GetString(ResStr_Index.ST_RES_OIL),needOil*m_ProgressUI.m_CurrentValue,User.m_resource.oil.currentValue);
+		m_NeedItemArray[3].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Lead),ResStrData.GetString(ResStr_Index.ST_RES_LEAD),needLead*m_ProgressUI.m_CurrentValue,User.m_resource.lead.currentValue);
+		m_NeedItemArray[4].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Titanium),ResStrData.GetString(ResStr_Index.ST_RES_TITANIUM),needTitanium*m_ProgressUI.m_CurrentValue,User.m_resource.titanium.currentValue);
 		
 		m_NeedItemTable.repositionNow = true;	
 	}

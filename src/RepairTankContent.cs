@@ -74,9 +74,9 @@ public class RepairTankContent : MonoBehaviour {
 		}
 		RefreshTable();
 
-		m_LabelAllRepair.text = ResStrData.GetString(251);
-		m_LabelRepairGold.text = ResStrData.GetString(252);
-		m_LabelRepairCrystal.text = ResStrData.GetString(252);
+		m_LabelAllRepair.text = ResStrData.GetString(ResStr_Index.ST_ARMY_REPAIRALL);
+		m_LabelRepairGold.text = ResStrData.GetString(ResStr_Index.ST_ARMY_REPAIR);
+		m_LabelRepairCrystal.text = ResStrData.GetString(ResStr_Index.ST_ARMY_REPAIR);
 	}
 
 	public void RefreshTable() {

@@ -64,8 +64,8 @@ public class RepairTankItem : MonoBehaviour
 		// Crystal has no scaling. For example, 3 tanks at 40 give 120.
 		m_LabelCrystal.text = Util.ConvertIntToKMGString(_tankRepairData.Count * tankInfo.RepairCrystal);
 
-		m_LabelGoldRepair.text = ResStrData.GetString(252);
-		m_LabelCrystalRepair.text = ResStrData.GetString(252);
+		m_LabelGoldRepair.text = ResStrData.GetString(ResStr_Index.ST_ARMY_REPAIR);
+		m_LabelCrystalRepair.text = ResStrData.GetString(ResStr_Index.ST_ARMY_REPAIR);
 	}
 
 	void OnButtonGoldClick (GameObject gobj) {

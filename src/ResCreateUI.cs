@@ -54,7 +54,7 @@ public class ResCreateUI : MonoBehaviour
 	{
 		m_CommonBgUI.m_MainTitle.text = "资源建筑";
 		
-		m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(166);//建造	
+		m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BUILD);//建造	
 		
 		m_BuilidingCreateContent.InitData(this,_buildingType);
 	}

@@ -57,7 +57,7 @@ public class ResoucesUI : MonoBehaviour
 		
 		SetDescription();
 		
-		m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(166);		
+		m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BUILD);		
 	}
 	
 	/// <summary>
@@ -90,7 +90,7 @@ public class ResoucesUI : MonoBehaviour
 
 	private void SetDescription()
 	{
-		m_CommonBgUI.m_MainTitle.text = string.Format(ResStrData.GetString(241),_building.m_data.m_name,_building.m_data.m_level);
+		m_CommonBgUI.m_MainTitle.text = string.Format(ResStrData.GetString(ResStr_Index.ST_TEXT_NAMELEVEL),_building.m_data.m_name,_building.m_data.m_level);
 		
 		string infoStr = string.Empty;
 		ResDataMono resData = null;

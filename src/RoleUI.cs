@@ -178,8 +178,8 @@ public class RoleUI : MonoBehaviour
         }
         else
         {
-            string titleStr = ResStrData.GetString(38);
-            string contStr = ResStrData.GetString(39);
+            string titleStr = ResStrData.GetString(ResStr_Index.ST_MESSAGE_ILLEGALROLE_TITLE);
+            string contStr = ResStrData.GetString(ResStr_Index.ST_MESSAGE_ILLEGALROLE_MSG);
             // 名称不合法，文本太长
             CommonUIManager.Instance.m_messageTip.Show(titleStr,contStr);
         }

@@ -154,8 +154,8 @@ public class SendBoxContent : MonoBehaviour
     {
         int unRead = User.m_userMailData.m_SendBoxUnReadCount;
         int total = User.m_userMailData.m_SendBoxCount;
-        m_UnReadItem.text = string.Format(ResStrData.GetString(294), unRead);
-        m_TotalItem.text = string.Format(ResStrData.GetString(295), total);
+        m_UnReadItem.text = string.Format(ResStrData.GetString(ResStr_Index.ST_BL_UNREADTITLE), unRead);
+        m_TotalItem.text = string.Format(ResStrData.GetString(ResStr_Index.ST_BL_MESSAGECOUNTTITLE), total);
     }
 
     void ClearItem()

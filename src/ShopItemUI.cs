@@ -62,7 +62,7 @@ public class ShopItemUI : MonoBehaviour {
         // The shared message box is reused, so onConfirm is set again on every click to point at
         // this item.
         CommonUIManager.Instance.m_messageTip.onConfirm = ToBuyProps;
-        CommonUIManager.Instance.m_messageTip.Show("提示", sTips, ResStrData.GetString(126), ResStrData.GetString(127), true);
+        CommonUIManager.Instance.m_messageTip.Show("提示", sTips, ResStrData.GetString(ResStr_Index.ST_BUTTON_CONFIRM), ResStrData.GetString(ResStr_Index.ST_BUTTON_CANCEL), true);
     }
 
     private void ToBuyProps()

@@ -47,7 +47,7 @@ public class SkillUI : MonoBehaviour {
 		
 		m_enemySkillText = m_enemyDownPrompt.transform.Find("infor").GetComponent<UILabel>();
 		
-		m_wakeLabel.text = ResStrData. GetString(16);
+		m_wakeLabel.text = ResStrData. GetString(ResStr_Index.ST_SKILL_UI_WAKE_INFOR);
 	}
 	
 	public void Show (bool isPlayer, SkillData data,GameObject tank)

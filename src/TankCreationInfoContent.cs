@@ -79,9 +79,9 @@ public class TankCreationInfoContent : MonoBehaviour
 			m_Hp.text = _tankInfo.Hp.ToString();
 			m_Attack.text = _tankInfo.Attack.ToString();
 			m_AttackType.text = UIStrConfig.GetAttackTypeByType(_tankInfo.Attack_type);
-			m_TypeLabel.text = ResStrData.GetString(168);
-			m_NeedLabel.text = ResStrData.GetString(169);
-			m_OwnLabel.text = ResStrData.GetString(170);
+			m_TypeLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_TYPE);
+			m_NeedLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_NEED);
+			m_OwnLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_OWN);
 			CanCreateCount();
 			// The callback must be set before ProgressUI.InitData, which calls it to fill the time
 			// and cost labels.
@@ -96,10 +96,10 @@ public class TankCreationInfoContent : MonoBehaviour
 	{
 		// Each cost is the per-tank need times the chosen count, set beside the amount the player
 		// holds.
-		m_NeedItemArray[0].Init(NeedItemType.Resouce, UITools.GetNguiAtlasResourecsSpriteName(2), ResStrData.GetString(155), _tankInfo.Need_iron * m_ProgressUI.m_CurrentValue, User.m_resource.iron.currentValue);
-		m_NeedItemArray[1].Init(NeedItemType.Resouce, UITools.GetNguiAtlasResourecsSpriteName(3), ResStrData.GetString(156), _tankInfo.Need_oil * m_ProgressUI.m_CurrentValue, User.m_resource.oil.currentValue);
-		m_NeedItemArray[2].Init(NeedItemType.Resouce, UITools.GetNguiAtlasResourecsSpriteName(4), ResStrData.GetString(157), _tankInfo.Need_lead * m_ProgressUI.m_CurrentValue, User.m_resource.lead.currentValue);
-		m_NeedItemArray[3].Init(NeedItemType.Resouce, UITools.GetNguiAtlasResourecsSpriteName(5), ResStrData.GetString(158), _tankInfo.Need_titanium * m_ProgressUI.m_CurrentValue, User.m_resource.titanium.currentValue);
+		m_NeedItemArray[0].Init(NeedItemType.Resouce, UITools.GetNguiAtlasResourecsSpriteName(2), ResStrData.GetString(ResStr_Index.ST_RES_IRON), _tankInfo.Need_iron * m_ProgressUI.m_CurrentValue, User.m_resource.iron.currentValue);
+		m_NeedItemArray[1].Init(NeedItemType.Resouce, UITools.GetNguiAtlasResourecsSpriteName(3), ResStrData.GetString(ResStr_Index.ST_RES_OIL), _tankInfo.Need_oil * m_ProgressUI.m_CurrentValue, User.m_resource.oil.currentValue);
+		m_NeedItemArray[2].Init(NeedItemType.Resouce, UITools.GetNguiAtlasResourecsSpriteName(4), ResStrData.GetString(ResStr_Index.ST_RES_LEAD), _tankInfo.Need_lead * m_ProgressUI.m_CurrentValue, User.m_resource.lead.currentValue);
+		m_NeedItemArray[3].Init(NeedItemType.Resouce, UITools.GetNguiAtlasResourecsSpriteName(5), ResStrData.GetString(ResStr_Index.ST_RES_TITANIUM), _tankInfo.Need_titanium * m_ProgressUI.m_CurrentValue, User.m_resource.titanium.currentValue);
 		m_NeedItemTable.repositionNow = true;
 	}
 

@@ -130,9 +130,9 @@ public class TankFactoryUI : MonoBehaviour
         SetDescription();
         FucntionForbiddenCheck();
 
-        m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(166);
-        m_SencondToggle.m_TitleLabel.text = ResStrData.GetString(183);
-        m_ThirdToggle.m_TitleLabel.text = ResStrData.GetString(184);
+        m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BUILD);
+        m_SencondToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_PRODUCE);
+        m_ThirdToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_PRODUCING);
 
         // Tutorial steps 3 and 5 change the window on open: step 3 highlights the build button,
         // and step 5 forces the production tab and shows the first tank.
@@ -224,8 +224,8 @@ public class TankFactoryUI : MonoBehaviour
 
     private void SetDescription()
     {
-        m_BgUI.m_MainTitle.text = string.Format(ResStrData.GetString(241), _building.m_data.m_name, _building.m_data.m_level);
-        m_ConstructionUI.m_Description.text = string.Format(ResStrData.GetString(178), 5);
+        m_BgUI.m_MainTitle.text = string.Format(ResStrData.GetString(ResStr_Index.ST_TEXT_NAMELEVEL), _building.m_data.m_name, _building.m_data.m_level);
+        m_ConstructionUI.m_Description.text = string.Format(ResStrData.GetString(ResStr_Index.ST_TANKFACTORY_INFOMATION), 5);
     }
 
     /// <summary>

@@ -78,15 +78,15 @@ public class TankInfoMessageUI : MonoBehaviour {
         m_Descreption.text = string.Format(typeStr, Mathf.CeilToInt(buffvalue / 100f), _tankInfo.Resouces_volume);
 
         // 显示坦克属性
-        m_TitleCount.text = ResStrData.GetString(180);
-        m_TitleAttack.text = ResStrData.GetString(185);
-        m_TitleHp.text = ResStrData.GetString(186);
-        m_TitlePrecise.text = ResStrData.GetString(187);
-        m_TitleDodge.text = ResStrData.GetString(188);
-        m_TitleCritical.text = ResStrData.GetString(189);
-        m_TitleArmor.text = ResStrData.GetString(190);
-        m_TitleBreakout.text = ResStrData.GetString(191);
-        m_TitleProtection.text = ResStrData.GetString(192);
+        m_TitleCount.text = ResStrData.GetString(ResStr_Index.ST_TANKFACTORY_CURRENTCOUNT);
+        m_TitleAttack.text = ResStrData.GetString(ResStr_Index.ST_TANK_ATTACK);
+        m_TitleHp.text = ResStrData.GetString(ResStr_Index.ST_TANK_HP);
+        m_TitlePrecise.text = ResStrData.GetString(ResStr_Index.ST_TANK_PRECISE);
+        m_TitleDodge.text = ResStrData.GetString(ResStr_Index.ST_TANK_DODGE);
+        m_TitleCritical.text = ResStrData.GetString(ResStr_Index.ST_TANK_CRITICAL);
+        m_TitleArmor.text = ResStrData.GetString(ResStr_Index.ST_TANK_ARMOR);
+        m_TitleBreakout.text = ResStrData.GetString(ResStr_Index.ST_TANK_BREAKOUT);
+        m_TitleProtection.text = ResStrData.GetString(ResStr_Index.ST_TANK_PROTECTION);
         m_TitleResouces.text = "载重";
 
         //显示坦克加成属性

@@ -85,14 +85,14 @@ public class TankItemContent : MonoBehaviour
 		NGUIAltasManager.Instance.SetSprite(ref m_Icon,NGUIAltasManager.IconType.Tank,_tankInfo.m_IconId);
 
 		m_NameLabel.text = _tankInfo.TankName;
-		m_CurrentCountTitleLabel.text = ResStrData.GetString(180);
+		m_CurrentCountTitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TANKFACTORY_CURRENTCOUNT);
 		m_CountValueLabel.text = tankCountValue.ToString();
         float creationSpped = UITools.NORMALIZE_TANKSPEED;
 		// Rounds up to whole seconds. For example, a create time of 10 at a speed of 3 shows 4
 		// seconds.
 		int tempTime = Mathf.CeilToInt(_tankInfo.Time_create / creationSpped);
         m_PerCreationTimeLabel.text = Util.ConvertIntToHMSString(tempTime);
-        string str = ResStrData.GetString(179);
+        string str = ResStrData.GetString(ResStr_Index.ST_TANKFACTORY_NEEDLEVEL);
         if (m_LabelLock != null)
         {           
             int maxLevel = 0;

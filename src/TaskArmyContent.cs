@@ -88,7 +88,7 @@ public class TaskArmyContent : MonoBehaviour {
 		else {
 			SetQueueActive(false, true);
 			m_LabelNone.text = "没有任务";
-			m_LabelButtonGo.text = ResStrData.GetString(182);
+			m_LabelButtonGo.text = ResStrData.GetString(ResStr_Index.ST_TEXT_DIRECT);
 		}
 	}
 

@@ -64,7 +64,7 @@ public class TaskArmyItem : MonoBehaviour
 				switch(_armyQueueData.taskArmyType) {
 				case TaskArmyType.March:
 					SetUIActive(1, true, true);
-					m_LabelTimeTitle.text = ResStrData.GetString(254);
+					m_LabelTimeTitle.text = ResStrData.GetString(ResStr_Index.ST_ARMY_ADWANCETIME);
 					m_LabelTimeValue.text = _armyQueueData.RemainingTime.ToString();
 					break;
 					
@@ -72,13 +72,13 @@ public class TaskArmyItem : MonoBehaviour
 					// Gathering shows the Back button instead of Speed Up, and its label shows
 					// amount gathered over maximum rather than time.
 					SetUIActive(2, false, true);
-					m_LabelTimeTitle.text = ResStrData.GetString(255);
+					m_LabelTimeTitle.text = ResStrData.GetString(ResStr_Index.ST_ARMY_GETRES);
 					SliderTime();
 					break;
 					
 				case TaskArmyType.Exit:
 					SetUIActive(3, true, true);
-					m_LabelTimeTitle.text = ResStrData.GetString(256);
+					m_LabelTimeTitle.text = ResStrData.GetString(ResStr_Index.ST_ARMY_BACKTIME);
 					m_LabelTimeValue.text = _armyQueueData.RemainingTime.ToString();
 					break;
 				}
@@ -87,7 +87,7 @@ public class TaskArmyItem : MonoBehaviour
 				switch(_armyQueueData.taskArmyType) {
 				case TaskArmyType.March:
 					SetUIActive(1, true, true);
-					m_LabelTimeTitle.text = ResStrData.GetString(254);
+					m_LabelTimeTitle.text = ResStrData.GetString(ResStr_Index.ST_ARMY_ADWANCETIME);
 					m_LabelTimeValue.text = _armyQueueData.RemainingTime.ToString();
 					break;
 					
@@ -100,7 +100,7 @@ public class TaskArmyItem : MonoBehaviour
 					
 				case TaskArmyType.Other:
 					SetUIActive(3, true, true);
-					m_LabelTimeTitle.text = ResStrData.GetString(256);
+					m_LabelTimeTitle.text = ResStrData.GetString(ResStr_Index.ST_ARMY_BACKTIME);
 					m_LabelTimeValue.text = _armyQueueData.RemainingTime.ToString();
 					break;
 				}

@@ -68,8 +68,8 @@ public class TechnologyUI : MonoBehaviour
         m_TechnologyContent.InitData(this);
         SetDescription();
         FucntionForbiddenCheck();
-        m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(166);
-        m_SencondToggle.m_TitleLabel.text = ResStrData.GetString(206);
+        m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BUILD);
+        m_SencondToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_RESEARCH);
     }
 
     void OnCloseButtonClick(GameObject gobj)
@@ -124,8 +124,8 @@ public class TechnologyUI : MonoBehaviour
 
     void SetDescription()
     {
-        m_CommonBgUI.m_MainTitle.text = string.Format(ResStrData.GetString(241), _building.m_data.m_name, _building.m_data.m_level);
+        m_CommonBgUI.m_MainTitle.text = string.Format(ResStrData.GetString(ResStr_Index.ST_TEXT_NAMELEVEL), _building.m_data.m_name, _building.m_data.m_level);
         // The description always shows the fixed value 5 regardless of building level.
-        m_ConstructionUI.m_Description.text = string.Format(ResStrData.GetString(204), 5);
+        m_ConstructionUI.m_Description.text = string.Format(ResStrData.GetString(ResStr_Index.ST_TECHNOLOGY_INFOMATION), 5);
     }
 }

@@ -81,25 +81,25 @@ public class UIStrConfig
         {
             case 1:
                 {
-                    str = ResStrData.GetString(196);
+                    str = ResStrData.GetString(ResStr_Index.ST_TANK_ATTACKGUN_INFO);
                 }
                 break;
             //单一
             case 2:
                 {
-                    str = ResStrData.GetString(198);
+                    str = ResStrData.GetString(ResStr_Index.ST_TANK_ATTACKARMOR_INFO);
                 }
                 break;
             //竖
             case 3:
                 {
-                    str = ResStrData.GetString(200);
+                    str = ResStrData.GetString(ResStr_Index.ST_TANK_ATTACKBURST_INFO);
                 }
                 break;
             //全军
             case 4:
                 {
-                    str = ResStrData.GetString(202);
+                    str = ResStrData.GetString(ResStr_Index.ST_TANK_ATTACKROCK_INFO);
                 }
                 break;
         }

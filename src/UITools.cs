@@ -171,22 +171,22 @@ public class UITools
         switch (baseData.rewardType)
         {
             case (int)RewardType.Crystal:
-                rewardName = ResStrData.GetString(154);
+                rewardName = ResStrData.GetString(ResStr_Index.ST_RES_CRYSTAL);
                 break;
             case (int)RewardType.Iron:
-                rewardName = ResStrData.GetString(155);
+                rewardName = ResStrData.GetString(ResStr_Index.ST_RES_IRON);
                 break;
             case (int)RewardType.Oil:
-                rewardName = ResStrData.GetString(156);
+                rewardName = ResStrData.GetString(ResStr_Index.ST_RES_OIL);
                 break;
             case (int)RewardType.Lead:
-                rewardName = ResStrData.GetString(157);
+                rewardName = ResStrData.GetString(ResStr_Index.ST_RES_LEAD);
                 break;
             case (int)RewardType.Titanium:
-                rewardName = ResStrData.GetString(158);
+                rewardName = ResStrData.GetString(ResStr_Index.ST_RES_TITANIUM);
                 break;
             case (int)RewardType.Gold:
-                rewardName = ResStrData.GetString(161);
+                rewardName = ResStrData.GetString(ResStr_Index.ST_TEXT_GOLD);
                 break;
             case (int)RewardType.Physical:
                 rewardName = "体力";
@@ -197,12 +197,12 @@ public class UITools
                 rewardName = "军功";
                 break;
             case (int)RewardType.Exp:
-                rewardName = ResStrData.GetString(159);
+                rewardName = ResStrData.GetString(ResStr_Index.ST_TEXT_EXP);
                 break;
             case (int)RewardType.Item:
                 break;
             case (int)RewardType.Reputation:
-                rewardName = ResStrData.GetString(160);
+                rewardName = ResStrData.GetString(ResStr_Index.ST_TEXT_PRESTIGE);
                 break;
             default:
                 // Unlisted reward types are ids whose decimal digit count picks the table: 4

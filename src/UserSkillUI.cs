@@ -158,7 +158,7 @@ public class UserSkillUI : MonoBehaviour
 	{
 		CommonUIManager.Instance.m_messageTip.onConfirm = OnConfirmReserSkill ;
 		// The reset price of 28 diamonds shown here must match the check in OnConfirmReserSkill.
-		CommonUIManager.Instance.m_messageTip.Show("提示",string.Format ("是否花费{0}钻石重置所有指挥官技能？",28), ResStrData.GetString (126), ResStrData.GetString (127),true);
+		CommonUIManager.Instance.m_messageTip.Show("提示",string.Format ("是否花费{0}钻石重置所有指挥官技能？",28), ResStrData.GetString (ResStr_Index.ST_BUTTON_CONFIRM), ResStrData.GetString (ResStr_Index.ST_BUTTON_CANCEL),true);
 	}
 
 	private void OnConfirmReserSkill()

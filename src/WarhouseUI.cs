@@ -42,7 +42,7 @@ public class WarhouseUI : MonoBehaviour
     {
         m_ConstructionUI.InitData(_building, gameObject);
         SetDescription();
-        m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(166);
+        m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BUILD);
     }
     public void RefreshUI()
     {
@@ -67,7 +67,7 @@ public class WarhouseUI : MonoBehaviour
 
     void SetDescription()
     {
-        m_CommonBgUI.m_MainTitle.text = string.Format(ResStrData.GetString(241), _building.m_data.m_name, _building.m_data.m_level);
+        m_CommonBgUI.m_MainTitle.text = string.Format(ResStrData.GetString(ResStr_Index.ST_TEXT_NAMELEVEL), _building.m_data.m_name, _building.m_data.m_level);
         // Loads the level config on every refresh; the description shows its resource volume.
         WareHouseBaseData data = BuildBaseDataUtil.Inst.m_WareHouseDataUtil.GetWareHouseDataByLevel(_building.m_data.m_level);
         m_ConstructionUI.m_Description.text = string.Format("提高所有资源{0}的仓库容量，并保护这部分资源不被掠夺", data.m_ResVolume);

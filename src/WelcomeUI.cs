@@ -120,7 +120,7 @@ public class WelcomeUI : MonoBehaviour
         mAccountLabel.gameObject.SetActive(true);
         if (!string.IsNullOrEmpty(mUserName))
         {
-            mAccountLabel.text = string.Format(ResStrData.GetString(20), mUserName);
+            mAccountLabel.text = string.Format(ResStrData.GetString(ResStr_Index.ST_LOGIN_CURRENTACCOUNT), mUserName);
         }
     }
 

@@ -91,11 +91,11 @@ public class WorkShopPropInfo : MonoBehaviour
                 tplData = obj.GetComponent<PropsTemplate>();
             }
 
-            m_TypeLabel.text = ResStrData.GetString(168);
+            m_TypeLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_TYPE);
 
-            m_NeedLabel.text = ResStrData.GetString(169);
+            m_NeedLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_NEED);
 
-            m_OwnLabel.text = ResStrData.GetString(170);
+            m_OwnLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_OWN);
 
             CanCreateCount();
 
@@ -115,7 +115,7 @@ public class WorkShopPropInfo : MonoBehaviour
 
         // Costs scale with the slider value. Example: a crystal cost of 50 at a count of 3 shows
         // 150.
-        m_NeedItemArray[0].Init(NeedItemType.Resouce, UITools.GetSpriteNameFromRescourceType(ResourceType.Crystal), ResStrData.GetString(154),
+        m_NeedItemArray[0].Init(NeedItemType.Resouce, UITools.GetSpriteNameFromRescourceType(ResourceType.Crystal), ResStrData.GetString(ResStr_Index.ST_RES_CRYSTAL),
             (int)(_propInfo.m_Crystal * m_ProgressUI.m_CurrentValue), User.m_resource.crystal.currentValue);
 
         m_NeedItemArray[1].Init(NeedItemType.Resouce, "1205", "技能书",

@@ -126,9 +126,9 @@ public class WorkShopUI : MonoBehaviour
         m_WorkShopProduingContent.InitData(this);
         SetDescription();
         FucntionForbiddenCheck();
-        m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(166);
-        m_SencondToggle.m_TitleLabel.text = ResStrData.GetString(183);
-        m_ThirdToggle.m_TitleLabel.text = ResStrData.GetString(184);
+        m_FirstToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_BUILD);
+        m_SencondToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_PRODUCE);
+        m_ThirdToggle.m_TitleLabel.text = ResStrData.GetString(ResStr_Index.ST_TEXT_PRODUCING);
     }
 
     private void OnCloseButtonClick(GameObject gobj)
@@ -158,8 +158,8 @@ public class WorkShopUI : MonoBehaviour
 
     private void SetDescription()
     {
-        // Format string 241 receives the building name and then its level, in that order.
-        m_CommonBgUI.m_MainTitle.text = String.Format(ResStrData.GetString(241),_building.m_data.m_name,_building.m_data.m_level);
+        // Format string ST_TEXT_NAMELEVEL receives the building name and then its level, in that order.
+        m_CommonBgUI.m_MainTitle.text = String.Format(ResStrData.GetString(ResStr_Index.ST_TEXT_NAMELEVEL),_building.m_data.m_name,_building.m_data.m_level);
         WareHouseBaseData whbd = BuildBaseDataUtil.Inst.m_WareHouseDataUtil.GetWareHouseDataByLevel(_building.m_data.m_level);
         m_ConstructionContent.m_Description.text = "可制造道具";
     }
