@@ -73,10 +73,10 @@ public class ChatMessageUI : MonoBehaviour
             m_text.gameObject.SetActive(true);
             m_textMuml.gameObject.SetActive(false);
         }
-        string pm = Util.ColorToHxString(m_vipColor);
+        string vipColorHex = Util.ColorToHxString(m_vipColor);
         // The VIP part switches to m_vipColor through an NGUI colour tag, placed after the
         // channel-coloured name.
-        m_name.text = color + m_message.m_name + "[" + pm + "] VIP " + m_message.m_vipLevel;
+        m_name.text = color + m_message.m_name + "[" + vipColorHex + "] VIP " + m_message.m_vipLevel;
 
         //这里头像信息的显示
         m_headSprite.mainTexture = ResManager.GetInstance().LoadResToTexture(RES_FUNC_TYPE.USER, RES_TYPE.TEXTURE, "player/head/" + message.m_headUrl);

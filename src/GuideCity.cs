@@ -74,27 +74,27 @@ public class GuideCity : MonoBehaviour
 
 		BuildingUIControl.Instance.m_TankFactoryUI.CloseUI();
 		Building building = City.s_instance.GetBuilding(BUILDING_TYPE.TANK_SCHOOL);
-		Dictionary<string, object> dict2 = new Dictionary<string, object>();
-		dict2.Add("res_code", 0);
-		dict2.Add("event_type", 1);
-		dict2.Add("instance_id", building.m_data.m_instanceId);
-		dict2.Add( "template_id", building.m_data.m_modeId);
-		dict2.Add("nowtime", ServerTimeUtil.GetInstance().GetServerTime());
+		Dictionary<string, object> reply = new Dictionary<string, object>();
+		reply.Add("res_code", 0);
+		reply.Add("event_type", 1);
+		reply.Add("instance_id", building.m_data.m_instanceId);
+		reply.Add( "template_id", building.m_data.m_modeId);
+		reply.Add("nowtime", ServerTimeUtil.GetInstance().GetServerTime());
 		// Finish time is one second after server time, so the build completes almost at once.
-		dict2.Add("FinishBldTime", ServerTimeUtil.GetInstance().GetServerTime() + 1);
-		dict2.Add("gold", 0);
-		dict2.Add("bldType", 10);
-		dict2.Add("index", 0);
-		dict2.Add("position", 0);
+		reply.Add("FinishBldTime", ServerTimeUtil.GetInstance().GetServerTime() + 1);
+		reply.Add("gold", 0);
+		reply.Add("bldType", 10);
+		reply.Add("index", 0);
+		reply.Add("position", 0);
 		
 		// Serializing and parsing again gives the JsonData shape that RequestCreateBuild reads, as
 		// if it came off the wire.
-		string json2 = JsonMapper.ToJson(dict2);
-		JsonData jd2 = JsonMapper.ToObject(json2);
+		string replyJson = JsonMapper.ToJson(reply);
+		JsonData replyData = JsonMapper.ToObject(replyJson);
 		
-		Debug.Log(JsonUtil.GetKeyToInt(jd2, "res_code").ToString());
+		Debug.Log(JsonUtil.GetKeyToInt(replyData, "res_code").ToString());
 		
-		City.s_instance.m_net.RequestCreateBuild(jd2);
+		City.s_instance.m_net.RequestCreateBuild(replyData);
 	}
 
 	//结束第三步骤

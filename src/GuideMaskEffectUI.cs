@@ -85,16 +85,16 @@ public class GuideMaskEffectUI : MonoBehaviour
 	/// </summary>
 	void CaculateScreen()
 	{
-		float bendi = 3f / 2f;
-		float diqiu = (float)Screen.width / (float)Screen.height;
+		float designAspect = 3f / 2f;
+		float screenAspect = (float)Screen.width / (float)Screen.height;
 		
-		if(diqiu >= bendi)
+		if(screenAspect >= designAspect)
 		{
-			this.m_Screen.x = (960) * (diqiu / bendi);
+			this.m_Screen.x = (960) * (screenAspect / designAspect);
 			this.m_Screen.y = (640 );
 		}else{
 			this.m_Screen.x = (960 );
-			this.m_Screen.y = (640) * (bendi / diqiu);
+			this.m_Screen.y = (640) * (designAspect / screenAspect);
 		}
 		
 		

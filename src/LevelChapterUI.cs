@@ -126,9 +126,9 @@ public class LevelChapterUI : MonoBehaviour
             Vector3 distance = m_levelList[i + 1].transform.localPosition - m_levelList[i].transform.localPosition;
             // Line length is the whole-unit distance between the two tiles, e.g. tiles 100 apart
             // give a width of 100.
-            float ateb = (int)distance.magnitude;
+            float length = (int)distance.magnitude;
             m_lineList[i].transform.localPosition = m_levelList[i].transform.localPosition + distance.normalized;
-            m_lineList[i].width = (int)ateb;
+            m_lineList[i].width = (int)length;
 
             // The sign of the cross product's z tells whether the segment points up or down, since
             // Angle alone returns only 0 to 180 degrees.

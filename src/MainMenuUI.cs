@@ -668,8 +668,8 @@ public class PowerItemUI : MonoBehaviour
     /// </summary>
     public void SetData(float percent, string value)
     {
-        float tempp = percent * 100;
-        m_value.text = string.Format("{0:F}", tempp) + "%";
+        float percentValue = percent * 100;
+        m_value.text = string.Format("{0:F}", percentValue) + "%";
         m_bar.value = percent;
         m_downTitle.text = string.Format(m_resStr, value);
     }
@@ -755,24 +755,24 @@ public class PowerUPUI : MonoBehaviour
         float tempPower = User.m_userTankData.m_TankFormationMinPower;
         float allPower = User.m_userTankData.m_TankFactoryCanMaxPower;
         progress = allPower != 0 ? tempPower / allPower : 0;
-        TankPropertyInfo tempp = BuildBaseDataUtil.Inst.m_TankDataUtil.GetPropertyInfoById(User.m_userTankData.m_TankFactoryCanMaxPowerTankId);
+        TankPropertyInfo tankInfo = BuildBaseDataUtil.Inst.m_TankDataUtil.GetPropertyInfoById(User.m_userTankData.m_TankFactoryCanMaxPowerTankId);
         string tname = string.Empty;
-        if (tempp != null)
+        if (tankInfo != null)
         {
-            tname = tempp.TankName;
+            tname = tankInfo.TankName;
         }
         SetItemData(POWER.ARMY_QUITLY, progress, tname);
 
         //兵数百分比
         int allArmyNumName = User.m_userTankData.m_TankMaxPowerArmyCount;
 
-        int tn1 = UserLevelConfig.Instance.GetLevelTroopsNum(User.m_playerInfo.level);
-        int tn2 = CommandUpgradeConfig.Instance.GetCommandTroopsNum(User.m_playerInfo.commandLevel);
-        int tn3 = RankUpgradeConfig.Instance.GetRankUpgrade(User.m_resource.military).troopsNum;
+        int levelTroops = UserLevelConfig.Instance.GetLevelTroopsNum(User.m_playerInfo.level);
+        int commandTroops = CommandUpgradeConfig.Instance.GetCommandTroopsNum(User.m_playerInfo.commandLevel);
+        int rankTroops = RankUpgradeConfig.Instance.GetRankUpgrade(User.m_resource.military).troopsNum;
 
         // The troop cap is the sum of the level, command and rank allowances, times 6. A cap of 0
         // is handled below as 0% rather than a division.
-        int nowNum = (tn1 + tn2 + tn3) * 6;
+        int nowNum = (levelTroops + commandTroops + rankTroops) * 6;
 
         if (nowNum != 0)
         {
@@ -876,37 +876,37 @@ public class PowerUPUI : MonoBehaviour
             {
                 case POWER.LEADER:
                     {
-                        string tp1 = ResStrData.GetString(307);
-                        string tp2 = ResStrData.GetString(312);
-                        m_uis[i].InitStr(tp1, tp2, "4101", GotoLeader);
+                        string title = ResStrData.GetString(307);
+                        string text = ResStrData.GetString(312);
+                        m_uis[i].InitStr(title, text, "4101", GotoLeader);
                     }
                     break;
                 case POWER.SKILL:
                     {
-                        string tp1 = ResStrData.GetString(308);
-                        string tp2 = ResStrData.GetString(313);
-                        m_uis[i].InitStr(tp1, tp2, "4102", GotoSkill);
+                        string title = ResStrData.GetString(308);
+                        string text = ResStrData.GetString(313);
+                        m_uis[i].InitStr(title, text, "4102", GotoSkill);
                     }
                     break;
                 case POWER.SAT:
                     {
-                        string tp1 = ResStrData.GetString(309);
-                        string tp2 = ResStrData.GetString(314);
-                        m_uis[i].InitStr(tp1, tp2, "4103", GotoSat);
+                        string title = ResStrData.GetString(309);
+                        string text = ResStrData.GetString(314);
+                        m_uis[i].InitStr(title, text, "4103", GotoSat);
                     }
                     break;
                 case POWER.ARMY_QUITLY:
                     {
-                        string tp1 = ResStrData.GetString(310);
-                        string tp2 = ResStrData.GetString(315);
-                        m_uis[i].InitStr(tp1, tp2, "4108", GotoAmy);
+                        string title = ResStrData.GetString(310);
+                        string text = ResStrData.GetString(315);
+                        m_uis[i].InitStr(title, text, "4108", GotoAmy);
                     }
                     break;
                 case POWER.ARMY_NUMBER:
                     {
-                        string tp1 = ResStrData.GetString(311);
-                        string tp2 = ResStrData.GetString(316);
-                        m_uis[i].InitStr(tp1, tp2, "4109", GotoAmy);
+                        string title = ResStrData.GetString(311);
+                        string text = ResStrData.GetString(316);
+                        m_uis[i].InitStr(title, text, "4109", GotoAmy);
                     }
                     break;
             }

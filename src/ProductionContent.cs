@@ -78,8 +78,8 @@ public class ProductionContent : MonoBehaviour
 				GameObject gameObject = NGUITools.AddChild(m_ProductionTable.gameObject, m_TankItemPrefab.gameObject);
 				TankItemContent component = gameObject.GetComponent<TankItemContent>();
 				component.InitData(_TankInfoList[i], m_TankFactoryUI._building.m_data);
-				UIEventListener uIEventListener = UIEventListener.Get(component.m_ToggleButton);
-				uIEventListener.onClick = OnToggleClick;
+				UIEventListener listener = UIEventListener.Get(component.m_ToggleButton);
+				listener.onClick = OnToggleClick;
 				_TankItemList.Add(component);
 			}
 		}
@@ -88,8 +88,8 @@ public class ProductionContent : MonoBehaviour
 			for (int j = 0; j < _TankItemList.Count; j++)
 			{
 				_TankItemList[j].InitData(_TankInfoList[j], m_TankFactoryUI._building.m_data);
-				UIEventListener uIEventListener2 = UIEventListener.Get(_TankItemList[j].m_ToggleButton);
-				uIEventListener2.onClick = OnToggleClick;
+				UIEventListener listener = UIEventListener.Get(_TankItemList[j].m_ToggleButton);
+				listener.onClick = OnToggleClick;
 			}
 		}
 		else

@@ -109,18 +109,18 @@ public class TankCreatingItemContent : MonoBehaviour
 		// sped up.
 		if (_tankCreatingQueueData != null && _tankCreatingQueueData.Status == 0)
 		{
-			int num = ConvertUtil.ConvertTimeToGold(_tankCreatingQueueData.RemainingTime);
+			int gold = ConvertUtil.ConvertTimeToGold(_tankCreatingQueueData.RemainingTime);
 			// Strictly greater, so holding exactly the price counts as not enough.
-			if (User.m_resource.gold.currentValue > num)
+			if (User.m_resource.gold.currentValue > gold)
 			{
 				if (onSpeedUpClick != null)
 				{
-					onSpeedUpClick(_tankCreatingQueueData.BuildingInstId, _tankCreatingQueueData.QueueInstId, num);
+					onSpeedUpClick(_tankCreatingQueueData.BuildingInstId, _tankCreatingQueueData.QueueInstId, gold);
 				}
 			}
 			else
 			{
-				MessageControl.Instance.m_MessageBoxContent.ShowGoldNotEnoughMessage(num);
+				MessageControl.Instance.m_MessageBoxContent.ShowGoldNotEnoughMessage(gold);
 			}
 		}
 	}
@@ -139,17 +139,17 @@ public class TankCreatingItemContent : MonoBehaviour
 
 	private void SliderTime()
 	{
-		float num = 1f;
-		int num2 = 0;
+		float fill = 1f;
+		int remaining = 0;
 		// For example 30 of 120 seconds remaining gives 0.75 filled. Waiting jobs show 0, since
 		// remaining equals total.
-		num = 1f - (float)_tankCreatingQueueData.RemainingTime * 1f / (float)_tankCreatingQueueData.TotalTime;
-		num2 = _tankCreatingQueueData.RemainingTime;
-		m_UpgradeSlider.value = num;
-		m_UpgradeSliderTimeLabel.text = Util.ConvertIntToHMSString(num2);
+		fill = 1f - (float)_tankCreatingQueueData.RemainingTime * 1f / (float)_tankCreatingQueueData.TotalTime;
+		remaining = _tankCreatingQueueData.RemainingTime;
+		m_UpgradeSlider.value = fill;
+		m_UpgradeSliderTimeLabel.text = Util.ConvertIntToHMSString(remaining);
 		// The row removes itself once the countdown hits zero, so the list shrinks without a
 		// refresh.
-		if (num2 == 0)
+		if (remaining == 0)
 		{
 			NGUITools.Destroy(base.gameObject);
 		}

@@ -140,24 +140,24 @@ public class TankCreationInfoContent : MonoBehaviour
 		List<int> list = new List<int>();
 		// A zero need is treated as 1, so that resource does not divide by zero; it then just
 		// allows as many as are held.
-		long num = (_tankInfo.Need_iron != 0) ? _tankInfo.Need_iron : 1;
-		long num2 = (_tankInfo.Need_oil != 0) ? _tankInfo.Need_oil : 1;
-		long num3 = (_tankInfo.Need_lead != 0) ? _tankInfo.Need_lead : 1;
-		long num4 = (_tankInfo.Need_titanium != 0) ? _tankInfo.Need_titanium : 1;
-		list.Add((int)(User.m_resource.iron.currentValue / num));
-		list.Add((int)(User.m_resource.oil.currentValue / num2));
-		list.Add((int)(User.m_resource.lead.currentValue / num3));
-		list.Add((int)(User.m_resource.titanium.currentValue / num4));
+		long ironNeed = (_tankInfo.Need_iron != 0) ? _tankInfo.Need_iron : 1;
+		long oilNeed = (_tankInfo.Need_oil != 0) ? _tankInfo.Need_oil : 1;
+		long leadNeed = (_tankInfo.Need_lead != 0) ? _tankInfo.Need_lead : 1;
+		long titaniumNeed = (_tankInfo.Need_titanium != 0) ? _tankInfo.Need_titanium : 1;
+		list.Add((int)(User.m_resource.iron.currentValue / ironNeed));
+		list.Add((int)(User.m_resource.oil.currentValue / oilNeed));
+		list.Add((int)(User.m_resource.lead.currentValue / leadNeed));
+		list.Add((int)(User.m_resource.titanium.currentValue / titaniumNeed));
 		// Ascending sort, so the first entry is the limiting resource.
 		list.Sort((int left, int right) => (left <= right) ? ((left == right) ? 0 : (-1)) : 1);
-		long num5 = list[0];
+		long affordable = list[0];
 		_isCanCreate = true;
 		// For example iron 1000 at 50 each gives 20, oil 300 at 100 gives 3, so 3 can be built.
-		if (num5 > _maxCreateCount)
+		if (affordable > _maxCreateCount)
 		{
 			_currentCreateCount = _maxCreateCount;
 		}
-		else if (num5 == 0L)
+		else if (affordable == 0L)
 		{
 			// When nothing is affordable the count shows 1 but the create button is disabled.
 			_currentCreateCount = 1;
@@ -165,7 +165,7 @@ public class TankCreationInfoContent : MonoBehaviour
 		}
 		else
 		{
-			_currentCreateCount = (int)num5;
+			_currentCreateCount = (int)affordable;
 		}
 	}
 
