@@ -111,7 +111,7 @@ public class ArnaBattleUI : MonoBehaviour {
 		if(result == 0){
 			// The local count goes down on a successful start.
 			m_selfData.m_daynum -= 1;
-			GameControl.GetInstance().SetState(5);
+			GameControl.GetInstance().SetState((int)GameControl.STATE.BATTLE);
 		}
 	}
 	

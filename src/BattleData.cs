@@ -327,13 +327,13 @@ public class BattleData:UnityEngine.MonoBehaviour{
 	/// </summary>
 	private void SetTeachSkillMode(int index){
 		m_mode = BATTLE_MODE.SKILL_TEACH;
-		m_ranDomSeed = 67541;
+		m_ranDomSeed = RandomUtil.SEED;
 		m_teachModeIndex = index;
 		UnityEngine.Debug.Log("json str : " + m_teachSkillDatas[index]);
 		LitJson.JsonData jData = LitJson.JsonMapper.ToObject(m_teachSkillDatas[index]);
 		UnityEngine.Debug.Log("json data : " + jData.ToJson());
 		RequestBattle(jData);
-		GameControl.m_self.SetState(5);
+		GameControl.m_self.SetState((int)GameControl.STATE.BATTLE);
 	}
 	
 	
@@ -378,7 +378,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 	public void SetDemoModeData(int index){
 		if(index == 0){
 			SetDemoMode();
-			GameControl.m_self.SetState(16);
+			GameControl.m_self.SetState((int)GameControl.STATE.DEMO_BATTLE);
 		}else{
 			SetTeachSkillMode(index);
 		}

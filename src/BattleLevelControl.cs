@@ -279,15 +279,15 @@ public class BattleLevelControl : MonoBehaviour {
 
     public void OnExit()
     {
-        // Returns to game state 3 when the screen was opened from state 3. Every other origin goes
-        // to state 21.
-        if (MenuUIControl.Instance.battleLevelFromState == 3)
+        // Returns to MAIN_MENU when the screen was opened from MAIN_MENU. Every other origin goes
+        // to PVPMAP.
+        if (MenuUIControl.Instance.battleLevelFromState == (int)GameControl.STATE.MAIN_MENU)
         {
-            GameControl.GetInstance().SetState(3);
+            GameControl.GetInstance().SetState((int)GameControl.STATE.MAIN_MENU);
         }
         else
         {
-            GameControl.GetInstance().SetState(21);
+            GameControl.GetInstance().SetState((int)GameControl.STATE.PVPMAP);
         }
     }
     #endregion

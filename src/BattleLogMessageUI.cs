@@ -152,7 +152,7 @@ public class BattleLogMessageUI : MonoBehaviour
         }
         //回放
         BattleData.GetInstance().SetEmailBattle(_mailBattleLog.battleInfo);
-        GameControl.GetInstance().SetState(5);
+        GameControl.GetInstance().SetState((int)GameControl.STATE.BATTLE);
 
 
     }

@@ -157,7 +157,7 @@ public class CommonNetwork : MonoBehaviour {
 		}
 		
 		// Five seconds between the reply and the next send, not a fixed period.
-		Invoke("StartSendHeart",5);
+		Invoke("StartSendHeart",CONFIG.CONNET_HEART_TIME);
     }
 	
     #endregion
@@ -621,7 +621,7 @@ public class CommonNetwork : MonoBehaviour {
 		
 		if(!GuideDataUtil.m_IsGuide)
 		{
-			Invoke("StartSendHeart",5);
+			Invoke("StartSendHeart",CONFIG.CONNET_HEART_TIME);
 		}
     }
 	

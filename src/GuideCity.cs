@@ -83,7 +83,7 @@ public class GuideCity : MonoBehaviour
 		// Finish time is one second after server time, so the build completes almost at once.
 		reply.Add("FinishBldTime", ServerTimeUtil.GetInstance().GetServerTime() + 1);
 		reply.Add("gold", 0);
-		reply.Add("bldType", 10);
+		reply.Add("bldType", (int)BUILDING_TYPE.TANK_SCHOOL);
 		reply.Add("index", 0);
 		reply.Add("position", 0);
 		

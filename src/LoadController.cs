@@ -51,9 +51,9 @@ public class LoadController : MonoBehaviour {
 		if (!string.IsNullOrEmpty(m_loadLevelName)) {
 			SetLoadLevel (m_maxTime);
 		} else {
-			// With no scene name to load, states 2 and 4 create a SyncData object instead.
-			if(GameControl.m_self.GetState() == 2 || 
-				GameControl.m_self.GetState() == 4)
+			// With no scene name to load, states SYNC_DATA and SYNC_BATTLEDATA create a SyncData object instead.
+			if(GameControl.m_self.GetState() == (int)GameControl.STATE.SYNC_DATA || 
+				GameControl.m_self.GetState() == (int)GameControl.STATE.SYNC_BATTLEDATA)
 			{
 				GameObject obj = new GameObject();
 				obj.name = "SyncData";

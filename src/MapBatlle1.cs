@@ -296,7 +296,7 @@ public class MapBatlle1 : MonoBehaviour {
             }
             // Without server battle data, the random source gets a fixed seed, so offline battles
             // follow the same sequence every time.
-            RandomUtil.s_gameRandom.SetData(67541);
+            RandomUtil.s_gameRandom.SetData(RandomUtil.SEED);
 
 		}
 

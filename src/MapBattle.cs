@@ -617,7 +617,7 @@ public class MapBattle : MonoBehaviour
                 GameObject.FindWithTag("UICamera3d").camera.enabled = false;
                 SetMode(MODE.DEMO);
                 // The demo uses a fixed random seed so that every demo run plays out the same way.
-                RandomUtil.s_gameRandom.SetData(67541);
+                RandomUtil.s_gameRandom.SetData(RandomUtil.SEED);
 
                 m_2dCamera.camera.enabled = false;
             }

@@ -201,7 +201,7 @@ public class MenuUIControl : MonoBehaviour {
     public void ShowBattleLevel()
     {
         battleLevelFromState = GameControl.GetInstance().GetState();
-        GameControl.GetInstance().SetState( 22 );
+        GameControl.GetInstance().SetState( (int)GameControl.STATE.BATTLE_LEVEL );
     }
 
     public void ShowCurrentBattleLevel()

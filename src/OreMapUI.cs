@@ -73,8 +73,8 @@ public class OreMapUI : MonoBehaviour
 
 			// Panel position of the cell center relative to the start center; the +80 and +72 are
 			// half a cell.
-			float positionX = (startX - PVPMapControl.Instance.initCenter.x) * 160.0f + 80.0f;
-			float positionY = (PVPMapControl.Instance.initCenter.y - startY) * 145.0f + 72.0f;
+			float positionX = (startX - PVPMapControl.Instance.initCenter.x) * PVPMapControl.KCellWidth + 80.0f;
+			float positionY = (PVPMapControl.Instance.initCenter.y - startY) * PVPMapControl.KCellHeight + 72.0f;
 
 			for (int y = startY; y < startY + PVPMapControl.Instance.screenRow * 3; y++)
 			{
@@ -116,11 +116,11 @@ public class OreMapUI : MonoBehaviour
 						}
 					}
 
-					positionX += 160.0f;
+					positionX += PVPMapControl.KCellWidth;
 				}
 
-				positionX = (startX - PVPMapControl.Instance.initCenter.x) * 160.0f + 80.0f;
-				positionY -= 145.0f;
+				positionX = (startX - PVPMapControl.Instance.initCenter.x) * PVPMapControl.KCellWidth + 80.0f;
+				positionY -= PVPMapControl.KCellHeight;
 			}
 
 			m_centerX = centetX;
@@ -373,8 +373,8 @@ public class OreMapUI : MonoBehaviour
 			newY = PVPMapControl.Instance.maxCenter.y;
 		}
 
-		float detaX = (newX - m_centerX) * 160.0f;
-		float detaY = (newY - m_centerY) * 145.0f;
+		float detaX = (newX - m_centerX) * PVPMapControl.KCellWidth;
+		float detaY = (newY - m_centerY) * PVPMapControl.KCellHeight;
 
 		m_scrollView.MoveRelative (new Vector3(-detaX, detaY, 0.0f));
 		m_needLocation = true;

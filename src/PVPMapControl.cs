@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class PVPMapControl : MonoBehaviour
 {
 	/// <summary>
-	/// Cell size in panel units; OreMapUI hard-codes 160 and 145 (and half-cells 80, 72) too, so
+	/// Cell size in panel units; OreMapUI hard-codes the half-cells 80 and 72, so
 	/// change both together.
 	/// </summary>
 	public const int KCellWidth = 160;

@@ -20,23 +20,23 @@ public class ResStrData : MonoBehaviour
     /// </summary>
     public class Key
     {
-        public const int STR_7 = 7;
-        public const int STR_8 = 8;
-        public const int STR_9 = 9;
-        public const int STR_10 = 10;
-        public const int STR_11 = 11;
-        public const int STR_17 = 17;
-        public const int STR_18 = 18;
-        public const int STR_19 = 19;
-        public const int STR_21 = 21;
-        public const int STR_30 = 30;
-        public const int STR_31 = 31;
-        public const int STR_42 = 42;
-        public const int STR_138 = 138;
-        public const int STR_139 = 139;
-        public const int STR_140 = 140;
-        public const int STR_141 = 141;
-        public const int STR_142 = 142;
+        public const int STR_7 = ResStr_Index.ST_REGISTER_TITLE;
+        public const int STR_8 = ResStr_Index.ST_REGISTER_CONTENT;
+        public const int STR_9 = ResStr_Index.ST_USER_USERNAME;
+        public const int STR_10 = ResStr_Index.ST_USER_PASSWORD;
+        public const int STR_11 = ResStr_Index.ST_USER_CONFIRMPASSWORD;
+        public const int STR_17 = ResStr_Index.ST_LOGIN_TILTE;
+        public const int STR_18 = ResStr_Index.ST_LOGIN_CONTENT;
+        public const int STR_19 = ResStr_Index.ST_LOGIN_REMEMBERPASSWORD;
+        public const int STR_21 = ResStr_Index.ST_WAITING_CONNECTING;
+        public const int STR_30 = ResStr_Index.ST_MESSAGE_PASSWORDNOTMATCH_TITLE;
+        public const int STR_31 = ResStr_Index.ST_MESSAGE_PASSWORDNOTMATCH_MESSAGE;
+        public const int STR_42 = ResStr_Index.ST_MESSAGE_NETERROR_LOGIN;
+        public const int STR_138 = ResStr_Index.ST_UPDATE_TITLE;
+        public const int STR_139 = ResStr_Index.ST_UPDATE_MESSAGE_TITLE;
+        public const int STR_140 = ResStr_Index.ST_UPDATE_MUST_UPDATE_TITLE;
+        public const int STR_141 = ResStr_Index.ST_UPDATE_MUST_UPDATE_TEXT;
+        public const int STR_142 = ResStr_Index.ST_UPDATE_MESSAGE_TEXT;
     }
 
 

@@ -42,9 +42,9 @@ public class SyncData : MonoBehaviour
     private void Start()
     {
         m_battleData = GameObject.Find(TAG.BATTLE_DATA).GetComponent<BattleData>();
-        // Only game state 2 starts the data sync; in any other state this component stays idle.
+        // Only game state SYNC_DATA starts the data sync; in any other state this component stays idle.
         int state = GameControl.m_self.GetState();
-        if (state == 2)
+        if (state == (int)GameControl.STATE.SYNC_DATA)
         {
             SetState(SyncData.STATE.SYNC_DATA);
         }
@@ -70,7 +70,7 @@ public class SyncData : MonoBehaviour
                     User.AutoLoginUserName = string.Empty;
                     User.AutoLoginPassword = string.Empty;
                 }
-                GameControl.m_self.SetState(3);
+                GameControl.m_self.SetState((int)GameControl.STATE.MAIN_MENU);
                 break;
 
             case SyncData.STATE.SYNC_DATA:
@@ -121,7 +121,7 @@ public class SyncData : MonoBehaviour
                 break;
             case SyncData.STATE.BATTLE:
                 // 跳转到战斗准备场景
-                GameControl.m_self.SetState(5);
+                GameControl.m_self.SetState((int)GameControl.STATE.BATTLE);
                 break;
         }
     }

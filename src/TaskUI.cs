@@ -145,7 +145,7 @@ public class TaskUI : MonoBehaviour
                 MenuUIControl.Instance.ShowBattleLevel();
                 break;
             case TaskExcuteType.PVP_Map:
-                GameControl.GetInstance().SetState(21);
+                GameControl.GetInstance().SetState((int)GameControl.STATE.PVPMAP);
                 break;
             case TaskExcuteType.Pristige:
                 UserInfoControl.Instance.ShowUserInfo();//个人信息UI
@@ -254,16 +254,16 @@ public class TaskUI : MonoBehaviour
                 BuildingUIControl.Instance.InitData(bui, TabType.Tab2);
                 break;
             case TaskExcuteType.DayPVPCount:
-                GameControl.GetInstance().SetState(21);//跳转到大地图
+                GameControl.GetInstance().SetState((int)GameControl.STATE.PVPMAP);//跳转到大地图
                 break;
             case TaskExcuteType.DayPVECount:
                 MenuUIControl.Instance.ShowBattleLevel();//关卡UI
                 break;
             case TaskExcuteType.DayPointCount:
-                GameControl.GetInstance().SetState(21);//跳转到大地图
+                GameControl.GetInstance().SetState((int)GameControl.STATE.PVPMAP);//跳转到大地图
                 break;
             case TaskExcuteType.DayPVResCount:
-                GameControl.GetInstance().SetState(21);//跳转到大地图
+                GameControl.GetInstance().SetState((int)GameControl.STATE.PVPMAP);//跳转到大地图
                 break;
             case TaskExcuteType.DayExerciseCount:
                 break;

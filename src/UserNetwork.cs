@@ -90,7 +90,7 @@ public class UserNetwork : MonoBehaviour {
             int medal = JsonUtil.GetKeyToInt(data, "medal");
             // The server sends the medal count after the upgrade, and it replaces the local count
             // for that template id.
-            User.m_props.UpdatePropsCountByTemplateId(601205, medal);
+            User.m_props.UpdatePropsCountByTemplateId(UserProps.KSkillBookId, medal);
 
 
             // Levels are updated before the list is refreshed and fight power is recomputed,
@@ -125,7 +125,7 @@ public class UserNetwork : MonoBehaviour {
         if (rescode == 0)
         {
             int medal = JsonUtil.GetKeyToInt(data, "medal");
-            User.m_props.UpdatePropsCountByTemplateId(601205, medal);
+            User.m_props.UpdatePropsCountByTemplateId(UserProps.KSkillBookId, medal);
 
             JsonData skillData = JsonUtil.GetKeyToJsondata(data, "skill");
             if (skillData != null)
@@ -173,7 +173,7 @@ public class UserNetwork : MonoBehaviour {
             // instid and medal are applied twice, once by template id and again by instance id, so
             // both lookups see the new count.
             string instid = JsonUtil.GetKeyToString(data,"instid");
-            User.m_props.UpdatePropsCountByTemplateId(601205, medal);
+            User.m_props.UpdatePropsCountByTemplateId(UserProps.KSkillBookId, medal);
 
             User.m_skill.armorLevel = 0;
             User.m_skill.artilleryLevel = 0;
@@ -189,7 +189,7 @@ public class UserNetwork : MonoBehaviour {
             User.m_skill.tankMTLevel = 0;
 
             User.m_userTankData.RefreshAllTankFightPower();
-            User.m_props.UpdateProps(instid, 601205, medal);
+            User.m_props.UpdateProps(instid, UserProps.KSkillBookId, medal);
             // A fixed 28 gold is taken on the client with no reply field for it. The clamp keeps
             // gold from going below 0, for example 20 gold becomes 0.
             User.m_resource.gold.currentValue = (long)Mathf.Clamp( User.m_resource.gold.currentValue - 28f, 0f, (float)User.m_resource.gold.currentValue);
@@ -225,7 +225,7 @@ public class UserNetwork : MonoBehaviour {
         if (rescode == 0)
         {
             User.m_playerInfo.commandLevel = JsonUtil.GetKeyToInt(data, "level");
-            User.m_props.UpdatePropsCountByTemplateId(601204, JsonUtil.GetKeyToInt(data, "command_book"));
+            User.m_props.UpdatePropsCountByTemplateId(UserProps.KCommandBookId, JsonUtil.GetKeyToInt(data, "command_book"));
             User.m_userTankData.RefreshAllTankFightPower();
             
         }

@@ -52,11 +52,11 @@ public class WorkShopNetControl : MonoBehaviour
                 // Cost is deducted locally only after the server accepts, using per-unit crystal
                 // and honour costs times the count.
                 User.m_resource.crystal.currentValue -= propInfo.m_Crystal * _netData_PropProduce.num;
-                PropsInfo honor = User.m_props.GetPropsInfoByTemplateId(601205);
+                PropsInfo honor = User.m_props.GetPropsInfoByTemplateId(UserProps.KSkillBookId);
                 // Honour is held as a prop stack with template 601205; when the player has none,
                 // no honour is deducted.
                 if (honor != null)
-                    User.m_props.UpdatePropsCountByTemplateId(601205, honor.propsNum - propInfo.m_Honor * _netData_PropProduce.num);
+                    User.m_props.UpdatePropsCountByTemplateId(UserProps.KSkillBookId, honor.propsNum - propInfo.m_Honor * _netData_PropProduce.num);
                 User.m_userWorkShopData.AnylizePropProduceJsonData(data, _netData_PropProduce);
                 User.m_userWorkShopData.RefreshWorkQueueUIData();
                 _netData_PropProduce = null;
@@ -191,10 +191,10 @@ public class WorkShopNetControl : MonoBehaviour
                 WorkShopPropBaseData propInfo = BuildBaseDataUtil.Inst.m_WorkShopDataUtil.GetWorkShopPropDataById(propQueueData.m_PropId);
                 // Refunds are rounded up, so the player never gets back less than the exact share.
                 User.m_resource.crystal.currentValue += Mathf.CeilToInt(propInfo.m_Crystal * propQueueData.m_Count * factotTime);
-                PropsInfo honor = User.m_props.GetPropsInfoByTemplateId(601205);
+                PropsInfo honor = User.m_props.GetPropsInfoByTemplateId(UserProps.KSkillBookId);
                 // An order that took the last ones dropped the stack, which then gets nothing back.
                 if (honor != null)
-                    User.m_props.UpdatePropsCountByTemplateId(601205, honor.propsNum + Mathf.CeilToInt(propInfo.m_Honor * propQueueData.m_Count * factotTime));
+                    User.m_props.UpdatePropsCountByTemplateId(UserProps.KSkillBookId, honor.propsNum + Mathf.CeilToInt(propInfo.m_Honor * propQueueData.m_Count * factotTime));
                 // The entry is read for the refund before it is removed, so this order must stay.
                 User.m_userWorkShopData.RemovePropQueueDataById(_netData_PropCancel.id);
             }

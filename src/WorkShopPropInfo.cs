@@ -111,7 +111,7 @@ public class WorkShopPropInfo : MonoBehaviour
     private void RefreshNeedItemUI()
     {
         // Counts held of template 601205, the item that the m_Honor cost is paid in.
-        int tankBlueprints = User.m_props.GetPropsCountByTemplateId(601205);
+        int tankBlueprints = User.m_props.GetPropsCountByTemplateId(UserProps.KSkillBookId);
 
         // Costs scale with the slider value. Example: a crystal cost of 50 at a count of 3 shows
         // 150.
@@ -169,7 +169,7 @@ public class WorkShopPropInfo : MonoBehaviour
         long crystal = _propInfo.m_Crystal == 0 ? 1 : _propInfo.m_Crystal;
         int honor = _propInfo.m_Honor == 0 ? 1 : _propInfo.m_Honor;
         tmpLineNums.Add((int)(User.m_resource.crystal.currentValue / crystal));
-        int techBlueprint = User.m_props.GetPropsCountByTemplateId(601205);
+        int techBlueprint = User.m_props.GetPropsCountByTemplateId(UserProps.KSkillBookId);
         if (_propInfo.m_Honor != 0)
             tmpLineNums.Add((int)(techBlueprint / honor));
         // Ascending sort, so index 0 holds the tighter limit. Example: 500 crystal at 50 each
