@@ -102,7 +102,7 @@ public class BattleLogInfoItem : MonoBehaviour {
                 int honor = 0;
                 if (rewardBaseData.rewardType != -1)
 				{
-					honor = (int)rewardBaseData.value;
+					honor = rewardBaseData.value;
 				}
 				
 				m_Honor.text = string.Format(ResStrData.GetString(objStr.MAIL_DETAIL_AWARDS), honor);

@@ -665,7 +665,7 @@ public class Built : MonoBehaviour {
 				// Per-type multiplier table is indexed from target type 1, so type 0 would read
 				// out of range.
 				int attackHitPercent = m_selfTank.m_attackHitPercent[objTankData.m_type - 1];
-				double buffPercent = 1 +  (double)attackBuffpercent / (double)10000;
+				double buffPercent = 1 +  (double)attackBuffpercent / 10000;
 				int critHitPercent = m_selfTank.m_critPercent + critBuffpercent - objTankData.m_defancePercent;
 				// Crit uses the same roll shifted by the miss band, so the crit range sits right
 				// after the miss range.
@@ -675,11 +675,11 @@ public class Built : MonoBehaviour {
 
 				// Example: attack 1000, buff 1.15, hit percent 10000 gives 1150; a crit doubles it
 				// to 2300.
-				m_attackPower = (int)((double)m_selfTank.GetAttack() * buffPercent * (double)attackHitPercent / 10000);
+				m_attackPower = (int)(m_selfTank.GetAttack() * buffPercent * attackHitPercent / 10000);
 
 				if(m_isCritAttack){
 					buffPercent = 2;
-					m_attackPower = (int)((double)m_attackPower * buffPercent);
+					m_attackPower = (int)(m_attackPower * buffPercent);
 				}
 
 				//直线杀死对手

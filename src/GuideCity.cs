@@ -50,7 +50,7 @@ public class GuideCity : MonoBehaviour
 		// Network traffic was held off until this point; turning it back on before switching state
 		// lets the next state talk to the server.
 		CONFIG.CLOSE_NET_WORK = false;
-		GameControl.m_self.SetState((int)GameStateType.GameState_LGWizard);
+		GameControl.m_self.SetState(GameStateType.GameState_LGWizard);
 	}
 
 //////////////////////////////我是分割线//////////////////
@@ -361,6 +361,6 @@ public class GuideCity : MonoBehaviour
 		GuideDataUtil.Instance.ClearData();
 		NGUITools.Destroy (GuideControl.Instance.gameObject);
 		DEBUG_TRACE.DEBUG_NET_COMMAND = false;
-		GameControl.m_self.SetState ((int)GameStateType.GameState_BaseFirstEnter);
+		GameControl.m_self.SetState (GameStateType.GameState_BaseFirstEnter);
 	}
 }

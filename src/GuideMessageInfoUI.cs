@@ -32,7 +32,7 @@ public class GuideMessageInfoUI : MonoBehaviour {
 	void Init ()
 	{
 		// Style 0 puts the portrait on the left, style 1 on the right, and style 2 hides it.
-		switch ((int)_style) {
+		switch (_style) {
 		case 0:
 			NGUITools.SetActive (this.m_SpriteUser.gameObject, true);
 			m_SpriteUser.transform.localPosition = new Vector3 (-210, 67, 0);

@@ -62,7 +62,7 @@ public class JuntuanArmyContent : MonoBehaviour {
 			
 			ArmyQueueData armyQueueData = _myGarrisonQueueDataList[i];
 			
-			GameObject obj = (GameObject)NGUITools.AddChild (m_Table.gameObject, m_JuntuanDefendPrefab.gameObject);
+			GameObject obj = NGUITools.AddChild (m_Table.gameObject, m_JuntuanDefendPrefab.gameObject);
 			
 			JuntuanDefendItem armyContentItem = obj.GetComponent<JuntuanDefendItem>();
 			armyContentItem.InitData (armyQueueData, i);

@@ -123,7 +123,7 @@ public class LoadController : MonoBehaviour {
 	{
 		m_stepPencet = 100 / m_loadMaxStep;
 		// Time per step on a 100-step scale. For example, maxTime 5 gives 0.05 seconds.
-		m_stepTime = maxTime * 1f / 100;
+		m_stepTime = maxTime / 100;
 		StartLoadNewScene();
 	}
 	

@@ -194,7 +194,7 @@ public class LoginNetwork : MonoBehaviour
                 // The build queue size is the VIP level's base allowance plus bought queues, for
                 // example 2 from the VIP table plus 1 bought gives 3.
                 VipInfo iVip = VipConfig.Instance.GetVipInfoByIndex(User.m_playerInfo.vip);
-                User.m_resource.m_buildQueue.maxVaule = buyBuildNum + (int)iVip.buildingNum;
+                User.m_resource.m_buildQueue.maxVaule = buyBuildNum + iVip.buildingNum;
 
                 JsonData skillData = JsonUtil.GetKeyToJsondata(playerData, "skill");
                 // Skill levels are left as they were when the reply has no "skill" object.
@@ -299,7 +299,7 @@ public class LoginNetwork : MonoBehaviour
             int buyBuildNum = JsonUtil.GetKeyToInt(playerData, "buyBuildingNum");
 
             VipInfo iVip = VipConfig.Instance.GetVipInfoByIndex(User.m_playerInfo.vip);
-            User.m_resource.m_buildQueue.maxVaule = buyBuildNum + (int)iVip.buildingNum;
+            User.m_resource.m_buildQueue.maxVaule = buyBuildNum + iVip.buildingNum;
 
             JsonData skillData = JsonUtil.GetKeyToJsondata(playerData, "skill");
             if (skillData != null)

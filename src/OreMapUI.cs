@@ -146,22 +146,22 @@ public class OreMapUI : MonoBehaviour
 		
 		if (m_scrollView.panel.finalClipRegion.x > 0.0f)
 		{
-			ix = Mathf.FloorToInt(m_scrollView.panel.finalClipRegion.x / (float)PVPMapControl.KCellWidth);
+			ix = Mathf.FloorToInt(m_scrollView.panel.finalClipRegion.x / PVPMapControl.KCellWidth);
 		}
 		else
 		{
-			ix = Mathf.CeilToInt(m_scrollView.panel.finalClipRegion.x / (float)PVPMapControl.KCellWidth);
+			ix = Mathf.CeilToInt(m_scrollView.panel.finalClipRegion.x / PVPMapControl.KCellWidth);
 		}
 		
 		int iy = 0;
 		if (m_scrollView.panel.finalClipRegion.y > 0.0f)
 		{
-			iy = Mathf.CeilToInt(m_scrollView.panel.finalClipRegion.y / (float)PVPMapControl.KCellHeight);
+			iy = Mathf.CeilToInt(m_scrollView.panel.finalClipRegion.y / PVPMapControl.KCellHeight);
             Debug.Log("kkkkkkkkk 1111 = " + iy);
 		}
 		else
 		{
-			iy = Mathf.FloorToInt(m_scrollView.panel.finalClipRegion.y / (float)PVPMapControl.KCellHeight);
+			iy = Mathf.FloorToInt(m_scrollView.panel.finalClipRegion.y / PVPMapControl.KCellHeight);
             Debug.Log("kkkkkkkkk 222222 = " + iy);
 		}
 

@@ -40,7 +40,7 @@ public class ProgressUI : MonoBehaviour
 			float value = m_Slider.value;
 			// For example slider 0.5 with max 7 rounds to 4; the result is then clamped to at
 			// least 1.
-			m_CurrentValue = Mathf.RoundToInt(value * (float)m_MaxCount);
+			m_CurrentValue = Mathf.RoundToInt(value * m_MaxCount);
 			UpdateSliderValue();
 		}
 	}

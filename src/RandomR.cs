@@ -37,7 +37,7 @@ public class RandomR  {
     {
         // Divides by 2^32, not by MAX, so the result stays below 1; float rounding can still make
         // a value close to 2^32 come out as 1.0.
-        float ret = (float)RandomInt() / 4294967296.0f;
+        float ret = RandomInt() / 4294967296.0f;
         return ret;
     }
 

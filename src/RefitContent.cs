@@ -44,7 +44,7 @@ public class RefitContent : MonoBehaviour
     {
         m_TankFactoryUI = tankFactoryUI;
 
-        RefitFactoryBaseData refitFactoryBaseData = (RefitFactoryBaseData)BuildBaseDataUtil.Inst.m_TankDataUtil.GetRefitFactoryBaseData();
+        RefitFactoryBaseData refitFactoryBaseData = BuildBaseDataUtil.Inst.m_TankDataUtil.GetRefitFactoryBaseData();
         _TankInfoList = refitFactoryBaseData.m_RefitLimitList;
 
         // Reset comes first so the list view is shown and the detail panel hidden before rows are

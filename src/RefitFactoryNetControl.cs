@@ -154,8 +154,8 @@ public class RefitFactoryNetControl : MonoBehaviour
                 TankCreatingQueueData queueData = userTankData.GetQueueData(_netData_TankCreateFinish.instance_id, _netData_TankCreateFinish.instid);
                 // A refit turns the upgrade-source tanks into the new type: remove Count of the
                 // Upgrade_id tank, add Count of TankId.
-                userTankData.ChangeTankCount(queueData.TankPropertyInfo.Upgrade_id, (int)(queueData.Count * -1));
-                userTankData.ChangeTankCount(queueData.TankId, (int)queueData.Count);
+                userTankData.ChangeTankCount(queueData.TankPropertyInfo.Upgrade_id, queueData.Count * -1);
+                userTankData.ChangeTankCount(queueData.TankId, queueData.Count);
                 if (City.s_instance != null)
                 {
                     City.s_instance.m_army.ShowArmy();

@@ -124,7 +124,7 @@ public class RefitTankInfo : MonoBehaviour {
 		int needTitanium = _tankInfo.Need_titanium - userTankData.TankPropInfo.Need_titanium;
 
 		// Row 0 compares the chosen count with the owned count of the source tank.
-		m_NeedItemArray[0].Init(NeedItemType.Tank,userTankData.TankPropInfo.m_IconId,userTankData.TankPropInfo.TankName,(long)m_ProgressUI.m_CurrentValue,(long)userTankData.Count);
+		m_NeedItemArray[0].Init(NeedItemType.Tank,userTankData.TankPropInfo.m_IconId,userTankData.TankPropInfo.TankName,m_ProgressUI.m_CurrentValue,userTankData.Count);
 		m_NeedItemArray[1].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Iron),ResStrData.GetString(155),needIron*m_ProgressUI.m_CurrentValue,User.m_resource.iron.currentValue);
 		m_NeedItemArray[2].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Oil),ResStrData.GetString(156),needOil*m_ProgressUI.m_CurrentValue,User.m_resource.oil.currentValue);
 		m_NeedItemArray[3].Init(NeedItemType.Resouce,UITools.GetSpriteNameFromRescourceType(ResourceType.Lead),ResStrData.GetString(157),needLead*m_ProgressUI.m_CurrentValue,User.m_resource.lead.currentValue);

@@ -60,7 +60,7 @@ public class ServerTimeUtil : MonoBehaviour
 	public static DateTime GetDateTimeFrom1970(int totalTime)
 	{
 		DateTime dt1970 =System.TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970,1,1));
-		dt1970 = dt1970.AddSeconds((double)totalTime);
+		dt1970 = dt1970.AddSeconds(totalTime);
 		return dt1970;
 	}
 	

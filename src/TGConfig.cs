@@ -48,7 +48,7 @@ public class TGConfig : MonoBehaviour {
     public static Texture GetUserRankTexture(int rank)
     {
         string resName = "rank/" + "rank_" + rank;
-        return (Texture)(ResManager.GetInstance().LoadResToTexture(RES_FUNC_TYPE.USER, RES_TYPE.TEXTURE, resName));
+        return ResManager.GetInstance().LoadResToTexture(RES_FUNC_TYPE.USER, RES_TYPE.TEXTURE, resName);
     }
 
     /// <summary>
@@ -99,11 +99,11 @@ public class TGConfig : MonoBehaviour {
         float breakOut = countData != null ? countData.Addition_BreakOut : 0;
         float protect = countData != null ? countData.Addition_protect : 0;
         //攻击属性有两个值来影响战力 一个是攻击力 一个是攻击类型
-        float attack_power = (float)attack * AttackTypeFactor[attackType - 1] + Addition_Hp * 0.1f;
+        float attack_power = attack * AttackTypeFactor[attackType - 1] + Addition_Hp * 0.1f;
 
         // The six rate additions are scaled by 100, while breakOut and protect are added as they
         // stand.
-        float power = (float)basePower + attack_power + (Addition_Precise + Addition_Dodge + Addition_Critical + Addition_Armor + Addition_CriticalAttack + Addition_Ted) * 100 + breakOut + protect;
+        float power = basePower + attack_power + (Addition_Precise + Addition_Dodge + Addition_Critical + Addition_Armor + Addition_CriticalAttack + Addition_Ted) * 100 + breakOut + protect;
 
         return power;
     }

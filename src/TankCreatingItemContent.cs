@@ -143,7 +143,7 @@ public class TankCreatingItemContent : MonoBehaviour
 		int remaining = 0;
 		// For example 30 of 120 seconds remaining gives 0.75 filled. Waiting jobs show 0, since
 		// remaining equals total.
-		fill = 1f - (float)_tankCreatingQueueData.RemainingTime * 1f / (float)_tankCreatingQueueData.TotalTime;
+		fill = 1f - (float)_tankCreatingQueueData.RemainingTime / (float)_tankCreatingQueueData.TotalTime;
 		remaining = _tankCreatingQueueData.RemainingTime;
 		m_UpgradeSlider.value = fill;
 		m_UpgradeSliderTimeLabel.text = Util.ConvertIntToHMSString(remaining);

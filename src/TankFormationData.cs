@@ -43,7 +43,7 @@ public class TankFormationData
 			{
 				// For example 5 tanks at power 12.5 give 62.5, and at volume 200 give a capacity
 				// of 1000.
-				m_FightPower = (float)count * m_tankPropertyInfo.m_fightPower;
+				m_FightPower = count * m_tankPropertyInfo.m_fightPower;
 				m_MaxRes = count * m_tankPropertyInfo.Resouces_volume;
 			}
 		}

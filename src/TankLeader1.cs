@@ -116,7 +116,7 @@ public class TankLeader1 : MonoBehaviour
 	{
 		this.gameObject.SetActive (true);
 		for (int i = 0; i < 6; ++i) {
-			TankData data = m_tanks [i].m_tankData as TankData;
+			TankData data = m_tanks [i].m_tankData;
 			if (data.m_isLive) {
 				data.gameObject.SetActive (true);
 			} else {

@@ -263,12 +263,12 @@ public class TechnologyNetControl : MonoBehaviour
                 long crystal = level.TechBaseData.m_NeedCrystal;
                 int reputation = level.TechBaseData.m_Reputation;
                 // CeilToInt rounds each refund up, so a partial unit comes back as a whole one.
-                User.m_resource.iron.currentValue += (int)Mathf.CeilToInt(iron * scale);
-                User.m_resource.oil.currentValue += (int)Mathf.CeilToInt(oil * scale);
-                User.m_resource.lead.currentValue += (int)Mathf.CeilToInt(lead * scale);
-                User.m_resource.titanium.currentValue += (int)Mathf.CeilToInt(titanium * scale);
-                User.m_resource.crystal.currentValue += (int)Mathf.CeilToInt(crystal * scale);
-                User.m_resource.prestige += (int)Mathf.CeilToInt(reputation * scale);
+                User.m_resource.iron.currentValue += Mathf.CeilToInt(iron * scale);
+                User.m_resource.oil.currentValue += Mathf.CeilToInt(oil * scale);
+                User.m_resource.lead.currentValue += Mathf.CeilToInt(lead * scale);
+                User.m_resource.titanium.currentValue += Mathf.CeilToInt(titanium * scale);
+                User.m_resource.crystal.currentValue += Mathf.CeilToInt(crystal * scale);
+                User.m_resource.prestige += Mathf.CeilToInt(reputation * scale);
 
                 //移除队列状态
                 User.m_userTechnologyData.RemoveUserTechQueueData(_NetData_Cancel.type);

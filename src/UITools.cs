@@ -114,7 +114,7 @@ public class UITools
         if (data != null)
         {
             buildLevel = data.m_level;
-            speedPerSecond = 1.0f * (1.0f + 0.05f * (float)buildLevel);
+            speedPerSecond = 1.0f * (1.0f + 0.05f * buildLevel);
 
             //基于vip的速度力加成
             VipInfo vipInfo = VipConfig.Instance.GetVipInfoByIndex(User.m_playerInfo.vip);

@@ -234,7 +234,7 @@ public class UserTankData
 				}
 			}
 		}
-		m_TankMaxPower = (int)Mathf.CeilToInt(max);//得到军队最大战斗力
+		m_TankMaxPower = Mathf.CeilToInt(max);//得到军队最大战斗力
 		// The highest level among all tank-school buildings decides which tank types the factory
 		// can produce. With no tank school it stays 0, and both factory values stay 0.
 		int buildLevel = 0;

@@ -116,7 +116,7 @@ public class WorkShopNetControl : MonoBehaviour
             int value = JsonUtil.GetKeyToInt(data, "value");
             // The produced prop is added from the reply fields before the finished queue entry is
             // removed.
-            User.m_props.AddProps(instid, (int)useId, value);//数据产出
+            User.m_props.AddProps(instid, useId, value);//数据产出
 
             if (_netData_PropFinish != null)
             {

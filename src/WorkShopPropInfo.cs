@@ -116,10 +116,10 @@ public class WorkShopPropInfo : MonoBehaviour
         // Costs scale with the slider value. Example: a crystal cost of 50 at a count of 3 shows
         // 150.
         m_NeedItemArray[0].Init(NeedItemType.Resouce, UITools.GetSpriteNameFromRescourceType(ResourceType.Crystal), ResStrData.GetString(154),
-            (int)(_propInfo.m_Crystal * m_ProgressUI.m_CurrentValue), User.m_resource.crystal.currentValue);
+            _propInfo.m_Crystal * m_ProgressUI.m_CurrentValue, User.m_resource.crystal.currentValue);
 
         m_NeedItemArray[1].Init(NeedItemType.Resouce, "1205", "技能书",
-            (int)(_propInfo.m_Honor * m_ProgressUI.m_CurrentValue), tankBlueprints);
+            _propInfo.m_Honor * m_ProgressUI.m_CurrentValue, tankBlueprints);
 
         NGUITools.SetActive(m_NeedItemArray[2].gameObject, false);
 
@@ -171,7 +171,7 @@ public class WorkShopPropInfo : MonoBehaviour
         tmpLineNums.Add((int)(User.m_resource.crystal.currentValue / crystal));
         int techBlueprint = User.m_props.GetPropsCountByTemplateId(UserProps.KSkillBookId);
         if (_propInfo.m_Honor != 0)
-            tmpLineNums.Add((int)(techBlueprint / honor));
+            tmpLineNums.Add(techBlueprint / honor);
         // Ascending sort, so index 0 holds the tighter limit. Example: 500 crystal at 50 each
         // gives 10, 3 items at 1 each gives 3, so the count is 3.
         tmpLineNums.Sort((left, right) =>
