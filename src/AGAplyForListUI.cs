@@ -57,7 +57,6 @@ public class AGAplyForListUI : MonoBehaviour {
 			item.transform.localPosition = Vector3.zero;
 			ApplyForItemUI applyForItemUI = item.GetComponent<ApplyForItemUI>();
 			ArmyGroupAddEnterData addData = m_armyGroupUI.m_data.m_addDatas[i];
-			bool isEnter = false;
 			applyForItemUI.ShowData(addData, this);
 		}
 		m_grid.Reposition();

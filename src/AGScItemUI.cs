@@ -66,7 +66,6 @@ public class AGScItemUI : MonoBehaviour {
 	{
 		float progress = (float)curValue/maxValue;
 		
-		float i = progress*100;
 		m_level.text = "LV"+level;
 		m_value.text = curValue+"/"+maxValue;
 		m_bar.value = progress;

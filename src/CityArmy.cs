@@ -61,7 +61,6 @@ public class CityArmy : MonoBehaviour
         if (m_isShowDebugMenu)
         {
             int width = 120;
-            int height = 30;
             int x = 10;
             int y = 10;
             int space = 80;

@@ -793,8 +793,6 @@ public class UserMailData
     {
         MailBattleLog mbl = new MailBattleLog();
 
-        JsonData bigData = data;
-
         int queueId = JsonUtil.GetKeyToInt(data, "queueid");
 
 

@@ -59,7 +59,6 @@ public class MoveChildObjs : MonoBehaviour {
             int width = Screen.width / verticalWeight;
             int offWidth = width / 2;
             int height = Screen.height - horizontalHeight;
-            int changeTime = 8;
             if (GUI.Button(new Rect(offWidth, height, width, horizontalHeight), "move planes"))
             {
                 Play();

@@ -100,7 +100,6 @@ public class NetworkDebugCmd
 		// appended after the switch finishes it, so a case must end with its body object closed
 		// and nothing more.
 		string str = "{\"cmd\":";
-		string strError = "{\"error_code\":3,\"msg\":\"debug error\"}";
 
 		switch (cmdId) {
 		case (int)CMD_GAME.LOGIN_USER:

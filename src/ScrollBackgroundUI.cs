@@ -77,7 +77,6 @@ public class ScrollBackgroundUI : MonoBehaviour
                 }
                 else 
                 {
-                    string tLocationName = string.Format("location_{0}_{1}", tPosX, tPosY);
                     Debug.LogWarning("location");
                 }
 

@@ -80,10 +80,8 @@ public class TankLeaderAI : MonoBehaviour {
 	//微操作系统，当是辅助技能到达cd就使用，组建btank队伍的时候就按升序排列技能
 	int GetAttackAIPostion(){
 		int position = -1;
-		int doWorkId = -1;
 		int hpValue = m_enemyLeader.GetHpValue();
 		int maxHpValue = m_enemyLeader.GetMaxHpValue();
-		bool isSmallSkill = false;
 		bool isNormalSkill = false;
 		bool isBigAttackSkill = false;
 		//2.是否有进攻的技能
@@ -100,9 +98,6 @@ public class TankLeaderAI : MonoBehaviour {
 		}
 		if(m_leader.m_bigRangeAttackNumber > 0){
 			isBigAttackSkill = true;
-		}
-		if(m_leader.m_smallRangeAttackNumber > 0){
-			isSmallSkill = true;
 		}
 		if(m_leader.m_mp >= m_leader.m_maxMp){
 			isPositionUseNow = true;
@@ -192,7 +187,6 @@ public class TankLeaderAI : MonoBehaviour {
 	int GetRandomAIPostion(){
 		int position = -1;
 
-		bool isSelect = false;
 		//清空buffer
 		int sucNumber = 0;
 		int[] waitArr = new int[m_maxTankNumber];

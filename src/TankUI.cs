@@ -174,7 +174,6 @@ public class TankUI : MonoBehaviour {
 	
 	public void OpenTeach(int type, GameObjDelegate callback)
 	{
-		ATTACK_TEXT currentType = (ATTACK_TEXT)type;
 	}
 	
 	IEnumerator StartCallBack(float time, GameObject obj)

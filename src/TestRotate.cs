@@ -29,8 +29,6 @@ public class TestRotate : MonoBehaviour {
 	{
     	Vector3 forward = target.position - transform.position;
     	
-		float step = this.speed * Time.deltaTime;
-    	
     	transform.rotation = Quaternion.FromToRotation(transform.forward,forward) * transform.rotation;
 	}
 

@@ -28,7 +28,6 @@ public class WinnerWinUI : MonoBehaviour {
 	{
 		int exp = data.m_resultExp;
 		int SW = data.m_resultP;
-		int itemIndex = 0;
 		string tileStr = "tile";
 		string numberStr = "Label";
 
