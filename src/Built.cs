@@ -452,7 +452,8 @@ public class Built : MonoBehaviour {
 			// Gun fire spawns several shells; only the one flagged last deals damage.
 			if(m_type == Built.TYPE_GUN){
 				if(m_isLastSkillBall){
-					// hurt is used when damage was not precomputed, SetHurt when it was.
+					// m_isBeforProAttack is never set, so hurt always applies the damage ProData worked out;
+					// the SetHurt branch is never taken.
 					if(!m_isBeforProAttack){
 						killNumber = m_objTank.hurt(m_attackPower, m_attckType, m_isCritAttack, m_isMiss);
 					}else{

@@ -307,8 +307,8 @@ public class MapBatlle1 : MonoBehaviour {
 
 		SetTankPosition ();
 
-        // Re-initialised after setup, so random draws made during setup do not carry into the
-        // battle.
+        // Init creates and seeds the random source only when there is none yet; a source that
+        // already exists is left as it is, so this does not reset it after setup.
         RandomUtil.Init();
 
     }
