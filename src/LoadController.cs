@@ -51,9 +51,9 @@ public class LoadController : MonoBehaviour {
 		if (!string.IsNullOrEmpty(m_loadLevelName)) {
 			SetLoadLevel (m_maxTime);
 		} else {
-			// With no scene name to load, states 2 and 4 create a SyncData object instead.
-			if(GameControl.m_self.GetState() == 2 || 
-				GameControl.m_self.GetState() == 4)
+			// With no scene name to load, states SYNC_DATA and SYNC_BATTLEDATA create a SyncData object instead.
+			if(GameControl.m_self.GetState() == (int)GameControl.STATE.SYNC_DATA || 
+				GameControl.m_self.GetState() == (int)GameControl.STATE.SYNC_BATTLEDATA)
 			{
 				GameObject obj = new GameObject();
 				obj.name = "SyncData";
@@ -123,7 +123,7 @@ public class LoadController : MonoBehaviour {
 	{
 		m_stepPencet = 100 / m_loadMaxStep;
 		// Time per step on a 100-step scale. For example, maxTime 5 gives 0.05 seconds.
-		m_stepTime = maxTime * 1f / 100;
+		m_stepTime = maxTime / 100;
 		StartLoadNewScene();
 	}
 	
