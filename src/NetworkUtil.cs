@@ -179,7 +179,7 @@ public class NetworkUtil
 		cmdType		= type,
 		requestBody	= obj,
 		sendOption	= sendOption,
-		waitingText = ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING)
+		waitingText = ResStrData.GetString(ResTextType.CONNECTING)
 		}
 		);
 

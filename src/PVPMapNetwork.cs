@@ -38,7 +38,7 @@ public class PVPMapNetwork : MonoBehaviour
 			data.Add("y", y);
 			data.Add("index", CreateBaseIndex(x, y));
 
-			NetworkUtil.SendData(new NetworkRequestData(KOutSkirtsBaseRequest, SERVER_TYPE.ROOM, data, 3, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING)));
+			NetworkUtil.SendData(new NetworkRequestData(KOutSkirtsBaseRequest, SERVER_TYPE.ROOM, data, 3, ResStrData.GetString(ResTextType.CONNECTING)));
 		}
 		else
 		{
@@ -100,7 +100,7 @@ public class PVPMapNetwork : MonoBehaviour
 			Dictionary<string, object> data = new Dictionary<string, object>();
 			data.Add("baseid", baseId);
 
-			NetworkUtil.SendData(new NetworkRequestData(KOutSkirtsInvestigationRequest, SERVER_TYPE.ROOM, data, 3, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING)));
+			NetworkUtil.SendData(new NetworkRequestData(KOutSkirtsInvestigationRequest, SERVER_TYPE.ROOM, data, 3, ResStrData.GetString(ResTextType.CONNECTING)));
 		}
 		else
 		{

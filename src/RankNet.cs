@@ -28,7 +28,7 @@ public class RankNet : MonoBehaviour {
 		m_sendNextPage = page;
 
 		NetworkUtil.SendData(new NetworkRequestData((int)NETWORK_COMMAND.REQ_RANK_LIST,SERVER_TYPE.ROOM,data,
-		                                            (int)RES_LOCK_TYPE.MASK_PENETRATE,ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING),ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY)));
+		                                            (int)RES_LOCK_TYPE.MASK_PENETRATE,ResStrData.GetString(ResTextType.CONNECTING),ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 	}
 
 	/// <summary>

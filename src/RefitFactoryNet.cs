@@ -8,14 +8,14 @@ public class RefitFactoryNet  {
     /// </summary>
     public static void NetTankCreate(NetData_TankCreate netdata)
     {
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.REFIT_PRODUCE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.REFIT_PRODUCE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
 
         NetworkUtil.SendData(requestData);
     }
 
     public static void NetTankCreateFinish(NetData_TankCreateFinish netData)
     {
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.REFIT_FINISH, SERVER_TYPE.ROOM, netData, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.REFIT_FINISH, SERVER_TYPE.ROOM, netData, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
 
         NetworkUtil.SendData(requestData);
     }
@@ -23,7 +23,7 @@ public class RefitFactoryNet  {
     public static void NetTankCreateCancel(NetData_TankCreateFinish netData)
     {
         // Cancel reuses the finish payload type, since both name a building and a queue.
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.REFIT_CANCEL, SERVER_TYPE.ROOM, netData, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.REFIT_CANCEL, SERVER_TYPE.ROOM, netData, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
         NetworkUtil.SendData(requestData);
     }
 	public static void NetTankCreateSpeedUp(NetData_TankCreateFinish netData)

@@ -24,7 +24,7 @@ public class ShopPropsNetwork : MonoBehaviour
 		m_callBack = callBack;
 		if (!CONFIG.CLOSE_NET_WORK) {
 			NetworkUtil.SendData (new NetworkRequestData (NCD_ROOM.BAG_LOAD, SERVER_TYPE.ROOM, null, 
-		 	                                         3, ResStrData.GetString (ResStr_Index.ST_WAITING_CONNECTING)));
+		 	                                         3, ResStrData.GetString (ResTextType.CONNECTING)));
 		} else {
 		}
 	}
@@ -60,7 +60,7 @@ public class ShopPropsNetwork : MonoBehaviour
 	{
 		if (!CONFIG.CLOSE_NET_WORK) {
 			NetworkUtil.SendData (new NetworkRequestData (NCD_ROOM.LOAD_PROPS_MALL, SERVER_TYPE.ROOM, null, 
-		 	                                         3, ResStrData.GetString (ResStr_Index.ST_WAITING_CONNECTING)));
+		 	                                         3, ResStrData.GetString (ResTextType.CONNECTING)));
 		} else {
 		}
 	}

@@ -20,19 +20,19 @@ public class TankFactoryNet  {
 	public static void NetTankCreate(NetData_TankCreate netdata)
 	{
 		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TANKFACTORY_PRODUCE, SERVER_TYPE.ROOM, netdata,
-			ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY)));
+			ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 	}
 	//造坦克完成
 	public static void NetTankCreateFinish(NetData_TankCreateFinish netData)
 	{
 		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TANKFACTORY_PRODUCE_FINISH, SERVER_TYPE.ROOM, netData,
-			ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY)));
+			ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 	}
 	//退订单
 	public static void NetTankCreateCancel(NetData_TankCreateFinish netData)
 	{
 		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TANKFACTORY_PRODUCE_CANEL, SERVER_TYPE.ROOM, netData,
-			ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY)));
+			ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 	}
 	//加速
 	public static void NetTankCreateSpeedUp(NetData_TankCreateFinish netData)
@@ -40,6 +40,6 @@ public class TankFactoryNet  {
 		// Speed-up goes out as 10001, and no handler for its answer is registered in
 		// TankFactoryNetControl.
 		NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TANKFACTORY_PRODUCE_SPEEDUP, SERVER_TYPE.ROOM, netData,
-			ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY)));
+			ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
 	}
 }

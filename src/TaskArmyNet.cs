@@ -12,7 +12,7 @@ public class TaskArmyNet
     /// </summary>
     public static void NetBattlePVM(NetData_BattlePVM netdata)
     {
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.PVM_BATTLE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.PVM_BATTLE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
         NetworkUtil.SendData(requestData);
     }
 
@@ -21,7 +21,7 @@ public class TaskArmyNet
     /// </summary>
     public static void NetTroopsUpdate(NetData_TroopsUpdate netdata)
     {
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.TROOPS_UPDATE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.TROOPS_UPDATE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
         NetworkUtil.SendData(requestData);
     }
 
@@ -30,7 +30,7 @@ public class TaskArmyNet
     /// </summary>
     public static void NetSaveFormation(NetData_SaveFormation netdata)
     {
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_SAVEFORMATION, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_SAVEFORMATION, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
         NetworkUtil.SendData(requestData);
     }
 
@@ -39,7 +39,7 @@ public class TaskArmyNet
     /// </summary>
     public static void NetRepairTank(NetData_RepairTank netdata)
     {
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_REPAIRTANK, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_REPAIRTANK, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
         NetworkUtil.SendData(requestData);
     }
 
@@ -48,7 +48,7 @@ public class TaskArmyNet
     /// </summary>
     public static void NetGarrison(NetData_BattlePVM netdata)
     {
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_GARRISON, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_GARRISON, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
         NetworkUtil.SendData(requestData);
     }
 
@@ -57,7 +57,7 @@ public class TaskArmyNet
     /// </summary>
     public static void NetUpdateGarrion(NetData_TroopsUpdate netdata)
     {
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_GARRISONQUEUE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_GARRISONQUEUE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
         NetworkUtil.SendData(requestData);
     }
 
@@ -66,7 +66,7 @@ public class TaskArmyNet
     /// </summary>
     public static void NetGarrionOption(NetData_TroopsUpdate netdata)
     {
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_GARRISONSOPTION, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_GARRISONSOPTION, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
         NetworkUtil.SendData(requestData);
     }
 
@@ -75,7 +75,7 @@ public class TaskArmyNet
     /// </summary>
     public static void NetGarrionStatusSet(NetData_TroopsUpdate netdata)
     {
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_GARRISONUPDATE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.ARMY_GARRISONUPDATE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
         NetworkUtil.SendData(requestData);
     }
 }

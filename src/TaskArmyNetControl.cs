@@ -79,7 +79,7 @@ public class TaskArmyNetControl : MonoBehaviour
     public void BuyPhysical()
     {
         NetworkUtil.RegisterResponseMethod(NCD_ROOM.BUY_PHYSICAL_RESPONSE, this, "handleBuyBuyPhysicalResponse");
-        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.BUY_PHYSICAL, SERVER_TYPE.ROOM, null, 1, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING));
+        NetworkRequestData requestData = new NetworkRequestData(NCD_ROOM.BUY_PHYSICAL, SERVER_TYPE.ROOM, null, 1, ResStrData.GetString(ResTextType.CONNECTING));
         NetworkUtil.SendData(requestData);
     }
     /// <summary>

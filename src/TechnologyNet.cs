@@ -23,7 +23,7 @@ public class TechnologyNet
     {
         // Upgrade, finish and cancel share the same two ResStrData strings and the
         // same ROOM server; only the request code and the payload differ.
-        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TECHNOLOGY_UPGRADE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TECHNOLOGY_UPGRADE, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
     }
 
     /// <summary>
@@ -34,7 +34,7 @@ public class TechnologyNet
     {
         // The finish payload is NetData_TechnologyFinish, not the NetData_Technology used for
         // upgrade and cancel.
-        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TECHNOLOGY_FINISH, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TECHNOLOGY_FINISH, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ public class TechnologyNet
     /// <param name="netdata"></param>
     public static void NetTechnologyCancel(NetData_Technology netdata)
     {
-        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TECHOLOGY_CANCEL, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.TECHOLOGY_CANCEL, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL)));
     }
 
     /// <summary>

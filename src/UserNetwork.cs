@@ -73,7 +73,7 @@ public class UserNetwork : MonoBehaviour {
         {
             Dictionary<string, object> param = new Dictionary<string,object>();
             param.Add("type",type);
-            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.SKILL_UPGRADE,SERVER_TYPE.ROOM,param,3,ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING)));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.SKILL_UPGRADE,SERVER_TYPE.ROOM,param,3,ResStrData.GetString(ResTextType.CONNECTING)));
         }
         else
         {
@@ -112,7 +112,7 @@ public class UserNetwork : MonoBehaviour {
     {
         if (!CONFIG.CLOSE_NET_WORK)
         {
-            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.SKILL_AUTO_UPGRADE, SERVER_TYPE.ROOM, null,3,ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING)));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.SKILL_AUTO_UPGRADE, SERVER_TYPE.ROOM, null,3,ResStrData.GetString(ResTextType.CONNECTING)));
         }
         else
         {
@@ -155,7 +155,7 @@ public class UserNetwork : MonoBehaviour {
     {
         if (!CONFIG.CLOSE_NET_WORK)
         {
-            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.SKILL_RESET, SERVER_TYPE.ROOM, null,3,ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING)));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.SKILL_RESET, SERVER_TYPE.ROOM, null,3,ResStrData.GetString(ResTextType.CONNECTING)));
         }
         else
         {
@@ -210,7 +210,7 @@ public class UserNetwork : MonoBehaviour {
         {
             // This request goes to the LOGIN server, while its handler is registered without a
             // server type, unlike the skill requests.
-            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.COMMAND_UPGRADE, SERVER_TYPE.LOGIN, null,3,ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING)));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.COMMAND_UPGRADE, SERVER_TYPE.LOGIN, null,3,ResStrData.GetString(ResTextType.CONNECTING)));
         }
         else
         {
@@ -251,7 +251,7 @@ public class UserNetwork : MonoBehaviour {
             param.Add("id",id);
             
 
-            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.REPUTE_DREW, SERVER_TYPE.ROOM, param,3,ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING)));
+            NetworkUtil.SendData(new NetworkRequestData(NET_COMMAND.REPUTE_DREW, SERVER_TYPE.ROOM, param,3,ResStrData.GetString(ResTextType.CONNECTING)));
         }
         else
         {
@@ -278,7 +278,7 @@ public class UserNetwork : MonoBehaviour {
         m_callBack = callBack;
         NetworkUtil.RegisterResponseMethod(NCD_ROOM.BUY_PHYSICAL_RESPONSE,this,"handleBuyBuyPhysicalResponse");
         // There is no CLOSE_NET_WORK check here, unlike the other requests.
-        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.BUY_PHYSICAL, SERVER_TYPE.ROOM, null,1,ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING)));
+        NetworkUtil.SendData(new NetworkRequestData(NCD_ROOM.BUY_PHYSICAL, SERVER_TYPE.ROOM, null,1,ResStrData.GetString(ResTextType.CONNECTING)));
     }
 
     private void handleBuyBuyPhysicalResponse(JsonData data)

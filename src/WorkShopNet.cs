@@ -8,7 +8,7 @@ public class WorkShopNet
     /// </summary>
     public static void NetPropProduce(NetData_WorkShopPropProduce netdata)
     {
-        NetworkRequestData request = new NetworkRequestData((int)NetworkProtocol.PROTOCOL_WORKSHOP_CREATE_PROP, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData request = new NetworkRequestData((int)NetworkProtocol.PROTOCOL_WORKSHOP_CREATE_PROP, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
             NetworkUtil.SendData(request);
     }
 
@@ -17,7 +17,7 @@ public class WorkShopNet
     /// </summary>
     public static void NetPropProduceFinish(NetData_WorkShopPropFinish netdata)
     {
-        NetworkRequestData request = new NetworkRequestData((int)NetworkProtocol.PROTOCOL_WORKSHOP_FINISH_PROP, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData request = new NetworkRequestData((int)NetworkProtocol.PROTOCOL_WORKSHOP_FINISH_PROP, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
             NetworkUtil.SendData(request);
     }
 
@@ -26,7 +26,7 @@ public class WorkShopNet
     /// </summary>
     public static void NetPropProduceCancel(NetData_WorkShopPropCancel netdata)
     {
-        NetworkRequestData request = new NetworkRequestData((int)NetworkProtocol.PROTOCOL_WORKSHOP_CANCEL_PROP, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResStr_Index.ST_WAITING_CONNECTING), ResStrData.GetString(ResStr_Index.ST_MESSAGE_NETERROR_BUSY));
+        NetworkRequestData request = new NetworkRequestData((int)NetworkProtocol.PROTOCOL_WORKSHOP_CANCEL_PROP, SERVER_TYPE.ROOM, netdata, ResStrData.GetString(ResTextType.CONNECTING), ResStrData.GetString(ResTextType.CONNECT_FAIL));
             NetworkUtil.SendData(request);
     }
 }
