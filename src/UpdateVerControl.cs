@@ -4,6 +4,7 @@ using System.IO;
 using LitJson;
 
 using System;
+using System.Security.Cryptography;
 
 public class UpdateVerControl : MonoBehaviour {
 
@@ -130,9 +131,11 @@ public class UpdateVerControl : MonoBehaviour {
 		
 		m_curVerDownUrlIndex = 0;
 		m_curVerdownUrl = new string[_urlData.Count];
+		m_curVerMd5 = new string[_urlData.Count];
 		for(int j = 0; j < m_curVerdownUrl.Length; j ++){
 			string _url = JsonUtil.GetKeyToString(_urlData[j], "patch_url");
 			m_curVerdownUrl[j] = _url;
+			m_curVerMd5[j] = JsonUtil.GetKeyToString(_urlData[j], "patch_hash");
 		}
 		m_curDownVersion = _curVersion;
 
@@ -206,6 +209,8 @@ public class UpdateVerControl : MonoBehaviour {
 		yield return m_downWWW;  
 		if (m_downWWW.error != null)  {
 			Debug.LogError (@"Down error : " + m_downWWW.error);
+		} else if (!string.Equals(BitConverter.ToString(MD5.Create().ComputeHash(m_downWWW.bytes)).Replace("-", ""), m_curVerMd5[m_curVerDownUrlIndex], StringComparison.OrdinalIgnoreCase)) {
+			Debug.LogError (@"Down md5 error : " + url);
 		} else {
 			Debug.Log (@"Down url suncess!");
 			DownFinishUrl();

@@ -29,6 +29,8 @@ public class StartScene
         loginRoot.AddComponent<LoginNetwork>();
 
         login.m_updateVerControl = Window<UpdateVerControl>(loginRoot, "UpdateVersion");
+        login.m_updateVerControl.m_title = Widget<UILabel>(login.m_updateVerControl.gameObject, "Title");
+        login.m_updateVerControl.m_progressText = Widget<UILabel>(login.m_updateVerControl.gameObject, "Progress");
 
         WelcomeUI welcome = Window<WelcomeUI>(loginRoot, "Welcome");
         welcome.mQuickEnterButton = Widget<UIButton>(welcome.gameObject, "QuickEnterButton");

@@ -1,4 +1,10 @@
+using System;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -70,4 +76,57 @@ public class StartTests
         Assert.Equal("bob", (string)login["uname"]);
         Assert.Equal("secret", (string)login["pwd"]);
     });
+
+    [Fact]
+    public void AnUpdateUnzipsEachPatchWhoseMd5MatchesAndStopsAtOneThatDoesNot() => Sandbox.Run(() =>
+    {
+        using TestGame game = new TestGame();
+        byte[] first = Zip("first.txt"), second = Zip("second.txt");
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        string host = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+        free.Stop();
+        using HttpListener patches = new HttpListener();
+        patches.Prefixes.Add(host);
+        patches.Start();
+        // The second patch comes altered on its way: its bytes are not the ones its md5 names.
+        new System.Threading.Thread(() =>
+        {
+            try
+            {
+                while (true)
+                {
+                    HttpListenerContext request = patches.GetContext();
+                    byte[] body = request.Request.Url.AbsolutePath == "/1.zip" ? first : Zip("altered.txt");
+                    request.Response.OutputStream.Write(body, 0, body.Length);
+                    request.Response.Close();
+                }
+            }
+            catch (Exception) { }
+        }) { IsBackground = true }.Start();
+        game.Server.SetReply(2005, "{\"res_code\":1,\"version\":[{\"patch_ver\":\"9.9.9\",\"force_update\":0,\"patch_url\":[" +
+            "{\"patch_url\":\"" + host + "1.zip\",\"patch_size\":\"0.5\",\"patch_hash\":\"" + Convert.ToHexString(MD5.HashData(first)) + "\"}," +
+            "{\"patch_url\":\"" + host + "2.zip\",\"patch_size\":\"0.5\",\"patch_hash\":\"" + Convert.ToHexString(MD5.HashData(second)) + "\"}]}]}");
+
+        game.Boot();
+        MessageTip tip = CommonUIManager.Instance.m_messageTip;
+        Assert.True(Engine.RunUntil(() => StartScene.Ready(tip.m_confirmButton), 10f));
+        StartScene.Click(tip.m_confirmButton.gameObject);
+        Assert.True(Engine.RunUntil(() => Engine.Errors.Any(e => e.Message.Contains("2.zip")), 10f));
+
+        Assert.True(File.Exists(Path.Combine(Engine.PersistentDataPath, "first.txt")));
+        Assert.False(File.Exists(Path.Combine(Engine.PersistentDataPath, "altered.txt")));
+        Assert.NotEqual("9.9.9", CONFIG.VERSION);
+        Assert.False(LoginControl.currentControl.m_welcomeUI.gameObject.activeSelf);
+    });
+
+    /// <summary>A zip archive holding one file of this name.</summary>
+    static byte[] Zip(string name)
+    {
+        MemoryStream stream = new MemoryStream();
+        using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
+            using (StreamWriter file = new StreamWriter(zip.CreateEntry(name).Open()))
+                file.Write(name);
+        return stream.ToArray();
+    }
 }
