@@ -45,8 +45,8 @@ public class BattleLogItem : MonoBehaviour {
         else
         {
 
-            // A vict_type with no case here, VIC_INFO_RANDOM included, sets no title. The label
-            // then keeps the text it had before.
+            // A vict_type with no case here sets no title. The label then keeps the text it had
+            // before.
             switch (_mailBattleLog.mailMap.vict_type)
             {
                 case MailMap.VIC_INFO_OUTPOST_WIN:
@@ -58,6 +58,7 @@ public class BattleLogItem : MonoBehaviour {
                     m_MailTitle.text = string.Format(ResStrData.GetString(objStr.MAIL_TITLE_GARRISON), _mailBattleLog.mailMap.resName);
                     break;
                 case MailMap.VIC_INFO_FIELD:
+                case MailMap.VIC_INFO_RANDOM:
                     m_MailTitle.text = string.Format(ResStrData.GetString(ResStr_Index.ST_BL_BATTLELOGTITLE));
                     break;
             }

@@ -14,10 +14,18 @@ public class MailTests
     public void TheMailWindowListsTheBoxesAndReadingAMailMarksItReadAndShowsIt() => Sandbox.Run(() =>
     {
         using TestGame game = new TestGame();
+        // A third report, of an arsenal battle, as the sync's first report otherwise.
+        JsonData sync = JsonMapper.ToObject(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "replies", "1070.json")));
+        JsonData arsenal = JsonMapper.ToObject(sync["report"][0].ToJson());
+        arsenal["queueid"] = 33;
+        arsenal["context"]["vict_type"] = MailMap.VIC_INFO_RANDOM;
+        sync["report"].Add(arsenal);
+        sync["report_size"] = 3;
+        game.Server.SetReply(1070, sync.ToJson());
         MailSystemUI ui = OpenMail(game);
 
         Assert.True(ui.m_BattleToggle.m_ToggleObj.value);
-        Assert.Equal(new[] { "驻防eve", "侦查报告" }, Shown(ui));
+        Assert.Equal(new[] { "最新的战斗日志", "驻防eve", "侦查报告" }, Shown(ui));
         CityBaseScene.Click(ui.m_SendToggle.gameObject);
         Assert.Equal(new[] { "集合" }, Shown(ui));
         CityBaseScene.Click(ui.m_MailToggle.gameObject);
