@@ -263,9 +263,12 @@ public class OreMapUI : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The view may still move on by its momentum, so the center keeps following it until it
+	/// stops moving.
+	/// </summary>
 	public void OnScrollDragFinish()
 	{
-		mInDraging = false;
 	}
 
 	/// <summary>
@@ -274,6 +277,7 @@ public class OreMapUI : MonoBehaviour
 	/// </summary>
 	public void OnScrollStoppedMoving()
 	{
+		mInDraging = false;
 		Invoke ("RequestMap", 0.5f);
 	}
 

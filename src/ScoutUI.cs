@@ -210,27 +210,27 @@ public class ScoutUI : MonoBehaviour
                     // for types absent from the mail keep their previous text.
                     if (tMailResouces.resType == 1)
                     {
-                        m_crystalLabel.text = string.Format("{0}最多可掠夺{1}", TGConfig.GetResNameByType(mMailBattleLog.mailMap.resType),
+                        m_crystalLabel.text = string.Format("{0}最多可掠夺{1}", TGConfig.GetResNameByType(tMailResouces.resType),
                                               Util.ConvertIntToKMGString(tMailResouces.value));
                     }
                     else if (tMailResouces.resType == 2)
                     {
-                        m_ironLabel.text = string.Format("{0}最多可掠夺{1}", TGConfig.GetResNameByType(mMailBattleLog.mailMap.resType),
+                        m_ironLabel.text = string.Format("{0}最多可掠夺{1}", TGConfig.GetResNameByType(tMailResouces.resType),
                                             Util.ConvertIntToKMGString(tMailResouces.value));
                     }
                     else if (tMailResouces.resType == 3)
                     {
-                        m_oilLabel.text = string.Format("{0}最多可掠夺{1}", TGConfig.GetResNameByType(mMailBattleLog.mailMap.resType),
+                        m_oilLabel.text = string.Format("{0}最多可掠夺{1}", TGConfig.GetResNameByType(tMailResouces.resType),
                                           Util.ConvertIntToKMGString(tMailResouces.value));
                     }
                     else if (tMailResouces.resType == 4)
                     {
-                        m_leadLabel.text = string.Format("{0}最多可掠夺{1}", TGConfig.GetResNameByType(mMailBattleLog.mailMap.resType),
+                        m_leadLabel.text = string.Format("{0}最多可掠夺{1}", TGConfig.GetResNameByType(tMailResouces.resType),
                                             Util.ConvertIntToKMGString(tMailResouces.value));
                     }
                     else if (tMailResouces.resType == 5)
                     {
-                        m_titaniumLabel.text = string.Format("{0}水晶最多可掠夺{1}", TGConfig.GetResNameByType(mMailBattleLog.mailMap.resType),
+                        m_titaniumLabel.text = string.Format("{0}最多可掠夺{1}", TGConfig.GetResNameByType(tMailResouces.resType),
                                                Util.ConvertIntToKMGString(tMailResouces.value));
                     }
                 } 

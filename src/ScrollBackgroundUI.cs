@@ -89,7 +89,8 @@ public class ScrollBackgroundUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Work runs only while dragging, after the scroll view has moved the panel this frame.
+    /// Work runs only while the view is dragged or still moving, after the scroll view has moved
+    /// the panel this frame.
     /// </summary>
     private void LateUpdate()
     {
@@ -247,15 +248,16 @@ public class ScrollBackgroundUI : MonoBehaviour
 
 
     /// <summary>
-    /// The event to stop the drag
+    /// The event to stop the drag. The view may still move on by its momentum, so tiles keep
+    /// following it until it stops moving.
     /// </summary>
     public void OnScrollDragFinish()
     {
-        mInDraging = false;
     }
 
     public void OnScrollStoppedMoving()
     {
+        mInDraging = false;
         BoxCollider2D tBox2D = m_scrollContent.GetComponent<BoxCollider2D>();
         tBox2D.size = m_scrollView.panel.GetViewSize();
         tBox2D.center = new Vector2(m_scrollView.panel.finalClipRegion.x, m_scrollView.panel.finalClipRegion.y);

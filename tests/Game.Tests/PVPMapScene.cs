@@ -114,16 +114,18 @@ public class PVPMapScene
     }
 
     /// <summary>
-    /// A drag of the map by a panel offset, as NGUI's scroll view reports one: drag start, the
-    /// move, a frame, drag end, then the stop.
+    /// A drag of the map by a panel offset, as NGUI's scroll view reports one: drag start, half
+    /// the move, a frame, drag end, the other half by the view's momentum, a frame, then the stop.
     /// </summary>
     public void Drag(Vector3 by)
     {
         UIScrollView view = Map.m_scrollView;
         view.onDragStarted();
-        view.MoveRelative(by);
+        view.MoveRelative(by * 0.5f);
         Engine.RunFrame();
         view.onDragFinished();
+        view.MoveRelative(by * 0.5f);
+        Engine.RunFrame();
         view.onStoppedMoving();
     }
 

@@ -55,6 +55,8 @@ public class PVPMapTests
         Assert.Equal("97", scene.Map.m_coordinateX.value);
 
         scene.Drag(new Vector3(-320, 145, 0));
+        // The background followed the view on to where its momentum took it: a new column of tiles.
+        Assert.NotNull(scene.Map.m_backgroundUI.transform.FindChild("obj_930_111"));
         Assert.Equal("99", scene.Map.m_coordinateX.value);
         Assert.Equal("7", scene.Map.m_coordinateY.value);
         Engine.RunFor(0.6f);
@@ -164,7 +166,7 @@ public class PVPMapTests
         string report = "[{\"queueid\":42," +
             "\"title\":{\"senderid\":\"0\",\"sendername\":\"\",\"createtime\":1442962300,\"title\":\"\",\"mainbody\":\"\",\"isRead\":false,\"type\":2,\"isReplay\":false}," +
             "\"context\":{\"type\":6,\"baseid\":3597,\"name\":\"敌人\",\"level\":12,\"x\":96,\"y\":5,\"vict_type\":0,\"bguard\":0,\"ivamy\":[{\"tempid\":2002,\"cnt\":5,\"slot\":0}],\"reward\":[]}," +
-            "\"resource\":[{\"type\":1,\"value\":1500}],\"lastemytk\":[{\"tempid\":2002,\"cnt\":5,\"slot\":0}]}]";
+            "\"resource\":[{\"type\":1,\"value\":1500},{\"type\":2,\"value\":800}],\"lastemytk\":[{\"tempid\":2002,\"cnt\":5,\"slot\":0}]}]";
         game.Server.SetReply(1064, "{\"res_code\":0,\"report\":" + report + "}");
         Assert.True(game.SignIn());
         PVPMapScene scene = PVPMapScene.Open();
@@ -180,7 +182,8 @@ public class PVPMapTests
         Assert.Equal(40, User.m_resource.gold.currentValue);
         Assert.Equal("侦察地点：敌人(96,5)", scene.Scout.m_locationLabel.text);
         Assert.True(scene.Scout.m_platerContentObj.activeSelf);
-        Assert.Contains("最多可掠夺1.5K", scene.Scout.m_crystalLabel.text);
+        Assert.Equal("水晶最多可掠夺1.5K", scene.Scout.m_crystalLabel.text);
+        Assert.Equal("铝矿最多可掠夺800", scene.Scout.m_ironLabel.text);
         TaskArmyInfoItem[] slots = scene.Scout.m_troopsContent.GetComponentsInChildren<TaskArmyInfoItem>(true);
         Assert.Equal(6, slots.Length);
         Assert.Equal("歼击车", slots[0].m_TankName.text);
