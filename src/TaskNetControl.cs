@@ -14,6 +14,9 @@ public class TaskNetControl : MonoBehaviour
     public VoidDelegate onTaskFinish;
 
     private NetData_Task _netData_Task;
+    // The claim the next reply is for. Focus clears only _netData_Task, so a reply that comes
+    // after it still pays this claim.
+    private NetData_Task _claimedTask;
 
     void Start()
     {
@@ -22,7 +25,7 @@ public class TaskNetControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the pending claim when the app regains focus, so a response lost while backgrounded
+    /// Lets a new claim go when the app regains focus, so a response lost while backgrounded
     /// cannot block further claims.
     /// </summary>
     private void OnApplicationFocus(bool args)
@@ -74,7 +77,7 @@ public class TaskNetControl : MonoBehaviour
         {
             NetData_Task data = new NetData_Task();
             data.questid = taskId;
-            _netData_Task = data;
+            _netData_Task = _claimedTask = data;
             TaskNet.NetFinishTask(data);
         }
     }
@@ -84,12 +87,12 @@ public class TaskNetControl : MonoBehaviour
         int resValue = JsonUtil.GetKeyToInt(data, "res_code");
         if (resValue == 0)
         {
-            if (_netData_Task != null)
+            if (_claimedTask != null)
             {
                 // Assumes the task is still in the local list. Configured rewards are granted from
                 // local data, and then item stacks returned by the server are merged in by
                 // instance id.
-                TaskStatusData statusData = User.m_userTaskData.GetTaskStatusDataById(_netData_Task.questid);
+                TaskStatusData statusData = User.m_userTaskData.GetTaskStatusDataById(_claimedTask.questid);
                 TaskRewardBaseData rewardData = BuildBaseDataUtil.Inst.m_TaskBaseDataUtil.GetTaskRewardDataById(statusData.m_TaskBaseData.m_RewardId);
                 
                 JsonData propsArr = JsonUtil.GetKeyToJsondata(data, "item");
@@ -130,6 +133,6 @@ public class TaskNetControl : MonoBehaviour
             MessageControl.Instance.m_MessageBoxContent.AnalyzeErrorResCode(resValue);
         }
         // Cleared on success and on error so the next claim can be sent.
-        _netData_Task = null;
+        _netData_Task = _claimedTask = null;
     }
 }

@@ -55,6 +55,8 @@ public class TaskTests
         CityBaseScene.Click(ui.m_SecondToggle.gameObject);
         Assert.False(ui.m_TaskMainContent.gameObject.activeSelf);
         CityBaseScene.Click(ui.m_TaskNormalContent.m_ORItem.m_TaskGet.gameObject);
+        // The app loses and regains focus before the reply comes: the reply still pays the claim.
+        NetManager.Instance.TaskNet.gameObject.SendMessage("OnApplicationFocus", true);
         Assert.True(Engine.RunUntil(() => User.m_resource.crystal.currentValue == crystal + 500 && game.Server.Commands.Last() == 1090, 5f));
         game.Server.SetReply(1090, "{\"res_code\":0,\"dataArr\":[{\"questid\":2001,\"target\":2,\"status\":2}]}");
         CityBaseScene.Click(ui.m_FirstToggle.gameObject);
