@@ -507,9 +507,7 @@ public class BattleData:UnityEngine.MonoBehaviour{
 		m_enemyLevel = JsonUtil.GetKeyToInt(eData,"level");
 		m_enemyHand =  JsonUtil.GetKeyToInt(eData,"hand");
 		
-		if(m_mode != BATTLE_MODE.PVP){
-			m_enemyIsNpc = true;
-		}
+		m_enemyIsNpc = m_mode != BATTLE_MODE.PVP;
 		LitJson.JsonData eTankData = JsonUtil.GetKeyToJsondata(eData,"t");
 		
 		for(int i = 0; i < m_enmeyTankNumber; i ++)

@@ -64,6 +64,8 @@ public class ArenaTests
     {
         using TestGame game = new TestGame();
         ArnaMenu menu = Open(game);
+        // A report's battle was replayed before the challenge.
+        BattleData.GetInstance().SetEmailBattle(User.m_userMailData.MailBattleLogDic[32].battleInfo);
 
         menu.m_battleUI.StartBattle(3);
 
@@ -71,6 +73,7 @@ public class ArenaTests
         Assert.Equal("5004", (string)game.Server.Requests.Last(r => (int)r["cmd"] == 1146)["body"]["uid"]);
         Assert.Equal(BattleData.BATTLE_MODE.PVP, BattleData.GetInstance().M_mode);
         Assert.Equal("山猫", BattleData.GetInstance().m_enemyName);
+        Assert.False(BattleData.GetInstance().m_enemyIsNpc);
         Assert.Equal(2, menu.m_battleUI.m_selfData.m_daynum);
         Assert.True(Engine.RunUntil(() => Engine.LoadedLevel == "Loading", 5));
     });
