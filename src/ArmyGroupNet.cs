@@ -425,7 +425,7 @@ public class ArmyGroupNet : MonoBehaviour
                 User.m_resource.CostRescource((ResourceType)m_upTechRescource, m_upTechRescourceNumber);
                 
 
-                if (scData.m_level <= ArmyGroupData.S_SC_LEVEL)
+                if (scData.m_level < ArmyGroupData.S_SC_LEVEL)
                 {
                     // Branch tables are indexed by type - 1 and, unlike the hall, by the current
                     // level with no - 1. For type 2 at level 3, the code reads m_data[1].m_exp[3].
@@ -440,7 +440,7 @@ public class ArmyGroupNet : MonoBehaviour
                         scData.m_curExp = (scData.m_curExp + addExp) - curExp;
                         scData.m_level++;
                         // After a level-up, the threshold is re-read for the new level, which
-                        // needs the m_exp table to hold entries up to S_SC_LEVEL + 1.
+                        // needs the m_exp table to hold entries up to S_SC_LEVEL.
                         curExp = m_ui.m_scLevelData.m_data[m_upTechType - 1].m_exp[scData.m_level];
                     }
                     else

@@ -413,7 +413,8 @@ public class ArmyGroupTests
         using TestGame game = new TestGame();
         string group = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "replies", "1110.json"));
         game.Server.SetReply(1110, group.Replace("\"type\":1,\"level\":2,\"exp\":50", "\"type\":1,\"level\":2,\"exp\":195")
-            .Replace("{\"type\":1,\"crystal\":0", "{\"type\":1,\"crystal\":5"));
+            .Replace("{\"type\":1,\"crystal\":0", "{\"type\":1,\"crystal\":5")
+            .Replace("\"type\":2,\"level\":1,\"exp\":10", "\"type\":2,\"level\":30,\"exp\":40"));
         ArmyGroupUI ui = Open(game);
         ui.m_haveUI.ShowFunctionUI();
         ui.m_haveUI.m_fcUI.ShowAGHall();
@@ -428,5 +429,17 @@ public class ArmyGroupTests
         Assert.Equal(new[] { 3, 55, 345, 30 }, new[] { data.m_rank, data.m_curExp, data.m_nextExp, data.m_maxNumber });
         Assert.Equal("0", hall.m_items[0].m_countLabel.text);
         Assert.False(hall.m_items[0].m_okButton.gameObject.activeSelf);
+
+        // A branch at its top level (S_SC_LEVEL) gains no more experience.
+        hall.OnReturnUI();
+        ui.m_haveUI.m_fcUI.ShowAGSCUI();
+        Rows<AGScItemUI>(ui.m_haveUI.m_fcUI.m_scListUI.m_grid.transform)[0].OnCllick();
+        AGSCItemInforUI branch = ui.m_haveUI.m_fcUI.m_itemInforUI;
+        User.m_resource.crystal.currentValue = 6000;
+        branch.UpExp(ResourceType.Crystal, branch.m_items[0].m_needResNumber);
+        Sent(game, 1134, 2);
+        AGScData attack = data.GetSCData(AG_TECH_TYPE.ATTACK);
+        Assert.Equal(new[] { 30, 40 }, new[] { attack.m_level, attack.m_curExp });
+        Assert.Empty(Engine.Exceptions);
     });
 }
