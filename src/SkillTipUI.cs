@@ -40,16 +40,15 @@ public class SkillTipUI : MonoBehaviour
             m_remarkLabel.text = string.Format(mSkillInfo.skillRemark, string.Format("{0}%", 1));
 
             m_upgradeLabel.text = "升级需求：";
-            // The commander-level condition is checked and shown with upgradeConsume, the same
-            // figure used for the book count below.
-            if (User.m_playerInfo.level >= mSkillInfo.upgradeConsume)
+            // The next skill level needs a commander of that level, as SkillItemUI checks it.
+            if (User.m_playerInfo.level > mSkillInfo.level)
             {
                 // Green when met, red when not.
-                m_condition1Label.text = string.Format("[{0}]指挥官{1}级[-]", "70FF0A", mSkillInfo.upgradeConsume);
+                m_condition1Label.text = string.Format("[{0}]指挥官{1}级[-]", "70FF0A", mSkillInfo.level + 1);
             }
             else
             {
-                m_condition1Label.text = string.Format("[{0}]指挥官{1}级[-]", "FE0000", mSkillInfo.upgradeConsume);
+                m_condition1Label.text = string.Format("[{0}]指挥官{1}级[-]", "FE0000", mSkillInfo.level + 1);
             }
 
             if (User.m_resource.skillBook >= mSkillInfo.upgradeConsume)

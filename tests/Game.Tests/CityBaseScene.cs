@@ -799,6 +799,7 @@ public class CityBaseScene
         s.m_resetButton = Button(s.gameObject, "ResetButton");
         s.m_buyButton = Button(s.gameObject, "BuyButton");
         s.m_honorMedalLabel = Widget<UILabel>(s.gameObject, "SkillBooks");
+        s.m_skillTip = SceneKit.View<SkillTipUI>(s.transform, "SkillTip", false);
         return s;
     }
 

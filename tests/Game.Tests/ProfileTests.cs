@@ -61,6 +61,9 @@ public class ProfileTests
         Assert.False(city.UserInfo.m_userInfoUI.m_detailUI.gameObject.activeSelf);
         Assert.Equal(12, skills.m_scrollContent.transform.childCount);
         Assert.True(precision.m_upgradeButton.isEnabled);
+        CityBaseScene.Click(precision.m_infoButton.gameObject);
+        Assert.True(skills.m_skillTip.gameObject.activeSelf);
+        Assert.Equal("[70FF0A]指挥官1级[-]", skills.m_skillTip.m_condition1Label.text);
 
         CityBaseScene.Click(precision.m_upgradeButton.gameObject);
         Assert.True(Engine.RunUntil(() => User.m_skill.precisionLevel == 1, 5f));
@@ -69,6 +72,8 @@ public class ProfileTests
         Assert.Equal(0, User.m_resource.skillBook);
         Assert.StartsWith("[FFFFFF]精准等级.1[-]", precision.m_nameLabel.text);
         Assert.False(precision.m_upgradeButton.isEnabled);
+        CityBaseScene.Click(precision.m_infoButton.gameObject);
+        Assert.Equal("[FE0000]指挥官2级[-]", skills.m_skillTip.m_condition1Label.text);
         Assert.Equal("当前拥有0本技能书", skills.m_honorMedalLabel.text);
         Assert.Equal("恭喜您!精准升级到1级", CommonUIManager.Instance.m_bannerTip.m_messageLabel.text);
         NoErrors();
