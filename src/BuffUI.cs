@@ -291,11 +291,13 @@ public class BuffUI : MonoBehaviour {
 		}
 		
 		int totalPercent = 0;
-		// Types 4 to 8 all feed the combined fifth button; this sum is a buff count, though it is
-		// shown with "%".
+		int totalValue = 0;
+		// Types 4 to 8 all feed the combined fifth button; totalPercent counts their buffs, and the
+		// button shows the sum of their values, as the other buttons show theirs.
 		for( int i= 4 ; i<= 8 ; i++ )
 		{
 			totalPercent += m_buffManager.GetBfNumber( i );
+			totalValue += m_buffManager.GetBfValue( i );
 		}
 
 		int allButtonIndex = 4;
@@ -332,13 +334,13 @@ public class BuffUI : MonoBehaviour {
 						{
 							m_buffButton[ allButtonIndex ].SetActive( true );
 						}
-						if( totalPercent > 0 )
+						if( totalValue > 0 )
 						{
-							m_bfValue[ allButtonIndex ].text = ZHENG_SINGLE + totalPercent + VALULE_SINGLE;
+							m_bfValue[ allButtonIndex ].text = ZHENG_SINGLE + totalValue / 10f + VALULE_SINGLE;
 						}
 						else
 						{
-							m_bfValue[ allButtonIndex ].text = totalPercent + VALULE_SINGLE;
+							m_bfValue[ allButtonIndex ].text = totalValue / 10f + VALULE_SINGLE;
 						}
 				
 						//如果展开buff界面

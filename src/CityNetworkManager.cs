@@ -165,6 +165,12 @@ public class CityNetworkManager : MonoBehaviour
                     GuideCity.Instance.ShowStep13();
                 }
             }
+
+            if( null != m_callBack )
+            {
+                m_callBack.Invoke( resCode );
+                m_callBack = null;
+            }
         }
         else if ( null != m_callBack )
         {

@@ -49,15 +49,15 @@ public class TaskArmyItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The labels read _armyQueueData before the null check below, so a null entry fails here.
+	/// A null entry fills nothing; UpdateSliderTime then removes the row.
 	/// </summary>
 	void Init ()
 	{
-		m_LabelTargetName.text = string.Format("{0}", _armyQueueData.targetName);
-		m_LabelTargetInfo.text = string.Format("Lv{0} ({1},{2})", _armyQueueData.targetLevel,
-		                                       _armyQueueData.posX, _armyQueueData.posY);
-
 		if(_armyQueueData != null) {
+			m_LabelTargetName.text = string.Format("{0}", _armyQueueData.targetName);
+			m_LabelTargetInfo.text = string.Format("Lv{0} ({1},{2})", _armyQueueData.targetLevel,
+			                                       _armyQueueData.posX, _armyQueueData.posY);
+
 			// Queue type 0 is a normal army queue and 1 is a garrison queue. Each maps the same
 			// TaskArmyType values to different icons and labels.
 			if(_armyQueueData.m_QueueType == 0) {

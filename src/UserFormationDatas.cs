@@ -136,13 +136,13 @@ public class UserFormationDatas {
                 // the tank is absent.
                 if (item.battleTankIds != null && item.battleTankIds.Length > 0 && ((IList<long>)item.battleTankIds).Contains(tankId))
                 {
-                    // Rebuilds the group string keeping every slot; the removed tank leaves an
-                    // empty entry, so the other tanks keep their positions.
+                    // Rebuilds the group string keeping every slot; the removed tank and the
+                    // empty slots (-1) leave empty entries, so the other tanks keep their positions.
                     string tankIds = string.Empty;
                     for (int j = 0; j < item.battleTankIds.Length; j++)
                     {
                         
-                        if (item.battleTankIds[j] != tankId)
+                        if (item.battleTankIds[j] != tankId && item.battleTankIds[j] != -1)
                         {
                             tankIds += item.battleTankIds[j] + ";";
                         }
